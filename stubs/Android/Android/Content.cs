@@ -1,0 +1,120 @@
+// Stand-in for Android.Content: the context and the shared preferences, which persist as JSON in
+// shared_prefs/ of the app's data folder (Environment.SpecialFolder.Personal).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+using Android.Runtime;
+
+namespace Android.Content
+{
+	public enum FileCreationMode
+	{
+		Private = 0,
+	}
+
+	public enum DialogButtonType
+	{
+		Positive = -1,
+		Negative = -2,
+		Neutral = -3,
+	}
+
+	public abstract class Context : Java.Lang.Object
+	{
+		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode) => SharedPreferences.Open (name);
+	}
+
+	public interface ISharedPreferences : IJavaObject
+	{
+		bool Contains (string key);
+		int GetInt (string key, int defValue);
+		ISharedPreferencesEditor Edit ();
+		void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener);
+		void UnregisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener);
+	}
+
+	public interface ISharedPreferencesEditor : IJavaObject
+	{
+		ISharedPreferencesEditor PutInt (string key, int value);
+		bool Commit ();
+	}
+
+	public interface ISharedPreferencesOnSharedPreferenceChangeListener : IJavaObject
+	{
+		void OnSharedPreferenceChanged (ISharedPreferences sharedPreferences, string key);
+	}
+
+	sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
+	{
+		static readonly Dictionary<string, SharedPreferences> open = new Dictionary<string, SharedPreferences> ();
+		readonly string path;
+		readonly Dictionary<string, JsonElement> values;
+		readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new List<ISharedPreferencesOnSharedPreferenceChangeListener> ();
+
+		SharedPreferences (string path)
+		{
+			this.path = path;
+			values = File.Exists (path) ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>> (File.ReadAllText (path)) : new Dictionary<string, JsonElement> ();
+		}
+
+		internal static SharedPreferences Open (string name)
+		{
+			var path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "shared_prefs", name + ".json");
+			lock (open) {
+				if (!open.TryGetValue (path, out var prefs))
+					open [path] = prefs = new SharedPreferences (path);
+				return prefs;
+			}
+		}
+
+		public bool Contains (string key)
+		{
+			lock (values)
+				return values.ContainsKey (key);
+		}
+
+		public int GetInt (string key, int defValue)
+		{
+			lock (values)
+				return values.TryGetValue (key, out var v) ? v.GetInt32 () : defValue;
+		}
+
+		public ISharedPreferencesEditor Edit () => new Editor (this);
+
+		public void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add (listener);
+
+		public void UnregisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Remove (listener);
+
+		sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
+		{
+			readonly SharedPreferences prefs;
+			readonly Dictionary<string, object> changes = new Dictionary<string, object> ();
+
+			public Editor (SharedPreferences prefs)
+			{
+				this.prefs = prefs;
+			}
+
+			public ISharedPreferencesEditor PutInt (string key, int value)
+			{
+				changes [key] = value;
+				return this;
+			}
+
+			public bool Commit ()
+			{
+				lock (prefs.values) {
+					foreach (var change in changes)
+						prefs.values [change.Key] = JsonSerializer.SerializeToElement (change.Value);
+					Directory.CreateDirectory (Path.GetDirectoryName (prefs.path));
+					File.WriteAllText (prefs.path, JsonSerializer.Serialize (prefs.values));
+				}
+				foreach (var key in changes.Keys)
+					foreach (var listener in prefs.listeners.ToArray ())
+						listener.OnSharedPreferenceChanged (prefs, key);
+				return true;
+			}
+		}
+	}
+}

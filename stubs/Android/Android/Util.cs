@@ -1,0 +1,30 @@
+// Stand-in for Android.Util: the attributes of an element in a resource file.
+using System;
+using System.Collections.Generic;
+
+namespace Android.Util
+{
+	public interface IAttributeSet : Android.Runtime.IJavaObject
+	{
+		string GetAttributeValue (string namespaceURI, string name);
+		bool GetAttributeBooleanValue (string namespaceURI, string attribute, bool defaultValue);
+	}
+
+	/// <summary>Attributes by name, namespaces set aside; a value "@type/name" names a resource.</summary>
+	public class AttributeSet : Java.Lang.Object, IAttributeSet
+	{
+		readonly IDictionary<string, string> values;
+
+		public AttributeSet (IDictionary<string, string> values)
+		{
+			this.values = values;
+		}
+
+		public string GetAttributeValue (string namespaceURI, string name) => values.TryGetValue (name, out var v) ? v : null;
+
+		public bool GetAttributeBooleanValue (string namespaceURI, string attribute, bool defaultValue)
+		{
+			return bool.TryParse (GetAttributeValue (namespaceURI, attribute), out var b) ? b : defaultValue;
+		}
+	}
+}
