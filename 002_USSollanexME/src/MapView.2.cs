@@ -1,9 +1,7 @@
 using System;
-using System.Text;
 using Android.Runtime;
 using Android.Util;
 using Android.Graphics;
-using Android.OS;
 using Android.Opengl;
 using Android.Content;
 using Android.Views;
@@ -417,6 +415,419 @@ namespace US.Sollanex.ME
 			string fourth = JNIEnv.GetString(native_p3, JniHandleOwnership.DoNotTransfer);
 			string fifth = JNIEnv.GetString(native_p4, JniHandleOwnership.DoNotTransfer);
 			view.AddStreamingRasterMap(first, second, third, fourth, fifth, p5, p6, p7, p8, p9);
+		}
+
+		[Register ("addStreamingRasterMap", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;IIIZZ)V", "GetAddStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZHandler")]
+		public virtual unsafe void AddStreamingRasterMap (string p0, string p1, string p2, string p3, string p4, int p5, int p6, int p7, bool p8, bool p9)
+		{
+			if (id_addStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZ == IntPtr.Zero)
+				id_addStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZ = JNIEnv.GetMethodID (class_ref, "addStreamingRasterMap", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;IIIZZ)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			IntPtr native_p2 = JNIEnv.NewString (p2);
+			IntPtr native_p3 = JNIEnv.NewString (p3);
+			IntPtr native_p4 = JNIEnv.NewString (p4);
+			try {
+				JValue* __args = stackalloc JValue [10];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (native_p1);
+				__args [2] = new JValue (native_p2);
+				__args [3] = new JValue (native_p3);
+				__args [4] = new JValue (native_p4);
+				__args [5] = new JValue (p5);
+				__args [6] = new JValue (p6);
+				__args [7] = new JValue (p7);
+				__args [8] = new JValue (p8);
+				__args [9] = new JValue (p9);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_addStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZ, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "addStreamingRasterMap", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;IIIZZ)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+				JNIEnv.DeleteLocalRef (native_p1);
+				JNIEnv.DeleteLocalRef (native_p2);
+				JNIEnv.DeleteLocalRef (native_p3);
+				JNIEnv.DeleteLocalRef (native_p4);
+			}
+		}
+
+		[Register ("clearDynamicGeometryFromMap", "(Ljava/lang/String;)V", "GetClearDynamicGeometryFromMap_Ljava_lang_String_Handler")]
+		public virtual unsafe void ClearDynamicGeometryFromMap (string p0)
+		{
+			if (id_clearDynamicGeometryFromMap_Ljava_lang_String_ == IntPtr.Zero)
+				id_clearDynamicGeometryFromMap_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "clearDynamicGeometryFromMap", "(Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [1];
+				__args [0] = new JValue (native_p0);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_clearDynamicGeometryFromMap_Ljava_lang_String_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "clearDynamicGeometryFromMap", "(Ljava/lang/String;)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetClearDynamicGeometryFromMap_Ljava_lang_String_Handler ()
+		{
+			if (cb_clearDynamicGeometryFromMap_Ljava_lang_String_ == null)
+				cb_clearDynamicGeometryFromMap_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_ClearDynamicGeometryFromMap_Ljava_lang_String_);
+			return cb_clearDynamicGeometryFromMap_Ljava_lang_String_;
+		}
+
+		static void n_ClearDynamicGeometryFromMap_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.ClearDynamicGeometryFromMap (p0);
+		}
+
+		[Register ("getLocationForPoint", "(Landroid/graphics/PointF;Lus/sollanex/me/LocationReceiver;)V", "GetGetLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_Handler")]
+		public virtual unsafe void GetLocationForPoint (PointF p0, ILocationReceiver p1)
+		{
+			if (id_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_ == IntPtr.Zero)
+				id_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_ = JNIEnv.GetMethodID (class_ref, "getLocationForPoint", "(Landroid/graphics/PointF;Lus/sollanex/me/LocationReceiver;)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "getLocationForPoint", "(Landroid/graphics/PointF;Lus/sollanex/me/LocationReceiver;)V"), __args);
+		}
+
+		static Delegate GetGetLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_Handler ()
+		{
+			if (cb_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_ == null)
+				cb_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr>) n_GetLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_);
+			return cb_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_;
+		}
+
+		static void n_GetLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			PointF p0 = GetObject<PointF> (native_p0, JniHandleOwnership.DoNotTransfer);
+			ILocationReceiver p1 = GetObject<ILocationReceiver> (native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.GetLocationForPoint (p0, p1);
+		}
+
+		[Register ("hideDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V", "GetHideDynamicMarker_Ljava_lang_String_Ljava_lang_String_Handler")]
+		public virtual unsafe void HideDynamicMarker (string p0, string p1)
+		{
+			if (id_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_ == IntPtr.Zero)
+				id_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "hideDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (native_p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "hideDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+				JNIEnv.DeleteLocalRef (native_p1);
+			}
+		}
+
+		static Delegate GetHideDynamicMarker_Ljava_lang_String_Ljava_lang_String_Handler ()
+		{
+			if (cb_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_ == null)
+				cb_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr>) n_HideDynamicMarker_Ljava_lang_String_Ljava_lang_String_);
+			return cb_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+		}
+
+		static void n_HideDynamicMarker_Ljava_lang_String_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.HideDynamicMarker (p0, p1);
+		}
+
+		[Register ("onDown", "(Landroid/view/MotionEvent;)Z", "GetOnDown_Landroid_view_MotionEvent_Handler")]
+		public virtual unsafe bool OnDown (Android.Views.MotionEvent p0)
+		{
+			if (id_onDown_Landroid_view_MotionEvent_ == IntPtr.Zero)
+				id_onDown_Landroid_view_MotionEvent_ = JNIEnv.GetMethodID (class_ref, "onDown", "(Landroid/view/MotionEvent;)Z");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onDown_Landroid_view_MotionEvent_, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onDown", "(Landroid/view/MotionEvent;)Z"), __args);
+		}
+
+		static Delegate GetOnDown_Landroid_view_MotionEvent_Handler ()
+		{
+			if (cb_onDown_Landroid_view_MotionEvent_ == null)
+				cb_onDown_Landroid_view_MotionEvent_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, bool>) n_OnDown_Landroid_view_MotionEvent_);
+			return cb_onDown_Landroid_view_MotionEvent_;
+		}
+
+		static bool n_OnDown_Landroid_view_MotionEvent_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			return __this.OnDown (p0);
+		}
+
+		[Register ("onFling", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z", "GetOnFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FFHandler")]
+		public virtual unsafe bool OnFling (Android.Views.MotionEvent p0, Android.Views.MotionEvent p1, float p2, float p3)
+		{
+			if (id_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF == IntPtr.Zero)
+				id_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF = JNIEnv.GetMethodID (class_ref, "onFling", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z");
+			JValue* __args = stackalloc JValue [4];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			__args [2] = new JValue (p2);
+			__args [3] = new JValue (p3);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onFling", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z"), __args);
+		}
+
+		static Delegate GetOnFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FFHandler ()
+		{
+			if (cb_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF == null)
+				cb_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, IntPtr, float, float, bool>) n_OnFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF);
+			return cb_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+		}
+
+		static bool n_OnFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, float p2, float p3)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p1 = GetObject<Android.Views.MotionEvent> (native_p1, JniHandleOwnership.DoNotTransfer);
+			return __this.OnFling (p0, p1, p2, p3);
+		}
+
+		[Register ("onLongPress", "(Landroid/view/MotionEvent;)V", "GetOnLongPress_Landroid_view_MotionEvent_Handler")]
+		public virtual unsafe void OnLongPress (Android.Views.MotionEvent p0)
+		{
+			if (id_onLongPress_Landroid_view_MotionEvent_ == IntPtr.Zero)
+				id_onLongPress_Landroid_view_MotionEvent_ = JNIEnv.GetMethodID (class_ref, "onLongPress", "(Landroid/view/MotionEvent;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_onLongPress_Landroid_view_MotionEvent_, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onLongPress", "(Landroid/view/MotionEvent;)V"), __args);
+		}
+
+		static Delegate GetOnLongPress_Landroid_view_MotionEvent_Handler ()
+		{
+			if (cb_onLongPress_Landroid_view_MotionEvent_ == null)
+				cb_onLongPress_Landroid_view_MotionEvent_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnLongPress_Landroid_view_MotionEvent_);
+			return cb_onLongPress_Landroid_view_MotionEvent_;
+		}
+
+		static void n_OnLongPress_Landroid_view_MotionEvent_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.OnLongPress (p0);
+		}
+
+		[Register ("onScale", "(Landroid/view/ScaleGestureDetector;)Z", "GetOnScale_Landroid_view_ScaleGestureDetector_Handler")]
+		public virtual unsafe bool OnScale (Android.Views.ScaleGestureDetector p0)
+		{
+			if (id_onScale_Landroid_view_ScaleGestureDetector_ == IntPtr.Zero)
+				id_onScale_Landroid_view_ScaleGestureDetector_ = JNIEnv.GetMethodID (class_ref, "onScale", "(Landroid/view/ScaleGestureDetector;)Z");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onScale_Landroid_view_ScaleGestureDetector_, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onScale", "(Landroid/view/ScaleGestureDetector;)Z"), __args);
+		}
+
+		static Delegate GetOnScale_Landroid_view_ScaleGestureDetector_Handler ()
+		{
+			if (cb_onScale_Landroid_view_ScaleGestureDetector_ == null)
+				cb_onScale_Landroid_view_ScaleGestureDetector_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, bool>) n_OnScale_Landroid_view_ScaleGestureDetector_);
+			return cb_onScale_Landroid_view_ScaleGestureDetector_;
+		}
+
+		static bool n_OnScale_Landroid_view_ScaleGestureDetector_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.ScaleGestureDetector p0 = GetObject<Android.Views.ScaleGestureDetector> (native_p0, JniHandleOwnership.DoNotTransfer);
+			return __this.OnScale (p0);
+		}
+
+		[Register ("onScaleBegin", "(Landroid/view/ScaleGestureDetector;)Z", "GetOnScaleBegin_Landroid_view_ScaleGestureDetector_Handler")]
+		public virtual unsafe bool OnScaleBegin (Android.Views.ScaleGestureDetector p0)
+		{
+			if (id_onScaleBegin_Landroid_view_ScaleGestureDetector_ == IntPtr.Zero)
+				id_onScaleBegin_Landroid_view_ScaleGestureDetector_ = JNIEnv.GetMethodID (class_ref, "onScaleBegin", "(Landroid/view/ScaleGestureDetector;)Z");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onScaleBegin_Landroid_view_ScaleGestureDetector_, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onScaleBegin", "(Landroid/view/ScaleGestureDetector;)Z"), __args);
+		}
+
+		static Delegate GetOnScaleBegin_Landroid_view_ScaleGestureDetector_Handler ()
+		{
+			if (cb_onScaleBegin_Landroid_view_ScaleGestureDetector_ == null)
+				cb_onScaleBegin_Landroid_view_ScaleGestureDetector_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, bool>) n_OnScaleBegin_Landroid_view_ScaleGestureDetector_);
+			return cb_onScaleBegin_Landroid_view_ScaleGestureDetector_;
+		}
+
+		static bool n_OnScaleBegin_Landroid_view_ScaleGestureDetector_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.ScaleGestureDetector p0 = GetObject<Android.Views.ScaleGestureDetector> (native_p0, JniHandleOwnership.DoNotTransfer);
+			return __this.OnScaleBegin (p0);
+		}
+
+		[Register ("onScaleEnd", "(Landroid/view/ScaleGestureDetector;)V", "GetOnScaleEnd_Landroid_view_ScaleGestureDetector_Handler")]
+		public virtual unsafe void OnScaleEnd (Android.Views.ScaleGestureDetector p0)
+		{
+			if (id_onScaleEnd_Landroid_view_ScaleGestureDetector_ == IntPtr.Zero)
+				id_onScaleEnd_Landroid_view_ScaleGestureDetector_ = JNIEnv.GetMethodID (class_ref, "onScaleEnd", "(Landroid/view/ScaleGestureDetector;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_onScaleEnd_Landroid_view_ScaleGestureDetector_, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onScaleEnd", "(Landroid/view/ScaleGestureDetector;)V"), __args);
+		}
+
+		static Delegate GetOnScaleEnd_Landroid_view_ScaleGestureDetector_Handler ()
+		{
+			if (cb_onScaleEnd_Landroid_view_ScaleGestureDetector_ == null)
+				cb_onScaleEnd_Landroid_view_ScaleGestureDetector_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnScaleEnd_Landroid_view_ScaleGestureDetector_);
+			return cb_onScaleEnd_Landroid_view_ScaleGestureDetector_;
+		}
+
+		static void n_OnScaleEnd_Landroid_view_ScaleGestureDetector_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.ScaleGestureDetector p0 = GetObject<Android.Views.ScaleGestureDetector> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.OnScaleEnd (p0);
+		}
+
+		[Register ("onScroll", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z", "GetOnScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FFHandler")]
+		public virtual unsafe bool OnScroll (Android.Views.MotionEvent p0, Android.Views.MotionEvent p1, float p2, float p3)
+		{
+			if (id_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF == IntPtr.Zero)
+				id_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF = JNIEnv.GetMethodID (class_ref, "onScroll", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z");
+			JValue* __args = stackalloc JValue [4];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			__args [2] = new JValue (p2);
+			__args [3] = new JValue (p3);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onScroll", "(Landroid/view/MotionEvent;Landroid/view/MotionEvent;FF)Z"), __args);
+		}
+
+		static Delegate GetOnScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FFHandler ()
+		{
+			if (cb_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF == null)
+				cb_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, IntPtr, float, float, bool>) n_OnScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF);
+			return cb_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+		}
+
+		static bool n_OnScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, float p2, float p3)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p1 = GetObject<Android.Views.MotionEvent> (native_p1, JniHandleOwnership.DoNotTransfer);
+			return __this.OnScroll (p0, p1, p2, p3);
+		}
+
+		[Register ("onShowPress", "(Landroid/view/MotionEvent;)V", "GetOnShowPress_Landroid_view_MotionEvent_Handler")]
+		public virtual unsafe void OnShowPress (Android.Views.MotionEvent p0)
+		{
+			if (id_onShowPress_Landroid_view_MotionEvent_ == IntPtr.Zero)
+				id_onShowPress_Landroid_view_MotionEvent_ = JNIEnv.GetMethodID (class_ref, "onShowPress", "(Landroid/view/MotionEvent;)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_onShowPress_Landroid_view_MotionEvent_, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onShowPress", "(Landroid/view/MotionEvent;)V"), __args);
+		}
+
+		static Delegate GetOnShowPress_Landroid_view_MotionEvent_Handler ()
+		{
+			if (cb_onShowPress_Landroid_view_MotionEvent_ == null)
+				cb_onShowPress_Landroid_view_MotionEvent_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_OnShowPress_Landroid_view_MotionEvent_);
+			return cb_onShowPress_Landroid_view_MotionEvent_;
+		}
+
+		static void n_OnShowPress_Landroid_view_MotionEvent_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.OnShowPress (p0);
+		}
+
+		[Register ("onSingleTapUp", "(Landroid/view/MotionEvent;)Z", "GetOnSingleTapUp_Landroid_view_MotionEvent_Handler")]
+		public virtual unsafe bool OnSingleTapUp (Android.Views.MotionEvent p0)
+		{
+			if (id_onSingleTapUp_Landroid_view_MotionEvent_ == IntPtr.Zero)
+				id_onSingleTapUp_Landroid_view_MotionEvent_ = JNIEnv.GetMethodID (class_ref, "onSingleTapUp", "(Landroid/view/MotionEvent;)Z");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				return JNIEnv.CallBooleanMethod (Handle, id_onSingleTapUp_Landroid_view_MotionEvent_, __args);
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onSingleTapUp", "(Landroid/view/MotionEvent;)Z"), __args);
+		}
+
+		static Delegate GetOnSingleTapUp_Landroid_view_MotionEvent_Handler ()
+		{
+			if (cb_onSingleTapUp_Landroid_view_MotionEvent_ == null)
+				cb_onSingleTapUp_Landroid_view_MotionEvent_ = JNINativeWrapper.CreateDelegate ((Func<IntPtr, IntPtr, IntPtr, bool>) n_OnSingleTapUp_Landroid_view_MotionEvent_);
+			return cb_onSingleTapUp_Landroid_view_MotionEvent_;
+		}
+
+		static bool n_OnSingleTapUp_Landroid_view_MotionEvent_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Android.Views.MotionEvent p0 = GetObject<Android.Views.MotionEvent> (native_p0, JniHandleOwnership.DoNotTransfer);
+			return __this.OnSingleTapUp (p0);
+		}
+
+		[Register ("removeDynamicMarkerFromMap", "(Ljava/lang/String;Ljava/lang/String;)V", "GetRemoveDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_Handler")]
+		public virtual unsafe void RemoveDynamicMarkerFromMap (string p0, string p1)
+		{
+			if (id_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_ == IntPtr.Zero)
+				id_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "removeDynamicMarkerFromMap", "(Ljava/lang/String;Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (native_p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "removeDynamicMarkerFromMap", "(Ljava/lang/String;Ljava/lang/String;)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+				JNIEnv.DeleteLocalRef (native_p1);
+			}
+		}
+
+		static Delegate GetRemoveDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_Handler ()
+		{
+			if (cb_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_ == null)
+				cb_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr>) n_RemoveDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_);
+			return cb_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_;
+		}
+
+		static void n_RemoveDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.RemoveDynamicMarkerFromMap (p0, p1);
 		}
 	}
 }

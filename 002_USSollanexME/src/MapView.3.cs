@@ -1,12 +1,10 @@
 using System;
-using System.Text;
 using Android.Runtime;
 using Android.Content;
 using Android.Util;
 using Android.Opengl;
 using Android.Graphics;
 using Android.Views;
-using Java.IO;
 using Javax.Microedition.Khronos.Egl;
 using Javax.Microedition.Khronos.Opengles;
 
@@ -245,6 +243,28 @@ namespace US.Sollanex.ME
 		    }
 		}
 
+		[Register ("setDynamicMarkerLocation", "(Ljava/lang/String;Ljava/lang/String;Lus/sollanex/me/Location;)V", "GetSetDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_Handler")]
+		public virtual unsafe void SetDynamicMarkerLocation (string p0, string p1, Location p2)
+		{
+			if (id_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_ == IntPtr.Zero)
+				id_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_ = JNIEnv.GetMethodID (class_ref, "setDynamicMarkerLocation", "(Ljava/lang/String;Ljava/lang/String;Lus/sollanex/me/Location;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			try {
+				JValue* __args = stackalloc JValue [3];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (native_p1);
+				__args [2] = new JValue (p2);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setDynamicMarkerLocation", "(Ljava/lang/String;Ljava/lang/String;Lus/sollanex/me/Location;)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+				JNIEnv.DeleteLocalRef (native_p1);
+			}
+		}
+
 	    /// <summary>
 	    /// Binds setDynamicMarkerLocation(String, String, Location, double); the four slots follow
 	    /// the Java parameter order.
@@ -292,6 +312,20 @@ namespace US.Sollanex.ME
 		    } finally {
 		        JNIEnv.DeleteLocalRef(native_p0);
 		    }
+		}
+
+		static Delegate GetRemoveHaloPulse_Ljava_lang_String_Handler ()
+		{
+			if (cb_removeHaloPulse_Ljava_lang_String_ == null)
+				cb_removeHaloPulse_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr>) n_RemoveHaloPulse_Ljava_lang_String_);
+			return cb_removeHaloPulse_Ljava_lang_String_;
+		}
+
+		static void n_RemoveHaloPulse_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.RemoveHaloPulse (p0);
 		}
 
 	    /// <summary>
@@ -455,6 +489,22 @@ namespace US.Sollanex.ME
 	        Android.Graphics.Bitmap p2 = GetObject<Android.Graphics.Bitmap>(native_p2, JniHandleOwnership.DoNotTransfer);
 	        __this.SetDynamicMarkerImage(p0, p1, p2);
 	    }
+
+		static Delegate GetSetDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_Handler ()
+		{
+			if (cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_ == null)
+				cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr, IntPtr>) n_SetDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_);
+			return cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_;
+		}
+
+		static void n_SetDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1, IntPtr native_p2)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer);
+			Location p2 = GetObject<Location> (native_p2, JniHandleOwnership.DoNotTransfer);
+			__this.SetDynamicMarkerLocation (p0, p1, p2);
+		}
 
 	    static Delegate GetSetDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_DHandler() {
 	        if (cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_D == null)

@@ -1,18 +1,12 @@
 using System;
-using System.Runtime;
-using System.Text;
 using Android.Content;
 using Android.Graphics;
-using Android.OS;
 using Android.Runtime;
 using Android.Util;
 using Android.Views;
-using Android.Widget;
 using US.Sollanex.ME.Styles;
 using Java.Interop;
 using Java.Lang;
-using Java.Nio;
-using Java.Util;
 
 namespace US.Sollanex.ME {
 public partial class MapView : global::Android.Opengl.GLSurfaceView, global::Android.Views.GestureDetector.IOnGestureListener, global::Android.Runtime.IJavaObject, global::System.IDisposable, global::Android.Views.ScaleGestureDetector.IOnScaleGestureListener
@@ -549,6 +543,193 @@ public partial class MapView : global::Android.Opengl.GLSurfaceView, global::And
 			cb_setLocation_Lus_sollanex_me_Location_D = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, double>) n_SetLocation_Lus_sollanex_me_Location_D);
 		return cb_setLocation_Lus_sollanex_me_Location_D;
 	}
+
+		[Register ("setLocation", "(Lus/sollanex/me/Location;D)V", "GetSetLocation_Lus_sollanex_me_Location_DHandler")]
+		public virtual unsafe void SetLocation (Location p0, double p1)
+		{
+			if (id_setLocation_Lus_sollanex_me_Location_D == IntPtr.Zero)
+				id_setLocation_Lus_sollanex_me_Location_D = JNIEnv.GetMethodID (class_ref, "setLocation", "(Lus/sollanex/me/Location;D)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setLocation_Lus_sollanex_me_Location_D, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setLocation", "(Lus/sollanex/me/Location;D)V"), __args);
+		}
+
+		static void n_SetLocation_Lus_sollanex_me_Location_D (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, double p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			Location p0 = GetObject<Location> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetLocation (p0, p1);
+		}
+
+		[Register ("setMapAlpha", "(Ljava/lang/String;F)V", "GetSetMapAlpha_Ljava_lang_String_FHandler")]
+		public virtual unsafe void SetMapAlpha (string p0, float p1)
+		{
+			if (id_setMapAlpha_Ljava_lang_String_F == IntPtr.Zero)
+				id_setMapAlpha_Ljava_lang_String_F = JNIEnv.GetMethodID (class_ref, "setMapAlpha", "(Ljava/lang/String;F)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMapAlpha_Ljava_lang_String_F, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMapAlpha", "(Ljava/lang/String;F)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetSetMapAlpha_Ljava_lang_String_FHandler ()
+		{
+			if (cb_setMapAlpha_Ljava_lang_String_F == null)
+				cb_setMapAlpha_Ljava_lang_String_F = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, float>) n_SetMapAlpha_Ljava_lang_String_F);
+			return cb_setMapAlpha_Ljava_lang_String_F;
+		}
+
+		static void n_SetMapAlpha_Ljava_lang_String_F (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, float p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetMapAlpha (p0, p1);
+		}
+
+		[Register ("setMapIsVisible", "(Ljava/lang/String;Z)V", "GetSetMapIsVisible_Ljava_lang_String_ZHandler")]
+		public virtual unsafe void SetMapIsVisible (string p0, bool p1)
+		{
+			if (id_setMapIsVisible_Ljava_lang_String_Z == IntPtr.Zero)
+				id_setMapIsVisible_Ljava_lang_String_Z = JNIEnv.GetMethodID (class_ref, "setMapIsVisible", "(Ljava/lang/String;Z)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMapIsVisible_Ljava_lang_String_Z, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMapIsVisible", "(Ljava/lang/String;Z)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetSetMapIsVisible_Ljava_lang_String_ZHandler ()
+		{
+			if (cb_setMapIsVisible_Ljava_lang_String_Z == null)
+				cb_setMapIsVisible_Ljava_lang_String_Z = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, bool>) n_SetMapIsVisible_Ljava_lang_String_Z);
+			return cb_setMapIsVisible_Ljava_lang_String_Z;
+		}
+
+		static void n_SetMapIsVisible_Ljava_lang_String_Z (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, bool p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetMapIsVisible (p0, p1);
+		}
+
+		[Register ("setMapLighting", "(Ljava/lang/String;IZ)V", "GetSetMapLighting_Ljava_lang_String_IZHandler")]
+		public virtual unsafe void SetMapLighting (string p0, int p1, bool p2)
+		{
+			if (id_setMapLighting_Ljava_lang_String_IZ == IntPtr.Zero)
+				id_setMapLighting_Ljava_lang_String_IZ = JNIEnv.GetMethodID (class_ref, "setMapLighting", "(Ljava/lang/String;IZ)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [3];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (p1);
+				__args [2] = new JValue (p2);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMapLighting_Ljava_lang_String_IZ, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMapLighting", "(Ljava/lang/String;IZ)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetSetMapLighting_Ljava_lang_String_IZHandler ()
+		{
+			if (cb_setMapLighting_Ljava_lang_String_IZ == null)
+				cb_setMapLighting_Ljava_lang_String_IZ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, int, bool>) n_SetMapLighting_Ljava_lang_String_IZ);
+			return cb_setMapLighting_Ljava_lang_String_IZ;
+		}
+
+		static void n_SetMapLighting_Ljava_lang_String_IZ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1, bool p2)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetMapLighting (p0, p1, p2);
+		}
+
+		[Register ("setMapPriority", "(Ljava/lang/String;I)V", "GetSetMapPriority_Ljava_lang_String_IHandler")]
+		public virtual unsafe void SetMapPriority (string p0, int p1)
+		{
+			if (id_setMapPriority_Ljava_lang_String_I == IntPtr.Zero)
+				id_setMapPriority_Ljava_lang_String_I = JNIEnv.GetMethodID (class_ref, "setMapPriority", "(Ljava/lang/String;I)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMapPriority_Ljava_lang_String_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMapPriority", "(Ljava/lang/String;I)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetSetMapPriority_Ljava_lang_String_IHandler ()
+		{
+			if (cb_setMapPriority_Ljava_lang_String_I == null)
+				cb_setMapPriority_Ljava_lang_String_I = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, int>) n_SetMapPriority_Ljava_lang_String_I);
+			return cb_setMapPriority_Ljava_lang_String_I;
+		}
+
+		static void n_SetMapPriority_Ljava_lang_String_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetMapPriority (p0, p1);
+		}
+
+		[Register ("setMapZOrder", "(Ljava/lang/String;I)V", "GetSetMapZOrder_Ljava_lang_String_IHandler")]
+		public virtual unsafe void SetMapZOrder (string p0, int p1)
+		{
+			if (id_setMapZOrder_Ljava_lang_String_I == IntPtr.Zero)
+				id_setMapZOrder_Ljava_lang_String_I = JNIEnv.GetMethodID (class_ref, "setMapZOrder", "(Ljava/lang/String;I)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMapZOrder_Ljava_lang_String_I, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMapZOrder", "(Ljava/lang/String;I)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+			}
+		}
+
+		static Delegate GetSetMapZOrder_Ljava_lang_String_IHandler ()
+		{
+			if (cb_setMapZOrder_Ljava_lang_String_I == null)
+				cb_setMapZOrder_Ljava_lang_String_I = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, int>) n_SetMapZOrder_Ljava_lang_String_I);
+			return cb_setMapZOrder_Ljava_lang_String_I;
+		}
+
+		static void n_SetMapZOrder_Ljava_lang_String_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetMapZOrder (p0, p1);
+		}
 }
 
 }

@@ -1,12 +1,9 @@
 using System;
-using System.Text;
 using Javax.Microedition.Khronos.Opengles;
 using Android.Opengl;
-using Java.Util;
 using Java.Lang;
 using Android.Content;
 using Android.Views;
-using Com.Google.Common.Collect;
 using Android.Graphics;
 using Android.Runtime;
 
@@ -15,6 +12,13 @@ namespace US.Sollanex.ME{
 	public partial class MapView : global::Android.Opengl.GLSurfaceView, global::Android.Views.GestureDetector.IOnGestureListener, global::Android.Views.ScaleGestureDetector.IOnScaleGestureListener
 	{
 #pragma warning disable 0169
+		static Delegate GetSetMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_Handler ()
+		{
+			if (cb_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_ == null)
+				cb_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr>) n_SetMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_);
+			return cb_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_;
+		}
+
 		/// <summary>
 		/// Java calls this when setMarkerMapColorBar is invoked on an instance whose managed type
 		/// may override it. It turns the raw JNI handles into managed objects and forwards to the
@@ -674,5 +678,114 @@ namespace US.Sollanex.ME{
 			return cb_setTerrainColorBar_Lus_sollanex_me_ColorBar_I;
 		}
 #pragma warning restore 0169
+
+		[Register ("setTerrainColorBar", "(Lus/sollanex/me/ColorBar;I)V", "GetSetTerrainColorBar_Lus_sollanex_me_ColorBar_IHandler")]
+		public virtual unsafe void SetTerrainColorBar (ColorBar p0, int p1)
+		{
+			if (id_setTerrainColorBar_Lus_sollanex_me_ColorBar_I == IntPtr.Zero)
+				id_setTerrainColorBar_Lus_sollanex_me_ColorBar_I = JNIEnv.GetMethodID (class_ref, "setTerrainColorBar", "(Lus/sollanex/me/ColorBar;I)V");
+			JValue* __args = stackalloc JValue [2];
+			__args [0] = new JValue (p0);
+			__args [1] = new JValue (p1);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setTerrainColorBar_Lus_sollanex_me_ColorBar_I, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTerrainColorBar", "(Lus/sollanex/me/ColorBar;I)V"), __args);
+		}
+
+		static void n_SetTerrainColorBar_Lus_sollanex_me_ColorBar_I (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, int p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			ColorBar p0 = GetObject<ColorBar> (native_p0, JniHandleOwnership.DoNotTransfer);
+			__this.SetTerrainColorBar (p0, p1);
+		}
+
+		[Register ("setTrackUpForwardDistance", "(D)V", "GetSetTrackUpForwardDistance_DHandler")]
+		public virtual unsafe void SetTrackUpForwardDistance (double p0)
+		{
+			if (id_setTrackUpForwardDistance_D == IntPtr.Zero)
+				id_setTrackUpForwardDistance_D = JNIEnv.GetMethodID (class_ref, "setTrackUpForwardDistance", "(D)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setTrackUpForwardDistance_D, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setTrackUpForwardDistance", "(D)V"), __args);
+		}
+
+		static Delegate GetSetTrackUpForwardDistance_DHandler ()
+		{
+			if (cb_setTrackUpForwardDistance_D == null)
+				cb_setTrackUpForwardDistance_D = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, double>) n_SetTrackUpForwardDistance_D);
+			return cb_setTrackUpForwardDistance_D;
+		}
+
+		static void n_SetTrackUpForwardDistance_D (IntPtr jnienv, IntPtr native__this, double p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.SetTrackUpForwardDistance (p0);
+		}
+
+		[Register ("setZoomEnabled", "(Z)V", "GetSetZoomEnabled_ZHandler")]
+		public virtual unsafe void SetZoomEnabled (bool p0)
+		{
+			if (id_setZoomEnabled_Z == IntPtr.Zero)
+				id_setZoomEnabled_Z = JNIEnv.GetMethodID (class_ref, "setZoomEnabled", "(Z)V");
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setZoomEnabled_Z, __args);
+			else
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setZoomEnabled", "(Z)V"), __args);
+		}
+
+		static Delegate GetSetZoomEnabled_ZHandler ()
+		{
+			if (cb_setZoomEnabled_Z == null)
+				cb_setZoomEnabled_Z = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, bool>) n_SetZoomEnabled_Z);
+			return cb_setZoomEnabled_Z;
+		}
+
+		static void n_SetZoomEnabled_Z (IntPtr jnienv, IntPtr native__this, bool p0)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			__this.SetZoomEnabled (p0);
+		}
+
+		[Register ("showDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V", "GetShowDynamicMarker_Ljava_lang_String_Ljava_lang_String_Handler")]
+		public virtual unsafe void ShowDynamicMarker (string p0, string p1)
+		{
+			if (id_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_ == IntPtr.Zero)
+				id_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_ = JNIEnv.GetMethodID (class_ref, "showDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V");
+			IntPtr native_p0 = JNIEnv.NewString (p0);
+			IntPtr native_p1 = JNIEnv.NewString (p1);
+			try {
+				JValue* __args = stackalloc JValue [2];
+				__args [0] = new JValue (native_p0);
+				__args [1] = new JValue (native_p1);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_, __args);
+				else
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "showDynamicMarker", "(Ljava/lang/String;Ljava/lang/String;)V"), __args);
+			} finally {
+				JNIEnv.DeleteLocalRef (native_p0);
+				JNIEnv.DeleteLocalRef (native_p1);
+			}
+		}
+
+		static Delegate GetShowDynamicMarker_Ljava_lang_String_Ljava_lang_String_Handler ()
+		{
+			if (cb_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_ == null)
+				cb_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_ = JNINativeWrapper.CreateDelegate ((Action<IntPtr, IntPtr, IntPtr, IntPtr>) n_ShowDynamicMarker_Ljava_lang_String_Ljava_lang_String_);
+			return cb_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+		}
+
+		static void n_ShowDynamicMarker_Ljava_lang_String_Ljava_lang_String_ (IntPtr jnienv, IntPtr native__this, IntPtr native_p0, IntPtr native_p1)
+		{
+			MapView __this = GetObject<MapView> (jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+			string p0 = JNIEnv.GetString (native_p0, JniHandleOwnership.DoNotTransfer);
+			string p1 = JNIEnv.GetString (native_p1, JniHandleOwnership.DoNotTransfer);
+			__this.ShowDynamicMarker (p0, p1);
+		}
 	}
 }

@@ -4,15 +4,226 @@ using Java.Lang;
 using Android.Runtime;
 using Android.Content;
 using Android.Util;
-using Android.Hardware;
 using Android.Opengl;
 using Android.Graphics;
 
 namespace US.Sollanex.ME
 {
+	[Register ("us/sollanex/me/MapView", DoNotGenerateAcw=true)]
 	public partial class MapView : GLSurfaceView, Android.Views.GestureDetector.IOnGestureListener, Android.Views.ScaleGestureDetector.IOnScaleGestureListener
 	{
 	    #region Java Native Interface
+
+	    /// <summary>
+	    /// Method IDs (id_) and the delegates Java calls back through (cb_), looked up and built on
+	    /// first use; zero or null means not yet.
+	    /// </summary>
+	    static IntPtr id_addArrowPulse_Lus_sollanex_me_ArrowPulse_;
+	    static IntPtr id_addCachedImage_Ljava_lang_String_Landroid_graphics_Bitmap_Z;
+	    static IntPtr id_addCachedPngImage_Ljava_lang_String_arrayBZ;
+	    static IntPtr id_addDynamicLineToVectorMap_Ljava_lang_String_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_LineStyle_;
+	    static IntPtr id_addDynamicMarkerToMap_Ljava_lang_String_Lus_sollanex_me_markers_DynamicMarker_;
+	    static IntPtr id_addHaloPulse_Lus_sollanex_me_HaloPulse_;
+	    static IntPtr id_addLineToVectorMap_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_LineStyle_;
+	    static IntPtr id_addMBTilesMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_ImageDataType_ZILus_sollanex_me_MapLoadingStrategy_;
+	    static IntPtr id_addMapUsingMapInfo_Lus_sollanex_me_MapInfo_;
+	    static IntPtr id_addPackagedMap_Ljava_lang_String_Ljava_lang_String_;
+	    static IntPtr id_addPolygonToVectorMap_Ljava_lang_String_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_PolygonStyle_;
+	    static IntPtr id_addPolygonToVectorMap_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_PolygonStyle_;
+	    static IntPtr id_addReadyListener_Lus_sollanex_me_ReadyListener_;
+	    static IntPtr id_addStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZ;
+	    static IntPtr id_clearDynamicGeometryFromMap_Ljava_lang_String_;
+	    static IntPtr id_ctor_Landroid_content_Context_Landroid_util_AttributeSet_;
+	    static IntPtr id_getAltitude;
+	    static IntPtr id_getCenterCoordinate;
+	    static IntPtr id_getDeviceScale;
+	    static IntPtr id_getLocation3D;
+	    static IntPtr id_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_;
+	    static IntPtr id_getVersionHash;
+	    static IntPtr id_getVersionTag;
+	    static IntPtr id_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+	    static IntPtr id_onDown_Landroid_view_MotionEvent_;
+	    static IntPtr id_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+	    static IntPtr id_onLongPress_Landroid_view_MotionEvent_;
+	    static IntPtr id_onScaleBegin_Landroid_view_ScaleGestureDetector_;
+	    static IntPtr id_onScaleEnd_Landroid_view_ScaleGestureDetector_;
+	    static IntPtr id_onScale_Landroid_view_ScaleGestureDetector_;
+	    static IntPtr id_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+	    static IntPtr id_onShowPress_Landroid_view_MotionEvent_;
+	    static IntPtr id_onSingleTapUp_Landroid_view_MotionEvent_;
+	    static IntPtr id_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_;
+	    static IntPtr id_removeHaloPulse_Ljava_lang_String_;
+	    static IntPtr id_removeMap_Ljava_lang_String_Z;
+	    static IntPtr id_setArrowPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static IntPtr id_setArrowPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static IntPtr id_setCameraAltitude_DD;
+	    static IntPtr id_setCameraOrientation_DDDD;
+	    static IntPtr id_setDisplayListMode_I;
+	    static IntPtr id_setDynamicColorBarOffset_D;
+	    static IntPtr id_setDynamicMarkerAnchorPoint_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_PointF_;
+	    static IntPtr id_setDynamicMarkerImage_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_Bitmap_;
+	    static IntPtr id_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static IntPtr id_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static IntPtr id_setDynamicMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_;
+	    static IntPtr id_setDynamicMarkerOffset_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_PointF_;
+	    static IntPtr id_setDynamicMarkerRotation_Ljava_lang_String_Ljava_lang_String_DD;
+	    static IntPtr id_setDynamicTerrainColorBar_Lus_sollanex_me_ColorBar_;
+	    static IntPtr id_setExposureAtmosphereRayleigh_FFF;
+	    static IntPtr id_setHaloPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static IntPtr id_setHaloPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static IntPtr id_setLicenseKey_Ljava_lang_String_;
+	    static IntPtr id_setLightWavelengths_FFF;
+	    static IntPtr id_setLightingType_Lus_sollanex_me_LightingType_;
+	    static IntPtr id_setLineStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_LineStyle_;
+	    static IntPtr id_setLocation3D_Lus_sollanex_me_Location3D_;
+	    static IntPtr id_setLocation3D_Lus_sollanex_me_Location3D_D;
+	    static IntPtr id_setLocation_Lus_sollanex_me_Location_;
+	    static IntPtr id_setLocation_Lus_sollanex_me_Location_D;
+	    static IntPtr id_setMapAlpha_Ljava_lang_String_F;
+	    static IntPtr id_setMapIsVisible_Ljava_lang_String_Z;
+	    static IntPtr id_setMapLighting_Ljava_lang_String_IZ;
+	    static IntPtr id_setMapPriority_Ljava_lang_String_I;
+	    static IntPtr id_setMapZOrder_Ljava_lang_String_I;
+	    static IntPtr id_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_;
+	    static IntPtr id_setMaxVirtualMapParentSearchDepth_I;
+	    static IntPtr id_setMaximumZoom_D;
+	    static IntPtr id_setMinimumZoom_D;
+	    static IntPtr id_setMultithreaded_Z;
+	    static IntPtr id_setPanAcceleration_F;
+	    static IntPtr id_setPanEnabled_Z;
+	    static IntPtr id_setPanVelocityScale_F;
+	    static IntPtr id_setPolygonStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_PolygonStyle_;
+	    static IntPtr id_setRenderingThread_Ljava_lang_Thread_;
+	    static IntPtr id_setStarsEnabledNative_Z;
+	    static IntPtr id_setStarsEnabled_Z;
+	    static IntPtr id_setSunImageEnabledNative_Z;
+	    static IntPtr id_setSunImageEnabled_Z;
+	    static IntPtr id_setSunLocationNative_DDI;
+	    static IntPtr id_setSunLocation_Lus_sollanex_me_Location_Lus_sollanex_me_LocationType_;
+	    static IntPtr id_setTerrainColorBar_Lus_sollanex_me_ColorBar_I;
+	    static IntPtr id_setTrackUpForwardDistance_D;
+	    static IntPtr id_setZoomEnabled_Z;
+	    static IntPtr id_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+	    static Delegate cb_addArrowPulse_Lus_sollanex_me_ArrowPulse_;
+	    static Delegate cb_addCachedImage_Ljava_lang_String_Landroid_graphics_Bitmap_Z;
+	    static Delegate cb_addCachedPngImage_Ljava_lang_String_arrayBZ;
+	    static Delegate cb_addDynamicLineToVectorMap_Ljava_lang_String_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_LineStyle_;
+	    static Delegate cb_addDynamicMarkerToMap_Ljava_lang_String_Lus_sollanex_me_markers_DynamicMarker_;
+	    static Delegate cb_addHaloPulse_Lus_sollanex_me_HaloPulse_;
+	    static Delegate cb_addLineToVectorMap_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_LineStyle_;
+	    static Delegate cb_addMBTilesMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_ImageDataType_ZILus_sollanex_me_MapLoadingStrategy_;
+	    static Delegate cb_addMapUsingMapInfo_Lus_sollanex_me_MapInfo_;
+	    static Delegate cb_addPackagedMap_Ljava_lang_String_Ljava_lang_String_;
+	    static Delegate cb_addPolygonToVectorMap_Ljava_lang_String_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_PolygonStyle_;
+	    static Delegate cb_addPolygonToVectorMap_Ljava_lang_String_arrayLus_sollanex_me_Location_Lus_sollanex_me_styles_PolygonStyle_;
+	    static Delegate cb_addReadyListener_Lus_sollanex_me_ReadyListener_;
+	    static Delegate cb_addStreamingRasterMap_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_IIIZZ;
+	    static Delegate cb_clearDynamicGeometryFromMap_Ljava_lang_String_;
+	    static Delegate cb_getAltitude;
+	    static Delegate cb_getCenterCoordinate;
+	    static Delegate cb_getDeviceScale;
+	    static Delegate cb_getLocation3D;
+	    static Delegate cb_getLocationForPoint_Landroid_graphics_PointF_Lus_sollanex_me_LocationReceiver_;
+	    static Delegate cb_getVersionHash;
+	    static Delegate cb_getVersionTag;
+	    static Delegate cb_hideDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+	    static Delegate cb_onDown_Landroid_view_MotionEvent_;
+	    static Delegate cb_onFling_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+	    static Delegate cb_onLongPress_Landroid_view_MotionEvent_;
+	    static Delegate cb_onScaleBegin_Landroid_view_ScaleGestureDetector_;
+	    static Delegate cb_onScaleEnd_Landroid_view_ScaleGestureDetector_;
+	    static Delegate cb_onScale_Landroid_view_ScaleGestureDetector_;
+	    static Delegate cb_onScroll_Landroid_view_MotionEvent_Landroid_view_MotionEvent_FF;
+	    static Delegate cb_onShowPress_Landroid_view_MotionEvent_;
+	    static Delegate cb_onSingleTapUp_Landroid_view_MotionEvent_;
+	    static Delegate cb_removeDynamicMarkerFromMap_Ljava_lang_String_Ljava_lang_String_;
+	    static Delegate cb_removeHaloPulse_Ljava_lang_String_;
+	    static Delegate cb_removeMap_Ljava_lang_String_Z;
+	    static Delegate cb_setArrowPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static Delegate cb_setArrowPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static Delegate cb_setCameraAltitude_DD;
+	    static Delegate cb_setCameraOrientation_DDDD;
+	    static Delegate cb_setDisplayListMode_I;
+	    static Delegate cb_setDynamicColorBarOffset_D;
+	    static Delegate cb_setDynamicMarkerAnchorPoint_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_PointF_;
+	    static Delegate cb_setDynamicMarkerImage_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_Bitmap_;
+	    static Delegate cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static Delegate cb_setDynamicMarkerLocation_Ljava_lang_String_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static Delegate cb_setDynamicMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_;
+	    static Delegate cb_setDynamicMarkerOffset_Ljava_lang_String_Ljava_lang_String_Landroid_graphics_PointF_;
+	    static Delegate cb_setDynamicMarkerRotation_Ljava_lang_String_Ljava_lang_String_DD;
+	    static Delegate cb_setDynamicTerrainColorBar_Lus_sollanex_me_ColorBar_;
+	    static Delegate cb_setExposureAtmosphereRayleigh_FFF;
+	    static Delegate cb_setHaloPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_;
+	    static Delegate cb_setHaloPulseLocation_Ljava_lang_String_Lus_sollanex_me_Location_D;
+	    static Delegate cb_setLicenseKey_Ljava_lang_String_;
+	    static Delegate cb_setLightWavelengths_FFF;
+	    static Delegate cb_setLightingType_Lus_sollanex_me_LightingType_;
+	    static Delegate cb_setLineStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_LineStyle_;
+	    static Delegate cb_setLocation3D_Lus_sollanex_me_Location3D_;
+	    static Delegate cb_setLocation3D_Lus_sollanex_me_Location3D_D;
+	    static Delegate cb_setLocation_Lus_sollanex_me_Location_;
+	    static Delegate cb_setLocation_Lus_sollanex_me_Location_D;
+	    static Delegate cb_setMapAlpha_Ljava_lang_String_F;
+	    static Delegate cb_setMapIsVisible_Ljava_lang_String_Z;
+	    static Delegate cb_setMapLighting_Ljava_lang_String_IZ;
+	    static Delegate cb_setMapPriority_Ljava_lang_String_I;
+	    static Delegate cb_setMapZOrder_Ljava_lang_String_I;
+	    static Delegate cb_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_;
+	    static Delegate cb_setMaxVirtualMapParentSearchDepth_I;
+	    static Delegate cb_setMaximumZoom_D;
+	    static Delegate cb_setMinimumZoom_D;
+	    static Delegate cb_setMultithreaded_Z;
+	    static Delegate cb_setPanAcceleration_F;
+	    static Delegate cb_setPanEnabled_Z;
+	    static Delegate cb_setPanVelocityScale_F;
+	    static Delegate cb_setPolygonStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_PolygonStyle_;
+	    static Delegate cb_setRenderingThread_Ljava_lang_Thread_;
+	    static Delegate cb_setStarsEnabledNative_Z;
+	    static Delegate cb_setStarsEnabled_Z;
+	    static Delegate cb_setSunImageEnabledNative_Z;
+	    static Delegate cb_setSunImageEnabled_Z;
+	    static Delegate cb_setSunLocationNative_DDI;
+	    static Delegate cb_setSunLocation_Lus_sollanex_me_Location_Lus_sollanex_me_LocationType_;
+	    static Delegate cb_setTerrainColorBar_Lus_sollanex_me_ColorBar_I;
+	    static Delegate cb_setTrackUpForwardDistance_D;
+	    static Delegate cb_setZoomEnabled_Z;
+	    static Delegate cb_showDynamicMarker_Ljava_lang_String_Ljava_lang_String_;
+	    static IntPtr cachesize_jfieldId;
+	    internal static IntPtr java_class_handle;
+
+	    internal static IntPtr class_ref {
+	        get { return JNIEnv.FindClass ("us/sollanex/me/MapView", ref java_class_handle); }
+	    }
+
+	    protected override IntPtr ThresholdClass {
+	        get { return class_ref; }
+	    }
+
+	    protected override global::System.Type ThresholdType {
+	        get { return typeof (MapView); }
+	    }
+
+	    /// <summary>
+	    /// Size of the engine's tile cache, shared by every map view.
+	    /// </summary>
+	    [Register ("cachesize")]
+	    public static int Cachesize {
+	        get {
+	            if (cachesize_jfieldId == IntPtr.Zero)
+	                cachesize_jfieldId = JNIEnv.GetStaticFieldID (class_ref, "cachesize", "I");
+	            return JNIEnv.GetStaticIntField (class_ref, cachesize_jfieldId);
+	        }
+	        set {
+	            if (cachesize_jfieldId == IntPtr.Zero)
+	                cachesize_jfieldId = JNIEnv.GetStaticFieldID (class_ref, "cachesize", "I");
+	            JNIEnv.SetStaticField (class_ref, cachesize_jfieldId, value);
+	        }
+	    }
+
+	    protected MapView (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+	    {
+	    }
 
 	    /// <summary>
 	    /// Constructor bound to the Java (Context, AttributeSet) constructor, the form used when

@@ -64,23 +64,15 @@ namespace Android.Preferences
 
 		public void SaveHierarchyState (Bundle container)
 		{
-			var state = JavaSubclass ("onSaveInstanceState", "()Landroid/os/Parcelable;", out var saved) ? (IParcelable) JavaSide.Adapt (saved, typeof (IParcelable)) : OnSaveInstanceState ();
+			var state = JavaSide.Subclass (this, "onSaveInstanceState", "()Landroid/os/Parcelable;", out var saved) ? (IParcelable) JavaSide.Adapt (saved, typeof (IParcelable)) : OnSaveInstanceState ();
 			if (state != AbsSavedState.EmptyState)
 				container.PutParcelable (Key, state);
 		}
 
 		public void RestoreHierarchyState (Bundle container)
 		{
-			if (container.ContainsKey (Key) && !JavaSubclass ("onRestoreInstanceState", "(Landroid/os/Parcelable;)V", out _, container.GetParcelable (Key)))
+			if (container.ContainsKey (Key) && !JavaSide.Subclass (this, "onRestoreInstanceState", "(Landroid/os/Parcelable;)V", out _, container.GetParcelable (Key)))
 				OnRestoreInstanceState ((IParcelable) container.GetParcelable (Key));
-		}
-
-		/// <summary>Calls the Java subclass's own method where it has one.</summary>
-		bool JavaSubclass (string name, string signature, out object result, params object[] args)
-		{
-			var obj = JavaSide.Object (Handle);
-			result = obj.GetType ().GetMethod (name) == null ? null : obj.Call (name, signature, args);
-			return obj.GetType ().GetMethod (name) != null;
 		}
 
 		protected internal virtual IParcelable OnSaveInstanceState () => AbsSavedState.EmptyState;

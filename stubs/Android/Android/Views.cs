@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
+using Android.Runtime;
 
 namespace Android.Views
 {
@@ -21,17 +22,90 @@ namespace Android.Views
 			Context = context;
 		}
 
-		public Context Context { get; }
+		protected View (IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
+		public Context Context { get; internal set; }
 		public int Id { get; set; }
 		public string IdName { get; set; }
 		public ViewStates Visibility { get; set; }
+		public int Width { get; set; }
+		public int Height { get; set; }
 		public bool Enabled { get; set; } = true;
 		public ViewGroup Parent { get; internal set; }
 
 		/// <summary>This view and those below it, in order.</summary>
 		public virtual IEnumerable<View> Tree () => new [] { this };
 
+		public virtual bool OnTouchEvent (MotionEvent e)
+		{
+			return JavaSide.Subclass (this, "onTouchEvent", "(Landroid/view/MotionEvent;)Z", out var handled, e) && (bool) handled;
+		}
+
 		public View FindViewByIdName (string name) => Tree ().FirstOrDefault (v => v.IdName == name);
+	}
+
+	public enum MotionEventActions
+	{
+		Down = 0,
+		Up = 1,
+		Move = 2,
+		Cancel = 3,
+		PointerDown = 5,
+		PointerUp = 6,
+	}
+
+	/// <summary>A touch: the action and the points of the fingers down.</summary>
+	public sealed class MotionEvent : Java.Lang.Object
+	{
+		readonly Android.Graphics.PointF[] points;
+
+		public MotionEvent (MotionEventActions action, params Android.Graphics.PointF[] points)
+		{
+			ActionMasked = action;
+			this.points = points;
+		}
+
+		public MotionEventActions ActionMasked { get; }
+		public int ActionIndex => points.Length - 1;
+		public int PointerCount => points.Length;
+		public int GetPointerId (int pointerIndex) => pointerIndex;
+		public int FindPointerIndex (int pointerId) => pointerId >= 0 && pointerId < points.Length ? pointerId : -1;
+		public float GetX () => points [0].X;
+		public float GetY () => points [0].Y;
+		public float GetX (int pointerIndex) => points [pointerIndex].X;
+		public float GetY (int pointerIndex) => points [pointerIndex].Y;
+	}
+
+	public class GestureDetector : Java.Lang.Object
+	{
+		public interface IOnGestureListener : IJavaObject
+		{
+			bool OnDown (MotionEvent e);
+			bool OnFling (MotionEvent e1, MotionEvent e2, float velocityX, float velocityY);
+			void OnLongPress (MotionEvent e);
+			bool OnScroll (MotionEvent e1, MotionEvent e2, float distanceX, float distanceY);
+			void OnShowPress (MotionEvent e);
+			bool OnSingleTapUp (MotionEvent e);
+		}
+	}
+
+	public class ScaleGestureDetector : Java.Lang.Object
+	{
+		public ScaleGestureDetector (float scaleFactor)
+		{
+			ScaleFactor = scaleFactor;
+		}
+
+		public float ScaleFactor { get; }
+
+		public interface IOnScaleGestureListener : IJavaObject
+		{
+			bool OnScale (ScaleGestureDetector detector);
+			bool OnScaleBegin (ScaleGestureDetector detector);
+			void OnScaleEnd (ScaleGestureDetector detector);
+		}
 	}
 
 	public class ViewGroup : View

@@ -87,6 +87,10 @@ namespace Java.Lang
 		public override string ToString () => Name ();
 	}
 
+	public class Thread : Object
+	{
+	}
+
 	public class Throwable : System.Exception
 	{
 		public Throwable (string message) : base (message)

@@ -157,6 +157,16 @@ namespace Android.Runtime
 				obj.Peer = peer;
 		}
 
+		/// <summary>Calls the Java subclass's own method, where the Java object behind a managed
+		/// framework object (a view, a preference) has one.</summary>
+		internal static bool Subclass (Java.Lang.Object peer, string name, string signature, out object result, params object[] args)
+		{
+			var obj = Object (peer.Handle);
+			var has = obj.GetType ().GetMethod (name) != null;
+			result = has ? Invoke (obj, name, signature, args, true) : null;
+			return has;
+		}
+
 		internal static void Construct (IntPtr instance, string signature, JValue* args)
 		{
 			Invoke (Object (instance), "<init>", signature, Args (signature, args), true);
@@ -188,14 +198,20 @@ namespace Android.Runtime
 			var method = FindMethod (obj.GetType (), name == "<init>" ? "init" : name, args, BindingFlags.Instance);
 			if (method != null)
 				return Run (method, obj, args);
-			if (name == "<init>")
+			if (name == "<init>") {
+				// A copy constructor copies the fields; any other one leaves them unset.
+				if (args.Length == 1 && args [0] is JavaObject other && other.ClassName == obj.ClassName)
+					lock (other.Fields)
+						foreach (var field in other.Fields)
+							obj.Set (field.Key, field.Value);
 				return null;
+			}
 			if (args.Length == 0 && name.Length > 3 && name.StartsWith ("get"))
 				return obj.Get<object> (Field (name.Substring (3)));
 			if (args.Length == 0 && name.Length > 2 && name.StartsWith ("is"))
 				return obj.Get<object> (Field (name.Substring (2)), false);
-			if (args.Length == 1 && name.Length > 3 && name.StartsWith ("set")) {
-				obj.Set (Field (name.Substring (3)), args [0]);
+			if (args.Length > 0 && name.Length > 3 && name.StartsWith ("set")) {
+				obj.Set (Field (name.Substring (3)), args.Length == 1 ? args [0] : args);
 				return null;
 			}
 			throw new MissingMethodException (obj.ClassName, name + signature);
@@ -377,13 +393,20 @@ namespace Android.Runtime
 			if (member is PropertyInfo p)
 				return p.GetValue (null);
 			lock (owner.Statics) {
-				if (!owner.Statics.TryGetValue (name, out var value)) {
+				if (!owner.Statics.TryGetValue (name, out var value) && Member (field).Signature == "L" + owner.Name + ";") {
 					var constant = New (owner.Name);
 					constant.Set ("name", name);
 					owner.Statics [name] = value = constant;
 				}
 				return value;
 			}
+		}
+
+		internal static void SetStatic (IntPtr kls, IntPtr field, object value)
+		{
+			var owner = Class (kls);
+			lock (owner.Statics)
+				owner.Statics [Member (field).Name] = value;
 		}
 
 		internal static void CopyArray (Array src, IntPtr dest) => Array.Copy (src, (Array) Resolve (dest), src.Length);

@@ -71,7 +71,7 @@ namespace Android.Runtime
 		{
 		}
 
-		public static Type LookupTypeMapping (string[] mappings, string javaType)
+		public static string LookupTypeMapping (string[] mappings, string javaType)
 		{
 			return null;
 		}
@@ -175,6 +175,9 @@ namespace Android.Runtime
 		public static void SetField (IntPtr jobject, IntPtr jfieldID, bool val) => JavaSide.SetField (jobject, jfieldID, val);
 		public static void SetField (IntPtr jobject, IntPtr jfieldID, IntPtr val) => JavaSide.SetField (jobject, jfieldID, JavaSide.Resolve (val));
 		public static IntPtr GetStaticObjectField (IntPtr jclass, IntPtr jfieldID) => JavaSide.ToHandle (JavaSide.GetStatic (jclass, jfieldID));
+		public static double GetStaticDoubleField (IntPtr jclass, IntPtr jfieldID) => Convert.ToDouble (JavaSide.GetStatic (jclass, jfieldID) ?? 0d);
+		public static int GetStaticIntField (IntPtr jclass, IntPtr jfieldID) => Convert.ToInt32 (JavaSide.GetStatic (jclass, jfieldID) ?? 0);
+		public static void SetStaticField (IntPtr jclass, IntPtr jfieldID, int val) => JavaSide.SetStatic (jclass, jfieldID, val);
 
 		// Strings and arrays are handed over as local references that the caller frees.
 		public static IntPtr NewString (string text) => text == null ? IntPtr.Zero : JavaSide.Add (text);
