@@ -1,25 +1,23 @@
 using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using Xunit;
 
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 namespace evvilin.Tests
 {
-	/// <summary>Points the app's data folder (Environment.SpecialFolder.Personal) at a new empty folder.</summary>
-	public class AppData : IDisposable
+	/// <summary>The app's data folder (Environment.SpecialFolder.Personal): one new empty folder
+	/// for the test run, set before any code reads it.</summary>
+	public static class AppData
 	{
-		public readonly string Folder = Path.Combine (Path.GetTempPath (), "evvilin-test-" + Guid.NewGuid ().ToString ("N"));
+		public static readonly string Folder = Path.Combine (Path.GetTempPath (), "evvilin-test-" + Guid.NewGuid ().ToString ("N"));
 
-		public AppData ()
+		[ModuleInitializer]
+		internal static void Init ()
 		{
 			Directory.CreateDirectory (Folder);
 			Environment.SetEnvironmentVariable ("XDG_DOCUMENTS_DIR", Folder);
-		}
-
-		public void Dispose ()
-		{
-			Directory.Delete (Folder, true);
 		}
 	}
 }

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace evvilin.Tests
 {
-	public class ColorPickerPreferenceTests : AppData
+	public class ColorPickerPreferenceTests
 	{
 		static ColorPickerPreference Create (string key, bool alphaSlider)
 		{

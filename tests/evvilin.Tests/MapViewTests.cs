@@ -9,7 +9,7 @@ using Xunit;
 
 namespace evvilin.Tests
 {
-	public class MapViewTests : AppData
+	public class MapViewTests
 	{
 		/// <summary>A map view that turns a tap into a location, as the map screen's view does.</summary>
 		class TappableMap : MapView, ILocationReceiver

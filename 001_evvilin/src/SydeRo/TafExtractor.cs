@@ -1,6 +1,5 @@
 using System;
 
-using Android.Content.Res;
 using Android.Graphics;
 using SydeRo;
 using Android.App;

@@ -23,20 +23,10 @@ using Android.Graphics;
 using Android.Preferences;
 using Android.Widget;
 using Plugin.Connectivity;
-using PhotoView;
-using Square.Picasso;
-using Android.Support.V4.App;
-using Android.Content.PM;
 using System.Net.Http;
 using System.Security.Cryptography;
-using Android.Support.V4.Content;
-using Android.Webkit;
-using Dropbox.CoreApi.Android;
-using Dropbox.CoreApi.Android.Exceptions;
-using Dropbox.CoreApi.Android.Session;
 using Newtonsoft.Json.Linq;
 using Firebase.Crash;
-using Android.Hardware;
 using Android.Util;
 using Java.Util.Concurrent.Atomic;
 
@@ -848,10 +838,10 @@ namespace SydeRo
 				Btose = US.Sollanex.ME.Math.ToRadians(theEndPoint.BearingTo(theStartPoint));
 				Distxt = (System.Math.Asin(System.Math.Sin(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) * System.Math.Sin(Btosc - Btose)) * US.Sollanex.ME.Math.EarthRadiusInMeters);
 				if (System.Math.Acos(System.Math.Cos(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) / System.Math.Cos(Distxt / US.Sollanex.ME.Math.EarthRadiusInMeters)) * US.Sollanex.ME.Math.EarthRadiusInMeters > theEndPoint.DistanceTo(theStartPoint)) {
-					return System.Math.Abs(Distxt);
+					return System.Math.Abs(theStartPoint.DistanceTo(thePoint));
 				}
 				else {
-					return System.Math.Abs(theStartPoint.DistanceTo(thePoint));
+					return System.Math.Abs(Distxt);
 				}
 			}
 		}

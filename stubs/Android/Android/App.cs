@@ -15,6 +15,29 @@ namespace Android.App
 		public static Context Context => context ??= new Application ();
 	}
 
+	public class Activity : Context
+	{
+		static readonly List<Activity> stack = new List<Activity> ();
+
+		/// <summary>The activities started, the top one last.</summary>
+		public static IReadOnlyList<Activity> Stack {
+			get {
+				lock (stack)
+					return stack.ToArray ();
+			}
+		}
+
+		public Intent Intent { get; set; }
+
+		internal static void Start (Context from, Intent intent, int requestCode)
+		{
+			var activity = (Activity) Activator.CreateInstance (intent.Component);
+			activity.Intent = intent;
+			lock (stack)
+				stack.Add (activity);
+		}
+	}
+
 	public class Dialog : Java.Lang.Object
 	{
 		static readonly List<Dialog> showing = new List<Dialog> ();

@@ -22,13 +22,80 @@ namespace Android.Content
 
 	public abstract class Context : Java.Lang.Object
 	{
+		public const string LayoutInflaterService = "layout_inflater";
+
+		protected Context ()
+		{
+		}
+
+		protected Context (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
+		{
+		}
+
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode) => SharedPreferences.Open (name);
+
+		public virtual Java.Lang.Object GetSystemService (string name) => name == LayoutInflaterService ? Android.Views.LayoutInflater.From (this) : null;
+
+		public ContentResolver ContentResolver { get; } = new ContentResolver ();
+
+		public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources ();
+
+		public virtual void StartActivity (Intent intent) => Android.App.Activity.Start (this, intent, -1);
+	}
+
+	public class ContentResolver : Java.Lang.Object
+	{
+	}
+
+	[Flags]
+	public enum ActivityFlags
+	{
+		NewTask = 0x10000000,
+	}
+
+	public class Intent : Java.Lang.Object
+	{
+		public const string ActionView = "android.intent.action.VIEW";
+
+		public Intent ()
+		{
+		}
+
+		public Intent (Context packageContext, Type type)
+		{
+			Component = type;
+		}
+
+		public Type Component { get; private set; }
+		public string Action { get; private set; }
+		public Android.Net.Uri Data { get; private set; }
+		public ActivityFlags Flags { get; private set; }
+
+		public Intent SetAction (string action)
+		{
+			Action = action;
+			return this;
+		}
+
+		public Intent SetData (Android.Net.Uri data)
+		{
+			Data = data;
+			return this;
+		}
+
+		public Intent SetFlags (ActivityFlags flags)
+		{
+			Flags = flags;
+			return this;
+		}
 	}
 
 	public interface ISharedPreferences : IJavaObject
 	{
 		bool Contains (string key);
 		int GetInt (string key, int defValue);
+		string GetString (string key, string defValue);
+		bool GetBoolean (string key, bool defValue);
 		ISharedPreferencesEditor Edit ();
 		void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener);
 		void UnregisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener);
@@ -37,6 +104,8 @@ namespace Android.Content
 	public interface ISharedPreferencesEditor : IJavaObject
 	{
 		ISharedPreferencesEditor PutInt (string key, int value);
+		ISharedPreferencesEditor PutString (string key, string value);
+		ISharedPreferencesEditor PutBoolean (string key, bool value);
 		bool Commit ();
 	}
 
@@ -80,6 +149,18 @@ namespace Android.Content
 				return values.TryGetValue (key, out var v) ? v.GetInt32 () : defValue;
 		}
 
+		public string GetString (string key, string defValue)
+		{
+			lock (values)
+				return values.TryGetValue (key, out var v) && v.ValueKind == JsonValueKind.String ? v.GetString () : defValue;
+		}
+
+		public bool GetBoolean (string key, bool defValue)
+		{
+			lock (values)
+				return values.TryGetValue (key, out var v) && (v.ValueKind == JsonValueKind.True || v.ValueKind == JsonValueKind.False) ? v.GetBoolean () : defValue;
+		}
+
 		public ISharedPreferencesEditor Edit () => new Editor (this);
 
 		public void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add (listener);
@@ -96,7 +177,11 @@ namespace Android.Content
 				this.prefs = prefs;
 			}
 
-			public ISharedPreferencesEditor PutInt (string key, int value)
+			public ISharedPreferencesEditor PutInt (string key, int value) => Put (key, value);
+			public ISharedPreferencesEditor PutString (string key, string value) => Put (key, value);
+			public ISharedPreferencesEditor PutBoolean (string key, bool value) => Put (key, value);
+
+			ISharedPreferencesEditor Put (string key, object value)
 			{
 				changes [key] = value;
 				return this;

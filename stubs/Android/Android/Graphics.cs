@@ -1,5 +1,7 @@
-// Stand-in for Android.Graphics: points, bitmaps and colours as plain values.
+// Stand-in for Android.Graphics: points, colours and bitmaps as plain values. Nothing is drawn: a
+// canvas keeps the text drawn on its bitmap, so that a label can be read back.
 using System;
+using System.Collections.Generic;
 using Android.Runtime;
 
 namespace Android.Graphics
@@ -20,10 +22,109 @@ namespace Android.Graphics
 		}
 	}
 
+	public class RectF : Java.Lang.Object
+	{
+		public float Left, Top, Right, Bottom;
+
+		public RectF (float left, float top, float right, float bottom)
+		{
+			(Left, Top, Right, Bottom) = (left, top, right, bottom);
+		}
+	}
+
+	public struct Color
+	{
+		readonly int argb;
+
+		public Color (int argb)
+		{
+			this.argb = argb;
+		}
+
+		public Color (int r, int g, int b) : this (unchecked ((int) 0xFF000000) | r << 16 | g << 8 | b)
+		{
+		}
+
+		public byte A => (byte) (argb >> 24);
+		public byte R => (byte) (argb >> 16);
+		public byte G => (byte) (argb >> 8);
+		public byte B => (byte) argb;
+
+		public int ToArgb () => argb;
+
+		public static implicit operator int (Color color) => color.argb;
+
+		public static Color Black => new Color (0, 0, 0);
+		public static Color White => new Color (255, 255, 255);
+		public static Color Blue => new Color (0, 0, 255);
+		public static Color Cyan => new Color (0, 255, 255);
+		public static Color Magenta => new Color (255, 0, 255);
+		public static Color DarkGreen => new Color (0, 100, 0);
+	}
+
 	public sealed class Bitmap : Java.Lang.Object
 	{
 		public Bitmap (IntPtr javaReference, JniHandleOwnership transfer) : base (javaReference, transfer)
 		{
 		}
+
+		Bitmap (int width, int height)
+		{
+			Width = width;
+			Height = height;
+		}
+
+		public int Width { get; }
+		public int Height { get; }
+
+		/// <summary>The text drawn on this bitmap, in order.</summary>
+		public List<string> Texts { get; } = new List<string> ();
+
+		public static Bitmap CreateBitmap (int width, int height, Config config) => new Bitmap (width, height);
+
+		public sealed class Config : Java.Lang.Object
+		{
+			public static Config Argb8888 { get; } = new Config ();
+		}
+	}
+
+	public class Canvas : Java.Lang.Object
+	{
+		readonly Bitmap bitmap;
+
+		public Canvas (Bitmap bitmap)
+		{
+			this.bitmap = bitmap;
+		}
+
+		public void DrawPath (Path path, Paint paint) { }
+		public void DrawRoundRect (RectF rect, float rx, float ry, Paint paint) { }
+		public void DrawText (string text, float x, float y, Paint paint) => bitmap.Texts.Add (text);
+		public int Save () => 1;
+		public void Rotate (float degrees) { }
+	}
+
+	public class Paint : Java.Lang.Object
+	{
+		public bool AntiAlias { get; set; }
+		public Color Color { get; set; }
+		public float TextSize { get; set; }
+		public float StrokeWidth { get; set; }
+		public Style CurrentStyle { get; private set; }
+
+		public void SetStyle (Style style) => CurrentStyle = style;
+
+		public enum Style
+		{
+			Fill,
+			Stroke,
+			FillAndStroke,
+		}
+	}
+
+	public class Path : Java.Lang.Object
+	{
+		public void MoveTo (float x, float y) { }
+		public void LineTo (float x, float y) { }
 	}
 }

@@ -17,6 +17,10 @@ namespace Android.Views
 
 	public class View : Java.Lang.Object
 	{
+		static int lastGeneratedId;
+
+		public static int GenerateViewId () => System.Threading.Interlocked.Increment (ref lastGeneratedId);
+
 		public View (Context context)
 		{
 			Context = context;
@@ -37,6 +41,17 @@ namespace Android.Views
 
 		/// <summary>This view and those below it, in order.</summary>
 		public virtual IEnumerable<View> Tree () => new [] { this };
+
+		/// <summary>Takes the attributes a layout gives the view.</summary>
+		internal virtual void Apply (Android.Util.IAttributeSet attrs)
+		{
+			var visibility = attrs.GetAttributeValue (null, "visibility");
+			if (visibility != null)
+				Visibility = visibility == "gone" ? ViewStates.Gone : visibility == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
+			Enabled = attrs.GetAttributeBooleanValue (null, "enabled", true);
+		}
+
+		public T FindViewById<T> (int id) where T : View => (T) Tree ().FirstOrDefault (v => v.Id == id);
 
 		public virtual bool OnTouchEvent (MotionEvent e)
 		{
@@ -153,6 +168,20 @@ namespace Android.Widget
 {
 	using Android.Views;
 
+	public abstract class BaseExpandableListAdapter : Java.Lang.Object
+	{
+		public abstract int GroupCount { get; }
+		public abstract bool HasStableIds { get; }
+		public abstract Java.Lang.Object GetChild (int groupPosition, int childPosition);
+		public abstract long GetChildId (int groupPosition, int childPosition);
+		public abstract int GetChildrenCount (int groupPosition);
+		public abstract View GetChildView (int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
+		public abstract Java.Lang.Object GetGroup (int groupPosition);
+		public abstract long GetGroupId (int groupPosition);
+		public abstract View GetGroupView (int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
+		public abstract bool IsChildSelectable (int groupPosition, int childPosition);
+	}
+
 	public class LinearLayout : ViewGroup
 	{
 		public LinearLayout (Context context) : base (context)
@@ -168,6 +197,16 @@ namespace Android.Widget
 		{
 		}
 
+		internal override void Apply (Android.Util.IAttributeSet attrs)
+		{
+			base.Apply (attrs);
+			text = attrs.GetAttributeValue (null, "text") ?? "";
+		}
+
+		public Android.Graphics.Color TextColor { get; private set; }
+
+		public void SetTextColor (Android.Graphics.Color color) => TextColor = color;
+
 		public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 
 		public string Text {
@@ -177,6 +216,13 @@ namespace Android.Widget
 				text = value ?? "";
 				TextChanged?.Invoke (this, new Android.Text.TextChangedEventArgs (text, 0, before, text.Length));
 			}
+		}
+	}
+
+	public class Button : TextView
+	{
+		public Button (Context context) : base (context)
+		{
 		}
 	}
 

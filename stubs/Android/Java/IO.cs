@@ -1,4 +1,6 @@
 // Stand-in for Java.IO: a file path.
+using System;
+
 namespace Java.IO
 {
 	public class File : Java.Lang.Object
@@ -10,5 +12,10 @@ namespace Java.IO
 
 		public string Path { get; }
 		public string AbsolutePath => System.IO.Path.GetFullPath (Path);
+
+		public bool Exists () => System.IO.File.Exists (Path) || System.IO.Directory.Exists (Path);
+
+		/// <summary>Milliseconds since 1970 of the last write.</summary>
+		public long LastModified () => Exists () ? new DateTimeOffset (System.IO.File.GetLastWriteTimeUtc (Path)).ToUnixTimeMilliseconds () : 0;
 	}
 }

@@ -73,7 +73,21 @@ namespace Java.Lang
 			return (IJavaObject) Activator.CreateInstance (wrapper, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { handle, JniHandleOwnership.DoNotTransfer }, null);
 		}
 
+		public static implicit operator Object (string value) => value == null ? null : new String (value);
+
 		public T JavaCast<T> () where T : class, IJavaObject => (T) GetObject (handle, JniHandleOwnership.DoNotTransfer, typeof (T));
+	}
+
+	public sealed class String : Object
+	{
+		readonly string value;
+
+		public String (string value)
+		{
+			this.value = value;
+		}
+
+		public override string ToString () => value;
 	}
 
 	public abstract class Enum : Object

@@ -1,0 +1,90 @@
+// Stand-ins for small Android APIs: the device's build, its settings, content URIs, Google Maps'
+// polygon options and the PDF viewer's activity.
+using System;
+using System.Collections.Generic;
+using Android.Content;
+
+namespace Android.OS
+{
+	public enum BuildVersionCodes
+	{
+		JellyBeanMr1 = 17,
+		N = 24,
+	}
+
+	public static class Build
+	{
+		public static string Manufacturer => "Stand-in";
+		public static string Model => "Stand-in Device";
+		public static string Device => "standin";
+
+		public static class VERSION
+		{
+			public static BuildVersionCodes SdkInt => BuildVersionCodes.N;
+		}
+	}
+}
+
+namespace Android.Provider
+{
+	public static class Settings
+	{
+		public static class Secure
+		{
+			public const string AndroidId = "android_id";
+
+			/// <summary>The device's id: one per machine.</summary>
+			public static string GetString (ContentResolver resolver, string name) => name == AndroidId ? ((uint) Environment.MachineName.GetHashCode ()).ToString ("x8") : null;
+		}
+	}
+}
+
+namespace Android.Net
+{
+	public class Uri : Java.Lang.Object
+	{
+		readonly string text;
+
+		Uri (string text)
+		{
+			this.text = text;
+		}
+
+		public static Uri Parse (string uriString) => new Uri (uriString);
+
+		public static Uri FromFile (Java.IO.File file) => new Uri ("file://" + file.AbsolutePath);
+
+		public string Path => new System.Uri (text).LocalPath;
+
+		public override string ToString () => text;
+	}
+}
+
+namespace Android.Gms.Maps.Model
+{
+	/// <summary>Google Maps' polygon options: the outline and colours, kept as set.</summary>
+	public class PolygonOptions : Java.Lang.Object
+	{
+		public List<LatLng> Points { get; } = new List<LatLng> ();
+	}
+
+	public class LatLng : Java.Lang.Object
+	{
+		public LatLng (double latitude, double longitude)
+		{
+			Latitude = latitude;
+			Longitude = longitude;
+		}
+
+		public double Latitude { get; }
+		public double Longitude { get; }
+	}
+}
+
+namespace Artifex.MuPdf
+{
+	/// <summary>The PDF viewer: a plain stand-in that shows the document it was given by name.</summary>
+	public class MuPDFActivity : Android.App.Activity
+	{
+	}
+}

@@ -1,0 +1,213 @@
+// Stand-in for Firebase: the realtime database is a JSON tree kept in firebase.json in the app's
+// data folder (Environment.SpecialFolder.Personal); reads, listeners and writes work on it. A
+// listener is told at once with the data as it is, and a value listener again after each write
+// under its path. Sign-in is a plain stand-in that takes any token; crash reports are dropped.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.Json.Nodes;
+using System.Threading.Tasks;
+using Android.Runtime;
+
+namespace Firebase.Database
+{
+	public interface IValueEventListener : IJavaObject
+	{
+		void OnDataChange (DataSnapshot snapshot);
+		void OnCancelled (DatabaseError error);
+	}
+
+	public class DatabaseError : Java.Lang.Object
+	{
+		public string Message { get; set; }
+
+		public override string ToString () => Message;
+	}
+
+	public class FirebaseDatabase : Java.Lang.Object
+	{
+		static FirebaseDatabase instance;
+		readonly string file = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "firebase.json");
+		readonly List<(string Path, IValueEventListener Listener)> listeners = new List<(string, IValueEventListener)> ();
+		JsonNode root;
+
+		public static FirebaseDatabase Instance {
+			get {
+				var path = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "firebase.json");
+				if (instance == null || instance.file != path)
+					instance = new FirebaseDatabase ();
+				return instance;
+			}
+		}
+
+		public DatabaseReference GetReference (string path) => new DatabaseReference (this, Normal (path));
+
+		internal static string Normal (string path) => string.Join ("/", (path ?? "").Split ('/', StringSplitOptions.RemoveEmptyEntries));
+
+		internal JsonNode Read (string path)
+		{
+			lock (this) {
+				root ??= File.Exists (file) ? JsonNode.Parse (File.ReadAllText (file)) : new JsonObject ();
+				JsonNode node = root;
+				foreach (var key in path.Split ('/', StringSplitOptions.RemoveEmptyEntries))
+					node = node is JsonObject obj && obj.TryGetPropertyValue (key, out var child) ? child : null;
+				return node?.DeepClone ();
+			}
+		}
+
+		internal void Write (string path, JsonNode value)
+		{
+			lock (this) {
+				Read ("");
+				var keys = path.Split ('/', StringSplitOptions.RemoveEmptyEntries);
+				var node = root.AsObject ();
+				foreach (var key in keys.Take (keys.Length - 1)) {
+					if (!(node [key] is JsonObject child))
+						node [key] = child = new JsonObject ();
+					node = child;
+				}
+				if (value == null)
+					node.Remove (keys.Last ());
+				else
+					node [keys.Last ()] = value;
+				File.WriteAllText (file, root.ToJsonString ());
+			}
+			foreach (var (listened, listener) in listeners.ToArray ())
+				if (path == listened || path.StartsWith (listened + "/") || listened.StartsWith (path + "/"))
+					listener.OnDataChange (new DataSnapshot (listened, Read (listened)));
+		}
+
+		internal void Listen (string path, IValueEventListener listener) => listeners.Add ((path, listener));
+
+		internal void Unlisten (IJavaObject listener) => listeners.RemoveAll (l => l.Listener == listener);
+	}
+
+	public class DatabaseReference : Java.Lang.Object
+	{
+		readonly FirebaseDatabase database;
+		readonly string path;
+
+		internal DatabaseReference (FirebaseDatabase database, string path)
+		{
+			this.database = database;
+			this.path = path;
+		}
+
+		public string Key => path.Split ('/').Last ();
+
+		public DatabaseReference Child (string pathString) => new DatabaseReference (database, FirebaseDatabase.Normal (path + "/" + pathString));
+
+		public void KeepSynced (bool keepSynced)
+		{
+		}
+
+		public void AddListenerForSingleValueEvent (IValueEventListener listener) => listener.OnDataChange (new DataSnapshot (path, database.Read (path)));
+
+		public IValueEventListener AddValueEventListener (IValueEventListener listener)
+		{
+			database.Listen (path, listener);
+			AddListenerForSingleValueEvent (listener);
+			return listener;
+		}
+
+		public void RemoveEventListener (IValueEventListener listener) => database.Unlisten (listener);
+
+		public Task SetValueAsync (Java.Lang.Object value)
+		{
+			database.Write (path, value == null ? null : JsonValue.Create (value.ToString ()));
+			return Task.CompletedTask;
+		}
+	}
+
+	/// <summary>A leaf value of the tree, as its text.</summary>
+	sealed class Leaf : Java.Lang.Object
+	{
+		readonly string text;
+
+		public Leaf (string text)
+		{
+			this.text = text;
+		}
+
+		public override string ToString () => text;
+	}
+
+	public class DataSnapshot : Java.Lang.Object
+	{
+		readonly string path;
+		readonly JsonNode node;
+
+		internal DataSnapshot (string path, JsonNode node)
+		{
+			this.path = path;
+			this.node = node;
+		}
+
+		public string Key => path.Split ('/').Last ();
+
+		/// <summary>The text of a leaf, or the tree below as JSON; null where there is nothing.</summary>
+		public Java.Lang.Object Value => node == null ? null : new Leaf (node is JsonValue value ? value.ToString () : node.ToJsonString ());
+
+		public bool Exists () => node != null;
+
+		public bool HasChild (string pathString) => Child (pathString).node != null;
+
+		public DataSnapshot Child (string pathString)
+		{
+			var child = node;
+			foreach (var key in pathString.Split ('/', StringSplitOptions.RemoveEmptyEntries))
+				child = child is JsonObject obj && obj.TryGetPropertyValue (key, out var c) ? c : null;
+			return new DataSnapshot (FirebaseDatabase.Normal (path + "/" + pathString), child);
+		}
+
+		public Java.Lang.IIterable Children => new Java.Util.ListIterable ((node as JsonObject)?.Select (p => (Java.Lang.Object) Child (p.Key)).ToList () ?? new List<Java.Lang.Object> ());
+	}
+}
+
+namespace Firebase.Auth
+{
+	public class FirebaseUser : Java.Lang.Object
+	{
+		public string Uid { get; internal set; }
+	}
+
+	public interface IAuthResult : IJavaObject
+	{
+		FirebaseUser User { get; }
+	}
+
+	public class FirebaseAuth : Java.Lang.Object
+	{
+		public static FirebaseAuth Instance { get; } = new FirebaseAuth ();
+
+		public FirebaseUser CurrentUser { get; private set; }
+
+		public Task<IAuthResult> SignInWithCustomTokenAsync (string token)
+		{
+			CurrentUser = new FirebaseUser { Uid = token };
+			return Task.FromResult<IAuthResult> (new Result { User = CurrentUser });
+		}
+
+		public void SignOut () => CurrentUser = null;
+
+		sealed class Result : Java.Lang.Object, IAuthResult
+		{
+			public FirebaseUser User { get; set; }
+		}
+	}
+}
+
+namespace Firebase.Crash
+{
+	public static class FirebaseCrash
+	{
+		public static void Report (Exception exception)
+		{
+		}
+
+		public static void Log (string message)
+		{
+		}
+	}
+}
