@@ -78,7 +78,7 @@ namespace SydeRo
 	[Table("ZTILE")]
 	public class TileDatabaseModel
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZFIR")]
@@ -88,7 +88,7 @@ namespace SydeRo
 	[Table("ZCOMMS")]
 	public class TerminalCommsDatabaseModel
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZAIRPORTID")]
@@ -107,7 +107,7 @@ namespace SydeRo
 	[Table("ZDAPCHARTS")]
 	public class DAPChartDatabaseModel
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZAIRPORTID")]
@@ -129,7 +129,7 @@ namespace SydeRo
 	[Table("ZDOCUMENT")]
 	public class DocumentDatabaseModel
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZTITLE")]
@@ -152,7 +152,7 @@ namespace SydeRo
 	[Table("ZCHART")]
 	public class MapOverlayDatabaseModel
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZAREA_NAME")]
@@ -169,7 +169,7 @@ namespace SydeRo
 	[Table("ZDOWNLOADSECTION")]
 	public class DownloadSection
 	{
-		[PrimaryKey, Column("Z_PK")]
+		[PrimaryKey, AutoIncrement, Column("Z_PK")]
 		public int Id { get; set; }
 
 		[Column("ZSECTIONID")]
