@@ -16,7 +16,7 @@ namespace SydeRo
     {
         public static async Task<string> GetDatabaseVersionInformation()
         {
-            string url = "https://www.navdata-server.example/server/checkNavdata7.php";
+            string url = Utils.ServerAddress("NAVDATA_URL", "https://www.navdata-server.example/server/checkNavdata7.php");
             string UDID = Utils.UUID();
             string ResponseText = "";
             if (!CrossConnectivity.Current.IsConnected)

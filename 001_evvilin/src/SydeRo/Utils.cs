@@ -45,14 +45,14 @@ namespace SydeRo
 		public static string FILE_DIR = System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal);
 		public static string DATABASEDIR = FILE_DIR + "/databases";
 		public static string GAF_DIR = FILE_DIR + "/gaf";
-		public static string SITE_URL = "http://203.0.113.10/api/";
-		public const string AVPLAN_VERIFYUSER_URL = "https://www.efb-server.example/avplan_server/verifyNewUser2.php";
-		public const string AVPLAN_ADD_USERNAME_URL = "https://www.efb-server.example/avplan_server/addUsername.php";
-		public const string AVPLAN_RESET_PASSWD_URL = "https://www.efb-server.example/avplan_server/resetPassword.php";
-		public const string AVPLAN_CHANGE_PASSWD_URL = "https://www.efb-server.example/avplan_server/changePassword.php";
+		public static string SITE_URL = ServerAddress("SITE_URL", "http://203.0.113.10/api/");
+		public static readonly string AVPLAN_VERIFYUSER_URL = ServerAddress("AVPLAN_VERIFYUSER_URL", "https://www.efb-server.example/avplan_server/verifyNewUser2.php");
+		public static readonly string AVPLAN_ADD_USERNAME_URL = ServerAddress("AVPLAN_ADD_USERNAME_URL", "https://www.efb-server.example/avplan_server/addUsername.php");
+		public static readonly string AVPLAN_RESET_PASSWD_URL = ServerAddress("AVPLAN_RESET_PASSWD_URL", "https://www.efb-server.example/avplan_server/resetPassword.php");
+		public static readonly string AVPLAN_CHANGE_PASSWD_URL = ServerAddress("AVPLAN_CHANGE_PASSWD_URL", "https://www.efb-server.example/avplan_server/changePassword.php");
 		public const string AVPLAN_GET_DATABASES = "http://www.efb-server.example/avplan_server/checkNavdata7.php";
 		public const string AVPLAN_GET_DEV_DATABASES = "http://www.efb-server.example/avplan_server/checkNavdata7_dev.php";
-		public const string AVPLAN_CHECK_SUBSCRIPTIONS = "https://www.efb-server.example/avplan_server/restoreTransactions4.php";
+		public static readonly string AVPLAN_CHECK_SUBSCRIPTIONS = ServerAddress("AVPLAN_CHECK_SUBSCRIPTIONS", "https://www.efb-server.example/avplan_server/restoreTransactions4.php");
 		public const string AVPLAN_GET_LIVEID = "https://www.efb-live.example/avplan_server/getPublicUserID.php";
 		public const string AVPLAN_WAYPOINTS = "http://www.efb-server.example/api/waypoints/";
 		public const string AVPLAN_XML = "http://www.efb-server.example/ext/arinc.xml";
@@ -84,6 +84,12 @@ namespace SydeRo
 		public const int WAYPOINTSEARCH = 4;
 		public const int OPENFLIGHTPLAN = 5;
 		public const int INITAPP = 6;
+
+		/// <summary>A server address: the setting (environment variable) EVVILIN_name where set, else the address as named.</summary>
+		public static string ServerAddress(string name, string address)
+		{
+			return Environment.GetEnvironmentVariable("EVVILIN_" + name) ?? address;
+		}
 
 		public static string GetDeviceName()
 		{

@@ -20,7 +20,7 @@ namespace SydeRo
 	{
         // Sign the request by a query to Velocity
 
-        public static string VELOCITYHOST = "http://api.velocityweather.com/v1";
+        public static string VELOCITYHOST = Utils.ServerAddress("VELOCITYHOST", "http://api.velocityweather.com/v1");
 		public static string VELOCITYTILES = "tms/1.0.0";
         public static string VELOCITYKEY = "YOUR_VELOCITY_API_KEY";
         public static string VELOCITYSECRET = "YOUR_VELOCITY_API_SECRET";

@@ -41,7 +41,7 @@ namespace SydeRo
         }
         public static string getNaipsUrl(int areaCode)
         {
-            return string.Format("http://203.0.113.10//uploads//{0}_briefing.txt", areaCode);
+            return string.Format(Utils.ServerAddress("BRIEFING_URL", "http://203.0.113.10//uploads//{0}_briefing.txt"), areaCode);
         }
     }
 }

@@ -1,4 +1,5 @@
-// Stand-in for Plugin.Connectivity: the device is always connected (to the servers' stand-ins).
+// Stand-in for Plugin.Connectivity: the device is connected (to the servers' stand-ins) unless
+// it is told otherwise.
 namespace Plugin.Connectivity
 {
 	public interface IConnectivity
@@ -9,10 +10,10 @@ namespace Plugin.Connectivity
 	public static class CrossConnectivity
 	{
 		public static IConnectivity Current { get; } = new Connectivity ();
+	}
 
-		sealed class Connectivity : IConnectivity
-		{
-			public bool IsConnected => true;
-		}
+	public sealed class Connectivity : IConnectivity
+	{
+		public bool IsConnected { get; set; } = true;
 	}
 }
