@@ -45,7 +45,10 @@ namespace Servers
 		public string BaseUrl => $"http://127.0.0.1:{Port}";
 
 		/// <summary>The app's server address settings (environment variables) that point it here.</summary>
-		public IDictionary<string, string> Settings () => new Dictionary<string, string> {
+		public IDictionary<string, string> Settings () => SettingsFor (BaseUrl);
+
+		/// <summary>The settings that point the app at a server stand-in at the base address.</summary>
+		public static IDictionary<string, string> SettingsFor (string BaseUrl) => new Dictionary<string, string> {
 			["EVVILIN_SITE_URL"] = BaseUrl + "/api/",
 			["EVVILIN_BRIEFING_URL"] = BaseUrl + "/uploads/{0}_briefing.txt",
 			["EVVILIN_NAVDATA_URL"] = BaseUrl + "/server/checkNavdata7.php",
@@ -118,7 +121,7 @@ namespace Servers
 			case "/api/getAIPList":
 				return JsonSerializer.Serialize (Files ("aip").Select (f => new Dictionary<string, string> { ["title"] = Path.GetFileNameWithoutExtension (f), ["url"] = $"{BaseUrl}/aip/{Uri.EscapeDataString (Path.GetFileName (f))}" }));
 			case "/avplan_server/verifyNewUser2.php":
-				return "Y," + UserId (form ["username"]);
+				return string.IsNullOrWhiteSpace (form ["username"]) ? "N" : "Y," + UserId (form ["username"]);
 			case "/avplan_server/addUsername.php":
 			case "/avplan_server/resetPassword.php":
 			case "/avplan_server/changePassword.php":

@@ -33,6 +33,9 @@ namespace evvilin.Tests
 		{
 			ClearDatabases ();
 			Utils.saveSetting ("showausdata", true);
+			Utils.saveSetting ("shownzdata", false);
+			Utils.saveSetting ("showusdata", false);
+			Utils.saveSetting ("showwwdata", false);
 			Utils.ParseDatabaseStringResponse (Response);
 			Utils.ParseDatabaseStringResponse (Response);
 			var downloading = DatabaseManager.GetAllDatabases ("currentDownloading").Single ();

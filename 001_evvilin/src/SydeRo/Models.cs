@@ -180,6 +180,29 @@ namespace SydeRo
 
 		[Column("ZDESCRIPTION")]
 		public string description { get; set; }
+
+		/// <summary>The area's outline, read from its AreaBound points.</summary>
+		[Ignore]
+		public AreaBounds bounds { get; set; } = new AreaBounds();
+	}
+
+	/// <summary>The outline of an area, corner by corner.</summary>
+	public class AreaBounds : System.Collections.Generic.List<AreaBound>
+	{
+		/// <summary>Whether the point lies inside the outline (ray casting).</summary>
+		public new bool Contains(AreaBound point)
+		{
+			bool inside = false;
+			for (int i = 0, j = Count - 1; i < Count; j = i++)
+			{
+				if ((this[i].latitude > point.latitude) != (this[j].latitude > point.latitude)
+					&& point.longitude < (this[j].longitude - this[i].longitude) * (point.latitude - this[i].latitude) / (this[j].latitude - this[i].latitude) + this[i].longitude)
+				{
+					inside = !inside;
+				}
+			}
+			return inside;
+		}
 	}
 
 	/// <summary>A corner of a download area's outline.</summary>
@@ -293,7 +316,11 @@ namespace SydeRo
 		[PrimaryKey]
 		public long downloadId { get; set; }
 
+		public string name { get; set; }
 		public string url { get; set; }
+		public string path { get; set; }
+		public DateTime dateStarted { get; set; }
+		public DownloadType download_type { get; set; }
 		public bool required { get; set; }
 	}
 

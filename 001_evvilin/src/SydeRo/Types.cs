@@ -30,6 +30,16 @@ namespace SydeRo
 		Doc = 18,
 	}
 
+	/// <summary>The state of a MapDataDownload (its status).</summary>
+	public enum MapDataStatus
+	{
+		NotDownloaded = 0,
+		Downloaded = 1,
+		Downloading = 2,
+		Update = 4,
+		Deleting = 5,
+	}
+
 	public enum WaypointType
 	{
 		Airport,
@@ -178,6 +188,29 @@ namespace SydeRo
 		{
 			var minutes = Math.Round(Math.Abs(Value) * 60, 2);
 			return string.Format(CultureInfo.InvariantCulture, "{0}{1}°{2:00.00}'", Hemisphere(kind), (int)(minutes / 60), minutes % 60);
+		}
+	}
+
+	/// <summary>The country of a position, for the regions the data covers: "AU", "NZ", "US", else "".</summary>
+	public class GeoClass
+	{
+		readonly double latitude, longitude;
+
+		public GeoClass(double latitude, double longitude)
+		{
+			this.latitude = latitude;
+			this.longitude = longitude;
+		}
+
+		public string countryCode()
+		{
+			if (latitude <= -9 && latitude >= -44 && longitude >= 112 && longitude <= 154)
+				return "AU";
+			if (latitude <= -33 && latitude >= -48 && longitude >= 165 && longitude <= 179)
+				return "NZ";
+			if ((latitude >= 24 && latitude <= 50 && longitude >= -125 && longitude <= -66) || (latitude >= 51 && latitude <= 72 && longitude >= -170 && longitude <= -129) || (latitude >= 18 && latitude <= 23 && longitude >= -161 && longitude <= -154))
+				return "US";
+			return "";
 		}
 	}
 }

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Gms.Common.Apis;
 using Android.Gms.Location;
 using Android.Locations;
-using Android.Net.Wifi;
 using Android.OS;
 using Android.Preferences;
 using Android.Runtime;

@@ -1031,6 +1031,7 @@ namespace evvilin
                             {
                                 alert.Show();
                             }));
+                            return;
                         }
                     }
                     else
@@ -1072,6 +1073,7 @@ namespace evvilin
                         {
                             alert.Show();
                         }));
+                        return;
                     }
                 }
             }
@@ -1187,6 +1189,7 @@ namespace evvilin
                         DatabaseManager.UpdateDBInfo(database);
 
                         SydeRo.Utils.Log(String.Format("Found database {0} that is marked as downloading but a more current one is available, cancelled old download",database.Name),"info");
+                        downloadNavData(contentString);
                     }
 
                     else

@@ -4,7 +4,7 @@ using Android.OS;
 
 namespace evvilin
 {
-	[Activity (Label = "SplashActivity")]
+	[Activity (Label = "SplashActivity", MainLauncher = true)]
 	public class SplashActivity : Activity
 	{
 		protected override void OnCreate (Bundle savedInstanceState)

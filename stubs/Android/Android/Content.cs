@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text.Json;
 using Android.Runtime;
 
@@ -23,6 +24,9 @@ namespace Android.Content
 	public abstract class Context : Java.Lang.Object
 	{
 		public const string LayoutInflaterService = "layout_inflater";
+		public const string DownloadService = "download";
+		public const string InputMethodService = "input_method";
+		static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> receivers = new List<(BroadcastReceiver, IntentFilter)> ();
 
 		protected Context ()
 		{
@@ -32,15 +36,82 @@ namespace Android.Content
 		{
 		}
 
+		/// <summary>The app's package, as its manifest names it.</summary>
+		public static string Package { get; set; } = "evvilin";
+
+		public string PackageName => Package;
+
+		public Android.Content.PM.PackageManager PackageManager { get; } = new Android.Content.PM.PackageManager ();
+
 		public virtual ISharedPreferences GetSharedPreferences (string name, FileCreationMode mode) => SharedPreferences.Open (name);
 
-		public virtual Java.Lang.Object GetSystemService (string name) => name == LayoutInflaterService ? Android.Views.LayoutInflater.From (this) : null;
+		public virtual Java.Lang.Object GetSystemService (string name) => name switch {
+			LayoutInflaterService => Android.Views.LayoutInflater.From (this),
+			DownloadService => Android.App.DownloadManager.Instance,
+			_ => null,
+		};
 
 		public ContentResolver ContentResolver { get; } = new ContentResolver ();
 
 		public Android.Content.Res.Resources Resources { get; } = new Android.Content.Res.Resources ();
 
+		public string GetString (int resId) => Resources.GetString (resId);
+
+		public Java.IO.File CacheDir => new Java.IO.File (System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "cache"));
+
 		public virtual void StartActivity (Intent intent) => Android.App.Activity.Start (this, intent, -1);
+
+		public Intent RegisterReceiver (BroadcastReceiver receiver, IntentFilter filter)
+		{
+			lock (receivers)
+				receivers.Add ((receiver, filter));
+			return null;
+		}
+
+		public void UnregisterReceiver (BroadcastReceiver receiver)
+		{
+			lock (receivers)
+				receivers.RemoveAll (r => r.Receiver == receiver);
+		}
+
+		/// <summary>Hands the intent to each receiver registered for its action, on the UI thread.</summary>
+		public void SendBroadcast (Intent intent)
+		{
+			List<BroadcastReceiver> matching;
+			lock (receivers)
+				matching = receivers.Where (r => r.Filter.Actions.Contains (intent.Action)).Select (r => r.Receiver).ToList ();
+			foreach (var receiver in matching)
+				Android.OS.Looper.Post (() => receiver.OnReceive (this, intent));
+		}
+	}
+
+	public class ContextWrapper : Context
+	{
+	}
+
+	public abstract class BroadcastReceiver : Java.Lang.Object
+	{
+		public abstract void OnReceive (Context context, Intent intent);
+	}
+
+	public class IntentFilter : Java.Lang.Object
+	{
+		public IntentFilter (string action)
+		{
+			Actions.Add (action);
+		}
+
+		public List<string> Actions { get; } = new List<string> ();
+	}
+
+	public class DialogClickEventArgs : EventArgs
+	{
+		public DialogClickEventArgs (int which)
+		{
+			Which = which;
+		}
+
+		public int Which { get; }
 	}
 
 	public class ContentResolver : Java.Lang.Object
@@ -65,6 +136,29 @@ namespace Android.Content
 		{
 			Component = type;
 		}
+
+		public Intent (string action)
+		{
+			Action = action;
+		}
+
+		readonly Dictionary<string, object> extras = new Dictionary<string, object> ();
+
+		public Intent PutExtra (string name, long value)
+		{
+			extras [name] = value;
+			return this;
+		}
+
+		public Intent PutExtra (string name, string value)
+		{
+			extras [name] = value;
+			return this;
+		}
+
+		public long GetLongExtra (string name, long defaultValue) => extras.TryGetValue (name, out var v) && v is long l ? l : defaultValue;
+
+		public string GetStringExtra (string name) => extras.TryGetValue (name, out var v) ? v as string : null;
 
 		public Type Component { get; private set; }
 		public string Action { get; private set; }
@@ -106,6 +200,7 @@ namespace Android.Content
 		ISharedPreferencesEditor PutInt (string key, int value);
 		ISharedPreferencesEditor PutString (string key, string value);
 		ISharedPreferencesEditor PutBoolean (string key, bool value);
+		ISharedPreferencesEditor PutFloat (string key, float value);
 		bool Commit ();
 	}
 
@@ -180,6 +275,7 @@ namespace Android.Content
 			public ISharedPreferencesEditor PutInt (string key, int value) => Put (key, value);
 			public ISharedPreferencesEditor PutString (string key, string value) => Put (key, value);
 			public ISharedPreferencesEditor PutBoolean (string key, bool value) => Put (key, value);
+			public ISharedPreferencesEditor PutFloat (string key, float value) => Put (key, value);
 
 			ISharedPreferencesEditor Put (string key, object value)
 			{

@@ -52,6 +52,13 @@ namespace Android.Graphics
 
 		public int ToArgb () => argb;
 
+		/// <summary>A colour written "#RRGGBB" or "#AARRGGBB".</summary>
+		public static int Parse (string text)
+		{
+			var value = Convert.ToUInt32 (text.TrimStart ('#'), 16);
+			return unchecked ((int) (text.Length == 7 ? value | 0xFF000000 : value));
+		}
+
 		public static implicit operator int (Color color) => color.argb;
 
 		public static Color Black => new Color (0, 0, 0);

@@ -82,6 +82,14 @@ namespace Android.Content.Res
 			return id == 0 ? text : Text (assembly, Value (id).Value);
 		}
 
+		public int GetIdentifier (string name, string defType, string defPackage)
+		{
+			lock (ids) {
+				Scan ();
+				return ids.FirstOrDefault (e => e.Value.Type == defType && e.Value.Name == name).Key;
+			}
+		}
+
 		public string GetString (int id) => Text (Find (id).Assembly, Value (id).Value);
 
 		public string[] GetStringArray (int id) => Value (id).Elements ("item").Select (e => Text (Find (id).Assembly, e.Value)).ToArray ();
@@ -139,7 +147,7 @@ namespace Android.Views
 			lock (viewTypes) {
 				if (!viewTypes.TryGetValue (name, out type)) {
 					var javaName = name.Replace ('.', '/');
-					type = new [] { "Android.Widget.", "Android.Views.", "Android.Opengl." }.Select (ns => typeof (View).Assembly.GetType (ns + name)).FirstOrDefault (t => t != null)
+					type = new [] { "Android.Widget.", "Android.Views.", "Android.Webkit.", "Android.Opengl." }.Select (ns => typeof (View).Assembly.GetType (ns + name)).FirstOrDefault (t => t != null)
 						?? AppDomain.CurrentDomain.GetAssemblies ().Where (a => !a.IsDynamic).SelectMany (a => a.GetTypes ())
 							.FirstOrDefault (t => typeof (View).IsAssignableFrom (t) && (t.GetCustomAttribute<RegisterAttribute> (false)?.Name.Replace ('.', '/') == javaName || string.Equals (t.FullName, name, StringComparison.OrdinalIgnoreCase)))
 						?? throw new Exception ("Android.Views.InflateException: no view class " + name);

@@ -51,7 +51,23 @@ namespace Android.Views
 			Enabled = attrs.GetAttributeBooleanValue (null, "enabled", true);
 		}
 
-		public T FindViewById<T> (int id) where T : View => (T) Tree ().FirstOrDefault (v => v.Id == id);
+		public T FindViewById<T> (int id) where T : View => (T) FindViewById (id);
+
+		public View FindViewById (int id) => Tree ().FirstOrDefault (v => v.Id == id);
+
+		public event EventHandler Click;
+
+		/// <summary>What a tap does when no Click handler is attached (a dialog button's own action).</summary>
+		internal Action DefaultClick { get; set; }
+
+		public bool PerformClick ()
+		{
+			if (Click != null)
+				Click (this, EventArgs.Empty);
+			else
+				DefaultClick?.Invoke ();
+			return true;
+		}
 
 		public virtual bool OnTouchEvent (MotionEvent e)
 		{
@@ -141,7 +157,40 @@ namespace Android.Views
 			child.Parent = this;
 		}
 
+		public virtual void RemoveView (View view)
+		{
+			children.Remove (view);
+			view.Parent = null;
+		}
+
+		public void RemoveAllViews ()
+		{
+			foreach (var child in children.ToArray ())
+				RemoveView (child);
+		}
+
 		public override IEnumerable<View> Tree () => base.Tree ().Concat (children.SelectMany (c => c.Tree ()));
+	}
+}
+
+namespace Android.Views.InputMethods
+{
+	public enum ImeAction
+	{
+		Go = 2,
+		Search = 3,
+		Done = 6,
+	}
+}
+
+namespace Android.Text.Method
+{
+	public interface IMovementMethod
+	{
+	}
+
+	public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
+	{
 	}
 }
 
@@ -189,6 +238,20 @@ namespace Android.Widget
 		}
 	}
 
+	public class FrameLayout : ViewGroup
+	{
+		public FrameLayout (Context context) : base (context)
+		{
+		}
+	}
+
+	public class ScrollView : FrameLayout
+	{
+		public ScrollView (Context context) : base (context)
+		{
+		}
+	}
+
 	public class TextView : View
 	{
 		string text = "";
@@ -204,6 +267,29 @@ namespace Android.Widget
 		}
 
 		public Android.Graphics.Color TextColor { get; private set; }
+
+		public Android.Text.Method.IMovementMethod MovementMethod { get; set; }
+
+		/// <summary>The error shown at the field, or null.</summary>
+		public string Error { get; set; }
+
+		public void Append (string text) => Text = this.text + text;
+
+		public event EventHandler<EditorActionEventArgs> EditorAction;
+
+		/// <summary>The keyboard's action key pressed in the field.</summary>
+		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) => EditorAction?.Invoke (this, new EditorActionEventArgs (action));
+
+		public class EditorActionEventArgs : EventArgs
+		{
+			public EditorActionEventArgs (Android.Views.InputMethods.ImeAction actionId)
+			{
+				ActionId = actionId;
+			}
+
+			public Android.Views.InputMethods.ImeAction ActionId { get; }
+			public bool Handled { get; set; }
+		}
 
 		public void SetTextColor (Android.Graphics.Color color) => TextColor = color;
 
@@ -226,6 +312,29 @@ namespace Android.Widget
 		}
 	}
 
+	public class CompoundButton : Button
+	{
+		public CompoundButton (Context context) : base (context)
+		{
+		}
+
+		public bool Checked { get; set; }
+
+		internal override void Apply (Android.Util.IAttributeSet attrs)
+		{
+			base.Apply (attrs);
+			Checked = attrs.GetAttributeBooleanValue (null, "checked", false);
+		}
+	}
+
+	public class CheckBox : CompoundButton
+	{
+		public CheckBox (Context context) : base (context)
+		{
+			DefaultClick = () => Checked = !Checked;
+		}
+	}
+
 	public class EditText : TextView
 	{
 		public EditText (Context context) : base (context)
@@ -242,6 +351,8 @@ namespace Android.Widget
 		}
 
 		public int Max { get; set; } = 100;
+
+		public Android.Graphics.Drawables.Drawable ProgressDrawable { get; set; }
 
 		public virtual int Progress {
 			get => progress;

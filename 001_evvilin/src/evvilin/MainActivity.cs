@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.Content;
+using Android.Gms.Maps.Model;
+using Android.OS;
+using Android.Views;
+using SydeRo;
+
+namespace evvilin
+{
+	/// <summary>
+	/// The app proper: it starts OpeningActivity to check subscriptions and NavData, and once that
+	/// succeeds reads the download areas and shows the tabs that host the app's screens.
+	/// </summary>
+	[Activity(Label = "evvilin")]
+	public class MainActivity : BaseActivity, MapDataDownloadUpdateInterface
+	{
+		/// <summary>The fragment class of each tab, by tag; the tab's button has the tag as its id.</summary>
+		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>();
+
+		public delegate void DownloadUpdatedHandler(MapDataDownload download);
+		public event DownloadUpdatedHandler OnDownloadUpdated;
+
+		public bool readingBoundsDone;
+		public List<DownloadSection> m_AreaListLow = new List<DownloadSection>();
+		public List<DownloadSection> m_AreaListHigh = new List<DownloadSection>();
+		public Dictionary<int, PolygonOptions> m_Poly_optionsLow = new Dictionary<int, PolygonOptions>();
+		public Dictionary<int, PolygonOptions> m_PolyoptionsHigh = new Dictionary<int, PolygonOptions>();
+
+		protected override int LayoutResource => Resource.Layout.main;
+
+		protected override void OnCreate(Bundle bundle)
+		{
+			base.OnCreate(bundle);
+			foreach (var tab in tabs.Keys)
+			{
+				var button = FindViewById(Resources.GetIdentifier(tab, "id", PackageName));
+				button.Click += (sender, e) => SelectTab(tab, false, null);
+			}
+			StartActivityForResult(new Intent(this, typeof(OpeningActivity)), Utils.INITAPP);
+		}
+
+		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+		{
+			base.OnActivityResult(requestCode, resultCode, data);
+			if (requestCode != Utils.INITAPP)
+			{
+				return;
+			}
+			if (resultCode != Result.Ok)
+			{
+				Finish();
+				return;
+			}
+			NavDataDBHelper.setPath(DatabaseManager.GetDatabase("current").Path);
+			Task.Run(() => ReadDownloadAreas());
+			if (tabs.Count > 0)
+			{
+				SelectTab(tabs.Keys.First(), false, null);
+			}
+		}
+
+		/// <summary>The low and high altitude download areas of the current NavData, with their outlines.</summary>
+		void ReadDownloadAreas()
+		{
+			ReadDownloadAreas(1, m_AreaListLow, m_Poly_optionsLow);
+			ReadDownloadAreas(2, m_AreaListHigh, m_PolyoptionsHigh);
+			readingBoundsDone = true;
+		}
+
+		static void ReadDownloadAreas(int section, List<DownloadSection> areas, Dictionary<int, PolygonOptions> outlines)
+		{
+			foreach (var area in DatabaseManager.getDownloadsForSection(section))
+			{
+				area.bounds.AddRange(DatabaseManager.SearchDatabaseForAreaBounds(area.Id));
+				var outline = new PolygonOptions();
+				outline.Points.AddRange(area.bounds.Select(b => new LatLng(b.latitude, b.longitude)));
+				outlines[area.Id] = outline;
+				areas.Add(area);
+			}
+		}
+
+		/// <summary>Shows the tab's screen in place of the one shown.</summary>
+		public void SelectTab(string tag, bool addToBackStack, Bundle arguments)
+		{
+			var fragment = (Fragment)Activator.CreateInstance(tabs[tag]);
+			fragment.Arguments = arguments;
+			var transaction = FragmentManager.BeginTransaction().Replace(Resource.Id.content, fragment, tag);
+			if (addToBackStack)
+			{
+				transaction.AddToBackStack(tag);
+			}
+			transaction.Commit();
+		}
+
+		public bool updateDownload(MapDataDownload download)
+		{
+			OnDownloadUpdated?.Invoke(download);
+			return true;
+		}
+	}
+}

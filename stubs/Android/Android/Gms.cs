@@ -1,0 +1,93 @@
+// Stand-in for Google Play services' location API: the client connects at once; the last
+// location is the device's last fix (set by the device).
+using System;
+using Android.Content;
+using Android.OS;
+
+namespace Android.Gms.Common
+{
+	public class ConnectionResult : Java.Lang.Object
+	{
+	}
+}
+
+namespace Android.Gms.Common.Apis
+{
+	public class Api : Java.Lang.Object
+	{
+	}
+
+	public class GoogleApiClient : Java.Lang.Object
+	{
+		IConnectionCallbacks callbacks;
+
+		public interface IConnectionCallbacks : Android.Runtime.IJavaObject
+		{
+			void OnConnected (Bundle connectionHint);
+			void OnConnectionSuspended (int cause);
+		}
+
+		public interface IOnConnectionFailedListener : Android.Runtime.IJavaObject
+		{
+			void OnConnectionFailed (Android.Gms.Common.ConnectionResult result);
+		}
+
+		public bool IsConnected { get; private set; }
+
+		public void Connect ()
+		{
+			IsConnected = true;
+			Looper.Post (() => callbacks?.OnConnected (null));
+		}
+
+		public void Disconnect () => IsConnected = false;
+
+		public class Builder : Java.Lang.Object
+		{
+			readonly GoogleApiClient client = new GoogleApiClient ();
+
+			public Builder (Context context)
+			{
+			}
+
+			public Builder AddConnectionCallbacks (IConnectionCallbacks listener)
+			{
+				client.callbacks = listener;
+				return this;
+			}
+
+			public Builder AddOnConnectionFailedListener (IOnConnectionFailedListener listener) => this;
+
+			public Builder AddApi (Api api) => this;
+
+			public GoogleApiClient Build () => client;
+		}
+	}
+}
+
+namespace Android.Gms.Location
+{
+	public class LocationRequest : Java.Lang.Object
+	{
+	}
+
+	public interface IFusedLocationProviderApi
+	{
+		Android.Locations.Location GetLastLocation (Android.Gms.Common.Apis.GoogleApiClient client);
+	}
+
+	public static class LocationServices
+	{
+		public static Android.Gms.Common.Apis.Api API { get; } = new Android.Gms.Common.Apis.Api ();
+
+		public static IFusedLocationProviderApi FusedLocationApi { get; } = new Fused ();
+
+		/// <summary>The device's last fix.</summary>
+		public static Android.Locations.Location LastLocation { get; set; }
+
+		sealed class Fused : IFusedLocationProviderApi
+		{
+			public Android.Locations.Location GetLastLocation (Android.Gms.Common.Apis.GoogleApiClient client) => LastLocation;
+		}
+	}
+}

@@ -1,0 +1,109 @@
+// The device's commands, each run on the UI thread.
+using System;
+using System.Globalization;
+using System.Linq;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.Graphics;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+
+namespace Device
+{
+	public static class Commands
+	{
+		public static bool Run (string line)
+		{
+			var words = line.Split (' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			Exception failure = null;
+			bool known = true;
+			var done = new ManualResetEventSlim ();
+			Looper.Post (() => {
+				try {
+					known = Execute (words);
+				} catch (Exception e) {
+					failure = e;
+				} finally {
+					done.Set ();
+				}
+			});
+			done.Wait ();
+			if (failure != null)
+				throw failure;
+			return known;
+		}
+
+		static double Number (string text) => double.Parse (text, CultureInfo.InvariantCulture);
+
+		/// <summary>The view of that id name: on the dialog on top, else on the top activity.</summary>
+		static View Find (string id)
+		{
+			var roots = Dialog.Showing.Reverse ().Select (d => d.ContentView).Append (Activity.Stack.LastOrDefault ()?.ContentView);
+			return roots.Where (r => r != null).Select (r => r.Tree ().FirstOrDefault (v => v.IdName == id && Shown (v))).FirstOrDefault (v => v != null)
+				?? throw new Exception ("no view " + id + " on the screen");
+		}
+
+		static bool Shown (View view)
+		{
+			for (var v = view; v != null; v = v.Parent)
+				if (v.Visibility != ViewStates.Visible)
+					return false;
+			return true;
+		}
+
+		static bool Execute (string[] words)
+		{
+			switch (words [0]) {
+			case "tap" when words [1] == "notification":
+				var downloads = (DownloadManager) Application.Context.GetSystemService (Context.DownloadService);
+				downloads.ClickNotification (downloads.Notifications.First ().Id);
+				return true;
+			case "tap":
+				Find (words [1]).PerformClick ();
+				return true;
+			case "type":
+				var field = (TextView) Find (words [1]);
+				field.Text = words.Length > 2 ? words [2] : "";
+				return true;
+			case "pick":
+				var view = Find (words [1]);
+				if (view is ProgressBar bar)
+					bar.Progress = int.Parse (words [2]);
+				return true;
+			case "button":
+				var dialog = Dialog.Showing.LastOrDefault () ?? throw new Exception ("no dialog on the screen");
+				dialog.PerformButton ((DialogButtonType) Enum.Parse (typeof (DialogButtonType), words [1], true));
+				return true;
+			case "menu":
+				var activity = Activity.Stack.Last ();
+				var item = activity.OptionsMenu ().Items.FirstOrDefault (i => i.IdName == words [1]) ?? throw new Exception ("no menu item " + words [1]);
+				activity.SelectMenuItem (item);
+				return true;
+			case "back":
+				var top = Dialog.Showing.LastOrDefault ();
+				if (top != null)
+					top.Dismiss ();
+				else
+					Activity.Back ();
+				return true;
+			case "location":
+				var numbers = string.Join (" ", words.Skip (1)).Split (' ').Select (Number).ToArray ();
+				Android.Gms.Location.LocationServices.LastLocation = new Android.Locations.Location ("gps") { Latitude = numbers [0], Longitude = numbers [1] };
+				return true;
+			case "tapmap":
+				var parts = words [2].Split (' ');
+				var map = (US.Sollanex.ME.MapView) Find (words [1]);
+				var point = ((us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (map.Handle)).PointForLocation (Number (parts [0]), Number (parts [1]));
+				map.OnTouchEvent (new MotionEvent (MotionEventActions.Down, point));
+				map.OnTouchEvent (new MotionEvent (MotionEventActions.Up, point));
+				return true;
+			case "wait":
+			case "screen":
+				return true;
+			}
+			return false;
+		}
+	}
+}
