@@ -61,7 +61,8 @@ namespace Device
 				downloads.ClickNotification (downloads.Notifications.First ().Id);
 				return true;
 			case "tap":
-				Find (words [1]).PerformClick ();
+				var target = Find (words [1]);
+				target.Tap (new PointF (target.Width / 2f, target.Height / 2f));
 				return true;
 			case "type":
 				var field = (TextView) Find (words [1]);
@@ -71,6 +72,8 @@ namespace Device
 				var view = Find (words [1]);
 				if (view is ProgressBar bar)
 					bar.Progress = int.Parse (words [2]);
+				else if (view is ListView list)
+					list.PerformItemClick (null, int.Parse (words [2]), int.Parse (words [2]));
 				return true;
 			case "button":
 				var dialog = Dialog.Showing.LastOrDefault () ?? throw new Exception ("no dialog on the screen");

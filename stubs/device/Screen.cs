@@ -77,8 +77,8 @@ namespace Device
 		{
 			if (view.Visibility != ViewStates.Visible)
 				return;
-			if (view.IdName != null)
-				Console.WriteLine (indent + view.IdName + " " + Describe (view));
+			if (view.IdName != null || view is ListView)
+				Console.WriteLine (indent + (view.IdName ?? "list") + " " + Describe (view));
 			if (view is US.Sollanex.ME.MapView)
 				foreach (var line in ((us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (view.Handle)).Describe ())
 					Console.WriteLine (indent + "  " + line);
@@ -104,6 +104,12 @@ namespace Device
 				break;
 			case Android.Webkit.WebView web:
 				state.Add (web.Url);
+				break;
+			case ImageView image when image.Bitmap != null:
+				state.Add ("strokes " + image.Bitmap.Strokes);
+				break;
+			case ListView list when list.Adapter != null:
+				state.Add (string.Join (" | ", Enumerable.Range (0, list.Adapter.Count).Select (i => i + ": " + list.Adapter.GetItem (i))));
 				break;
 			}
 			if (!view.Enabled)

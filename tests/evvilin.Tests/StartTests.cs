@@ -104,6 +104,11 @@ namespace evvilin.Tests
 			Assert.True (main.m_AreaListLow.Single ().bounds.Contains (new AreaBound { latitude = -34, longitude = 151 }));
 			Assert.Equal (4, main.m_Poly_optionsLow [main.m_AreaListLow.Single ().Id].Points.Count);
 
+			// The notepad's tab: a tap draws on it, its menu clears it.
+			Assert.Contains ("drawBoard [ImageView] strokes 0", screen);
+			Assert.Contains ("drawBoard [ImageView] strokes 1", Do ("tap drawBoard"));
+			Assert.Contains ("drawBoard [ImageView] strokes 0", Do ("menu clearScratchBoard"));
+
 			// An expired current set gives way to the next one at the next start.
 			var nextPath = NavDataFile.Write (Path.Combine (Utils.DATABASEDIR, next + ".sqllite"), db => { });
 			DatabaseManager.AddDBToDatabase (new SydeRo.Database { Name = "NavData", Version = "next", ValidEnd = today.AddDays (52).ToString ("yyyy-MM-dd"), Url = "next", Path = nextPath, Status = "next" });

@@ -19,7 +19,10 @@ namespace evvilin
 	public class MainActivity : BaseActivity, MapDataDownloadUpdateInterface
 	{
 		/// <summary>The fragment class of each tab, by tag; the tab's button has the tag as its id.</summary>
-		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>();
+		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>
+		{
+			["tab_fragment_notepad"] = typeof(NotepadFragment),
+		};
 
 		public delegate void DownloadUpdatedHandler(MapDataDownload download);
 		public event DownloadUpdatedHandler OnDownloadUpdated;

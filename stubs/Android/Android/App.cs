@@ -215,6 +215,7 @@ namespace Android.App
 		public virtual void OnDestroy () { }
 		public virtual void OnDetach () { }
 		public virtual void OnHiddenChanged (bool hidden) { }
+		public virtual void OnConfigurationChanged (Android.Content.Res.Configuration newConfig) { }
 		public virtual void OnSaveInstanceState (Bundle outState) { }
 		public virtual void OnCreateOptionsMenu (IMenu menu, MenuInflater inflater) { }
 		public virtual bool OnOptionsItemSelected (IMenuItem item) => false;
@@ -282,6 +283,8 @@ namespace Android.App
 			if (fragment.View != null) {
 				fragment.OnViewCreated (fragment.View, null);
 				container?.AddView (fragment.View);
+				foreach (var view in fragment.View.Tree ())
+					view.ViewTreeObserver.DispatchGlobalLayout ();
 			}
 			fragment.OnActivityCreated (null);
 			if (fragment is DialogFragment dialog)

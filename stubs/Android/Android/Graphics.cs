@@ -87,11 +87,15 @@ namespace Android.Graphics
 		/// <summary>The text drawn on this bitmap, in order.</summary>
 		public List<string> Texts { get; } = new List<string> ();
 
+		/// <summary>The paths drawn on this bitmap since it was last filled with a colour.</summary>
+		public int Strokes { get; internal set; }
+
 		public static Bitmap CreateBitmap (int width, int height, Config config) => new Bitmap (width, height);
 
 		public sealed class Config : Java.Lang.Object
 		{
 			public static Config Argb8888 { get; } = new Config ();
+			public static Config Rgb565 { get; } = new Config ();
 		}
 	}
 
@@ -104,7 +108,8 @@ namespace Android.Graphics
 			this.bitmap = bitmap;
 		}
 
-		public void DrawPath (Path path, Paint paint) { }
+		public void DrawPath (Path path, Paint paint) => bitmap.Strokes++;
+		public void DrawColor (Color color) => bitmap.Strokes = 0;
 		public void DrawRoundRect (RectF rect, float rx, float ry, Paint paint) { }
 		public void DrawText (string text, float x, float y, Paint paint) => bitmap.Texts.Add (text);
 		public int Save () => 1;
@@ -133,5 +138,6 @@ namespace Android.Graphics
 	{
 		public void MoveTo (float x, float y) { }
 		public void LineTo (float x, float y) { }
+		public void Reset () { }
 	}
 }

@@ -14,8 +14,24 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 
+namespace Android
+{
+	/// <summary>Android's own resources that the code names.</summary>
+	public static class Resource
+	{
+		public static class Layout
+		{
+			public const int SimpleListItem1 = 0x01090003;
+		}
+	}
+}
+
 namespace Android.Content.Res
 {
+	public class Configuration : Java.Lang.Object
+	{
+	}
+
 	public class Resources : Java.Lang.Object
 	{
 		internal const string AndroidNs = "http://schemas.android.com/apk/res/android";

@@ -69,6 +69,36 @@ namespace Android.Views
 			return true;
 		}
 
+		public interface IOnTouchListener : IJavaObject
+		{
+			bool OnTouch (View v, MotionEvent e);
+		}
+
+		IOnTouchListener touchListener;
+
+		public void SetOnTouchListener (IOnTouchListener l) => touchListener = l;
+
+		/// <summary>A finger down and up at a point: to the touch listener where one is set, else a click.</summary>
+		public void Tap (Android.Graphics.PointF point)
+		{
+			if (touchListener == null) {
+				PerformClick ();
+				return;
+			}
+			touchListener.OnTouch (this, new MotionEvent (MotionEventActions.Down, point));
+			touchListener.OnTouch (this, new MotionEvent (MotionEventActions.Up, point));
+		}
+
+		public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver ();
+
+		public bool SaveEnabled { get; set; }
+		public float ScaleX { get; set; } = 1;
+		public float ScaleY { get; set; } = 1;
+
+		public void Invalidate ()
+		{
+		}
+
 		public virtual bool OnTouchEvent (MotionEvent e)
 		{
 			return JavaSide.Subclass (this, "onTouchEvent", "(Landroid/view/MotionEvent;)Z", out var handled, e) && (bool) handled;
@@ -99,6 +129,7 @@ namespace Android.Views
 		}
 
 		public MotionEventActions ActionMasked { get; }
+		public MotionEventActions Action => ActionMasked;
 		public int ActionIndex => points.Length - 1;
 		public int PointerCount => points.Length;
 		public int GetPointerId (int pointerIndex) => pointerIndex;
@@ -107,6 +138,28 @@ namespace Android.Views
 		public float GetY () => points [0].Y;
 		public float GetX (int pointerIndex) => points [pointerIndex].X;
 		public float GetY (int pointerIndex) => points [pointerIndex].Y;
+	}
+
+	public class ViewTreeObserver : Java.Lang.Object
+	{
+		public interface IOnGlobalLayoutListener : IJavaObject
+		{
+			void OnGlobalLayout ();
+		}
+
+		readonly List<IOnGlobalLayoutListener> listeners = new List<IOnGlobalLayoutListener> ();
+
+		public event EventHandler GlobalLayout;
+
+		public void AddOnGlobalLayoutListener (IOnGlobalLayoutListener listener) => listeners.Add (listener);
+
+		/// <summary>The view has been laid out.</summary>
+		internal void DispatchGlobalLayout ()
+		{
+			foreach (var listener in listeners.ToArray ())
+				listener.OnGlobalLayout ();
+			GlobalLayout?.Invoke (this, EventArgs.Empty);
+		}
 	}
 
 	public class GestureDetector : Java.Lang.Object
@@ -231,10 +284,94 @@ namespace Android.Widget
 		public abstract bool IsChildSelectable (int groupPosition, int childPosition);
 	}
 
+	public enum Orientation
+	{
+		Horizontal = 0,
+		Vertical = 1,
+	}
+
 	public class LinearLayout : ViewGroup
 	{
 		public LinearLayout (Context context) : base (context)
 		{
+		}
+
+		public Orientation Orientation { get; set; }
+	}
+
+	public class ImageView : View
+	{
+		public ImageView (Context context) : base (context)
+		{
+		}
+
+		public Android.Graphics.Bitmap Bitmap { get; private set; }
+
+		public void SetImageBitmap (Android.Graphics.Bitmap bm) => Bitmap = bm;
+	}
+
+	public class AdapterView : ViewGroup
+	{
+		public AdapterView (Context context) : base (context)
+		{
+		}
+
+		public class ItemClickEventArgs : EventArgs
+		{
+			public ItemClickEventArgs (AdapterView parent, View view, int position, long id)
+			{
+				Parent = parent;
+				View = view;
+				Position = position;
+				Id = id;
+			}
+
+			public AdapterView Parent { get; }
+			public View View { get; }
+			public int Position { get; }
+			public long Id { get; }
+		}
+	}
+
+	public interface IListAdapter : IJavaObject
+	{
+		int Count { get; }
+		Java.Lang.Object GetItem (int position);
+	}
+
+	public class ArrayAdapter<T> : Java.Lang.Object, IListAdapter
+	{
+		readonly IList<T> items;
+
+		public ArrayAdapter (Context context, int textViewResourceId, IList<T> objects)
+		{
+			items = objects;
+		}
+
+		public int Count => items.Count;
+
+		public Java.Lang.Object GetItem (int position) => items [position]?.ToString ();
+	}
+
+	public class ListView : AdapterView
+	{
+		public ListView (Context context) : base (context)
+		{
+		}
+
+		public IListAdapter Adapter { get; set; }
+
+		public event EventHandler<ItemClickEventArgs> ItemClick;
+
+		public int CheckedItemPosition { get; private set; } = -1;
+
+		public void SetItemChecked (int position, bool value) => CheckedItemPosition = value ? position : -1;
+
+		/// <summary>A tap on the item at a position.</summary>
+		public bool PerformItemClick (View view, int position, long id)
+		{
+			ItemClick?.Invoke (this, new ItemClickEventArgs (this, view, position, id));
+			return true;
 		}
 	}
 

@@ -283,6 +283,11 @@ namespace us.sollanex.me
 
 		public void addReadyListener (JavaObject listener) { }
 
+		// Marker images, cached by name.
+		readonly HashSet<string> images = new HashSet<string> ();
+		public void addCachedImage (string name, Bitmap image, bool compress) => images.Add (name);
+		public void addCachedPngImage (string name, byte[] png, bool compress) => images.Add (name);
+
 		/// <summary>What the engine holds, a line each, for the device's screen.</summary>
 		public IEnumerable<string> Describe ()
 		{
