@@ -77,8 +77,8 @@ namespace Device
 		{
 			if (view.Visibility != ViewStates.Visible)
 				return;
-			if (view.IdName != null || view is ListView)
-				Console.WriteLine (indent + (view.IdName ?? "list") + " " + Describe (view));
+			if (view.IdName != null || view is ListView || view is TextView)
+				Console.WriteLine (indent + (view.IdName ?? (view is ListView ? "list" : "text")) + " " + Describe (view));
 			if (view is US.Sollanex.ME.MapView)
 				foreach (var line in ((us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (view.Handle)).Describe ())
 					Console.WriteLine (indent + "  " + line);
@@ -91,6 +91,9 @@ namespace Device
 		{
 			var state = new List<string> { "[" + view.GetType ().Name + "]" };
 			switch (view) {
+			case Android.Preferences.PreferenceRow row:
+				state.Add (string.Join (" | ", new [] { row.Preference.Title, row.Preference.Summary, row.Preference.Widget }.Where (t => !string.IsNullOrEmpty (t))));
+				break;
 			case CompoundButton check:
 				state.Add ((check.Checked ? "[x] " : "[ ] ") + check.Text);
 				break;

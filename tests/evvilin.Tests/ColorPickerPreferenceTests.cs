@@ -26,7 +26,7 @@ namespace evvilin.Tests
 		[Fact]
 		public void ClickPickAndSaveAColour ()
 		{
-			var preference = Create ("trackColor", true);
+			var preference = Create ("pickerTrackColor", true);
 			Assert.Equal ("#FFFF0000", preference.Widget);
 
 			preference.PerformClick ();
@@ -36,34 +36,34 @@ namespace evvilin.Tests
 			dialog.PerformButton (DialogButtonType.Positive);
 
 			Assert.False (dialog.IsShowing);
-			Assert.Equal (unchecked ((int) 0x8000FF00), PreferenceManager.GetDefaultSharedPreferences (Application.Context).GetInt ("trackColor", 0));
-			Assert.Equal ("#8000FF00", Create ("trackColor", true).Widget);
+			Assert.Equal (unchecked ((int) 0x8000FF00), PreferenceManager.GetDefaultSharedPreferences (Application.Context).GetInt ("pickerTrackColor", 0));
+			Assert.Equal ("#8000FF00", Create ("pickerTrackColor", true).Widget);
 		}
 
 		[Fact]
 		public void WithoutAlphaSliderTheColourIsOpaqueAndCancelKeepsIt ()
 		{
-			var preference = Create ("routeColor", false);
+			var preference = Create ("pickerRouteColor", false);
 			preference.PerformClick ();
 			Assert.Equal (Android.Views.ViewStates.Gone, TopDialog.ContentView.FindViewByIdName ("alpha").Visibility);
 			((SeekBar) TopDialog.ContentView.FindViewByIdName ("hue")).Progress = 240;
 			Assert.Equal ("#0000FF", ((EditText) TopDialog.ContentView.FindViewByIdName ("hex")).Text);
 			TopDialog.PerformButton (DialogButtonType.Negative);
-			Assert.False (PreferenceManager.GetDefaultSharedPreferences (Application.Context).Contains ("routeColor"));
+			Assert.False (PreferenceManager.GetDefaultSharedPreferences (Application.Context).Contains ("pickerRouteColor"));
 
 			preference.PerformClick ();
 			((SeekBar) TopDialog.ContentView.FindViewByIdName ("hue")).Progress = 240;
 			TopDialog.PerformButton (DialogButtonType.Positive);
-			Assert.Equal (unchecked ((int) 0xFF0000FF), PreferenceManager.GetDefaultSharedPreferences (Application.Context).GetInt ("routeColor", 0));
+			Assert.Equal (unchecked ((int) 0xFF0000FF), PreferenceManager.GetDefaultSharedPreferences (Application.Context).GetInt ("pickerRouteColor", 0));
 		}
 
 		[Fact]
 		public void AnOpenDialogSurvivesSaveAndRestore ()
 		{
-			var preference = Create ("hudColor", true);
+			var preference = Create ("pickerHudColor", true);
 			var closed = new Bundle ();
 			preference.SaveHierarchyState (closed);
-			Assert.False (closed.ContainsKey ("hudColor"));
+			Assert.False (closed.ContainsKey ("pickerHudColor"));
 
 			preference.PerformClick ();
 			Type (TopDialog, "hex", "#40123456");
@@ -71,7 +71,7 @@ namespace evvilin.Tests
 			preference.SaveHierarchyState (state);
 			TopDialog.Dismiss ();
 
-			var restored = Create ("hudColor", true);
+			var restored = Create ("pickerHudColor", true);
 			restored.RestoreHierarchyState (state);
 			Assert.Equal ("#40123456", ((EditText) TopDialog.ContentView.FindViewByIdName ("hex")).Text);
 			TopDialog.PerformButton (DialogButtonType.Positive);

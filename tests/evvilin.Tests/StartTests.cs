@@ -49,6 +49,10 @@ namespace evvilin.Tests
 				File.Delete (old);
 			var current = ServeNavData (today.AddDays (-4), today.AddDays (24));
 			var next = ServeNavData (today.AddDays (24), today.AddDays (52));
+			var settings = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences (Application.Context).Edit ();
+			foreach (var key in new [] { "userAgreedToLicenseAgreement", "initialSetup", "userEmail", "userPassword" })
+				settings.Remove (key);
+			settings.Commit ();
 			lock (SettingsDBHelper.Instance) {
 				DatabaseManager.CreateTables ();
 				SettingsDBHelper.Instance.DeleteAll<SydeRo.Database> ();

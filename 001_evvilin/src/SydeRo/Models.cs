@@ -366,6 +366,8 @@ namespace SydeRo
 		public double latitude { get; set; }
 		public double longitude { get; set; }
 		public double altitude { get; set; }
+		public double heading { get; set; }
+		public double speed { get; set; }
 		public DateTime time { get; set; }
 	}
 }

@@ -16,12 +16,13 @@ namespace evvilin
 	/// succeeds reads the download areas and shows the tabs that host the app's screens.
 	/// </summary>
 	[Activity(Label = "evvilin")]
-	public class MainActivity : BaseActivity, MapDataDownloadUpdateInterface
+	public class MainActivity : BaseActivity, MapDataDownloadUpdateInterface, SettingsListFragment.IOnItemSelectedListener
 	{
 		/// <summary>The fragment class of each tab, by tag; the tab's button has the tag as its id.</summary>
 		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>
 		{
 			["tab_fragment_notepad"] = typeof(NotepadFragment),
+			["tab_fragment_settings"] = typeof(SettingsListFragment),
 		};
 
 		public delegate void DownloadUpdatedHandler(MapDataDownload download);
@@ -97,6 +98,25 @@ namespace evvilin
 				transaction.AddToBackStack(tag);
 			}
 			transaction.Commit();
+		}
+
+		/// <summary>Back goes first to the tab's screen, where it has its own way back.</summary>
+		public override void OnBackPressed()
+		{
+			switch (FragmentManager.FindFragmentById(Resource.Id.content))
+			{
+				case SettingsListFragment settings:
+					settings.OnBackPressed();
+					break;
+				default:
+					base.OnBackPressed();
+					break;
+			}
+		}
+
+		/// <summary>The settings list shows its own pages; the host has nothing to add.</summary>
+		public void OnItemSelected(int position)
+		{
 		}
 
 		public bool updateDownload(MapDataDownload download)

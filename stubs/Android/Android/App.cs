@@ -58,7 +58,7 @@ namespace Android.App
 			}
 		}
 
-		/// <summary>Addresses opened in the browser (an ActionView intent with no activity of the app).</summary>
+		/// <summary>Intents that no activity of the app answers (a page for the browser, an e-mail to send).</summary>
 		public static List<string> Browsed { get; } = new List<string> ();
 
 		public Intent Intent { get; set; }
@@ -74,7 +74,7 @@ namespace Android.App
 		{
 			if (intent.Component == null) {
 				lock (Browsed)
-					Browsed.Add ((intent.Data?.ToString () ?? intent.Action) + "");
+					Browsed.Add (intent.ToString ());
 				return;
 			}
 			Looper.Post (() => {

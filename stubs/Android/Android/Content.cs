@@ -48,6 +48,7 @@ namespace Android.Content
 		public virtual Java.Lang.Object GetSystemService (string name) => name switch {
 			LayoutInflaterService => Android.Views.LayoutInflater.From (this),
 			DownloadService => Android.App.DownloadManager.Instance,
+			Android.App.Application.WifiService => new Android.Net.Wifi.WifiManager (),
 			_ => null,
 		};
 
@@ -121,12 +122,21 @@ namespace Android.Content
 	[Flags]
 	public enum ActivityFlags
 	{
+		GrantReadUriPermission = 0x1,
 		NewTask = 0x10000000,
 	}
 
 	public class Intent : Java.Lang.Object
 	{
 		public const string ActionView = "android.intent.action.VIEW";
+		public const string ActionSend = "android.intent.action.SEND";
+		public const string ActionDial = "android.intent.action.DIAL";
+		public const string ActionChooser = "android.intent.action.CHOOSER";
+		public const string ExtraEmail = "android.intent.extra.EMAIL";
+		public const string ExtraSubject = "android.intent.extra.SUBJECT";
+		public const string ExtraText = "android.intent.extra.TEXT";
+		public const string ExtraStream = "android.intent.extra.STREAM";
+		public const string ExtraIntent = "android.intent.extra.INTENT";
 
 		public Intent ()
 		{
@@ -155,6 +165,39 @@ namespace Android.Content
 			extras [name] = value;
 			return this;
 		}
+
+		public string Type { get; private set; }
+
+		public Intent SetType (string type)
+		{
+			Type = type;
+			return this;
+		}
+
+		public Intent AddFlags (ActivityFlags flags)
+		{
+			Flags |= flags;
+			return this;
+		}
+
+		public Intent PutExtra (string name, string[] value)
+		{
+			extras [name] = value;
+			return this;
+		}
+
+		public Intent PutExtra (string name, Java.Lang.Object value)
+		{
+			extras [name] = value;
+			return this;
+		}
+
+		/// <summary>The chooser that lets the user pick an app for the intent.</summary>
+		public static Intent CreateChooser (Intent target, string title) => new Intent (ActionChooser).PutExtra (ExtraIntent, target).PutExtra ("title", title);
+
+		public IReadOnlyDictionary<string, object> Extras => extras;
+
+		public override string ToString () => (Data?.ToString () ?? Action) + string.Concat (extras.Select (e => " " + e.Key.Split ('.').Last () + "=" + (e.Value is string[] list ? string.Join (",", list) : e.Value)));
 
 		public long GetLongExtra (string name, long defaultValue) => extras.TryGetValue (name, out var v) && v is long l ? l : defaultValue;
 
@@ -201,6 +244,7 @@ namespace Android.Content
 		ISharedPreferencesEditor PutString (string key, string value);
 		ISharedPreferencesEditor PutBoolean (string key, bool value);
 		ISharedPreferencesEditor PutFloat (string key, float value);
+		ISharedPreferencesEditor Remove (string key);
 		bool Commit ();
 	}
 
@@ -276,6 +320,7 @@ namespace Android.Content
 			public ISharedPreferencesEditor PutString (string key, string value) => Put (key, value);
 			public ISharedPreferencesEditor PutBoolean (string key, bool value) => Put (key, value);
 			public ISharedPreferencesEditor PutFloat (string key, float value) => Put (key, value);
+			public ISharedPreferencesEditor Remove (string key) => Put (key, null);
 
 			ISharedPreferencesEditor Put (string key, object value)
 			{
@@ -287,7 +332,10 @@ namespace Android.Content
 			{
 				lock (prefs.values) {
 					foreach (var change in changes)
-						prefs.values [change.Key] = JsonSerializer.SerializeToElement (change.Value);
+						if (change.Value == null)
+							prefs.values.Remove (change.Key);
+						else
+							prefs.values [change.Key] = JsonSerializer.SerializeToElement (change.Value);
 					Directory.CreateDirectory (Path.GetDirectoryName (prefs.path));
 					File.WriteAllText (prefs.path, JsonSerializer.Serialize (prefs.values));
 				}

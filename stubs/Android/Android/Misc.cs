@@ -21,6 +21,7 @@ namespace Android.OS
 		public static class VERSION
 		{
 			public static BuildVersionCodes SdkInt => BuildVersionCodes.N;
+			public static string Release => "7.0";
 		}
 	}
 }
@@ -57,6 +58,28 @@ namespace Android.Net
 		public string Path => new System.Uri (text).LocalPath;
 
 		public override string ToString () => text;
+	}
+}
+
+namespace Android.Net.Wifi
+{
+	public class WifiInfo : Java.Lang.Object
+	{
+		/// <summary>The device's address on the network, 127.0.0.1 here, as Android packs it.</summary>
+		public int IpAddress => 0x0100007F;
+	}
+
+	public class WifiManager : Java.Lang.Object
+	{
+		public WifiInfo ConnectionInfo { get; } = new WifiInfo ();
+	}
+}
+
+namespace Android.Support.V4.Content
+{
+	public static class FileProvider
+	{
+		public static Android.Net.Uri GetUriForFile (Context context, string authority, Java.IO.File file) => Android.Net.Uri.Parse ("content://" + authority + "/" + System.IO.Path.GetFileName (file.Path));
 	}
 }
 

@@ -164,8 +164,7 @@ namespace Android.Views
 				if (!viewTypes.TryGetValue (name, out type)) {
 					var javaName = name.Replace ('.', '/');
 					type = new [] { "Android.Widget.", "Android.Views.", "Android.Webkit.", "Android.Opengl." }.Select (ns => typeof (View).Assembly.GetType (ns + name)).FirstOrDefault (t => t != null)
-						?? AppDomain.CurrentDomain.GetAssemblies ().Where (a => !a.IsDynamic).SelectMany (a => a.GetTypes ())
-							.FirstOrDefault (t => typeof (View).IsAssignableFrom (t) && (t.GetCustomAttribute<RegisterAttribute> (false)?.Name.Replace ('.', '/') == javaName || string.Equals (t.FullName, name, StringComparison.OrdinalIgnoreCase)))
+						?? JavaSide.AllTypes ().FirstOrDefault (t => typeof (View).IsAssignableFrom (t) && (t.GetCustomAttribute<RegisterAttribute> (false)?.Name.Replace ('.', '/') == javaName || string.Equals (t.FullName, name, StringComparison.OrdinalIgnoreCase)))
 						?? throw new Exception ("Android.Views.InflateException: no view class " + name);
 					viewTypes [name] = type;
 				}

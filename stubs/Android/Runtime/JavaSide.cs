@@ -302,14 +302,38 @@ namespace Android.Runtime
 			return obj.GetType () == typeof (JavaObject);
 		}
 
+		/// <summary>The types of the loaded assemblies and of every assembly they reference.</summary>
+		public static IEnumerable<Type> AllTypes ()
+		{
+			var seen = new HashSet<string> ();
+			var queue = new Queue<Assembly> (AppDomain.CurrentDomain.GetAssemblies ().Where (a => !a.IsDynamic));
+			while (queue.Count > 0) {
+				var assembly = queue.Dequeue ();
+				if (!seen.Add (assembly.FullName))
+					continue;
+				foreach (var reference in assembly.GetReferencedAssemblies ().Where (r => !seen.Contains (r.FullName))) {
+					try {
+						queue.Enqueue (Assembly.Load (reference));
+					} catch (Exception) {
+					}
+				}
+				Type[] types;
+				try {
+					types = assembly.GetTypes ();
+				} catch (ReflectionTypeLoadException e) {
+					types = e.Types.Where (t => t != null).ToArray ();
+				}
+				foreach (var type in types)
+					yield return type;
+			}
+		}
+
 		/// <summary>The managed binding type registered for a Java class name.</summary>
 		internal static Type BoundType (string className)
 		{
 			lock (bound) {
 				if (!bound.TryGetValue (className, out var type)) {
-					type = AppDomain.CurrentDomain.GetAssemblies ().SelectMany (a => {
-						try { return a.GetTypes (); } catch (ReflectionTypeLoadException e) { return e.Types.Where (t => t != null); }
-					}).FirstOrDefault (t => !t.IsInterface && t.GetCustomAttribute<RegisterAttribute> (false) is RegisterAttribute r && r.DoNotGenerateAcw && r.Name == className);
+					type = AllTypes ().FirstOrDefault (t => !t.IsInterface && t.GetCustomAttribute<RegisterAttribute> (false) is RegisterAttribute r && r.DoNotGenerateAcw && r.Name == className);
 					if (type != null)
 						bound [className] = type;
 				}
