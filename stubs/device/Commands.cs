@@ -41,7 +41,7 @@ namespace Device
 		static View Find (string id)
 		{
 			var roots = Dialog.Showing.Reverse ().Select (d => d.ContentView).Append (Activity.Stack.LastOrDefault ()?.ContentView);
-			return roots.Where (r => r != null).Select (r => r.Tree ().FirstOrDefault (v => (v.IdName ?? (v is ListView ? "list" : null)) == id && Shown (v))).FirstOrDefault (v => v != null)
+			return roots.Where (r => r != null).Select (r => r.Tree ().FirstOrDefault (v => Screen.Name (v) == id && Shown (v))).FirstOrDefault (v => v != null)
 				?? throw new Exception ("no view " + id + " on the screen");
 		}
 

@@ -71,14 +71,17 @@ namespace Device
 			}
 		}
 
+		/// <summary>A view's id name; a list or text without one goes by its kind.</summary>
+		public static string Name (View view) => view.IdName ?? (view is ListView ? "list" : view is EditText ? "edit" : view is TextView ? "text" : null);
+
 		static string Line (string text) => (text ?? "").Replace ("\n", "\\n");
 
 		static void Views (System.IO.TextWriter Console, View view, string indent)
 		{
 			if (view.Visibility != ViewStates.Visible)
 				return;
-			if (view.IdName != null || view is ListView || view is TextView)
-				Console.WriteLine (indent + (view.IdName ?? (view is ListView ? "list" : "text")) + " " + Describe (view));
+			if (Name (view) != null)
+				Console.WriteLine (indent + Name (view) + " " + Describe (view));
 			if (view is US.Sollanex.ME.MapView)
 				foreach (var line in ((us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (view.Handle)).Describe ())
 					Console.WriteLine (indent + "  " + line);

@@ -123,6 +123,7 @@ namespace Servers
 			case "/avplan_server/verifyNewUser2.php":
 				return string.IsNullOrWhiteSpace (form ["username"]) ? "N" : "Y," + UserId (form ["username"]);
 			case "/avplan_server/addUsername.php":
+				return string.IsNullOrWhiteSpace (form ["username"]) ? "NO" : "YES";
 			case "/avplan_server/resetPassword.php":
 			case "/avplan_server/changePassword.php":
 				return "Y";

@@ -4,16 +4,13 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Android.App;
-using Android.Bluetooth;
 using Android.Content;
 using Android.Gms.Common.Apis;
 using Android.Gms.Location;
-using Android.Hardware;
 using Android.Locations;
 using Android.OS;
 using Android.Runtime;
 using Android.Support.V4.Content;
-using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;

@@ -23,6 +23,7 @@ namespace evvilin
 		{
 			["tab_fragment_notepad"] = typeof(NotepadFragment),
 			["tab_fragment_settings"] = typeof(SettingsListFragment),
+			["tab_fragment_subscription"] = typeof(SubscriptionFragment),
 		};
 
 		public delegate void DownloadUpdatedHandler(MapDataDownload download);

@@ -4,7 +4,6 @@ using Android.Content;
 using US.Sollanex.ME;
 using Android.Views;
 using Android.Graphics;
-using avplanxamarin;
 using SydeRo;
 
 namespace evvilin

@@ -49,6 +49,7 @@ namespace Android.Content
 			LayoutInflaterService => Android.Views.LayoutInflater.From (this),
 			DownloadService => Android.App.DownloadManager.Instance,
 			Android.App.Application.WifiService => new Android.Net.Wifi.WifiManager (),
+			InputMethodService => new Android.Views.InputMethods.InputMethodManager (),
 			_ => null,
 		};
 

@@ -64,6 +64,7 @@ namespace Android.Graphics
 		public static Color Black => new Color (0, 0, 0);
 		public static Color White => new Color (255, 255, 255);
 		public static Color Blue => new Color (0, 0, 255);
+		public static Color Red => new Color (255, 0, 0);
 		public static Color Cyan => new Color (0, 255, 255);
 		public static Color Magenta => new Color (255, 0, 255);
 		public static Color DarkGreen => new Color (0, 100, 0);

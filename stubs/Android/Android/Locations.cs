@@ -4,6 +4,50 @@ using System;
 
 namespace Android.Locations
 {
+	using System.Collections.Generic;
+	using System.Globalization;
+	using System.IO;
+	using System.Linq;
+	using System.Threading.Tasks;
+
+	public class Address : Java.Lang.Object
+	{
+		readonly string line;
+
+		public Address (string line, double latitude, double longitude)
+		{
+			this.line = line;
+			Latitude = latitude;
+			Longitude = longitude;
+		}
+
+		public double Latitude { get; }
+		public double Longitude { get; }
+
+		public string GetAddressLine (int index) => index == 0 ? line : null;
+	}
+
+	/// <summary>The geocoder, fed by the device: the lines "LATITUDE,LONGITUDE,ADDRESS" of
+	/// geocoder.txt in the app's data folder; a name finds the addresses that contain it.</summary>
+	public class Geocoder : Java.Lang.Object
+	{
+		public Geocoder (Android.Content.Context context)
+		{
+		}
+
+		public static bool IsPresent => true;
+
+		public Task<IList<Address>> GetFromLocationNameAsync (string locationName, int maxResults)
+		{
+			var file = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "geocoder.txt");
+			IList<Address> found = (File.Exists (file) ? File.ReadAllLines (file) : new string [0])
+				.Select (l => l.Split (',', 3)).Where (p => p.Length == 3 && p [2].Contains (locationName, StringComparison.OrdinalIgnoreCase))
+				.Select (p => new Address (p [2].Trim (), double.Parse (p [0], CultureInfo.InvariantCulture), double.Parse (p [1], CultureInfo.InvariantCulture)))
+				.Take (maxResults).ToList ();
+			return Task.FromResult (found);
+		}
+	}
+
 	public class Location : Java.Lang.Object
 	{
 		const double EarthRadius = 6371000;

@@ -5,6 +5,10 @@ using Android.Runtime;
 
 namespace Android.OS
 {
+	public interface IBinder : IJavaObject
+	{
+	}
+
 	public interface IParcelable : IJavaObject
 	{
 		void WriteToParcel (Parcel dest, ParcelableWriteFlags flags);

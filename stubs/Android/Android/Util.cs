@@ -4,6 +4,18 @@ using System.Collections.Generic;
 
 namespace Android.Util
 {
+	public enum ComplexUnitType
+	{
+		Px = 0,
+		Dip = 1,
+		Sp = 2,
+	}
+
+	public static class Log
+	{
+		public static int Debug (string tag, string msg) => 0;
+	}
+
 	public interface IAttributeSet : Android.Runtime.IJavaObject
 	{
 		string GetAttributeValue (string namespaceURI, string name);

@@ -69,6 +69,16 @@ namespace Android.Views
 			return true;
 		}
 
+		public class FocusChangeEventArgs : EventArgs
+		{
+			public FocusChangeEventArgs (bool hasFocus)
+			{
+				HasFocus = hasFocus;
+			}
+
+			public bool HasFocus { get; }
+		}
+
 		public interface IOnTouchListener : IJavaObject
 		{
 			bool OnTouch (View v, MotionEvent e);
@@ -92,6 +102,7 @@ namespace Android.Views
 		public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver ();
 
 		public bool SaveEnabled { get; set; }
+		public Android.OS.IBinder WindowToken => null;
 		public float ScaleX { get; set; } = 1;
 		public float ScaleY { get; set; } = 1;
 
@@ -228,6 +239,11 @@ namespace Android.Views
 
 namespace Android.Views.InputMethods
 {
+	public class InputMethodManager : Java.Lang.Object
+	{
+		public bool HideSoftInputFromWindow (Android.OS.IBinder windowToken, int flags) => true;
+	}
+
 	public enum ImeAction
 	{
 		Go = 2,
@@ -245,10 +261,26 @@ namespace Android.Text.Method
 	public class ScrollingMovementMethod : Java.Lang.Object, IMovementMethod
 	{
 	}
+
+	public interface ITransformationMethod
+	{
+	}
+
+	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
+	{
+	}
 }
 
 namespace Android.Text
 {
+	[Flags]
+	public enum InputTypes
+	{
+		Null = 0,
+		ClassText = 1,
+		TextVariationPassword = 0x80,
+	}
+
 	public class TextChangedEventArgs : EventArgs
 	{
 		public TextChangedEventArgs (IEnumerable<char> text, int start, int before, int after)
@@ -412,6 +444,10 @@ namespace Android.Widget
 
 		public void Append (string text) => Text = this.text + text;
 
+		public float TextSize { get; private set; }
+
+		public void SetTextSize (Android.Util.ComplexUnitType unit, float size) => TextSize = size;
+
 		public event EventHandler<EditorActionEventArgs> EditorAction;
 
 		/// <summary>The keyboard's action key pressed in the field.</summary>
@@ -474,6 +510,18 @@ namespace Android.Widget
 
 	public class EditText : TextView
 	{
+		public Android.Text.InputTypes InputType { get; set; }
+
+		public Android.Text.Method.ITransformationMethod TransformationMethod { get; set; }
+
+		public void SetSelectAllOnFocus (bool selectAllOnFocus)
+		{
+		}
+
+		public bool IsFocused { get; private set; }
+
+		public event EventHandler<View.FocusChangeEventArgs> FocusChange;
+
 		public EditText (Context context) : base (context)
 		{
 		}

@@ -101,6 +101,13 @@ namespace Java.Lang
 		public override string ToString () => Name ();
 	}
 
+	public static class Math
+	{
+		public static double Atan2 (double y, double x) => System.Math.Atan2 (y, x);
+
+		public static double ToDegrees (double angrad) => angrad * 180 / System.Math.PI;
+	}
+
 	public class Thread : Object
 	{
 	}
