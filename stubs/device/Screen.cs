@@ -72,7 +72,7 @@ namespace Device
 		}
 
 		/// <summary>A view's id name; a list or text without one goes by its kind.</summary>
-		public static string Name (View view) => view.IdName ?? (view is ListView ? "list" : view is EditText ? "edit" : view is TextView ? "text" : null);
+		public static string Name (View view) => view.IdName ?? (view is ListView ? "list" : view is EditText ? "edit" : view is TextView ? "text" : view is Artifex.MuPdf.MuPDFReaderView ? "pdf" : null);
 
 		static string Line (string text) => (text ?? "").Replace ("\n", "\\n");
 
@@ -110,6 +110,12 @@ namespace Device
 				break;
 			case Android.Webkit.WebView web:
 				state.Add (web.Url);
+				break;
+			case Android.Gms.Maps.MapView google:
+				state.Add ($"map type {google.Map.MapType} at {google.Map.Target?.Latitude:0.####},{google.Map.Target?.Longitude:0.####} zoom {google.Map.Zoom} polygons {google.Map.Polygons.Count}");
+				break;
+			case Artifex.MuPdf.MuPDFReaderView pdf when pdf.Adapter != null:
+				state.Add ($"pdf {pdf.Adapter.Core.Path} page {pdf.Page + 1}/{pdf.Adapter.Core.CountPages ()}");
 				break;
 			case ImageView image when image.Bitmap != null:
 				state.Add ("strokes " + image.Bitmap.Strokes);

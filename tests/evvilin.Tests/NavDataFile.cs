@@ -33,6 +33,7 @@ namespace evvilin.Tests
 				db.CreateTable<MapDownload> ();
 				db.CreateTable<Obstacle> ();
 				db.CreateTable<AreaBound> ();
+				db.CreateTable<TileDatabaseModel> ();
 				fill (db);
 			}
 			return path;

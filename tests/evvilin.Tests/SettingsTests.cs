@@ -12,11 +12,11 @@ namespace evvilin.Tests
 
 		/// <summary>Starts the app on a device that has agreed, chosen its regions, holds a valid
 		/// subscription (seeded by this test's own call) and a current NavData set.</summary>
-		public static string StartBehindTheChecks ()
+		public static string StartBehindTheChecks (Action<SQLite.SQLiteConnection> fill = null)
 		{
 			Utils.saveSetting ("userAgreedToLicenseAgreement", true);
 			Utils.saveSetting ("initialSetup", true);
-			NavDataFile.Create (db => { }, url: "http://127.0.0.1/data/current.zip");
+			NavDataFile.Create (fill ?? (db => { }), url: "http://127.0.0.1/data/current.zip");
 			lock (SettingsDBHelper.Instance) {
 				SettingsDBHelper.Instance.DeleteAll<Subscription> ();
 				SettingsDBHelper.Instance.Insert (new Subscription { name = "avplanlitevfr", start_date = DateTime.Today.ToString ("yyyy-MM-dd") });

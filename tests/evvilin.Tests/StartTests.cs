@@ -13,7 +13,7 @@ namespace evvilin.Tests
 		static string Do (string command) => Device.Phone.Command (command);
 
 		/// <summary>Waits (as the device's "wait") until the screen shows the text.</summary>
-		static string WaitFor (string text)
+		internal static string WaitFor (string text)
 		{
 			var screen = "";
 			for (int i = 0; i < 30 && !screen.Contains (text); i++)

@@ -38,9 +38,9 @@ namespace evvilin.Tests
 				db.Insert (new NavAidDatabaseModel { ID = 10, identifier = "SY", type = "NDB", latitude = -33.94f, longitude = 151.18f });
 				db.Insert (new NavAidDatabaseModel { ID = 11, identifier = "SY", type = "VOR", latitude = -33.94f, longitude = 151.18f });
 				db.Insert (new WaypointDatabaseModel { ID = 20, identifier = "BOREE", latitude = -33.8f, longitude = 151.1f });
-				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "TWR", frequency = 120.5 });
-				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "ATIS", frequency = 118.55 });
-				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "UNUSED", frequency = 0 });
+				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "TWR", frequency = "120.5" });
+				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "ATIS", frequency = "118.55" });
+				db.Insert (new TerminalCommsDatabaseModel { airportId = "YSSY", type = "UNUSED", frequency = "0" });
 				db.Insert (new DAPChartDatabaseModel { airportID = "YSSY", seq_id = -1, name = "Aerodrome chart" });
 				db.Insert (new DAPChartDatabaseModel { airportID = "YSSY", seq_id = 5, name = "ILS RWY 16R" });
 				db.Insert (new DocumentDatabaseModel { title = "AIP SUP 1", type = "SUP", documentDownload = 3 });

@@ -59,13 +59,15 @@ namespace SydeRo
 		[Column("ZTILE")]
 		public int tile { get; set; }
 
-		[Column("ZELEVATION")]
-		public int elevation { get; set; }
+		[Column("ZALTITUDE")]
+		public int altitude { get; set; }
 	}
 
 	[Table("ZNAVAID")]
 	public class NavAidDatabaseModel : NavDataObject
 	{
+		[Column("ZFREQUENCY")]
+		public string frequency { get; set; }
 	}
 
 	[Table("ZWAYPOINT")]
@@ -97,11 +99,11 @@ namespace SydeRo
 		[Column("ZTYPE")]
 		public string type { get; set; }
 
-		[Column("ZNAME")]
-		public string name { get; set; }
+		[Column("ZDESCRIPTION")]
+		public string description { get; set; }
 
 		[Column("ZFREQUENCY")]
-		public double frequency { get; set; }
+		public string frequency { get; set; }
 	}
 
 	[Table("ZDAPCHARTS")]
@@ -121,6 +123,9 @@ namespace SydeRo
 
 		[Column("ZURL")]
 		public string url { get; set; }
+
+		[Column("ZCHARTTYPE")]
+		public string chartType { get; set; }
 
 		[Column("ZDAPCHARTDOWNLOAD")]
 		public int dapChartDownload { get; set; }

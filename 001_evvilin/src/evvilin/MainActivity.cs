@@ -22,6 +22,7 @@ namespace evvilin
 		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>
 		{
 			["tab_fragment_notepad"] = typeof(NotepadFragment),
+			["tab_fragment_terminal"] = typeof(TerminalFragment),
 			["tab_fragment_settings"] = typeof(SettingsListFragment),
 			["tab_fragment_subscription"] = typeof(SubscriptionFragment),
 		};
@@ -108,6 +109,9 @@ namespace evvilin
 			{
 				case SettingsListFragment settings:
 					settings.OnBackPressed();
+					break;
+				case TerminalFragment terminal:
+					terminal.OnBackPressed();
 					break;
 				default:
 					base.OnBackPressed();

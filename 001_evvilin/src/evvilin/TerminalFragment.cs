@@ -6,7 +6,6 @@ using Android.App;
 using Android.Views;
 using System.Threading.Tasks;
 using Android;
-using evvilin.Adapters;
 
 using SydeRo;
 using Firebase.Database;
@@ -28,7 +27,6 @@ using Artifex.MuPdf;
 using evvilin.Utilities;
 using Firebase.Crash;
 using Artifex.MuPdf.FilePicker;
-using Plugin.Connectivity.Abstractions;
 using Java.Lang;
 using Exception = System.Exception;
 

@@ -87,7 +87,7 @@ namespace Android.App
 					below = stack.LastOrDefault ();
 					stack.Add (activity);
 				}
-				below?.OnPause ();
+				below?.Pause ();
 				activity.OnCreate (null);
 				activity.OnStart ();
 				activity.OnResume ();
@@ -96,6 +96,24 @@ namespace Android.App
 		}
 
 		public void StartActivityForResult (Intent intent, int requestCode) => Start (this, intent, requestCode);
+
+		/// <summary>The fragment that asked for the result of the activity started last.</summary>
+		internal Fragment resultFragment;
+
+		/// <summary>The activity and its fragments come back to the front.</summary>
+		void Resume ()
+		{
+			OnResume ();
+			foreach (var fragment in FragmentManager.Fragments.Where (f => !f.IsHidden))
+				fragment.OnResume ();
+		}
+
+		void Pause ()
+		{
+			foreach (var fragment in FragmentManager.Fragments.Where (f => !f.IsHidden))
+				fragment.OnPause ();
+			OnPause ();
+		}
 
 		public void SetResult (Result resultCode) => SetResult (resultCode, null);
 
@@ -120,9 +138,14 @@ namespace Android.App
 				OnPause ();
 				OnStop ();
 				OnDestroy ();
-				if (caller != null && requestCode >= 0)
-					caller.OnActivityResult (requestCode, result, resultData);
-				below?.OnResume ();
+				if (caller != null && requestCode >= 0) {
+					if (caller.resultFragment != null)
+						caller.resultFragment.OnActivityResult (requestCode, result, resultData);
+					else
+						caller.OnActivityResult (requestCode, result, resultData);
+					caller.resultFragment = null;
+				}
+				below?.Resume ();
 			});
 		}
 
@@ -200,7 +223,11 @@ namespace Android.App
 		public void SetHasOptionsMenu (bool hasMenu) => HasOptionsMenu = hasMenu;
 		public string GetString (int resId) => Resources.GetString (resId);
 		public void StartActivity (Intent intent) => Activity.StartActivity (intent);
-		public void StartActivityForResult (Intent intent, int requestCode) => Activity.StartActivityForResult (intent, requestCode);
+		public void StartActivityForResult (Intent intent, int requestCode)
+		{
+			Activity.resultFragment = this;
+			Activity.StartActivityForResult (intent, requestCode);
+		}
 
 		public virtual void OnAttach (Context context) { }
 		public virtual void OnCreate (Bundle savedInstanceState) { }

@@ -153,6 +153,12 @@ namespace Android.Content
 			Action = action;
 		}
 
+		public Intent (string action, Android.Net.Uri uri)
+		{
+			Action = action;
+			Data = uri;
+		}
+
 		readonly Dictionary<string, object> extras = new Dictionary<string, object> ();
 
 		public Intent PutExtra (string name, long value)

@@ -50,6 +50,8 @@ namespace Android.OS
 
 		public bool ContainsKey (string key) => values.ContainsKey (key);
 		public void PutInt (string key, int value) => values [key] = value;
+		public void PutString (string key, string value) => values [key] = value;
+		public string GetString (string key) => values.TryGetValue (key, out var v) ? v as string : null;
 		public int GetInt (string key) => GetInt (key, 0);
 		public int GetInt (string key, int defaultValue) => values.TryGetValue (key, out var v) && v is int i ? i : defaultValue;
 		public void PutParcelable (string key, IParcelable value) => values [key] = value;

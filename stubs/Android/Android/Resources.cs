@@ -108,6 +108,10 @@ namespace Android.Content.Res
 
 		public string GetString (int id) => Text (Find (id).Assembly, Value (id).Value);
 
+		public Android.Graphics.Drawables.Drawable GetDrawable (int id) => new Android.Graphics.Drawables.Drawable ();
+
+		public Java.Lang.Object GetText (int id) => GetString (id);
+
 		public string[] GetStringArray (int id) => Value (id).Elements ("item").Select (e => Text (Find (id).Assembly, e.Value)).ToArray ();
 	}
 }

@@ -92,7 +92,11 @@ namespace Android.Views
 		public void Tap (Android.Graphics.PointF point)
 		{
 			if (touchListener == null) {
-				PerformClick ();
+				// A view that takes no clicks leaves the tap to the view around it.
+				if (Click == null && DefaultClick == null && Parent != null)
+					Parent.Tap (point);
+				else
+					PerformClick ();
 				return;
 			}
 			touchListener.OnTouch (this, new MotionEvent (MotionEventActions.Down, point));
@@ -102,6 +106,16 @@ namespace Android.Views
 		public ViewTreeObserver ViewTreeObserver { get; } = new ViewTreeObserver ();
 
 		public bool SaveEnabled { get; set; }
+		public bool Selected { get; set; }
+		public Android.Graphics.Drawables.Drawable Background { get; set; }
+		public Android.Graphics.Color BackgroundColor { get; private set; }
+
+		public void SetBackgroundColor (Android.Graphics.Color color) => BackgroundColor = color;
+
+		public void BringToFront ()
+		{
+			Parent?.RemoveView (this);
+		}
 		public Android.OS.IBinder WindowToken => null;
 		public float ScaleX { get; set; } = 1;
 		public float ScaleY { get; set; } = 1;
@@ -116,6 +130,13 @@ namespace Android.Views
 		}
 
 		public View FindViewByIdName (string name) => Tree ().FirstOrDefault (v => v.IdName == name);
+	}
+
+	[Flags]
+	public enum GravityFlags
+	{
+		Right = 5,
+		Bottom = 80,
 	}
 
 	public enum MotionEventActions
@@ -221,6 +242,37 @@ namespace Android.Views
 			child.Parent = this;
 		}
 
+		public void AddView (View child, int index)
+		{
+			children.Insert (Math.Min (Math.Max (index, 0), children.Count), child);
+			child.Parent = this;
+		}
+
+		public void AddView (View child, LayoutParams @params) => AddView (child);
+
+		public int IndexOfChild (View child) => children.IndexOf (child);
+
+		public class LayoutParams : Java.Lang.Object
+		{
+			public const int MatchParent = -1;
+			public const int WrapContent = -2;
+
+			public LayoutParams (int width, int height)
+			{
+			}
+		}
+
+		public class MarginLayoutParams : LayoutParams
+		{
+			public MarginLayoutParams (int width, int height) : base (width, height)
+			{
+			}
+
+			public void SetMargins (int left, int top, int right, int bottom)
+			{
+			}
+		}
+
 		public virtual void RemoveView (View view)
 		{
 			children.Remove (view);
@@ -268,6 +320,18 @@ namespace Android.Text.Method
 
 	public class PasswordTransformationMethod : Java.Lang.Object, ITransformationMethod
 	{
+	}
+}
+
+namespace Android.Text.Util
+{
+	[Flags]
+	public enum MatchOptions
+	{
+		WebUrls = 1,
+		EmailAddresses = 2,
+		PhoneNumbers = 4,
+		MapAddresses = 8,
 	}
 }
 
@@ -412,6 +476,17 @@ namespace Android.Widget
 		public FrameLayout (Context context) : base (context)
 		{
 		}
+
+		public new class LayoutParams : MarginLayoutParams
+		{
+			public LayoutParams (int width, int height) : base (width, height)
+			{
+			}
+
+			public LayoutParams (int width, int height, GravityFlags gravity) : base (width, height)
+			{
+			}
+		}
 	}
 
 	public class ScrollView : FrameLayout
@@ -445,6 +520,12 @@ namespace Android.Widget
 		public void Append (string text) => Text = this.text + text;
 
 		public float TextSize { get; private set; }
+
+		public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
+
+		public bool SingleLine { get; private set; }
+
+		public void SetSingleLine (bool singleLine) => SingleLine = singleLine;
 
 		public void SetTextSize (Android.Util.ComplexUnitType unit, float size) => TextSize = size;
 

@@ -18,6 +18,15 @@ namespace Firebase.Database
 		void OnCancelled (DatabaseError error);
 	}
 
+	public interface IChildEventListener : IJavaObject
+	{
+		void OnChildAdded (DataSnapshot snapshot, string previousChildName);
+		void OnChildChanged (DataSnapshot snapshot, string previousChildName);
+		void OnChildMoved (DataSnapshot snapshot, string previousChildName);
+		void OnChildRemoved (DataSnapshot snapshot);
+		void OnCancelled (DatabaseError error);
+	}
+
 	public class DatabaseError : Java.Lang.Object
 	{
 		public string Message { get; set; }
@@ -112,6 +121,8 @@ namespace Firebase.Database
 		}
 
 		public void RemoveEventListener (IValueEventListener listener) => database.Unlisten (listener);
+
+		public void RemoveEventListener (IChildEventListener listener) => database.Unlisten (listener);
 
 		public Task SetValueAsync (Java.Lang.Object value)
 		{
