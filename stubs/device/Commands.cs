@@ -74,6 +74,8 @@ namespace Device
 					bar.Progress = int.Parse (words [2]);
 				else if (view is ListView list)
 					list.PerformItemClick (null, int.Parse (words [2]), int.Parse (words [2]));
+				else if (view is ExpandableListView rows)
+					rows.GetChildAt (int.Parse (words [2])).Tap (new PointF ());
 				return true;
 			case "button":
 				var dialog = Dialog.Showing.LastOrDefault () ?? throw new Exception ("no dialog on the screen");
@@ -97,6 +99,10 @@ namespace Device
 				return true;
 			case "tapmap":
 				var parts = words [2].Split (' ');
+				if (Find (words [1]) is Android.Gms.Maps.MapView google) {
+					google.Map.PerformMapClick (new Android.Gms.Maps.Model.LatLng (Number (parts [0]), Number (parts [1])));
+					return true;
+				}
 				var map = (US.Sollanex.ME.MapView) Find (words [1]);
 				var point = ((us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (map.Handle)).PointForLocation (Number (parts [0]), Number (parts [1]));
 				map.OnTouchEvent (new MotionEvent (MotionEventActions.Down, point));

@@ -73,6 +73,13 @@ namespace Device
 				while (!Looper.Running)
 					Thread.Sleep (10);
 			}
+			// A new start ends what an earlier one left running.
+			Looper.Post (() => {
+				foreach (var activity in Activity.Stack.Reverse ())
+					activity.Finish ();
+				foreach (var dialog in Dialog.Showing)
+					dialog.Dismiss ();
+			});
 			Looper.Post (() => Application.Context.StartActivity (new Intent (Application.Context, launcherType)));
 			Screen.Settle (3);
 			return Screen.Text ();

@@ -13,6 +13,7 @@ namespace evvilin.Tests
 		{
 			SettingsTests.StartBehindTheChecks ();
 			Utils.saveSetting ("userEmail", "");
+			Utils.saveSetting ("userPassword", "");
 			var screen = Do ("tap tab_fragment_subscription");
 			Assert.Contains ("user_email_edit [EditText] \"\"", screen);
 

@@ -244,7 +244,7 @@ namespace SydeRo
 		public int downloadSection { get; set; }
 
 		[Column("ZDOWNLOAD_SIZE")]
-		public double download_size { get; set; }
+		public int download_size { get; set; }
 
 		[Column("ZLICENSE")]
 		public string license { get; set; }
@@ -305,7 +305,7 @@ namespace SydeRo
 		public string url { get; set; }
 		public string path { get; set; }
 		public int status { get; set; }
-		public double download_size { get; set; }
+		public int download_size { get; set; }
 		public int sectionId { get; set; }
 		public string dbVersion { get; set; }
 		public int download_type { get; set; }

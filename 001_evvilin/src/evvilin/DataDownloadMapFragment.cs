@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
@@ -13,8 +12,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using SydeRo;
-using SydeRo.DownloadManager;
-using digital_analogue_aus_carto.DownloadManager;
 using Firebase.Crash;
 using Firebase.Database;
 using static evvilin.MainActivity;

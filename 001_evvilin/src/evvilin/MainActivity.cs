@@ -23,6 +23,7 @@ namespace evvilin
 		{
 			["tab_fragment_notepad"] = typeof(NotepadFragment),
 			["tab_fragment_terminal"] = typeof(TerminalFragment),
+			["tab_fragment_download"] = typeof(DataDownloadMapFragment),
 			["tab_fragment_settings"] = typeof(SettingsListFragment),
 			["tab_fragment_subscription"] = typeof(SubscriptionFragment),
 		};
@@ -38,15 +39,26 @@ namespace evvilin
 
 		protected override int LayoutResource => Resource.Layout.main;
 
+		DownloadMonitor m_downloadMonitor;
+
 		protected override void OnCreate(Bundle bundle)
 		{
 			base.OnCreate(bundle);
+			m_downloadMonitor = new DownloadMonitor();
+			m_downloadMonitor.OnDownloadCompleted += DownloadCompleted;
+			RegisterReceiver(m_downloadMonitor, new IntentFilter(DownloadManager.ActionDownloadComplete));
 			foreach (var tab in tabs.Keys)
 			{
 				var button = FindViewById(Resources.GetIdentifier(tab, "id", PackageName));
 				button.Click += (sender, e) => SelectTab(tab, false, null);
 			}
 			StartActivityForResult(new Intent(this, typeof(OpeningActivity)), Utils.INITAPP);
+		}
+
+		protected override void OnDestroy()
+		{
+			UnregisterReceiver(m_downloadMonitor);
+			base.OnDestroy();
 		}
 
 		protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
@@ -113,10 +125,39 @@ namespace evvilin
 				case TerminalFragment terminal:
 					terminal.OnBackPressed();
 					break;
+				case DataDownloadMapFragment downloads:
+					downloads.OnBackPressed();
+					break;
 				default:
 					base.OnBackPressed();
 					break;
 			}
+		}
+
+		/// <summary>
+		/// A finished map, chart or terrain download (NavData is the opening screen's): its rows are
+		/// marked downloaded, with the file's path, or not downloaded when it failed.
+		/// </summary>
+		void DownloadCompleted(long downloadId)
+		{
+			ActiveDownload download = DatabaseManager.GetActiveDownload(downloadId);
+			if (download == null || download.download_type == DownloadType.NavData)
+			{
+				return;
+			}
+			var downloadManager = (DownloadManager)GetSystemService(DownloadService);
+			var cursor = downloadManager.InvokeQuery(new DownloadManager.Query().SetFilterById(downloadId));
+			bool succeeded = cursor.MoveToFirst() && cursor.GetInt(cursor.GetColumnIndex(DownloadManager.ColumnStatus)) == (int)DownloadStatus.Successful;
+			string path = succeeded ? Android.Net.Uri.Parse(cursor.GetString(cursor.GetColumnIndex(DownloadManager.ColumnLocalUri))).Path : null;
+			cursor.Close();
+			foreach (MapDataDownload mapData in DatabaseManager.GetAllMapDataDownloadsFromUrl(download.url))
+			{
+				mapData.status = (int)(succeeded ? MapDataStatus.Downloaded : MapDataStatus.NotDownloaded);
+				mapData.path = path;
+				new MapDataDownloadDAO(SettingsDBHelper.Instance, this).UpdateMapDataDownload(mapData);
+			}
+			DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);
+			downloadManager.Remove(downloadId);
 		}
 
 		/// <summary>The settings list shows its own pages; the host has nothing to add.</summary>

@@ -65,6 +65,9 @@ namespace Android.Graphics
 		public static Color White => new Color (255, 255, 255);
 		public static Color Blue => new Color (0, 0, 255);
 		public static Color Red => new Color (255, 0, 0);
+		public static Color Green => new Color (0, 255, 0);
+		public static Color OrangeRed => new Color (255, 69, 0);
+		public static Color LightGray => new Color (211, 211, 211);
 		public static Color Cyan => new Color (0, 255, 255);
 		public static Color Magenta => new Color (255, 0, 255);
 		public static Color DarkGreen => new Color (0, 100, 0);

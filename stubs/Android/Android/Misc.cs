@@ -9,6 +9,7 @@ namespace Android.OS
 	public enum BuildVersionCodes
 	{
 		JellyBeanMr1 = 17,
+		Lollipop = 21,
 		N = 24,
 	}
 
@@ -89,6 +90,14 @@ namespace Android.Gms.Maps.Model
 	public class PolygonOptions : Java.Lang.Object
 	{
 		public List<LatLng> Points { get; } = new List<LatLng> ();
+
+		public int FillColor { get; private set; }
+
+		public PolygonOptions InvokeFillColor (int color)
+		{
+			FillColor = color;
+			return this;
+		}
 	}
 
 	public class LatLng : Java.Lang.Object

@@ -114,7 +114,13 @@ namespace Android.Views
 
 		public void BringToFront ()
 		{
-			Parent?.RemoveView (this);
+			var parent = Parent;
+			parent?.RemoveView (this);
+			parent?.AddView (this);
+		}
+
+		public void SetPadding (int left, int top, int right, int bottom)
+		{
 		}
 		public Android.OS.IBinder WindowToken => null;
 		public float ScaleX { get; set; } = 1;
@@ -135,6 +141,7 @@ namespace Android.Views
 	[Flags]
 	public enum GravityFlags
 	{
+		Left = 3,
 		Right = 5,
 		Bottom = 80,
 	}
@@ -368,6 +375,10 @@ namespace Android.Widget
 
 	public abstract class BaseExpandableListAdapter : Java.Lang.Object
 	{
+		public event EventHandler Changed;
+
+		public void NotifyDataSetChanged () => Changed?.Invoke (this, EventArgs.Empty);
+
 		public abstract int GroupCount { get; }
 		public abstract bool HasStableIds { get; }
 		public abstract Java.Lang.Object GetChild (int groupPosition, int childPosition);
@@ -449,6 +460,71 @@ namespace Android.Widget
 		public Java.Lang.Object GetItem (int position) => items [position]?.ToString ();
 	}
 
+	/// <summary>A list of groups of rows, built from its adapter's views (the groups expanded show their rows).</summary>
+	public class ExpandableListView : ViewGroup
+	{
+		BaseExpandableListAdapter adapter;
+		readonly HashSet<int> expanded = new HashSet<int> ();
+
+		public ExpandableListView (Context context) : base (context)
+		{
+		}
+
+		public event EventHandler<ChildClickEventArgs> ChildClick;
+
+		public void SetAdapter (BaseExpandableListAdapter adapter)
+		{
+			this.adapter = adapter;
+			adapter.Changed += (sender, e) => Refresh ();
+			Refresh ();
+		}
+
+		public bool ExpandGroup (int groupPos)
+		{
+			expanded.Add (groupPos);
+			Refresh ();
+			return true;
+		}
+
+		void Refresh ()
+		{
+			RemoveAllViews ();
+			for (int g = 0; g < adapter.GroupCount; g++) {
+				var group = adapter.GetGroupView (g, expanded.Contains (g), null, this);
+				var groupPosition = g;
+				group.Click += (sender, e) => ExpandGroup (groupPosition);
+				AddView (group);
+				if (!expanded.Contains (g))
+					continue;
+				for (int c = 0; c < adapter.GetChildrenCount (g); c++) {
+					var child = adapter.GetChildView (g, c, c == adapter.GetChildrenCount (g) - 1, null, this);
+					var childPosition = c;
+					child.Click += (sender, e) => ChildClick?.Invoke (this, new ChildClickEventArgs (this, child, groupPosition, childPosition, adapter.GetChildId (groupPosition, childPosition)));
+					AddView (child);
+				}
+			}
+		}
+
+		public class ChildClickEventArgs : EventArgs
+		{
+			public ChildClickEventArgs (ExpandableListView parent, View clickedView, int groupPosition, int childPosition, long id)
+			{
+				Parent = parent;
+				ClickedView = clickedView;
+				GroupPosition = groupPosition;
+				ChildPosition = childPosition;
+				Id = id;
+			}
+
+			public ExpandableListView Parent { get; }
+			public View ClickedView { get; }
+			public int GroupPosition { get; }
+			public int ChildPosition { get; }
+			public long Id { get; }
+			public bool Handled { get; set; }
+		}
+	}
+
 	public class ListView : AdapterView
 	{
 		public ListView (Context context) : base (context)
@@ -522,6 +598,8 @@ namespace Android.Widget
 		public float TextSize { get; private set; }
 
 		public Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
+
+		public GravityFlags Gravity { get; set; }
 
 		public bool SingleLine { get; private set; }
 
