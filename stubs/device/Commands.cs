@@ -73,7 +73,7 @@ namespace Device
 				if (view is ProgressBar bar)
 					bar.Progress = int.Parse (words [2]);
 				else if (view is ListView list)
-					list.PerformItemClick (null, int.Parse (words [2]), int.Parse (words [2]));
+					list.PerformItemClick (new TextView (view.Context) { Text = list.Adapter.GetItem (int.Parse (words [2])).ToString () }, int.Parse (words [2]), int.Parse (words [2]));
 				else if (view is ExpandableListView rows)
 					rows.GetChildAt (int.Parse (words [2])).Tap (new PointF ());
 				return true;

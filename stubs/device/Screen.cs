@@ -121,7 +121,7 @@ namespace Device
 				state.Add ("strokes " + image.Bitmap.Strokes);
 				break;
 			case ListView list when list.Adapter != null:
-				state.Add (string.Join (" | ", Enumerable.Range (0, list.Adapter.Count).Select (i => i + ": " + list.Adapter.GetItem (i))));
+				state.Add (string.Join (" | ", Enumerable.Range (0, list.Adapter.Count).Select (i => i + ": " + Line (list.Adapter.GetItem (i)?.ToString ()))));
 				break;
 			}
 			if (!view.Enabled)

@@ -161,6 +161,14 @@ namespace Android.App
 
 		public void SetTitle (string title) => Title = title;
 
+		public void SetTitle (int titleId) => Title = Resources.GetString (titleId);
+
+		public bool RequestWindowFeature (Android.Views.WindowFeatures featureId) => true;
+
+		public bool ProgressBarIndeterminateVisible { get; private set; }
+
+		public void SetProgressBarIndeterminateVisibility (bool visible) => ProgressBarIndeterminateVisible = visible;
+
 		public MenuInflater MenuInflater => new MenuInflater (this);
 
 		/// <summary>The options menu as the activity and its visible fragments make it.</summary>

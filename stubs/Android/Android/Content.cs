@@ -208,6 +208,8 @@ namespace Android.Content
 
 		public long GetLongExtra (string name, long defaultValue) => extras.TryGetValue (name, out var v) && v is long l ? l : defaultValue;
 
+		public Java.Lang.Object GetParcelableExtra (string name) => extras.TryGetValue (name, out var v) ? v as Java.Lang.Object : null;
+
 		public string GetStringExtra (string name) => extras.TryGetValue (name, out var v) ? v as string : null;
 
 		public Type Component { get; private set; }

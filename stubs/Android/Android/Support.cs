@@ -32,6 +32,7 @@ namespace Android.Content.PM
 	[Flags]
 	public enum ConfigChanges
 	{
+		KeyboardHidden = 0x20,
 		Orientation = 0x80,
 		ScreenSize = 0x400,
 	}

@@ -138,6 +138,11 @@ namespace Android.Views
 		public View FindViewByIdName (string name) => Tree ().FirstOrDefault (v => v.IdName == name);
 	}
 
+	public enum WindowFeatures
+	{
+		IndeterminateProgress = 5,
+	}
+
 	[Flags]
 	public enum GravityFlags
 	{
@@ -456,6 +461,12 @@ namespace Android.Widget
 		}
 
 		public int Count => items.Count;
+
+		public ArrayAdapter (Context context, int textViewResourceId) : this (context, textViewResourceId, new List<T> ())
+		{
+		}
+
+		public void Add (T item) => items.Add (item);
 
 		public Java.Lang.Object GetItem (int position) => items [position]?.ToString ();
 	}
