@@ -25,6 +25,7 @@ namespace evvilin.Tests
 			Assert.Contains ("toast: Successfully logged in", screen);
 			Assert.Contains ($"avplan20ifr ( {DateTime.Today.AddMonths (12).AddDays (2).ToShortDateString ()} )", Do ("wait 1"));
 			Assert.Equal ("ifr2@example.com", Utils.getSetting ("userEmail"));
+			Assert.Equal (Utils.getSetting ("userID"), FireBaseDatabaseManager.GetInstance ().user.Uid);
 
 			Do ("tap reset_password_button");
 			Assert.Contains ("toast: Password reset, check your email", Do ("button positive"));

@@ -52,17 +52,6 @@ namespace evvilin.Tests
 		}
 
 		[Fact]
-		public async Task AccountCallsReachTheSignInService ()
-		{
-			Assert.True (await Utils.UserLogIn ("pilot@example.com", Utils.ConvertStringtoMD5 ("secret"), Utils.UUID ()));
-			Assert.NotEqual ("", Utils.getSetting ("userID"));
-			Assert.Equal (Utils.getSetting ("userID"), FireBaseDatabaseManager.GetInstance ().user.Uid);
-			Assert.True (Utils.ResetPassword ("pilot@example.com"));
-			Assert.True (Utils.changePassword ("pilot@example.com", Utils.ConvertStringtoMD5 ("secret"), Utils.ConvertStringtoMD5 ("new")));
-			Assert.StartsWith ("Y", Utils.SignUpUser ("new@example.com", Utils.ConvertStringtoMD5 ("pw")));
-		}
-
-		[Fact]
 		public async Task NavDataVersionCheckAnswersFromTheServersFiles ()
 		{
 			var data = Path.Combine (AppData.ServerRoot, "data");

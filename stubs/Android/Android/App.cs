@@ -216,7 +216,6 @@ namespace Android.App
 		public Activity Activity { get; internal set; }
 		public Context Context => Activity;
 		public FragmentManager FragmentManager => Activity?.FragmentManager;
-		public FragmentManager ChildFragmentManager { get; internal set; }
 		public View View { get; internal set; }
 		public string Tag { get; internal set; }
 		public int Id { get; internal set; }
@@ -302,8 +301,6 @@ namespace Android.App
 		public Fragment FindFragmentByTag (string tag) => added.FirstOrDefault (f => f.Tag == tag);
 
 		public Fragment FindFragmentById (int id) => added.FirstOrDefault (f => f.Id == id);
-
-		public bool ExecutePendingTransactions () => true;
 
 		internal void Add (int containerId, Fragment fragment, string tag)
 		{
@@ -613,11 +610,6 @@ namespace Android.OS
 			return true;
 		}
 
-		public bool PostDelayed (Action action, long delayMillis)
-		{
-			Task.Delay (TimeSpan.FromMilliseconds (delayMillis)).ContinueWith (_ => Looper.Post (action));
-			return true;
-		}
 	}
 }
 

@@ -202,8 +202,6 @@ namespace Android.Content
 		/// <summary>The chooser that lets the user pick an app for the intent.</summary>
 		public static Intent CreateChooser (Intent target, string title) => new Intent (ActionChooser).PutExtra (ExtraIntent, target).PutExtra ("title", title);
 
-		public IReadOnlyDictionary<string, object> Extras => extras;
-
 		public override string ToString () => (Data?.ToString () ?? Action) + string.Concat (extras.Select (e => " " + e.Key.Split ('.').Last () + "=" + (e.Value is string[] list ? string.Join (",", list) : e.Value)));
 
 		public long GetLongExtra (string name, long defaultValue) => extras.TryGetValue (name, out var v) && v is long l ? l : defaultValue;

@@ -171,8 +171,6 @@ namespace Android.App
 				return this;
 			}
 
-			public Request SetDescription (string description) => this;
-
 			public Request SetDestinationUri (Android.Net.Uri uri)
 			{
 				Destination = uri;

@@ -45,18 +45,15 @@ namespace Android.Graphics
 		{
 		}
 
-		public byte A => (byte) (argb >> 24);
-		public byte R => (byte) (argb >> 16);
-		public byte G => (byte) (argb >> 8);
-		public byte B => (byte) argb;
-
 		public int ToArgb () => argb;
 
-		/// <summary>A colour written "#RRGGBB" or "#AARRGGBB".</summary>
+		/// <summary>A colour written "#RRGGBB" or "#AARRGGBB" (the '#' may be left out); other text is refused.</summary>
 		public static int Parse (string text)
 		{
-			var value = Convert.ToUInt32 (text.TrimStart ('#'), 16);
-			return unchecked ((int) (text.Length == 7 ? value | 0xFF000000 : value));
+			var hex = text != null && text.StartsWith ("#") ? text.Substring (1) : text;
+			if ((hex?.Length == 6 || hex?.Length == 8) && uint.TryParse (hex, System.Globalization.NumberStyles.AllowHexSpecifier, System.Globalization.CultureInfo.InvariantCulture, out var value))
+				return unchecked ((int) (hex.Length == 6 ? value | 0xFF000000 : value));
+			throw new Java.Lang.IllegalArgumentException ("Unknown color: " + text);
 		}
 
 		public static implicit operator int (Color color) => color.argb;

@@ -31,13 +31,10 @@ namespace Android.OS
 		readonly List<object> values = new List<object> ();
 		int position;
 
-		public static Parcel Obtain () => new Parcel ();
-
 		public void WriteValue (Java.Lang.Object value) => values.Add (value);
 
 		public Java.Lang.Object ReadValue () => (Java.Lang.Object) values [position++];
 
-		public void SetDataPosition (int pos) => position = pos;
 	}
 
 	public class Bundle : Java.Lang.Object

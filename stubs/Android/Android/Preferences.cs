@@ -260,8 +260,6 @@ namespace Android.Views
 		{
 		}
 
-		public IParcelable SuperState => (IParcelable) JavaSide.Object (Handle).Get<Java.Lang.Object> ("superState", EmptyState);
-
 		public void WriteToParcel (Parcel dest, ParcelableWriteFlags flags) => JavaSide.Object (Handle).Call ("writeToParcel", "(Landroid/os/Parcel;I)V", dest, (int) flags);
 
 		sealed class Empty : AbsSavedState

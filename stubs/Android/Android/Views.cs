@@ -175,7 +175,6 @@ namespace Android.Views
 		public MotionEventActions ActionMasked { get; }
 		public MotionEventActions Action => ActionMasked;
 		public int ActionIndex => points.Length - 1;
-		public int PointerCount => points.Length;
 		public int GetPointerId (int pointerIndex) => pointerIndex;
 		public int FindPointerIndex (int pointerId) => pointerId >= 0 && pointerId < points.Length ? pointerId : -1;
 		public float GetX () => points [0].X;
@@ -619,9 +618,6 @@ namespace Android.Widget
 		public void SetTextSize (Android.Util.ComplexUnitType unit, float size) => TextSize = size;
 
 		public event EventHandler<EditorActionEventArgs> EditorAction;
-
-		/// <summary>The keyboard's action key pressed in the field.</summary>
-		public void OnEditorAction (Android.Views.InputMethods.ImeAction action) => EditorAction?.Invoke (this, new EditorActionEventArgs (action));
 
 		public class EditorActionEventArgs : EventArgs
 		{

@@ -1,7 +1,6 @@
 // Stand-in for Firebase: the realtime database is a JSON tree kept in firebase.json in the app's
-// data folder (Environment.SpecialFolder.Personal); reads, listeners and writes work on it. A
-// listener is told at once with the data as it is, and a value listener again after each write
-// under its path. Sign-in is a plain stand-in that takes any token; crash reports are dropped.
+// data folder (Environment.SpecialFolder.Personal); reads and writes work on it, and a listener
+// is told at once with the data as it is. Sign-in is a plain stand-in that takes any token; crash reports are dropped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -38,7 +37,6 @@ namespace Firebase.Database
 	{
 		static FirebaseDatabase instance;
 		readonly string file = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "firebase.json");
-		readonly List<(string Path, IValueEventListener Listener)> listeners = new List<(string, IValueEventListener)> ();
 		JsonNode root;
 
 		public static FirebaseDatabase Instance {
@@ -82,14 +80,7 @@ namespace Firebase.Database
 					node [keys.Last ()] = value;
 				File.WriteAllText (file, root.ToJsonString ());
 			}
-			foreach (var (listened, listener) in listeners.ToArray ())
-				if (path == listened || path.StartsWith (listened + "/") || listened.StartsWith (path + "/"))
-					listener.OnDataChange (new DataSnapshot (listened, Read (listened)));
 		}
-
-		internal void Listen (string path, IValueEventListener listener) => listeners.Add ((path, listener));
-
-		internal void Unlisten (IJavaObject listener) => listeners.RemoveAll (l => l.Listener == listener);
 	}
 
 	public class DatabaseReference : Java.Lang.Object
@@ -113,16 +104,10 @@ namespace Firebase.Database
 
 		public void AddListenerForSingleValueEvent (IValueEventListener listener) => listener.OnDataChange (new DataSnapshot (path, database.Read (path)));
 
-		public IValueEventListener AddValueEventListener (IValueEventListener listener)
+		/// <summary>No listener stays registered here, so there is nothing to remove.</summary>
+		public void RemoveEventListener (IChildEventListener listener)
 		{
-			database.Listen (path, listener);
-			AddListenerForSingleValueEvent (listener);
-			return listener;
 		}
-
-		public void RemoveEventListener (IValueEventListener listener) => database.Unlisten (listener);
-
-		public void RemoveEventListener (IChildEventListener listener) => database.Unlisten (listener);
 
 		public Task SetValueAsync (Java.Lang.Object value)
 		{

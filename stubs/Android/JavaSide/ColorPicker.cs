@@ -4,9 +4,9 @@
 // enabled); the colour chosen with OK reaches onColorChanged and is saved; an open dialog
 // survives a save/restore of the preference's state.
 using System;
-using System.Globalization;
 using Android.App;
 using Android.Content;
+using Android.Graphics;
 using Android.OS;
 using Android.Preferences;
 using Android.Runtime;
@@ -98,13 +98,7 @@ namespace net.brarorel.preference.colorpicker
 
 		public static string convertToRGB (int color) => "#" + (color & 0xFFFFFF).ToString ("X6");
 
-		public static int convertToColorInt (string argb)
-		{
-			var hex = argb != null && argb.StartsWith ("#") ? argb.Substring (1) : argb;
-			if ((hex?.Length == 6 || hex?.Length == 8) && uint.TryParse (hex, NumberStyles.AllowHexSpecifier, CultureInfo.InvariantCulture, out var color))
-				return unchecked ((int) (hex.Length == 6 ? color | 0xFF000000 : color));
-			throw new Java.Lang.IllegalArgumentException ("Unknown color: " + argb);
-		}
+		public static int convertToColorInt (string argb) => Color.Parse (argb);
 
 		public class SavedState : JavaObject
 		{
@@ -177,8 +171,6 @@ namespace net.brarorel.preference.colorpicker
 			hexValueEnabled = enabled;
 			Refresh ();
 		}
-
-		public int getColor () => color;
 
 		public void show () => Dialog.Show ();
 

@@ -158,12 +158,9 @@ namespace us.sollanex.me
 		public void setLocation (Location location, double duration) => (latitude, longitude) = (location.Latitude, location.Longitude);
 		public void setLocation3D (Location3D location) => setLocation3D (location, 0);
 		public void setLocation3D (Location3D location, double duration) => (latitude, longitude, altitude) = (location.Get<double> ("latitude"), location.Get<double> ("longitude"), location.Get<double> ("altitude"));
-		public void setCameraAltitude (double value, double duration) => altitude = value;
 		public void setCameraOrientation (double heading, double pitch, double roll, double duration) => this.heading = heading;
-		public double getAltitude () => altitude;
 		public Location getCenterCoordinate () => Location.At (latitude, longitude);
 		public Location3D getLocation3D () => (Location3D) JavaSide.New ("us/sollanex/me/Location3D", "(DDD)V", latitude, longitude, altitude);
-		public float getDeviceScale () => 1;
 
 		(int Width, int Height) Size => (View.Width > 0 ? View.Width : 1080, View.Height > 0 ? View.Height : 1920);
 		double MetersPerPixel => altitude / 1000;
@@ -191,23 +188,16 @@ namespace us.sollanex.me
 
 		public bool onTouchEvent (MotionEvent e)
 		{
-			if (e.ActionMasked == MotionEventActions.Down) {
+			if (e.ActionMasked == MotionEventActions.Down)
 				down = new PointF (e.GetX (), e.GetY ());
-				Call ("onDown", "(Landroid/view/MotionEvent;)Z", e);
-			} else if (e.ActionMasked == MotionEventActions.Up && down != null && down.X == e.GetX () && down.Y == e.GetY ()) {
+			else if (e.ActionMasked == MotionEventActions.Up && down != null && down.X == e.GetX () && down.Y == e.GetY ())
 				Call ("onSingleTapUp", "(Landroid/view/MotionEvent;)Z", e);
-			}
 			return true;
 		}
 
-		public bool onDown (MotionEvent e) => true;
-		public bool onFling (MotionEvent e1, MotionEvent e2, float velocityX, float velocityY) => false;
 		public void onLongPress (MotionEvent e) { }
-		public bool onScale (ScaleGestureDetector detector) => true;
-		public bool onScaleBegin (ScaleGestureDetector detector) => true;
 		public void onScaleEnd (ScaleGestureDetector detector) => altitude /= detector.ScaleFactor;
 		public bool onScroll (MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
-		public void onShowPress (MotionEvent e) { }
 		public bool onSingleTapUp (MotionEvent e) => false;
 
 		// Maps.
@@ -233,7 +223,6 @@ namespace us.sollanex.me
 		}
 
 		public void addMBTilesMap (string name, string file, string table, JavaObject imageType, bool compress, int zOrder, JavaObject strategy) => Add (name, "MBTiles").ZOrder = zOrder;
-		public void addPackagedMap (string name, string file) => Add (name, "packaged");
 		public void addStreamingRasterMap (string name, string url1, string url2, string url3, string url4, int zOrder, int minLevel, int maxLevel, bool cache, bool alpha) => Add (name, "streaming raster").ZOrder = zOrder;
 
 		public void removeMap (string name, bool cleanUp)
@@ -259,34 +248,20 @@ namespace us.sollanex.me
 		public void setDynamicMarkerImage (string map, string name, Bitmap image) => Marker (map, name).Set ("bitmap", image);
 		public void setDynamicMarkerRotation (string map, string name, double rotation, double duration) => Marker (map, name).Set ("rotation", rotation);
 		public void setDynamicMarkerOffset (string map, string name, PointF offset) => Marker (map, name).Set ("offset", offset);
-		public void setDynamicMarkerAnchorPoint (string map, string name, PointF anchor) => Marker (map, name).Set ("anchorPoint", anchor);
 		public void setDynamicMarkerMapColorBar (string map, ColorBar colorBar) => Named (map).Markers.Values.ToList ().ForEach (m => m.Set ("colorBar", colorBar));
-		public void setMarkerMapColorBar (string map, ColorBar colorBar) { }
 
 		// Lines and polygons.
 		public void addLineToVectorMap (string map, Location[] points, JavaObject style) => Named (map).Geometry.Add (("line", null, points));
 		public void addDynamicLineToVectorMap (string map, string name, Location[] points, JavaObject style) => Named (map).Geometry.Add (("line", name, points));
-		public void addPolygonToVectorMap (string map, Location[] points, JavaObject style) => Named (map).Geometry.Add (("polygon", null, points));
-		public void addPolygonToVectorMap (string map, string name, Location[] points, JavaObject style) => Named (map).Geometry.Add (("polygon", name, points));
 		public void clearDynamicGeometryFromMap (string map) => Named (map).Geometry.RemoveAll (g => g.Name != null);
-		public void setLineStyleOnVectorMap (string map, int index, JavaObject style) { }
-		public void setPolygonStyleOnVectorMap (string map, int index, JavaObject style) { }
 
 		// Pulses.
 		public void addHaloPulse (JavaObject pulse) => pulses [pulse.Get<string> ("name") ?? ""] = pulse;
-		public void addArrowPulse (JavaObject pulse) => pulses [pulse.Get<string> ("name") ?? ""] = pulse;
 		public void removeHaloPulse (string name) => pulses.Remove (name);
-		public void setHaloPulseLocation (string name, Location location) => setHaloPulseLocation (name, location, 0);
-		public void setHaloPulseLocation (string name, Location location, double duration) => (pulses.TryGetValue (name, out var pulse) ? pulse : new JavaObject ()).Set ("location", location);
-		public void setArrowPulseLocation (string name, Location location) => setHaloPulseLocation (name, location, 0);
-		public void setArrowPulseLocation (string name, Location location, double duration) => setHaloPulseLocation (name, location, 0);
-
-		public void addReadyListener (JavaObject listener) { }
 
 		// Marker images, cached by name.
 		readonly HashSet<string> images = new HashSet<string> ();
 		public void addCachedImage (string name, Bitmap image, bool compress) => images.Add (name);
-		public void addCachedPngImage (string name, byte[] png, bool compress) => images.Add (name);
 
 		/// <summary>What the engine holds, a line each, for the device's screen.</summary>
 		public IEnumerable<string> Describe ()
@@ -352,15 +327,6 @@ namespace us.sollanex.me
 					return requests.Count > 0 ? requests.Dequeue () : null;
 			}
 
-			public void deleteStaleRequests ()
-			{
-				lock (requests)
-					requests.Clear ();
-			}
-
-			public void finishTile (JavaObject request) { }
-
-			public void queueWork () { }
 		}
 
 		public class TerrainTileFactory : TileFactory

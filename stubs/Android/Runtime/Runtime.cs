@@ -161,7 +161,6 @@ namespace Android.Runtime
 		public static int CallStaticIntMethod (IntPtr jclass, IntPtr jmethod, JValue* parms) => Convert.ToInt32 (JavaSide.CallStatic (jclass, jmethod, parms));
 		public static double CallStaticDoubleMethod (IntPtr jclass, IntPtr jmethod, JValue* parms) => Convert.ToDouble (JavaSide.CallStatic (jclass, jmethod, parms));
 		public static double CallStaticDoubleMethod (IntPtr jclass, IntPtr jmethod) => CallStaticDoubleMethod (jclass, jmethod, null);
-		public static float CallStaticFloatMethod (IntPtr jclass, IntPtr jmethod, JValue* parms) => Convert.ToSingle (JavaSide.CallStatic (jclass, jmethod, parms));
 
 		// Fields of a Java object are kept by name on its Java side.
 		public static IntPtr GetObjectField (IntPtr jobject, IntPtr jfieldID) => JavaSide.ToHandle (JavaSide.GetField (jobject, jfieldID));
