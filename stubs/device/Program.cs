@@ -66,6 +66,7 @@ namespace Device
 				manifest = XDocument.Load (stream);
 			XNamespace android = "http://schemas.android.com/apk/res/android";
 			Context.Package = (string) manifest.Root.Attribute ("package");
+			Android.Content.PM.PackageManager.InstalledVersionName = (string) manifest.Root.Attribute (android + "versionName");
 			var launcher = manifest.Descendants ("activity").First (a => a.Descendants ("category").Any (c => (string) c.Attribute (android + "name") == "android.intent.category.LAUNCHER"));
 			var launcherType = app.GetType ((string) launcher.Attribute (android + "name"), true);
 			if (!Looper.Running) {

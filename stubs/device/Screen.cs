@@ -104,6 +104,8 @@ namespace Device
 				state.Add ("\"" + Line (text.Text) + "\"");
 				if (text.Error != null)
 					state.Add ("error: " + text.Error);
+				if (text.SingleLine)
+					state.Add ("(single line)");
 				break;
 			case ProgressBar progress:
 				state.Add (progress.Progress + "/" + progress.Max);

@@ -21,7 +21,7 @@ namespace evvilin.Tests
 				db.Insert (new TerminalDatabaseModel { ID = 1, identifier = "YSSY", name = "SYDNEY", type = "AD", latitude = -33.9461f, longitude = 151.1772f, tile = 1, altitude = 21 });
 				db.Insert (new TerminalCommsDatabaseModel { airportId = "1", type = "TWR", description = "Sydney Tower", frequency = "120.5" });
 				db.Insert (new TerminalCommsDatabaseModel { airportId = "1", type = "PHONE", description = "Briefing", frequency = "296695555" });
-				db.Insert (new DAPChartDatabaseModel { airportID = "1", seq_id = -1, name = "Aerodrome chart", chartType = "APT", url = AppData.Server.BaseUrl + "/dap/YSSY_ad.pdf" });
+				db.Insert (new DAPChartDatabaseModel { airportID = "1", seq_id = -1, name = "Aerodrome chart", chartType = "APT", url = AppData.Server.BaseUrl.Substring ("http://".Length) + "/dap/YSSY_ad.pdf" });
 			});
 			var airport = Firebase.Database.FirebaseDatabase.Instance.GetReference ("Airport/YSSY");
 			airport.Child ("METAR/metar_text").SetValueAsync ("METAR YSSY 140600Z 18010KT CAVOK 22/12 Q1016");
@@ -30,6 +30,8 @@ namespace evvilin.Tests
 			airport.Child ("NOTAM/C1234_26/notam").SetValueAsync ("C1234/26");
 			airport.Child ("NOTAM/C1234_26/text").SetValueAsync ("RWY 07/25 CLOSED");
 			airport.Child ("NOTAM/C1234_26/created").SetValueAsync (DateTime.UtcNow.AddDays (-1).ToString ("s") + "Z");
+			FireBaseDatabaseManager.GetInstance ().setToken ("pilot").Wait ();
+			Firebase.Database.FirebaseDatabase.Instance.GetReference ("users/pilot/notams/YSSY/C1234_26").SetValueAsync ("true");
 
 			// T7: find the airport and pick it; T1, T2: its header and comms.
 			Do ("tap tab_fragment_terminal");
@@ -50,7 +52,7 @@ namespace evvilin.Tests
 			Assert.Contains ("METAR YSSY 140600Z 18010KT CAVOK 22/12 Q1016\\n\\nSYDNEY ATIS KILO", screen);
 			Assert.Contains ("terminalTAFWeatherTimeSinceIssue [TextView] \"Time Since Issue: 30 Minutes\"", screen);
 			screen = Do ("tap terminalNOTAMButton");
-			Assert.Contains ("notamNameTextView [TextView] \"RWY 07/25 CLOSED\"", screen);
+			Assert.Contains ("notamNameTextView [TextView] \"RWY 07/25 CLOSED\" (single line)", screen);
 
 			// T5: RAIM from the briefing API; T6: a chart downloaded and opened in the PDF viewer.
 			Do ("tap terminalRAIMButton");
@@ -59,7 +61,13 @@ namespace evvilin.Tests
 			Assert.Contains ("terminalCommTitle [TextView] \"Aerodrome chart : APT\"", screen);
 			Do ("tap terminalCommTitle");
 			StartTests.WaitFor ("YSSY_ad.pdf page 2/2");
-			Assert.DoesNotContain ("YSSY_ad.pdf page", Do ("back"));
+			screen = Do ("back");
+			Assert.DoesNotContain ("YSSY_ad.pdf page", screen);
+			Assert.Contains ("terminalChartDownloaded [TextView] \"Saved\"", screen);
+			Do ("tap terminalCommTitle");
+			StartTests.WaitFor ("YSSY_ad.pdf page 2/2");
+			lock (DownloadsDBHelper.Instance)
+				Assert.Equal (1, DownloadsDBHelper.Instance.Table<DownloadDBModel> ().Count ());
 		}
 	}
 }

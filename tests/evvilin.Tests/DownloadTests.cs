@@ -48,6 +48,18 @@ namespace evvilin.Tests
 			Assert.Equal ((int) MapDataStatus.Downloaded, saved.status);
 			Assert.Equal (3 * 1048576, new FileInfo (saved.path).Length);
 
+			// Delete all: the updates it sets off leave one window and one outline.
+			Do ("tap ButtonDeleteAll");
+			Do ("button positive");
+			StartTests.WaitFor ("DataDownloadStatus [TextView] \"Not Downloaded\"");
+			Do ("wait 2");
+			screen = Do ("screen");
+			Assert.Single (System.Text.RegularExpressions.Regex.Matches (screen, "Downloads for area"));
+			Assert.Contains ("polygons 1\n", screen);
+			Assert.False (File.Exists (saved.path));
+			Do ("tap ButtonDownloadAll");
+			StartTests.WaitFor ("DataDownloadStatus [TextView] \"Downloaded\"");
+
 			// D3: the list by region; a saved row offers to delete its file.
 			Do ("tap ButtonDismiss");
 			Do ("tap downloads");

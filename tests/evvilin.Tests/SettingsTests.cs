@@ -59,13 +59,13 @@ namespace evvilin.Tests
 			Do ("button positive");
 			Assert.Null (DatabaseManager.GetLatestARFOR (20).details);
 			Assert.Contains ("toast: No trackpoints saved...", Do ("tap exportTrack"));
-			Assert.Contains ("android.intent.action.CHOOSER", Do ("tap SendReport"));
+			StartTests.WaitFor ("android.intent.action.CHOOSER", Do ("tap SendReport"));
 
 			// U4, U3: back in the list, the licence and about pages, the ADS-Pi settings.
 			Assert.Contains ("0: User Settings", Do ("back"));
 			Assert.Contains ("webView [WebView] file:///android_asset/license.htm", Do ("pick list 1"));
 			Do ("back");
-			Assert.Contains ("FentaDex Lite Version", Do ("pick list 3"));
+			Assert.Contains ("FentaDex Lite Version 1.0\\n", Do ("pick list 3"));
 			Do ("back");
 			Assert.Contains ("0: ADS-Pi", Do ("pick list 2"));
 			Do ("pick list 0");

@@ -13,9 +13,8 @@ namespace evvilin.Tests
 		static string Do (string command) => Device.Phone.Command (command);
 
 		/// <summary>Waits (as the device's "wait") until the screen shows the text.</summary>
-		internal static string WaitFor (string text)
+		internal static string WaitFor (string text, string screen = "")
 		{
-			var screen = "";
 			for (int i = 0; i < 30 && !screen.Contains (text); i++)
 				screen = Do ("wait 1");
 			Assert.Contains (text, screen);
@@ -62,7 +61,7 @@ namespace evvilin.Tests
 			// S1, S2: the loading screen, then the licence agreement.
 			var screen = Device.Phone.Start ();
 			Assert.Contains ("activity: evvilin.OpeningActivity", screen);
-			Assert.Contains ("statusTextView [TextView] \"Fentadex EFB Version", screen);
+			Assert.Contains ("statusTextView [TextView] \"Fentadex EFB Version 1.0\\n", screen);
 			Assert.Contains ("license [WebView] file:///android_asset/license.htm", screen);
 			screen = Do ("tap agreedButton");
 			Assert.True (Utils.getBoolSetting ("userAgreedToLicenseAgreement"));
@@ -73,11 +72,11 @@ namespace evvilin.Tests
 			Assert.Contains ("ausCheckBox [CheckBox] [ ] Australia", screen);
 			Do ("tap ausCheckBox");
 			Do ("tap nzCheckBox");
-			screen = Do ("tap saveButton");
+			Do ("tap saveButton");
 			Assert.True (Utils.getBoolSetting ("showausdata") && Utils.getBoolSetting ("shownzdata") && !Utils.getBoolSetting ("showusdata"));
 
 			// S5, S6: no subscription and nobody signed in; the login dialog refuses what is missing.
-			Assert.Contains ("dialog: Not logged in", screen);
+			WaitFor ("dialog: Not logged in");
 			screen = Do ("button positive");
 			Assert.Contains ("dialog: Login", screen);
 			Assert.Contains ("toast: Please provide your email address", Do ("button neutral"));
@@ -111,6 +110,8 @@ namespace evvilin.Tests
 			// The notepad's tab: a tap draws on it, its menu clears it.
 			Assert.Contains ("drawBoard [ImageView] strokes 0", screen);
 			Assert.Contains ("drawBoard [ImageView] strokes 1", Do ("tap drawBoard"));
+			Do ("tap tab_fragment_settings");
+			Assert.Contains ("drawBoard [ImageView] strokes 1", Do ("tap tab_fragment_notepad"));
 			Assert.Contains ("drawBoard [ImageView] strokes 0", Do ("menu clearScratchBoard"));
 
 			// An expired current set gives way to the next one at the next start.
@@ -122,6 +123,16 @@ namespace evvilin.Tests
 			WaitFor ("activity: evvilin.MainActivity");
 			Assert.Equal (nextPath, DatabaseManager.GetDatabase ("current").Path);
 			Assert.Equal ("expired", DatabaseManager.GetAllDatabases ().Single (d => d.Path == set.Path).Status);
+
+			// NavData downloaded again from the settings is installed as the opening screen installs it.
+			Do ("tap tab_fragment_settings");
+			Do ("pick list 0");
+			Assert.Contains ("dialog: Are you sure? | This will redownload and update the NavData", Do ("tap DownloadNavData"));
+			Do ("button positive");
+			for (int i = 0; i < 30 && DatabaseManager.GetDatabase ("current").Path == nextPath; i++)
+				Do ("wait 1");
+			Assert.Equal (Path.Combine (Utils.DATABASEDIR, current + ".sqllite"), DatabaseManager.GetDatabase ("current").Path);
+			WaitFor ("activity: evvilin.MainActivity");
 		}
 	}
 }

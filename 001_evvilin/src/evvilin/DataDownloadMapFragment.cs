@@ -40,6 +40,8 @@ namespace evvilin
         ProgressBar m_progress;
 
         LinearLayout m_downloadsLayout, m_downloadScroll;
+        // The window and the map are redrawn for each update, one drawing at a time.
+        readonly System.Threading.SemaphoreSlim m_windowDrawing = new System.Threading.SemaphoreSlim(1), m_mapDrawing = new System.Threading.SemaphoreSlim(1);
 
         Dictionary<string, List<MapDataDownload>> m_downloadsDictionary;
 
@@ -589,16 +591,18 @@ namespace evvilin
                 if (Activity != null && IsAdded)
                 {
 
-                    if (m_downloadsLayout.Visibility.Equals(ViewStates.Visible))
+                    if (m_downloadsLayout.Visibility.Equals(ViewStates.Visible) || m_windowDrawing.CurrentCount == 0)
                     {
 
-                        // Rebuilding the open window touches views, so it is posted to the main
+                        // Rebuilding the open window (or the one being rebuilt) touches views, so it is posted to the main
                         // thread. Removing the window first keeps only one header inside
                         // m_downloadsLayout.
                         m_handler.Post(async () =>
                         {
+                            await m_windowDrawing.WaitAsync();
                             removeDownloadWindow();
                             await generateDownloadWindow(m_currentArea) ;
+                            m_windowDrawing.Release();
                         });
 
                     }
@@ -1049,6 +1053,7 @@ namespace evvilin
         {
             // The clear is posted to the main thread before the per-area posts below. The Handler
             // runs them in order, so old polygons are removed before new ones are added.
+            await m_mapDrawing.WaitAsync();
             m_handler.Post(() => map.Clear());
             Activity activity = Activity;
             MainActivity mainActivity = activity as MainActivity;
@@ -1112,6 +1117,7 @@ namespace evvilin
 
                 });
             }
+            m_mapDrawing.Release();
         }
         #endregion
     }

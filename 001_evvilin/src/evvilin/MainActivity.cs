@@ -101,12 +101,25 @@ namespace evvilin
 			}
 		}
 
-		/// <summary>Shows the tab's screen in place of the one shown.</summary>
+		/// <summary>Shows the tab's screen in place of the one shown; each tab keeps its screen once made.</summary>
 		public void SelectTab(string tag, bool addToBackStack, Bundle arguments)
 		{
-			var fragment = (Fragment)Activator.CreateInstance(tabs[tag]);
-			fragment.Arguments = arguments;
-			var transaction = FragmentManager.BeginTransaction().Replace(Resource.Id.content, fragment, tag);
+			var transaction = FragmentManager.BeginTransaction();
+			foreach (var shown in FragmentManager.Fragments.Where(f => f.Id == Resource.Id.content && !f.IsHidden && f.Tag != tag))
+			{
+				transaction.Hide(shown);
+			}
+			var fragment = FragmentManager.FindFragmentByTag(tag);
+			if (fragment == null)
+			{
+				fragment = (Fragment)Activator.CreateInstance(tabs[tag]);
+				fragment.Arguments = arguments;
+				transaction.Add(Resource.Id.content, fragment, tag);
+			}
+			else if (fragment.IsHidden)
+			{
+				transaction.Show(fragment);
+			}
 			if (addToBackStack)
 			{
 				transaction.AddToBackStack(tag);
@@ -117,7 +130,7 @@ namespace evvilin
 		/// <summary>Back goes first to the tab's screen, where it has its own way back.</summary>
 		public override void OnBackPressed()
 		{
-			switch (FragmentManager.FindFragmentById(Resource.Id.content))
+			switch (FragmentManager.Fragments.FirstOrDefault(f => f.Id == Resource.Id.content && !f.IsHidden))
 			{
 				case SettingsListFragment settings:
 					settings.OnBackPressed();
@@ -135,14 +148,22 @@ namespace evvilin
 		}
 
 		/// <summary>
-		/// A finished map, chart or terrain download (NavData is the opening screen's): its rows are
-		/// marked downloaded, with the file's path, or not downloaded when it failed.
+		/// A finished map, chart or terrain download: its rows are marked downloaded, with the file's
+		/// path, or not downloaded when it failed. NavData is the opening screen's: one that finishes
+		/// once the app is open (re-downloaded from the settings) is handed to it again.
 		/// </summary>
 		void DownloadCompleted(long downloadId)
 		{
 			ActiveDownload download = DatabaseManager.GetActiveDownload(downloadId);
 			if (download == null || download.download_type == DownloadType.NavData)
 			{
+				if (download != null && readingBoundsDone)
+				{
+					readingBoundsDone = false;
+					m_AreaListLow.Clear();
+					m_AreaListHigh.Clear();
+					StartActivityForResult(new Intent(this, typeof(OpeningActivity)), Utils.INITAPP);
+				}
 				return;
 			}
 			var downloadManager = (DownloadManager)GetSystemService(DownloadService);

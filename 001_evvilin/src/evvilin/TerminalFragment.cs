@@ -218,6 +218,11 @@ namespace evvilin
 		public override void OnHiddenChanged(bool hidden)
 		{
 			base.OnHiddenChanged(hidden);
+			if (!hidden)
+			{
+				TerminalDetails.RemoveAllViews();
+				populateView();
+			}
 		}
 
 		public override void OnPause()
@@ -752,6 +757,7 @@ namespace evvilin
 				// A NOTAM id such as "A1234/24" contains '/', which Firebase would treat as a path
 				// separator, so it is stored under a key with '_' in its place.
 				notamReadRef = firebaseManager.getDB().GetReference($"/users/{firebaseManager.user.Uid}/notams/{ndo.identifier}").Child(notam.notam.Replace('/', '_'));
+				notamReadRef.Parent.AddChildEventListener(NotamReadManager.GetInstance());
 			}
 			else
 			{
@@ -816,6 +822,12 @@ namespace evvilin
 
 				toAdd.FindViewById<TextView>(Resource.Id.terminalCommTitle).SetTextSize(Android.Util.ComplexUnitType.Sp, 22f);
 				toAdd.FindViewById<TextView>(Resource.Id.terminalCommTitle).Text = itemName;
+				chart.url = chart.url.Trim();
+				if (!chart.url.StartsWith("http://"))
+				{
+					chart.url = chart.url.Insert(0, "http://");
+				}
+
 				// An empty path means the chart is not downloaded. The row's click handler
 				// captures this variable and updates it after a download or a failed open.
 				string filePath = DatabaseManager.GetDownloadPath(chart.url);
@@ -843,12 +855,6 @@ namespace evvilin
 					//otherwise get the file from the url via the DatabaseModel
 					else
 					{
-						chart.url = chart.url.Trim();
-						if (!chart.url.StartsWith("http://"))
-						{
-							chart.url = chart.url.Insert(0, "http://");
-						}
-
 						filePath = Utils.GetLocalDirName(chart.url, DownloadType.Dap);
 
 						try

@@ -432,7 +432,8 @@ namespace evvilin
         }
 
         /// <summary>
-        /// Queues one optional NavData download, saved under the file name taken from its URL.
+        /// Queues one NavData download, saved under the file name taken from its URL; the opening
+        /// screen installs it once it is done.
         /// </summary>
         void downloadNavDataDatabase(Database db)
         {
@@ -444,7 +445,7 @@ namespace evvilin
             ad.path = filename;
             ad.dateStarted = DateTime.UtcNow;
             ad.download_type = DownloadType.NavData;
-            ad.required = false;
+            ad.required = true;
             DownloadHandler downloadH = new DownloadHandler(this.Context);
             downloadH.DownloadFile(ad);
         }

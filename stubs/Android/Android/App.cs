@@ -578,6 +578,7 @@ namespace Android.OS
 		{
 			queue = new System.Collections.Concurrent.BlockingCollection<Action> ();
 			uiThread = Environment.CurrentManagedThreadId;
+			System.Threading.SynchronizationContext.SetSynchronizationContext (new Context ());
 			Running = true;
 			foreach (var action in queue.GetConsumingEnumerable (stop)) {
 				try {
@@ -592,6 +593,23 @@ namespace Android.OS
 
 		/// <summary>Whether nothing is waiting to run on the UI thread.</summary>
 		public static bool Idle => queue == null || queue.Count == 0;
+
+		/// <summary>Puts the action behind what waits to run on the UI thread, as Android's Handler does.</summary>
+		public static void Enqueue (Action action)
+		{
+			if (queue == null)
+				action ();
+			else
+				queue.Add (action);
+		}
+
+		/// <summary>The UI thread's context, as Android gives it: an await there comes back to it.</summary>
+		sealed class Context : System.Threading.SynchronizationContext
+		{
+			public override void Post (System.Threading.SendOrPostCallback callback, object state) => Enqueue (() => callback (state));
+
+			public override System.Threading.SynchronizationContext CreateCopy () => this;
+		}
 	}
 
 	public class Handler : Java.Lang.Object

@@ -39,12 +39,15 @@ namespace Android.Content.PM
 
 	public class PackageInfo : Java.Lang.Object
 	{
-		public string VersionName => typeof (PackageInfo).Assembly.GetName ().Version.ToString (3);
+		public string VersionName { get; internal set; }
 	}
 
 	public class PackageManager : Java.Lang.Object
 	{
-		public PackageInfo GetPackageInfo (string packageName, int flags) => new PackageInfo ();
+		/// <summary>The installed app's version: its manifest's versionName, set by the device.</summary>
+		public static string InstalledVersionName { get; set; }
+
+		public PackageInfo GetPackageInfo (string packageName, int flags) => new PackageInfo { VersionName = InstalledVersionName };
 	}
 }
 

@@ -1,6 +1,6 @@
 // Stand-in for Firebase: the realtime database is a JSON tree kept in firebase.json in the app's
 // data folder (Environment.SpecialFolder.Personal); reads and writes work on it, and a listener
-// is told at once with the data as it is. Sign-in is a plain stand-in that takes any token; crash reports are dropped.
+// is told of the data as it is (a child listener on the UI thread). Sign-in is a plain stand-in that takes any token; crash reports are dropped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -103,6 +103,19 @@ namespace Firebase.Database
 		}
 
 		public void AddListenerForSingleValueEvent (IValueEventListener listener) => listener.OnDataChange (new DataSnapshot (path, database.Read (path)));
+
+		public DatabaseReference Parent => new DatabaseReference (database, path.Contains ('/') ? path.Substring (0, path.LastIndexOf ('/')) : "");
+
+		/// <summary>Tells the listener of each child there is, on the UI thread as Firebase does.</summary>
+		public IChildEventListener AddChildEventListener (IChildEventListener listener)
+		{
+			var snapshot = new DataSnapshot (path, database.Read (path));
+			Android.OS.Looper.Enqueue (() => {
+				for (var children = snapshot.Children.Iterator (); children.HasNext;)
+					listener.OnChildAdded ((DataSnapshot) children.Next (), null);
+			});
+			return listener;
+		}
 
 		/// <summary>No listener stays registered here, so there is nothing to remove.</summary>
 		public void RemoveEventListener (IChildEventListener listener)

@@ -302,12 +302,23 @@ namespace Android.Runtime
 			return obj.GetType () == typeof (JavaObject);
 		}
 
-		/// <summary>The types of the loaded assemblies and of every assembly they reference.</summary>
+		/// <summary>The types of the loaded assemblies, of every assembly they reference, then of the
+		/// app's other assemblies as shipped (its folder), loaded or not, as Android's class loader sees them.</summary>
 		public static IEnumerable<Type> AllTypes ()
 		{
 			var seen = new HashSet<string> ();
 			var queue = new Queue<Assembly> (AppDomain.CurrentDomain.GetAssemblies ().Where (a => !a.IsDynamic));
-			while (queue.Count > 0) {
+			var shipped = new Queue<string> (System.IO.Directory.GetFiles (AppContext.BaseDirectory, "*.dll"));
+			while (queue.Count > 0 || shipped.Count > 0) {
+				if (queue.Count == 0) {
+					try {
+						var file = shipped.Dequeue ();
+						if (!seen.Contains (AssemblyName.GetAssemblyName (file).FullName))
+							queue.Enqueue (Assembly.LoadFrom (file));
+					} catch (Exception) {
+					}
+					continue;
+				}
 				var assembly = queue.Dequeue ();
 				if (!seen.Add (assembly.FullName))
 					continue;

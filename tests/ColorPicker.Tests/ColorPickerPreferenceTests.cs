@@ -9,10 +9,14 @@ using Android.Widget;
 using Net.Brarorel.Preference.Colorpicker;
 using Xunit;
 
-namespace evvilin.Tests
+namespace ColorPicker.Tests
 {
 	public class ColorPickerPreferenceTests
 	{
+		/// <summary>The app's data folder (Environment.SpecialFolder.Personal), new for the run.</summary>
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void Init () => System.Environment.SetEnvironmentVariable ("XDG_DOCUMENTS_DIR", System.IO.Directory.CreateDirectory (System.IO.Path.Combine (System.IO.Path.GetTempPath (), "colorpicker-test-" + System.Guid.NewGuid ().ToString ("N"))).FullName);
+
 		static ColorPickerPreference Create (string key, bool alphaSlider)
 		{
 			var attrs = new AttributeSet (new Dictionary<string, string> { ["key"] = key, ["defaultValue"] = "#FF0000", ["alphaSlider"] = alphaSlider.ToString (), ["hexValue"] = "true" });
