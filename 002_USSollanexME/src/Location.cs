@@ -13,6 +13,7 @@ namespace US.Sollanex.ME
 		static IntPtr id_longitude;
 		static IntPtr id_ctor;
 		static IntPtr id_ctor_DD;
+		static IntPtr id_ctor_Lus_sollanex_me_Location_;
 		internal static IntPtr java_class_handle;
 
 		internal static IntPtr class_ref {
@@ -96,6 +97,26 @@ namespace US.Sollanex.ME
 				id_ctor_DD = JNIEnv.GetMethodID (class_ref, "<init>", "(DD)V");
 			SetHandle (JNIEnv.StartCreateInstance (class_ref, id_ctor_DD, __args), JniHandleOwnership.TransferLocalRef);
 			JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_DD, __args);
+		}
+
+		[Register (".ctor", "(Lus/sollanex/me/Location;)V", "")]
+		public unsafe Location (Location p0) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
+		{
+			if (Handle != IntPtr.Zero)
+				return;
+
+			JValue* __args = stackalloc JValue [1];
+			__args [0] = new JValue (p0);
+			if (GetType () != typeof (Location)) {
+				SetHandle (JNIEnv.StartCreateInstance (GetType (), "(Lus/sollanex/me/Location;)V", __args), JniHandleOwnership.TransferLocalRef);
+				JNIEnv.FinishCreateInstance (Handle, "(Lus/sollanex/me/Location;)V", __args);
+				return;
+			}
+
+			if (id_ctor_Lus_sollanex_me_Location_ == IntPtr.Zero)
+				id_ctor_Lus_sollanex_me_Location_ = JNIEnv.GetMethodID (class_ref, "<init>", "(Lus/sollanex/me/Location;)V");
+			SetHandle (JNIEnv.StartCreateInstance (class_ref, id_ctor_Lus_sollanex_me_Location_, __args), JniHandleOwnership.TransferLocalRef);
+			JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_Lus_sollanex_me_Location_, __args);
 		}
 	}
 }

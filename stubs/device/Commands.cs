@@ -37,6 +37,9 @@ namespace Device
 
 		static double Number (string text) => double.Parse (text, CultureInfo.InvariantCulture);
 
+		/// <summary>Where the finger is on the map during a long press.</summary>
+		static PointF pressed;
+
 		/// <summary>The view of that id name: on the dialog on top, else on the top activity.</summary>
 		static View Find (string id)
 		{
@@ -95,7 +98,35 @@ namespace Device
 				return true;
 			case "location":
 				var numbers = string.Join (" ", words.Skip (1)).Split (' ').Select (Number).ToArray ();
-				Android.Gms.Location.LocationServices.LastLocation = new Android.Locations.Location ("gps") { Latitude = numbers [0], Longitude = numbers [1] };
+				var fix = new Android.Locations.Location ("gps") { Latitude = numbers [0], Longitude = numbers [1] };
+				if (numbers.Length > 4)
+					(fix.Altitude, fix.Speed, fix.Bearing) = (numbers [2], (float) numbers [3], (float) numbers [4]);
+				if (numbers.Length > 5)
+					fix.Accuracy = (float) numbers [5];
+				Android.Gms.Location.LocationServices.Deliver (fix);
+				return true;
+			case "gps":
+				Android.Locations.LocationManager.GpsEnabled = words [1] == "on";
+				return true;
+			case "longtap" when words.Length == 2:
+				Find (words [1]).PerformLongClick ();
+				return true;
+			case "longtap":
+			case "drag":
+			case "release":
+				var engineMap = (US.Sollanex.ME.MapView) Find (words [1]);
+				var engine = (us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (engineMap.Handle);
+				var at = words.Length > 2 ? words [2].Split (' ').Select (Number).ToArray () : null;
+				if (at != null)
+					pressed = engine.PointForLocation (at [0], at [1]);
+				if (words [0] == "longtap") {
+					engineMap.OnTouchEvent (new MotionEvent (MotionEventActions.Down, pressed));
+					engineMap.OnLongPress (new MotionEvent (MotionEventActions.Down, pressed));
+				} else
+					engineMap.OnTouchEvent (new MotionEvent (words [0] == "drag" ? MotionEventActions.Move : MotionEventActions.Up, pressed));
+				return true;
+			case "pinch":
+				((US.Sollanex.ME.MapView) Find (words [1])).OnScaleEnd (new ScaleGestureDetector ((float) Number (words [2])));
 				return true;
 			case "tapmap":
 				var parts = words [2].Split (' ');

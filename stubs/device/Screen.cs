@@ -72,7 +72,7 @@ namespace Device
 		}
 
 		/// <summary>A view's id name; a list or text without one goes by its kind.</summary>
-		public static string Name (View view) => view.IdName ?? (view is ListView ? "list" : view is EditText ? "edit" : view is TextView ? "text" : view is Artifex.MuPdf.MuPDFReaderView ? "pdf" : null);
+		public static string Name (View view) => view.IdName ?? view.ContentDescription ?? (view is ListView ? "list" : view is EditText ? "edit" : view is TextView ? "text" : view is Artifex.MuPdf.MuPDFReaderView ? "pdf" : null);
 
 		static string Line (string text) => (text ?? "").Replace ("\n", "\\n");
 
@@ -120,7 +120,10 @@ namespace Device
 				state.Add ($"pdf {pdf.Adapter.Core.Path} page {pdf.Page + 1}/{pdf.Adapter.Core.CountPages ()}");
 				break;
 			case ImageView image when image.Bitmap != null:
-				state.Add ("strokes " + image.Bitmap.Strokes);
+				state.Add ((image.Bitmap.Texts.Count > 0 ? string.Join (" / ", image.Bitmap.Texts) + " " : "") + "strokes " + image.Bitmap.Strokes);
+				break;
+			case ImageView image when image.ImageResource != 0:
+				state.Add (view.Context.Resources.GetResourceEntryName (image.ImageResource));
 				break;
 			case ListView list when list.Adapter != null:
 				state.Add (string.Join (" | ", Enumerable.Range (0, list.Adapter.Count).Select (i => i + ": " + Line (list.Adapter.GetItem (i)?.ToString ()))));

@@ -21,9 +21,8 @@ namespace evvilin.Tests
 			Assert.Contains ("error: Password cannot be blank", Do ("tap user_login_button"));
 			AppData.Server.Grant ("ifr2@example.com", "au.com.albenor.avplan.avplan20ifr", DateTime.Today);
 			Do ("type user_password_edit secret");
-			screen = Do ("tap user_login_button");
-			Assert.Contains ("toast: Successfully logged in", screen);
-			Assert.Contains ($"avplan20ifr ( {DateTime.Today.AddMonths (12).AddDays (2).ToShortDateString ()} )", Do ("wait 1"));
+			StartTests.WaitFor ("toast: Successfully logged in", Do ("tap user_login_button"));
+			StartTests.WaitFor ($"avplan20ifr ( {DateTime.Today.AddMonths (12).AddDays (2).ToShortDateString ()} )");
 			Assert.Equal ("ifr2@example.com", Utils.getSetting ("userEmail"));
 			Assert.Equal (Utils.getSetting ("userID"), FireBaseDatabaseManager.GetInstance ().user.Uid);
 

@@ -108,7 +108,7 @@ namespace evvilin.Tests
 			Assert.Equal (4, main.m_Poly_optionsLow [main.m_AreaListLow.Single ().Id].Points.Count);
 
 			// The notepad's tab: a tap draws on it, its menu clears it.
-			Assert.Contains ("drawBoard [ImageView] strokes 0", screen);
+			Assert.Contains ("drawBoard [ImageView] strokes 0", Do ("tap tab_fragment_notepad"));
 			Assert.Contains ("drawBoard [ImageView] strokes 1", Do ("tap drawBoard"));
 			Do ("tap tab_fragment_settings");
 			Assert.Contains ("drawBoard [ImageView] strokes 1", Do ("tap tab_fragment_notepad"));

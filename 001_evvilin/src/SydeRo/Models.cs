@@ -75,6 +75,16 @@ namespace SydeRo
 	{
 		[Column("ZDELETED")]
 		public bool deleted { get; set; }
+
+		[Column("ZMODIFIED")]
+		public bool modified { get; set; }
+
+		[Column("ZALTITUDE")]
+		public int altitude { get; set; }
+
+		/// <summary>How many routes of the nav data pass the waypoint.</summary>
+		[Column("ZNUMROUTES")]
+		public int numRoutes { get; set; }
 	}
 
 	[Table("ZTILE")]
@@ -168,6 +178,14 @@ namespace SydeRo
 
 		[Column("ZPROJECTION")]
 		public string projection { get; set; }
+
+		/// <summary>Where its tiles are: url/{z}/{x}/{y}.png.</summary>
+		[Column("ZURL")]
+		public string url { get; set; }
+
+		/// <summary>Its deepest zoom level.</summary>
+		[Column("ZZOOMSCALE")]
+		public string zoomScale { get; set; }
 	}
 
 	/// <summary>An area the downloads are grouped in.</summary>
@@ -312,6 +330,13 @@ namespace SydeRo
 		public int chart_type { get; set; }
 		public string license { get; set; }
 		public int downloadId { get; set; }
+
+		/// <summary>A downloaded map (status 1) is a map that is on.</summary>
+		public enum Status
+		{
+			OFF,
+			ON,
+		}
 	}
 
 	/// <summary>A download the system's download manager is running.</summary>

@@ -66,6 +66,7 @@ namespace SydeRo
 
 	public enum DynamicOverlay
 	{
+		None,
 		WeatherRadar,
 		SurfacePressure,
 		FreezingLevel,
@@ -143,11 +144,11 @@ namespace SydeRo
 		/// <summary>What ParseLatLonValue gives for text that is not a coordinate.</summary>
 		public const double Invalid = 999;
 
-		public double Value { get; set; }
+		public float AngleInDegrees { get; set; }
 
 		public AvPlanCoordinate FromDouble(double value)
 		{
-			Value = value;
+			AngleInDegrees = (float)value;
 			return this;
 		}
 
@@ -174,24 +175,25 @@ namespace SydeRo
 			return sign * value;
 		}
 
-		string Hemisphere(string kind) => kind == "Lat" ? (Value < 0 ? "S" : "N") : (Value < 0 ? "W" : "E");
+		string Hemisphere(string kind) => kind == "Lat" ? (AngleInDegrees < 0 ? "S" : "N") : (AngleInDegrees < 0 ? "W" : "E");
 
 		/// <summary>Degrees, minutes and seconds, e.g. S33°30'15"; kind is "Lat" or "Long".</summary>
 		public string ToString(string kind)
 		{
-			var seconds = (int)Math.Round(Math.Abs(Value) * 3600);
+			var seconds = (int)Math.Round(Math.Abs(AngleInDegrees) * 3600);
 			return string.Format(CultureInfo.InvariantCulture, "{0}{1}°{2:00}'{3:00}\"", Hemisphere(kind), seconds / 3600, seconds / 60 % 60, seconds % 60);
 		}
 
 		/// <summary>Degrees and decimal minutes, e.g. S33°30.25'.</summary>
 		public string ToStringDM(string kind)
 		{
-			var minutes = Math.Round(Math.Abs(Value) * 60, 2);
+			var minutes = Math.Round(Math.Abs(AngleInDegrees) * 60, 2);
 			return string.Format(CultureInfo.InvariantCulture, "{0}{1}°{2:00.00}'", Hemisphere(kind), (int)(minutes / 60), minutes % 60);
 		}
 	}
 
-	/// <summary>The country of a position, for the regions the data covers: "AU", "NZ", "US", else "".</summary>
+	/// <summary>A position: its country, for the regions the data covers ("AU", "NZ", "US", else ""),
+	/// its magnetic variation and the bearing from it to another position.</summary>
 	public class GeoClass
 	{
 		readonly double latitude, longitude;
@@ -211,6 +213,89 @@ namespace SydeRo
 			if ((latitude >= 24 && latitude <= 50 && longitude >= -125 && longitude <= -66) || (latitude >= 51 && latitude <= 72 && longitude >= -170 && longitude <= -129) || (latitude >= 18 && latitude <= 23 && longitude >= -161 && longitude <= -154))
 				return "US";
 			return "";
+		}
+
+		/// <summary>The initial true bearing from this position to another, 0 to 360 degrees.</summary>
+		public double DegreeBearing(double latitude2, double longitude2)
+		{
+			double lat1 = latitude * Math.PI / 180, lat2 = latitude2 * Math.PI / 180, dLon = (longitude2 - longitude) * Math.PI / 180;
+			var bearing = Math.Atan2(Math.Sin(dLon) * Math.Cos(lat2), Math.Cos(lat1) * Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(lat2) * Math.Cos(dLon));
+			return (bearing * 180 / Math.PI + 360) % 360;
+		}
+
+		/// <summary>Degree 12 of the World Magnetic Model: its epoch and, a row per n and m, g, h and their yearly change.</summary>
+		static readonly Lazy<(double Epoch, double[][] Rows)> model = new Lazy<(double, double[][])>(() =>
+		{
+			using (var reader = new System.IO.StreamReader(typeof(GeoClass).Assembly.GetManifestResourceStream("WMM.COF")))
+			{
+				var epoch = double.Parse(reader.ReadLine().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[0], CultureInfo.InvariantCulture);
+				var rows = reader.ReadToEnd().Split('\n').Select(l => l.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
+					.Where(f => f.Length == 6).Select(f => f.Select(v => double.Parse(v, CultureInfo.InvariantCulture)).ToArray()).ToArray();
+				return (epoch, rows);
+			}
+		});
+
+		/// <summary>
+		/// The magnetic variation (declination) at this position at sea level today, in degrees, east
+		/// positive: the World Magnetic Model's field, summed in spherical harmonics.
+		/// </summary>
+		public float getMagVar()
+		{
+			const double a = 6378.137, f = 1 / 298.257223563, reference = 6371.2;
+			var (epoch, rows) = model.Value;
+			var now = DateTime.UtcNow;
+			var years = now.Year + (now.DayOfYear - 1) / (DateTime.IsLeapYear(now.Year) ? 366.0 : 365.0) - epoch;
+			double lat = latitude * Math.PI / 180, lon = longitude * Math.PI / 180, e2 = f * (2 - f);
+			// The geodetic position on the ellipsoid, as a geocentric radius and latitude.
+			var rc = a / Math.Sqrt(1 - e2 * Math.Sin(lat) * Math.Sin(lat));
+			double xp = rc * Math.Cos(lat), zp = rc * (1 - e2) * Math.Sin(lat);
+			var r = Math.Sqrt(xp * xp + zp * zp);
+			var phi = Math.Asin(zp / r);
+			double x = Math.Sin(phi), z = Math.Cos(phi);
+			const int max = 12;
+			// Schmidt semi-normalised associated Legendre functions and their derivatives.
+			var p = new double[max + 1, max + 1];
+			var dp = new double[max + 1, max + 1];
+			p[0, 0] = 1;
+			for (int n = 1; n <= max; n++)
+				for (int m = 0; m <= n; m++)
+				{
+					if (n == m)
+					{
+						p[n, m] = z * p[n - 1, m - 1];
+						dp[n, m] = z * dp[n - 1, m - 1] + x * p[n - 1, m - 1];
+					}
+					else
+					{
+						var k = n > 1 && m <= n - 2 ? ((n - 1) * (n - 1) - m * m) / (double)((2 * n - 1) * (2 * n - 3)) : 0;
+						p[n, m] = x * p[n - 1, m] - (k != 0 ? k * p[n - 2, m] : 0);
+						dp[n, m] = x * dp[n - 1, m] - z * p[n - 1, m] - (k != 0 ? k * dp[n - 2, m] : 0);
+					}
+				}
+			var schmidt = new double[max + 1, max + 1];
+			schmidt[0, 0] = 1;
+			for (int n = 1; n <= max; n++)
+			{
+				schmidt[n, 0] = schmidt[n - 1, 0] * (2 * n - 1) / n;
+				for (int m = 1; m <= n; m++)
+					schmidt[n, m] = schmidt[n, m - 1] * Math.Sqrt((n - m + 1) * (m == 1 ? 2.0 : 1.0) / (n + m));
+			}
+			double north = 0, east = 0, down = 0;
+			foreach (var row in rows)
+			{
+				int n = (int)row[0], m = (int)row[1];
+				double g = row[2] + years * row[4], h = row[3] + years * row[5];
+				double power = Math.Pow(reference / r, n + 2), cos = Math.Cos(m * lon), sin = Math.Sin(m * lon);
+				double pnm = p[n, m] * schmidt[n, m], dpnm = -dp[n, m] * schmidt[n, m];
+				down -= power * (g * cos + h * sin) * (n + 1) * pnm;
+				east += power * (g * sin - h * cos) * m * pnm;
+				north -= power * (g * cos + h * sin) * dpnm;
+			}
+			east /= Math.Cos(phi);
+			// The spherical components turned to the geodetic north.
+			var psi = phi - lat;
+			north = north * Math.Cos(psi) - down * Math.Sin(psi);
+			return (float)(Math.Atan2(east, north) * 180 / Math.PI);
 		}
 	}
 }

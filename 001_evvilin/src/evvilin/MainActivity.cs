@@ -21,6 +21,7 @@ namespace evvilin
 		/// <summary>The fragment class of each tab, by tag; the tab's button has the tag as its id.</summary>
 		static readonly Dictionary<string, Type> tabs = new Dictionary<string, Type>
 		{
+			["tab_fragment_map"] = typeof(MapFragment),
 			["tab_fragment_notepad"] = typeof(NotepadFragment),
 			["tab_fragment_terminal"] = typeof(TerminalFragment),
 			["tab_fragment_download"] = typeof(DataDownloadMapFragment),
@@ -52,6 +53,8 @@ namespace evvilin
 				var button = FindViewById(Resources.GetIdentifier(tab, "id", PackageName));
 				button.Click += (sender, e) => SelectTab(tab, false, null);
 			}
+			var lockMap = FindViewById<Android.Widget.CheckBox>(Resource.Id.lock_map);
+			lockMap.Click += (sender, e) => (FragmentManager.FindFragmentByTag("tab_fragment_map") as MapFragment)?.SetLocked(lockMap.Checked);
 			StartActivityForResult(new Intent(this, typeof(OpeningActivity)), Utils.INITAPP);
 		}
 

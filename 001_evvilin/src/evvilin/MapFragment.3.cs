@@ -10,22 +10,16 @@ using Android.Gms.Common.Apis;
 using Android.Gms.Location;
 using Android.Gms.Maps.Model;
 using Android.Locations;
-using Android.Media;
 using Android.Net;
 using Android.OS;
 using Android.Preferences;
 using Android.Runtime;
 using Android.Support.V4.Content;
 using Android.Views;
-using Android.Views.Animations;
 using Android.Widget;
-using Ba3view.Ba3Android2;
 using SydeRo;
 using Java.Lang;
-using Java.Text;
-using Kml;
 using Newtonsoft.Json;
-using Plugin.TextToSpeech;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -33,7 +27,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using US.Sollanex.ME;
-using US.Sollanex.ME.Elevation;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME.Styles;
 using static Android.Gms.Common.Apis.GoogleApiClient;
@@ -90,7 +83,7 @@ namespace evvilin
 			m_showHLS = aInon.Equals("blackhawk") || aInon.Equals("chinook");
 
 			//Create the MapView objects
-			map2 = view.FindViewById(Resource.Id.map_view).JavaCast<Ba3view.Ba3Android2.Ba3view>();
+			map2 = view.FindViewById(Resource.Id.map_view).JavaCast<Ba3view>();
 			// Taps on the map are passed to TapCB with the tapped engine location.
 			map2.callback = new System.Action<US.Sollanex.ME.Location>(TapCB);
 

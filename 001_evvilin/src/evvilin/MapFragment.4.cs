@@ -2,9 +2,7 @@ using System;
 using Android.Graphics;
 using US.Sollanex.ME;
 using System.Threading;
-using US.Sollanex.ME.Exceptions;
 using US.Sollanex.ME.Styles;
-using US.Sollanex.ME.Plugins;
 using System.Collections.Generic;
 using System.Net.Http;
 using US.Sollanex.ME.Markers;
@@ -12,10 +10,6 @@ using Android.Locations;
 using System.Timers;
 using SydeRo;
 using Android.Preferences;
-using Plugin.TextToSpeech;
-using Android.Media;
-using Plugin.TextToSpeech.Abstractions;
-using Ba3Android2;
 using Android.Support.V7.App;
 
 namespace evvilin
@@ -28,8 +22,6 @@ namespace evvilin
 	using Android.Gms.Location;
 	using Android.Gms.Common;
 	using Android.Gms.Common.Apis;
-    using Android.Graphics.Drawables.Shapes;
-    using Android.Text.Format;
     using Android.Content;
     using Android.Content.Res;
     using Android.Util;
@@ -38,13 +30,10 @@ namespace evvilin
     using ICSharpCode.SharpZipLib.Zip;
     using Android.Net;
     using Firebase.Auth;
-    using Android.Gms.Drive;
     using System.Linq;
     using Firebase.Database;
     using Plugin.Connectivity;
     using Firebase.Crash;
-    using Android.Gms.Drive.Widget;
-    using Android.Gms.Drive.Events;
     using Android.Provider;
     using Firebase;
     using Android.Bluetooth;
@@ -59,7 +48,7 @@ namespace evvilin
             // the z-order is left unchanged.
             if (activity != null && activity.readingBoundsDone)
             {
-                if (m_currentMapList.Count > 0)
+                if (m_currentMapList?.Count > 0)
                 {
                     AreaBound centerBound = new AreaBound();
                     centerBound.latitude = centerlocation.Latitude;
@@ -462,11 +451,6 @@ namespace evvilin
 			map2.RemoveMap("obstacleMarkers", true);
 		}
 
-		public enum LongPressMode
-		{
-			MovePoint, MoveLeg, Idle
-		}
-
 		public override void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data)
 		{
 			base.OnActivityResult(requestCode, resultCode, data);
@@ -545,7 +529,7 @@ namespace evvilin
                                 Android.Locations.Location tappedPointLocation = new Android.Locations.Location("userwaypoint");
                                 tappedPointLocation.Latitude = location.Latitude;
                                 tappedPointLocation.Longitude = location.Longitude;
-                                FentaDexLocation waypointLocation = new FentaDexLocation(location.Latitude, location.Longitude);
+                                AvPlanLocation waypointLocation = new AvPlanLocation(location.Latitude, location.Longitude);
 
                                 Terrain terrain = new Terrain();
                                 var waypointAlt = terrain.GetAltitudeForLocation(tappedPointLocation);
@@ -603,7 +587,7 @@ namespace evvilin
                                             waypointNameEditText.Text = "Waypoint_" + numberOfWaypoints_local;
                                         }
 
-                                        FentaDexLocation testWaypointLocation = new FentaDexLocation();
+                                        AvPlanLocation testWaypointLocation = new AvPlanLocation();
                                         // Both coordinates are checked before anything is saved. A
                                         // failed parse marks its field and keeps the dialog open.
                                         if (!testWaypointLocation.setLatitude(waypointLatitudeEditText.Text))

@@ -16,21 +16,13 @@ using Android.Views;
 using Android.Gms.Location;
 using Android.Gms.Common.Apis;
 using Android.Content.PM;
-using Android.App.Usage;
-using Android.Support.V13.App;
 
 using US.Sollanex.ME;
-using US.Sollanex.ME.Exceptions;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME.Styles;
-using US.Sollanex.ME.PinStyles;
-using US.Sollanex.ME.Settings;
-using US.Sollanex.ME.Primitives;
 using SydeRo;
 using Android.Provider;
 using Android.Preferences;
-using Android.Support.V4.Graphics.Drawable;
-using PhotoView;
 
 using Color = Android.Graphics.Color;
 using Location = US.Sollanex.ME.Location;

@@ -8,37 +8,27 @@ using Android.OS;
 using SydeRo;
 using Android.Views;
 using Android.Widget;
-using Java.Lang;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME;
-using US.Sollanex.ME.Algorithms;
 using Android.Preferences;
 using Android.Gms.Location;
 using Android.Gms.Common.Apis;
 using Android.Gms.Common;
 using Android.Support.V4.Content;
-using Android.Hardware;
 using Android.Support.V4.App;
 using System.Threading;
 using Android.Support.V7.App;
 using Android.Graphics.Drawables;
-using Android.Support.Design.Widget;
-using Android.Views.Animations;
 using System.Timers;
 using static Android.Gms.Location.LocationRequest;
 using static US.Sollanex.ME.AutoDetectMapInfo;
-using LanlaRa;
 using Plugin.Connectivity;
 using static Android.Widget.AdapterView;
-using Android.Hardware.Display;
 using Android.Util;
 using System.Threading.Tasks;
 using Android.Runtime;
-using Square.Picasso;
-using Firebase.Analytics;
 using Firebase.Crash;
 using System.Linq;
-using Android.Hardware.Fingerprints;
 
 namespace evvilin
 {

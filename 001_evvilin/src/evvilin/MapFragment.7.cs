@@ -11,7 +11,6 @@ using Android.Content;
 using Android.Widget;
 using Android.Views;
 using Android.Locations;
-using Android.Renderscripts;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -25,15 +24,12 @@ using Android.Gms.Common.Apis;
 using US.Sollanex.ME;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME.Styles;
-using US.Sollanex.ME.Helpers;
 
 using SydeRo;
 
 using Android.Graphics;
 using Android.Support.V4.Content;
 
-using Askaiser.Android.MuPDF;
-using PhotoView;
 
 namespace evvilin
 {
@@ -177,7 +173,7 @@ namespace evvilin
 
                     //Set the image
                     aircraftMarker.SetImage(m_aircraftIconColors[0], true);
-					shadowMarker.SetImage(m_aircraftIconColors[(int)AircraftColor.Translusent], true);
+					shadowMarker.SetImage(m_aircraftIconColors[(int)AircraftColor.Shadow], true);
 
                     //Set the anchor points
 					aircraftMarker.AnchorPoint = new PointF( (dpToPx(PLANEICONSIZE) / 2f), (dpToPx(PLANEICONSIZE) / 2f));
@@ -302,7 +298,7 @@ namespace evvilin
                 location.Speed = System.Math.Min(location.Speed, 513);
                 if (OnAirCraftGroundSpeedChanged != null)
                 {
-					OnAirCraftGroundSpeedChanged((int)(location.Speed * Utils.METERS_PER_SEC_TO_KNOTS));
+					OnAirCraftGroundSpeedChanged((int)Utils.MetersPerSecondToKnots(location.Speed));
                 }
 
                 if (!location.HasBearing) {
@@ -346,7 +342,7 @@ namespace evvilin
 
 				PebbleDictionary aircraftDataDictionary = new PebbleDictionary();
 				aircraftDataDictionary.addPair(PebbleMessageKey.AppKeyAltitude, "" + altitude);
-				int groundSpeed = (int)(location.Speed * Utils.METERS_PER_SEC_TO_KNOTS);
+				int groundSpeed = (int)Utils.MetersPerSecondToKnots(location.Speed);
 				aircraftDataDictionary.addPair(PebbleMessageKey.AppKeyGroundspeed, "" + groundSpeed);
 
                 // The watch gets an in-flight flag only above 30 knots and more than 100 ft above
@@ -531,7 +527,7 @@ namespace evvilin
             {
                 // Distance in NM divided by speed in knots gives hours; 30 NM at 120 knots is 0.25
                 // h, or 15 minutes.
-                timeToNext = TimeSpan.FromHours( distance / (speed * SydeRo.Utils.METERS_PER_SEC_TO_KNOTS) );
+                timeToNext = TimeSpan.FromHours( distance / SydeRo.Utils.MetersPerSecondToKnots(speed) );
                 eta = DateTime.UtcNow.Add(timeToNext);
             }
 

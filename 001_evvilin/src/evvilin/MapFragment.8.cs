@@ -17,12 +17,10 @@ using US.Sollanex.ME;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME.Styles;
 using Location = US.Sollanex.ME.Location;
-using Square.Picasso;
 using Android.Gms.Common;
 using Android.Gms.Common.Apis;
 using Android.Widget;
 using Java.Lang;
-using Android.Media;
 using Environment = System.Environment;
 using File = System.IO.File;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Timers;
-using AccuTermsMap.Xamarin.Droid;
 using Android.Content;
 using Android.Content.Res;
 using Android.Gms.Common;
@@ -22,7 +21,6 @@ using Android.Views;
 using Android.Widget;
 using SydeRo;
 using Firebase.Crash;
-using Plugin.TextToSpeech;
 using US.Sollanex.ME;
 using US.Sollanex.ME.Markers;
 using US.Sollanex.ME.Styles;
@@ -105,13 +103,6 @@ namespace evvilin
 		private bool m_saveTrackTimeOut;
 
 		private bool m_dynamicOverlayPlaying;
-
-		private enum LongPressMode
-		{
-			Off,
-			Dragging,
-			EnterSize
-		}
 
 	    private LongPressMode m_longPressMode;
 
@@ -338,6 +329,11 @@ namespace evvilin
 					setNearestAddButton("directTo");
 					callMarkerSetup(m_tappedLocation);
                     break;
+				case Resource.Id.action_find_address:
+					var findAddress = new FindStreetAddressFragment();
+					findAddress.OnAddressFound += address => map2.SetLocation(new Location(address.Latitude, address.Longitude), 1);
+					findAddress.Show(FragmentManager, "find_address");
+					break;
                 case Resource.Id.action_showWeather:
 					m_weatherOverlayMenu.Visibility = ViewStates.Visible;
 					break;

@@ -404,7 +404,7 @@ namespace Android.App
 		}
 	}
 
-	public class Dialog : Java.Lang.Object
+	public class Dialog : Java.Lang.Object, IDialogInterface
 	{
 		static readonly List<Dialog> showing = new List<Dialog> ();
 		readonly Dictionary<DialogButtonType, Button> buttons = new Dictionary<DialogButtonType, Button> ();
@@ -504,6 +504,18 @@ namespace Android.App
 			public Builder SetMessage (int messageId) => SetMessage (Text (messageId));
 			public Builder SetCancelable (bool cancelable) => this;
 			public Builder SetView (View view) => Step (d => d.SetContentView (view));
+
+			/// <summary>A list of items: a tap on one tells the listener its position and closes the dialog.</summary>
+			public Builder SetItems (string[] items, IDialogInterfaceOnClickListener listener) => Step (d => {
+				var list = new ListView (context) { Adapter = new ArrayAdapter<string> (context, 0, items) };
+				list.ItemClick += (sender, e) => {
+					listener.OnClick (d, e.Position);
+					d.Dismiss ();
+				};
+				d.SetContentView (list);
+			});
+
+			public Builder SetItems (int itemsId, IDialogInterfaceOnClickListener listener) => SetItems (context.Resources.GetStringArray (itemsId), listener);
 
 			Builder Button (DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
 				=> Step (d => d.SetButton (which, text, () => handler?.Invoke (d, new DialogClickEventArgs ((int) which))));

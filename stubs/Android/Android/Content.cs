@@ -25,6 +25,7 @@ namespace Android.Content
 	{
 		public const string LayoutInflaterService = "layout_inflater";
 		public const string DownloadService = "download";
+		public const string LocationService = "location";
 		public const string InputMethodService = "input_method";
 		static readonly List<(BroadcastReceiver Receiver, IntentFilter Filter)> receivers = new List<(BroadcastReceiver, IntentFilter)> ();
 
@@ -48,6 +49,7 @@ namespace Android.Content
 		public virtual Java.Lang.Object GetSystemService (string name) => name switch {
 			LayoutInflaterService => Android.Views.LayoutInflater.From (this),
 			DownloadService => Android.App.DownloadManager.Instance,
+			LocationService => new Android.Locations.LocationManager (),
 			Android.App.Application.WifiService => new Android.Net.Wifi.WifiManager (),
 			InputMethodService => new Android.Views.InputMethods.InputMethodManager (),
 			_ => null,
@@ -104,6 +106,16 @@ namespace Android.Content
 		}
 
 		public List<string> Actions { get; } = new List<string> ();
+	}
+
+	public interface IDialogInterface : IJavaObject
+	{
+		void Dismiss ();
+	}
+
+	public interface IDialogInterfaceOnClickListener : IJavaObject
+	{
+		void OnClick (IDialogInterface dialog, int which);
 	}
 
 	public class DialogClickEventArgs : EventArgs

@@ -37,7 +37,7 @@ namespace Android.Gms.Common.Apis
 		public void Connect ()
 		{
 			IsConnected = true;
-			Looper.Post (() => callbacks?.OnConnected (null));
+			Looper.Enqueue (() => callbacks?.OnConnected (null));
 		}
 
 		public void Disconnect () => IsConnected = false;
@@ -67,13 +67,26 @@ namespace Android.Gms.Common.Apis
 
 namespace Android.Gms.Location
 {
+	public interface ILocationListener : Android.Runtime.IJavaObject
+	{
+		void OnLocationChanged (Android.Locations.Location location);
+	}
+
 	public class LocationRequest : Java.Lang.Object
 	{
+		public const int PriorityHighAccuracy = 100;
+
+		public static LocationRequest Create () => new LocationRequest ();
+
+		public LocationRequest SetPriority (int priority) => this;
+		public LocationRequest SetInterval (long millis) => this;
+		public LocationRequest SetFastestInterval (long millis) => this;
 	}
 
 	public interface IFusedLocationProviderApi
 	{
 		Android.Locations.Location GetLastLocation (Android.Gms.Common.Apis.GoogleApiClient client);
+		void RequestLocationUpdates (Android.Gms.Common.Apis.GoogleApiClient client, LocationRequest request, ILocationListener listener);
 	}
 
 	public static class LocationServices
@@ -85,9 +98,27 @@ namespace Android.Gms.Location
 		/// <summary>The device's last fix.</summary>
 		public static Android.Locations.Location LastLocation { get; set; }
 
+		static readonly System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient Client, ILocationListener Listener)> listeners = new System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient, ILocationListener)> ();
+
+		/// <summary>A fix from the device: it is the last location, and each listener of a client still connected is told on the UI thread.</summary>
+		public static void Deliver (Android.Locations.Location fix)
+		{
+			LastLocation = fix;
+			lock (listeners)
+				foreach (var (client, listener) in listeners.ToArray ())
+					if (client.IsConnected)
+						Looper.Post (() => listener.OnLocationChanged (fix));
+		}
+
 		sealed class Fused : IFusedLocationProviderApi
 		{
 			public Android.Locations.Location GetLastLocation (Android.Gms.Common.Apis.GoogleApiClient client) => LastLocation;
+
+			public void RequestLocationUpdates (Android.Gms.Common.Apis.GoogleApiClient client, LocationRequest request, ILocationListener listener)
+			{
+				lock (listeners)
+					listeners.Add ((client, listener));
+			}
 		}
 	}
 }

@@ -2,6 +2,7 @@
 // canvas keeps the text drawn on its bitmap, so that a label can be read back.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Runtime;
 
 namespace Android.Graphics
@@ -45,6 +46,10 @@ namespace Android.Graphics
 		{
 		}
 
+		public Color (int r, int g, int b, int a) : this (a << 24 | r << 16 | g << 8 | b)
+		{
+		}
+
 		public int ToArgb () => argb;
 
 		/// <summary>A colour written "#RRGGBB" or "#AARRGGBB" (the '#' may be left out); other text is refused.</summary>
@@ -60,6 +65,7 @@ namespace Android.Graphics
 
 		public static Color Black => new Color (0, 0, 0);
 		public static Color White => new Color (255, 255, 255);
+		public static Color WhiteSmoke => new Color (245, 245, 245);
 		public static Color Blue => new Color (0, 0, 255);
 		public static Color Red => new Color (255, 0, 0);
 		public static Color Green => new Color (0, 255, 0);
@@ -76,7 +82,7 @@ namespace Android.Graphics
 		{
 		}
 
-		Bitmap (int width, int height)
+		internal Bitmap (int width, int height)
 		{
 			Width = width;
 			Height = height;
@@ -84,6 +90,9 @@ namespace Android.Graphics
 
 		public int Width { get; }
 		public int Height { get; }
+
+		/// <summary>The image resource it was decoded from, if any.</summary>
+		public string Source { get; internal set; }
 
 		/// <summary>The text drawn on this bitmap, in order.</summary>
 		public List<string> Texts { get; } = new List<string> ();
@@ -93,11 +102,33 @@ namespace Android.Graphics
 
 		public static Bitmap CreateBitmap (int width, int height, Config config) => new Bitmap (width, height);
 
+		public static Bitmap CreateScaledBitmap (Bitmap src, int dstWidth, int dstHeight, bool filter) => new Bitmap (dstWidth, dstHeight) { Source = src.Source };
+
 		public sealed class Config : Java.Lang.Object
 		{
 			public static Config Argb8888 { get; } = new Config ();
 			public static Config Rgb565 { get; } = new Config ();
 		}
+	}
+
+	public static class BitmapFactory
+	{
+		/// <summary>An image of the app's resources as a bitmap of its size; null for what is no image (a shape).</summary>
+		public static Bitmap DecodeResource (Android.Content.Res.Resources res, int id)
+		{
+			var (assembly, type, name) = Android.Content.Res.Resources.Find (id);
+			var file = assembly.GetManifestResourceNames ().FirstOrDefault (n => n == type + "/" + name + ".png");
+			if (file == null)
+				return null;
+			var header = new byte [24];
+			using (var stream = assembly.GetManifestResourceStream (file))
+				stream.ReadExactly (header);
+			return new Bitmap (System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian (header.AsSpan (16)), System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian (header.AsSpan (20))) { Source = name };
+		}
+	}
+
+	public class Matrix : Java.Lang.Object
+	{
 	}
 
 	public class Canvas : Java.Lang.Object
@@ -115,6 +146,8 @@ namespace Android.Graphics
 		public void DrawText (string text, float x, float y, Paint paint) => bitmap.Texts.Add (text);
 		public int Save () => 1;
 		public void Rotate (float degrees) { }
+		public void Rotate (float degrees, float px, float py) { }
+		public void DrawBitmap (Bitmap source, Matrix matrix, Paint paint) { }
 	}
 
 	public class Paint : Java.Lang.Object

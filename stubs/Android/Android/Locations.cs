@@ -48,6 +48,16 @@ namespace Android.Locations
 		}
 	}
 
+	/// <summary>The location providers; GPS is on unless the device turns it off.</summary>
+	public class LocationManager : Java.Lang.Object
+	{
+		public const string GpsProvider = "gps";
+
+		public static bool GpsEnabled { get; set; } = true;
+
+		public bool IsProviderEnabled (string provider) => provider != GpsProvider || GpsEnabled;
+	}
+
 	public class Location : Java.Lang.Object
 	{
 		const double EarthRadius = 6371000;
@@ -60,6 +70,30 @@ namespace Android.Locations
 		public string Provider { get; set; }
 		public double Latitude { get; set; }
 		public double Longitude { get; set; }
+		public double Altitude { get; set; }
+		public float Accuracy { get; set; }
+		public long ElapsedRealtimeNanos { get; set; }
+
+		float speed, bearing;
+
+		public float Speed {
+			get => speed;
+			set {
+				speed = value;
+				HasSpeed = true;
+			}
+		}
+
+		public float Bearing {
+			get => bearing;
+			set {
+				bearing = value;
+				HasBearing = true;
+			}
+		}
+
+		public bool HasSpeed { get; private set; }
+		public bool HasBearing { get; private set; }
 
 		static double Rad (double degrees) => degrees * Math.PI / 180;
 

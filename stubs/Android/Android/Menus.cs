@@ -10,21 +10,37 @@ namespace Android.Views
 	{
 		int ItemId { get; }
 		string TitleFormatted { get; }
+		ISubMenu SubMenu { get; }
 	}
 
 	public interface IMenu : Android.Runtime.IJavaObject
 	{
 		int Size ();
 		IMenuItem GetItem (int index);
+		IMenuItem FindItem (int id);
 	}
 
-	public class Menu : Java.Lang.Object, IMenu
+	public interface ISubMenu : IMenu
+	{
+		IMenuItem Add (int groupId, int itemId, int order, string title);
+	}
+
+	public class Menu : Java.Lang.Object, ISubMenu
 	{
 		public readonly List<MenuItem> Items = new List<MenuItem> ();
 
 		public int Size () => Items.Count;
 
 		public IMenuItem GetItem (int index) => Items [index];
+
+		public IMenuItem FindItem (int id) => Items.FirstOrDefault (i => i.ItemId == id);
+
+		public IMenuItem Add (int groupId, int itemId, int order, string title)
+		{
+			var item = new MenuItem { ItemId = itemId, TitleFormatted = title };
+			Items.Add (item);
+			return item;
+		}
 	}
 
 	public class MenuItem : Java.Lang.Object, IMenuItem
@@ -32,6 +48,9 @@ namespace Android.Views
 		public int ItemId { get; internal set; }
 		public string IdName { get; internal set; }
 		public string TitleFormatted { get; internal set; }
+		public ISubMenu SubMenu { get; internal set; }
+
+		public override string ToString () => TitleFormatted;
 	}
 
 	public class MenuInflater : Java.Lang.Object
@@ -52,6 +71,7 @@ namespace Android.Views
 					IdName = id,
 					ItemId = Android.Content.Res.Resources.Id (assembly, "id", id),
 					TitleFormatted = Android.Content.Res.Resources.Text (assembly, (string) item.Attribute (XName.Get ("title", Android.Content.Res.Resources.AndroidNs))),
+					SubMenu = item.Elements ().Any (e => e.Name.LocalName == "menu") ? new Menu () : null,
 				});
 			}
 		}

@@ -31,6 +31,8 @@ namespace Android.Provider
 {
 	public static class Settings
 	{
+		public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
+
 		public static class Secure
 		{
 			public const string AndroidId = "android_id";

@@ -18,6 +18,14 @@ namespace Android.Opengl
 		{
 		}
 
+		public void OnPause ()
+		{
+		}
+
+		public void OnResume ()
+		{
+		}
+
 		public interface IRenderer : IJavaObject
 		{
 			void OnDrawFrame (IGL10 gl);

@@ -108,6 +108,11 @@ namespace Android.Content.Res
 
 		public string GetString (int id) => Text (Find (id).Assembly, Value (id).Value);
 
+		/// <summary>The screen: 1080 by 1920 pixels, at one pixel a dp.</summary>
+		public Android.Util.DisplayMetrics DisplayMetrics { get; } = new Android.Util.DisplayMetrics { WidthPixels = 1080, HeightPixels = 1920, Density = 1 };
+
+		public string GetResourceEntryName (int id) => Find (id).Name;
+
 		public Android.Graphics.Drawables.Drawable GetDrawable (int id) => new Android.Graphics.Drawables.Drawable ();
 
 		public Java.Lang.Object GetText (int id) => GetString (id);

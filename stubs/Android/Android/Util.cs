@@ -11,6 +11,13 @@ namespace Android.Util
 		Sp = 2,
 	}
 
+	public class DisplayMetrics : Java.Lang.Object
+	{
+		public int WidthPixels { get; set; }
+		public int HeightPixels { get; set; }
+		public float Density { get; set; }
+	}
+
 	public static class Log
 	{
 		public static int Debug (string tag, string msg) => 0;

@@ -37,6 +37,7 @@ namespace Android.Views
 		public int Width { get; set; }
 		public int Height { get; set; }
 		public bool Enabled { get; set; } = true;
+		public bool Clickable { get; set; } = true;
 		public ViewGroup Parent { get; internal set; }
 
 		/// <summary>This view and those below it, in order.</summary>
@@ -136,6 +137,24 @@ namespace Android.Views
 		}
 
 		public View FindViewByIdName (string name) => Tree ().FirstOrDefault (v => v.IdName == name);
+
+		public Java.Lang.Object Tag { get; set; }
+		public string ContentDescription { get; set; }
+		public ViewGroup.LayoutParams LayoutParameters { get; set; }
+
+		public bool CallOnClick () => PerformClick ();
+
+		public interface IOnLongClickListener : IJavaObject
+		{
+			bool OnLongClick (View v);
+		}
+
+		IOnLongClickListener longClickListener;
+
+		public void SetOnLongClickListener (IOnLongClickListener l) => longClickListener = l;
+
+		/// <summary>A long press on the view.</summary>
+		public bool PerformLongClick () => longClickListener?.OnLongClick (this) ?? false;
 	}
 
 	public enum WindowFeatures
@@ -348,6 +367,12 @@ namespace Android.Text.Util
 
 namespace Android.Text
 {
+	public static class Html
+	{
+		/// <summary>The text of HTML, without its tags.</summary>
+		public static Java.Lang.ICharSequence FromHtml (string source) => new Java.Lang.String (System.Text.RegularExpressions.Regex.Replace (source, "<[^>]*>", ""));
+	}
+
 	[Flags]
 	public enum InputTypes
 	{
@@ -419,6 +444,42 @@ namespace Android.Widget
 		public Android.Graphics.Bitmap Bitmap { get; private set; }
 
 		public void SetImageBitmap (Android.Graphics.Bitmap bm) => Bitmap = bm;
+
+		/// <summary>The drawable or mipmap shown, by its resource id.</summary>
+		public int ImageResource { get; private set; }
+
+		public void SetImageResource (int resId) => ImageResource = resId;
+	}
+
+	public class ImageButton : ImageView
+	{
+		public ImageButton (Context context) : base (context)
+		{
+		}
+	}
+
+	public enum LayoutRules
+	{
+		RightOf = 1,
+		Below = 3,
+	}
+
+	public class RelativeLayout : ViewGroup
+	{
+		public RelativeLayout (Context context) : base (context)
+		{
+		}
+
+		public new class LayoutParams : MarginLayoutParams
+		{
+			public LayoutParams (int width, int height) : base (width, height)
+			{
+			}
+
+			public void AddRule (LayoutRules verb, int subject)
+			{
+			}
+		}
 	}
 
 	public class AdapterView : ViewGroup
@@ -631,6 +692,16 @@ namespace Android.Widget
 		}
 
 		public void SetTextColor (Android.Graphics.Color color) => TextColor = color;
+
+		public void SetWidth (int pixels) => Width = pixels;
+
+		public void SetHeight (int pixels) => Height = pixels;
+
+		/// <summary>Styled text: kept as its plain text.</summary>
+		public Java.Lang.ICharSequence TextFormatted {
+			get => new Java.Lang.String (Text);
+			set => Text = value?.ToString ();
+		}
 
 		public event EventHandler<Android.Text.TextChangedEventArgs> TextChanged;
 

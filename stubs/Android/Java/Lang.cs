@@ -78,7 +78,11 @@ namespace Java.Lang
 		public T JavaCast<T> () where T : class, IJavaObject => (T) GetObject (handle, JniHandleOwnership.DoNotTransfer, typeof (T));
 	}
 
-	public sealed class String : Object
+	public interface ICharSequence : IJavaObject
+	{
+	}
+
+	public sealed class String : Object, ICharSequence
 	{
 		readonly string value;
 

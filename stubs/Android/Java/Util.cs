@@ -13,6 +13,20 @@ namespace Java.Lang
 
 namespace Java.Util
 {
+	public sealed class UUID : Java.Lang.Object
+	{
+		readonly System.Guid value;
+
+		UUID (System.Guid value)
+		{
+			this.value = value;
+		}
+
+		public static UUID FromString (string name) => new UUID (System.Guid.Parse (name));
+
+		public override string ToString () => value.ToString ();
+	}
+
 	public interface IIterator : Android.Runtime.IJavaObject
 	{
 		bool HasNext { get; }

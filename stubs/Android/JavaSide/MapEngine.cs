@@ -24,6 +24,8 @@ namespace us.sollanex.me
 			Set ("longitude", longitude);
 		}
 
+		public void init (Location other) => init (other.Latitude, other.Longitude);
+
 		internal double Latitude => Get<double> ("latitude");
 		internal double Longitude => Get<double> ("longitude");
 
@@ -195,7 +197,7 @@ namespace us.sollanex.me
 			return true;
 		}
 
-		public void onLongPress (MotionEvent e) { }
+		public void onLongPress (MotionEvent e) => down = null;
 		public void onScaleEnd (ScaleGestureDetector detector) => altitude /= detector.ScaleFactor;
 		public bool onScroll (MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
 		public bool onSingleTapUp (MotionEvent e) => false;
@@ -223,7 +225,7 @@ namespace us.sollanex.me
 		}
 
 		public void addMBTilesMap (string name, string file, string table, JavaObject imageType, bool compress, int zOrder, JavaObject strategy) => Add (name, "MBTiles").ZOrder = zOrder;
-		public void addStreamingRasterMap (string name, string url1, string url2, string url3, string url4, int zOrder, int minLevel, int maxLevel, bool cache, bool alpha) => Add (name, "streaming raster").ZOrder = zOrder;
+		public void addStreamingRasterMap (string name, string url1, string url2, string url3, string url4, int maxLevel, int zOrder, int workers, bool cache, bool alpha) => Add (name, "streaming raster").ZOrder = zOrder;
 
 		public void removeMap (string name, bool cleanUp)
 		{
@@ -270,8 +272,11 @@ namespace us.sollanex.me
 			foreach (var map in Maps) {
 				yield return $"map {map.Name} ({map.Kind}) {(map.Visible ? "visible" : "hidden")} z={map.ZOrder} alpha={map.Alpha:0.##}"
 					+ (map.MarkerCount > 0 ? $" markers={map.MarkerCount}" : "") + (map.Geometry.Count > 0 ? $" geometry={map.Geometry.Count}" : "");
-				foreach (var marker in map.Markers)
-					yield return $"  marker {marker.Key} at {marker.Value.Get<Location> ("location")}{(marker.Value.Get<bool> ("hidden") ? " hidden" : "")}";
+				foreach (var marker in map.Markers.ToList ()) {
+					var image = marker.Value.Get<Bitmap> ("bitmap");
+					yield return $"  marker {marker.Key} at {marker.Value.Get<Location> ("location")}" + (marker.Value.Get<double> ("rotation") != 0 ? $" rotation {marker.Value.Get<double> ("rotation"):0}" : "")
+						+ (image?.Texts.Count > 0 ? " \"" + string.Join (" ", image.Texts) + "\"" : image?.Source != null ? " image " + image.Source : "") + (marker.Value.Get<bool> ("hidden") ? " hidden" : "");
+				}
 			}
 			foreach (var pulse in pulses)
 				yield return $"pulse {pulse.Key} at {pulse.Value.Get<Location> ("location")}";

@@ -143,10 +143,24 @@ namespace Android.Runtime
 			return type.FullName;
 		}
 
+		/// <summary>The Java object of a managed type's Java class, made by the stand-in of the nearest
+		/// Java class above it that has one (a managed subclass of a bound class extends that class).</summary>
+		internal static JavaObject New (Type type)
+		{
+			var standIn = Hierarchy (type).Where (t => !t.IsInterface).Select (t => t.GetCustomAttribute<RegisterAttribute> (false)?.Name).Where (n => n != null)
+				.Select (n => Class (ClassHandle (n.Replace ('.', '/'))).StandIn).FirstOrDefault (t => t != null);
+			if (standIn == null)
+				return New (JavaName (type));
+			var obj = (JavaObject) Activator.CreateInstance (standIn, true);
+			obj.ClassName = JavaName (type);
+			Add (obj);
+			return obj;
+		}
+
 		/// <summary>Gives a managed object created in C# its own Java object.</summary>
 		internal static IntPtr Attach (Java.Lang.Object peer)
 		{
-			var obj = New (JavaName (peer.GetType ()));
+			var obj = New (peer.GetType ());
 			obj.Peer = peer;
 			return obj.Handle;
 		}

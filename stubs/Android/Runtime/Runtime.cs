@@ -105,8 +105,8 @@ namespace Android.Runtime
 		public static IntPtr ToLocalJniHandle (IJavaObject value) => value == null ? IntPtr.Zero : value.Handle;
 
 		// Object creation: Start makes the Java object, Finish runs its constructor.
-		public static IntPtr StartCreateInstance (Type type, string jniCtorSignature, JValue* constructorParameters) => JavaSide.New (JavaSide.JavaName (type)).Handle;
-		public static IntPtr StartCreateInstance (Type type, string jniCtorSignature, params JValue[] constructorParameters) => JavaSide.New (JavaSide.JavaName (type)).Handle;
+		public static IntPtr StartCreateInstance (Type type, string jniCtorSignature, JValue* constructorParameters) => JavaSide.New (type).Handle;
+		public static IntPtr StartCreateInstance (Type type, string jniCtorSignature, params JValue[] constructorParameters) => JavaSide.New (type).Handle;
 		public static IntPtr StartCreateInstance (IntPtr jclass, IntPtr constructorId, JValue* constructorParameters) => JavaSide.New (JavaSide.Class (jclass).Name).Handle;
 		public static IntPtr StartCreateInstance (IntPtr jclass, IntPtr constructorId, params JValue[] constructorParameters) => JavaSide.New (JavaSide.Class (jclass).Name).Handle;
 
