@@ -40,11 +40,11 @@ namespace Device
 		/// <summary>Where the finger is on the map during a long press.</summary>
 		static PointF pressed;
 
-		/// <summary>The view of that id name: on the dialog on top, else on the top activity.</summary>
-		static View Find (string id)
+		/// <summary>The view of that id name (the nth of them, from 0): on the dialog on top, else on the top activity.</summary>
+		static View Find (string id, int nth = 0)
 		{
 			var roots = Dialog.Showing.Reverse ().Select (d => d.ContentView).Append (Activity.Stack.LastOrDefault ()?.ContentView);
-			return roots.Where (r => r != null).Select (r => r.Tree ().FirstOrDefault (v => Screen.Name (v) == id && Shown (v))).FirstOrDefault (v => v != null)
+			return roots.Where (r => r != null).Select (r => r.Tree ().Where (v => Screen.Name (v) == id && Shown (v)).Skip (nth).FirstOrDefault ()).FirstOrDefault (v => v != null)
 				?? throw new Exception ("no view " + id + " on the screen");
 		}
 
@@ -64,7 +64,7 @@ namespace Device
 				downloads.ClickNotification (downloads.Notifications.First ().Id);
 				return true;
 			case "tap":
-				var target = Find (words [1]);
+				var target = Find (words [1], words.Length > 2 ? int.Parse (words [2]) : 0);
 				target.Tap (new PointF (target.Width / 2f, target.Height / 2f));
 				return true;
 			case "type":
@@ -86,7 +86,9 @@ namespace Device
 				return true;
 			case "menu":
 				var activity = Activity.Stack.Last ();
-				var item = activity.OptionsMenu ().Items.FirstOrDefault (i => i.IdName == words [1]) ?? throw new Exception ("no menu item " + words [1]);
+				var name = string.Join (" ", words.Skip (1));
+				var items = activity.OptionsMenu ().Items;
+				var item = items.Concat (items.Where (i => i.SubMenu != null).SelectMany (i => ((Menu) i.SubMenu).Items)).FirstOrDefault (i => i.IdName == name || i.TitleFormatted == name) ?? throw new Exception ("no menu item " + name);
 				activity.SelectMenuItem (item);
 				return true;
 			case "back":
@@ -126,7 +128,10 @@ namespace Device
 					engineMap.OnTouchEvent (new MotionEvent (words [0] == "drag" ? MotionEventActions.Move : MotionEventActions.Up, pressed));
 				return true;
 			case "pinch":
-				((US.Sollanex.ME.MapView) Find (words [1])).OnScaleEnd (new ScaleGestureDetector ((float) Number (words [2])));
+				var pinched = (US.Sollanex.ME.MapView) Find (words [1]);
+				var gesture = new ScaleGestureDetector ((float) Number (words [2]));
+				pinched.OnScale (gesture);
+				pinched.OnScaleEnd (gesture);
 				return true;
 			case "tapmap":
 				var parts = words [2].Split (' ');

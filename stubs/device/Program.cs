@@ -2,9 +2,10 @@
 // It makes DIR the app's data folder (Environment.SpecialFolder.Personal), points the app's server
 // settings at the servers' stand-in at URL when given, starts the manifest's launcher activity on
 // its UI thread, prints the screen after each step and reads one command a line from stdin:
-//   tap ID | tap notification | type ID TEXT | pick ID N | button positive|negative|neutral |
-//   menu ID | back | location LAT LON [ALT SPEED BEARING] | tapmap ID LAT LON | wait SECONDS |
-//   screen | quit
+//   tap ID [N] | tap notification | longtap ID | type ID TEXT | pick ID N |
+//   button positive|negative|neutral | menu ID|TITLE | back | wait SECONDS | screen | quit |
+//   tapmap ID LAT LON | longtap ID LAT LON | drag ID LAT LON | release ID | pinch ID FACTOR |
+//   location LAT LON [ALT SPEED BEARING [ACCURACY]] | gps on|off
 using System;
 using System.IO;
 using System.Linq;
@@ -80,6 +81,7 @@ namespace Device
 					activity.Finish ();
 				foreach (var dialog in Dialog.Showing)
 					dialog.Dismiss ();
+				Android.Gms.Location.LocationServices.Reset ();
 			});
 			Looper.Post (() => Application.Context.StartActivity (new Intent (Application.Context, launcherType)));
 			Screen.Settle (3);

@@ -64,6 +64,8 @@ namespace Device
 			}
 			foreach (var notification in ((DownloadManager) Application.Context.GetSystemService (Android.Content.Context.DownloadService)).Notifications)
 				Console.WriteLine ($"notification: downloading {notification.Title} {notification.Percent}%");
+			if (Com.Getpebble.Android.Kit.PebbleKit.LastMessage != null)
+				Console.WriteLine ("watch: " + Com.Getpebble.Android.Kit.PebbleKit.LastMessage);
 			lock (Activity.Browsed) {
 				foreach (var page in Activity.Browsed)
 					Console.WriteLine ("browser: " + page);

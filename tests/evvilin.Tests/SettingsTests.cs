@@ -26,6 +26,9 @@ namespace evvilin.Tests
 			for (int i = 0; i < 20 && !screen.Contains ("activity: evvilin.MainActivity"); i++)
 				screen = Do ("wait 1");
 			Assert.Contains ("activity: evvilin.MainActivity", screen);
+			// The map's monthly question, answered the first time it is asked.
+			if (screen.Contains ("dialog: AvPlan Live"))
+				screen = Do ("button negative");
 			return screen;
 		}
 
@@ -53,8 +56,10 @@ namespace evvilin.Tests
 			Assert.Contains ("AircraftRegistration [PreferenceRow] VH-ABC", Do ("button positive"));
 
 			DatabaseManager.CreateTables ();
-			lock (SettingsDBHelper.Instance)
+			lock (SettingsDBHelper.Instance) {
 				SettingsDBHelper.Instance.Insert (new ARFORDatabaseModel { area = 20, details = "ARFOR", downloadTime = DateTime.Now });
+				SettingsDBHelper.Instance.DeleteAll<TrackPoint> ();
+			}
 			Assert.Contains ("dialog: Are you sure? | This will delete all (expired and current) forecasts", Do ("tap DeleteForecasts"));
 			Do ("button positive");
 			Assert.Null (DatabaseManager.GetLatestARFOR (20).details);

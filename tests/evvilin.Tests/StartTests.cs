@@ -48,6 +48,7 @@ namespace evvilin.Tests
 				File.Delete (old);
 			var current = ServeNavData (today.AddDays (-4), today.AddDays (24));
 			var next = ServeNavData (today.AddDays (24), today.AddDays (52));
+			Android.Gms.Location.LocationServices.LastLocation = null;
 			var settings = Android.Preferences.PreferenceManager.GetDefaultSharedPreferences (Application.Context).Edit ();
 			foreach (var key in new [] { "userAgreedToLicenseAgreement", "initialSetup", "userEmail", "userPassword" })
 				settings.Remove (key);
@@ -67,9 +68,9 @@ namespace evvilin.Tests
 			Assert.True (Utils.getBoolSetting ("userAgreedToLicenseAgreement"));
 
 			// S3, S4: folders and tables made; the region dialog.
+			WaitFor ("ausCheckBox [CheckBox] [ ] Australia", screen);
 			Assert.True (Directory.Exists (Path.Combine (Utils.FILE_DIR, "databases")));
 			Assert.True (DatabaseManager.TableExists ("ACTIVEDOWNLOADS", SettingsDBHelper.Instance));
-			Assert.Contains ("ausCheckBox [CheckBox] [ ] Australia", screen);
 			Do ("tap ausCheckBox");
 			Do ("tap nzCheckBox");
 			Do ("tap saveButton");

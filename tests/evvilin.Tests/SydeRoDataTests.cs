@@ -50,6 +50,8 @@ namespace evvilin.Tests
 				db.Insert (new Obstacle { Latitude = -33.87f, Longitude = 151.21f, AMSL = 1014 });
 				db.Insert (new Obstacle { Latitude = -30f, Longitude = 151.21f, AMSL = 500 });
 			});
+			lock (SettingsDBHelper.Instance)
+				SettingsDBHelper.Instance.DeleteAll<WaypointDatabaseModel> ();
 
 			Assert.Equal ("SYDNEY", DatabaseManager.GetTerminalforIdentifier ("YSSY").name);
 			Assert.Equal (new [] { "ATIS", "TWR" }, DatabaseManager.GetTerminalComms ("YSSY").Select (c => c.type));
@@ -109,6 +111,14 @@ namespace evvilin.Tests
 			Assert.Equal (19.0, Utils.MetersToNM (Utils.DistancePointToLine (new US.Sollanex.ME.Location (0.1, -0.3), start, end)), 1);
 			Assert.Equal (19.0, Utils.MetersToNM (Utils.DistancePointToLine (new US.Sollanex.ME.Location (0.1, 1.3), start, end)), 1);
 			Assert.Equal (1, Utils.MetersToNM (1853.184), 6);
+
+			// The bearing between positions, and the magnetic variation by the World Magnetic Model
+			// (its published test values for 2025-2026, within the few years it changes by).
+			Assert.Equal (90, new GeoClass (0, 0).DegreeBearing (0, 1), 6);
+			Assert.Equal (225, new GeoClass (1, 1).DegreeBearing (0, 0), 0);
+			Assert.Equal (20.28, new GeoClass (-36, -137).getMagVar (), tolerance: 1);
+			Assert.Equal (-22.51, new GeoClass (-57, 3).getMagVar (), tolerance: 1);
+			Assert.Equal (1.17, new GeoClass (23, 63).getMagVar (), tolerance: 1);
 		}
 	}
 }

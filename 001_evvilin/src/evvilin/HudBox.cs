@@ -47,7 +47,8 @@ namespace evvilin
 			this.name = name;
 			box = new TextView(context) { Text = "---", Tag = name, ContentDescription = "HudBox" + name };
 			AddView(box);
-			type = (HudBoxType)Utils.getIntSetting("HudBox" + name);
+			// A box without a setting (box 0) shows the destination.
+			type = (HudBoxType)System.Math.Max(0, Utils.getIntSetting("HudBox" + name));
 			owner.OnDestinationChanged += destination => Show(HudBoxType.Destination, destination);
 			owner.OnAirCraftGroundSpeedChanged += speed => Show(HudBoxType.GroundSpeed, speed + " kt");
 			owner.OnAirCraftLocationChanged += location =>

@@ -791,9 +791,8 @@ namespace evvilin
 				{
 					showTerminalDialog(false);
 				}
-				// Confirming removes the direct-to maps and every route marker and leg. It saves
-				// the route, then replaces it with an empty one and resets the first HUD box.
-				// SaveRouteToDataBase runs before the reset, so it sees the old route.
+				// Confirming removes the direct-to maps and every route marker and leg, replaces the
+				// route with an empty one, saves it and resets the first HUD box.
 				AlertDialog.Builder alert = new AlertDialog.Builder(this.Activity);
 				alert.SetTitle("Clear Route?");
 				alert.SetMessage("Do you want to clear the current route?");
@@ -811,9 +810,8 @@ namespace evvilin
 					{
 						RemoveRouteLegFromMap(leg);
 					}
-					SaveRouteToDataBase();
-
 					m_route = new Route("Route");
+					SaveRouteToDataBase();
 					m_HudBoxes[0].box.Text = "---";
 
 					//fire event

@@ -1,6 +1,8 @@
 // Stand-in for Android.Bluetooth, fed by the device: the lines "NAME,ADDRESS,paired" or
 // "NAME,ADDRESS,nearby" of bluetooth.txt in the app's data folder. Paired devices are bonded;
 // discovery finds the nearby ones, one ActionFound broadcast each, then ActionDiscoveryFinished.
+// A serial (RFCOMM) socket to a device reads what is written to bluetooth-ADDRESS.txt in the data
+// folder (the address with '-' for ':'), as it is written.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +27,68 @@ namespace Android.Bluetooth
 		public string Name { get; internal set; }
 		public string Address { get; internal set; }
 		public Bond BondState { get; internal set; }
+
+		public BluetoothSocket CreateRfcommSocketToServiceRecord (Java.Util.UUID uuid) => new BluetoothSocket (this);
+	}
+
+	public class BluetoothSocket : Java.Lang.Object
+	{
+		readonly BluetoothDevice device;
+
+		internal BluetoothSocket (BluetoothDevice device)
+		{
+			this.device = device;
+		}
+
+		public bool IsConnected { get; private set; }
+
+		public Stream InputStream { get; private set; }
+
+		public void Connect ()
+		{
+			var file = Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "bluetooth-" + device.Address.Replace (':', '-') + ".txt");
+			if (!File.Exists (file))
+				throw new Java.IO.IOException ("read failed, socket might closed or timeout");
+			InputStream = new Feed (new FileStream (file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
+			IsConnected = true;
+		}
+
+		public void Close ()
+		{
+			IsConnected = false;
+			InputStream?.Dispose ();
+		}
+
+		/// <summary>A file read as it grows: a read waits for more, as a socket does.</summary>
+		sealed class Feed : Stream
+		{
+			readonly FileStream file;
+
+			public Feed (FileStream file)
+			{
+				this.file = file;
+			}
+
+			public override int Read (byte[] buffer, int offset, int count)
+			{
+				int read;
+				while ((read = file.Read (buffer, offset, count)) == 0 && file.CanRead)
+					System.Threading.Thread.Sleep (200);
+				return read;
+			}
+
+			protected override void Dispose (bool disposing) => file.Dispose ();
+
+			public override bool CanRead => true;
+			public override bool CanSeek => false;
+			public override bool CanWrite => false;
+			public override long Length => throw new NotSupportedException ();
+			public override long Position { get => throw new NotSupportedException (); set => throw new NotSupportedException (); }
+			public override void Flush () { }
+			public override long Seek (long offset, SeekOrigin origin) => throw new NotSupportedException ();
+			public override void SetLength (long value) => throw new NotSupportedException ();
+			public override void Write (byte[] buffer, int offset, int count) => throw new NotSupportedException ();
+		}
 	}
 
 	public class BluetoothAdapter : Java.Lang.Object
@@ -42,6 +106,8 @@ namespace Android.Bluetooth
 		}
 
 		public ICollection<BluetoothDevice> BondedDevices => Devices.Where (d => d.BondState == Bond.Bonded).ToList ();
+
+		public BluetoothDevice GetRemoteDevice (string address) => Devices.FirstOrDefault (d => d.Address == address) ?? new BluetoothDevice { Address = address };
 
 		public bool IsDiscovering { get; private set; }
 

@@ -100,6 +100,13 @@ namespace Android.Gms.Location
 
 		static readonly System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient Client, ILocationListener Listener)> listeners = new System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient, ILocationListener)> ();
 
+		/// <summary>A new start of the app: no listener is left from the one before.</summary>
+		public static void Reset ()
+		{
+			lock (listeners)
+				listeners.Clear ();
+		}
+
 		/// <summary>A fix from the device: it is the last location, and each listener of a client still connected is told on the UI thread.</summary>
 		public static void Deliver (Android.Locations.Location fix)
 		{

@@ -61,7 +61,7 @@ namespace Android.Views
 		/// <summary>What a tap does when no Click handler is attached (a dialog button's own action).</summary>
 		internal Action DefaultClick { get; set; }
 
-		public bool PerformClick ()
+		public virtual bool PerformClick ()
 		{
 			if (Click != null)
 				Click (this, EventArgs.Empty);
@@ -741,7 +741,14 @@ namespace Android.Widget
 	{
 		public CheckBox (Context context) : base (context)
 		{
-			DefaultClick = () => Checked = !Checked;
+			DefaultClick = () => { };
+		}
+
+		/// <summary>A click turns the box over, then tells who listens.</summary>
+		public override bool PerformClick ()
+		{
+			Checked = !Checked;
+			return base.PerformClick ();
 		}
 	}
 

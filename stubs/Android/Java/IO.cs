@@ -3,6 +3,13 @@ using System;
 
 namespace Java.IO
 {
+	public class IOException : Java.Lang.Throwable
+	{
+		public IOException (string message) : base (message)
+		{
+		}
+	}
+
 	public class File : Java.Lang.Object
 	{
 		public File (string path)

@@ -136,6 +136,7 @@ namespace us.sollanex.me
 			public int ZOrder, Priority;
 			public float Alpha = 1;
 			public int MarkerCount;
+			public List<(double Value, int Color)> Colors;
 			public readonly Dictionary<string, JavaObject> Markers = new Dictionary<string, JavaObject> ();
 			public readonly List<(string Kind, string Name, Location[] Points)> Geometry = new List<(string, string, Location[])> ();
 		}
@@ -198,7 +199,13 @@ namespace us.sollanex.me
 		}
 
 		public void onLongPress (MotionEvent e) => down = null;
-		public void onScaleEnd (ScaleGestureDetector detector) => altitude /= detector.ScaleFactor;
+		public bool onScale (ScaleGestureDetector detector)
+		{
+			altitude /= detector.ScaleFactor;
+			return true;
+		}
+
+		public void onScaleEnd (ScaleGestureDetector detector) { }
 		public bool onScroll (MotionEvent e1, MotionEvent e2, float distanceX, float distanceY) => false;
 		public bool onSingleTapUp (MotionEvent e) => false;
 
@@ -250,7 +257,12 @@ namespace us.sollanex.me
 		public void setDynamicMarkerImage (string map, string name, Bitmap image) => Marker (map, name).Set ("bitmap", image);
 		public void setDynamicMarkerRotation (string map, string name, double rotation, double duration) => Marker (map, name).Set ("rotation", rotation);
 		public void setDynamicMarkerOffset (string map, string name, PointF offset) => Marker (map, name).Set ("offset", offset);
-		public void setDynamicMarkerMapColorBar (string map, ColorBar colorBar) => Named (map).Markers.Values.ToList ().ForEach (m => m.Set ("colorBar", colorBar));
+		public void setDynamicMarkerMapColorBar (string map, ColorBar colorBar)
+		{
+			lock (maps)
+				if (maps.TryGetValue (map, out var found))
+					found.Colors = colorBar.Get ("colors", new List<(double, int)> ());
+		}
 
 		// Lines and polygons.
 		public void addLineToVectorMap (string map, Location[] points, JavaObject style) => Named (map).Geometry.Add (("line", null, points));
@@ -271,7 +283,8 @@ namespace us.sollanex.me
 			yield return $"camera {latitude:0.#####},{longitude:0.#####} altitude {altitude:0} heading {heading:0}";
 			foreach (var map in Maps) {
 				yield return $"map {map.Name} ({map.Kind}) {(map.Visible ? "visible" : "hidden")} z={map.ZOrder} alpha={map.Alpha:0.##}"
-					+ (map.MarkerCount > 0 ? $" markers={map.MarkerCount}" : "") + (map.Geometry.Count > 0 ? $" geometry={map.Geometry.Count}" : "");
+					+ (map.MarkerCount > 0 ? $" markers={map.MarkerCount}" : "") + (map.Geometry.Count > 0 ? $" geometry={map.Geometry.Count}" : "")
+					+ (map.Colors != null ? " colours " + string.Join (" ", map.Colors.Select (c => $"{c.Value:0}:#{c.Color & 0xFFFFFF:X6}")) : "");
 				foreach (var marker in map.Markers.ToList ()) {
 					var image = marker.Value.Get<Bitmap> ("bitmap");
 					yield return $"  marker {marker.Key} at {marker.Value.Get<Location> ("location")}" + (marker.Value.Get<double> ("rotation") != 0 ? $" rotation {marker.Value.Get<double> ("rotation"):0}" : "")
