@@ -108,6 +108,8 @@ namespace Device
 					state.Add ("error: " + text.Error);
 				if (text.SingleLine)
 					state.Add ("(single line)");
+				if (text.TextColor.ToArgb () != 0)
+					state.Add ($"colour #{text.TextColor.ToArgb () & 0xFFFFFF:X6}");
 				break;
 			case ProgressBar progress:
 				state.Add (progress.Progress + "/" + progress.Max);
@@ -122,7 +124,7 @@ namespace Device
 				state.Add ($"pdf {pdf.Adapter.Core.Path} page {pdf.Page + 1}/{pdf.Adapter.Core.CountPages ()}");
 				break;
 			case ImageView image when image.Bitmap != null:
-				state.Add ((image.Bitmap.Texts.Count > 0 ? string.Join (" / ", image.Bitmap.Texts) + " " : "") + "strokes " + image.Bitmap.Strokes);
+				state.Add ((image.Bitmap.Texts.Count > 0 ? string.Join (" / ", image.Bitmap.Texts.Distinct ()) + " " : "") + "strokes " + image.Bitmap.Strokes);
 				break;
 			case ImageView image when image.ImageResource != 0:
 				state.Add (view.Context.Resources.GetResourceEntryName (image.ImageResource));

@@ -8,7 +8,12 @@
 //   package can compute) as a plain answer naming the airport and the time it was asked for;
 //   area forecasts and every other file straight from the root (uploads/, tiles/, weather/, …);
 // - the Velocity weather API (/v1/KEY/…): frame times from the folders of velocity/PRODUCT/,
-//   tiles from velocity/PRODUCT/TIME/z/x/y.png, lightning from velocity/lightning.json;
+//   tiles from velocity/PRODUCT/TIME/z/x/y.png, lightning from velocity/lightning.json, the
+//   strikes in the area asked for;
+// - weather radar, freezing level and surface pressure: their frame lists and tiles straight
+//   from the root (tiles/…, server/weather/…);
+// - live position sharing (/live/position): it keeps each aircraft's last report and answers the
+//   others' as traffic records;
 // - sign-in, sign-up and passwords (/avplan_server/…): a plain stand-in that takes any account;
 // - subscriptions (/avplan_server/restoreTransactions4.php): a billing stand-in that answers
 //   unpaid (no subscriptions) unless a test's own call to Grant has set one.
@@ -58,6 +63,15 @@ namespace Servers
 			["EVVILIN_AVPLAN_RESET_PASSWD_URL"] = BaseUrl + "/avplan_server/resetPassword.php",
 			["EVVILIN_AVPLAN_CHANGE_PASSWD_URL"] = BaseUrl + "/avplan_server/changePassword.php",
 			["EVVILIN_AVPLAN_CHECK_SUBSCRIPTIONS"] = BaseUrl + "/avplan_server/restoreTransactions4.php",
+			["EVVILIN_LIVE_URL"] = BaseUrl + "/live/position",
+			["EVVILIN_RADAR_AUS"] = BaseUrl + "/tiles/radar_aus_ts/1/{0}",
+			["EVVILIN_RADAR_AUS_ARRAY"] = BaseUrl + "/tiles/radar_aus_ts/1/radar_aus_ts_2hr.js",
+			["EVVILIN_RADAR_USA"] = BaseUrl + "/tiles/radar_us_ts/1/{0}",
+			["EVVILIN_RADAR_USA_ARRAY"] = BaseUrl + "/tiles/radar_us_ts/1/radar_us_ts_2hr.js",
+			["EVVILIN_FREEZINGLEVEL"] = BaseUrl + "/server/weather/fzl/{0}",
+			["EVVILIN_FREEZINGLEVEL_ARRAY"] = BaseUrl + "/server/weather/fzl/fzl.js",
+			["EVVILIN_SURFACEPRESSURE"] = BaseUrl + "/server/weather/sfc/{0}",
+			["EVVILIN_SURFACEPRESSURE_ARRAY"] = BaseUrl + "/server/weather/sfc/sfc.js",
 		};
 
 		/// <summary>A test's own call: the account holds a subscription (its store id) bought on a date.</summary>
@@ -90,9 +104,11 @@ namespace Servers
 			var response = context.Response;
 			try {
 				var path = "/" + string.Join ("/", context.Request.Url.AbsolutePath.Split ('/', StringSplitOptions.RemoveEmptyEntries).Select (Uri.UnescapeDataString));
-				var form = context.Request.HasEntityBody ? HttpUtility.ParseQueryString (new StreamReader (context.Request.InputStream).ReadToEnd ()) : new NameValueCollection ();
+				var body = context.Request.HasEntityBody ? new StreamReader (context.Request.InputStream).ReadToEnd () : "";
+				var form = HttpUtility.ParseQueryString (body);
+				form.Add (context.Request.QueryString);
 				var text = Text (path, form);
-				var bytes = text != null ? Encoding.UTF8.GetBytes (text) : File.ReadAllBytes (FileFor (path) ?? throw new FileNotFoundException (path));
+				var bytes = path == "/live/position" ? Live (body) : text != null ? Encoding.UTF8.GetBytes (text) : File.ReadAllBytes (FileFor (path) ?? throw new FileNotFoundException (path));
 				response.ContentLength64 = bytes.Length;
 				response.OutputStream.Write (bytes, 0, bytes.Length);
 			} catch (FileNotFoundException) {
@@ -135,8 +151,51 @@ namespace Servers
 			if (parts.Length == 8 && parts [1] == "v1" && parts [3] == "meta" && parts [7] == "Standard-Mercator.json")
 				return JsonSerializer.Serialize (Folders (Path.Combine ("velocity", parts [6])).Select (d => new Dictionary<string, string> { ["time"] = Path.GetFileName (d) }));
 			if (parts.Length == 6 && parts [1] == "v1" && parts [3] == "reports" && parts [4] == "lightning")
-				return File.Exists (Path.Combine (root, "velocity", "lightning.json")) ? File.ReadAllText (Path.Combine (root, "velocity", "lightning.json")) : "[]";
+				return File.Exists (Path.Combine (root, "velocity", "lightning.json")) ? Lightning (File.ReadAllText (Path.Combine (root, "velocity", "lightning.json")), form) : "[]";
 			return null;
+		}
+
+		/// <summary>The strikes ({"lightning":{"data":[{"coordinates":[lon,lat]},…]}}) inside the area asked for.</summary>
+		static string Lightning (string json, NameValueCollection area)
+		{
+			double Value (string name) => double.Parse (area [name], CultureInfo.InvariantCulture);
+			var strikes = System.Text.Json.Nodes.JsonNode.Parse (json);
+			var data = strikes ["lightning"] ["data"].AsArray ();
+			foreach (var strike in data.ToList ()) {
+				double lon = (double) strike ["coordinates"] [0], lat = (double) strike ["coordinates"] [1];
+				if (lon < Value ("w_lon") || lon > Value ("e_lon") || lat < Value ("s_lat") || lat > Value ("n_lat"))
+					data.Remove (strike);
+			}
+			return strikes.ToJsonString ();
+		}
+
+		readonly List<(string Id, JsonElement Report)> live = new List<(string, JsonElement)> ();
+
+		/// <summary>Keeps the aircraft's last report; answers the others' as 44-byte records: time, latitude and
+		/// longitude (doubles from 8), track, altitude, speed, aircraft number and in-flight bit (ints from 24).</summary>
+		byte[] Live (string body)
+		{
+			var report = JsonDocument.Parse (body).RootElement.Clone ();
+			var id = report.GetProperty ("udid").GetString () ?? "";
+			lock (live) {
+				var index = live.FindIndex (r => r.Id == id);
+				if (index < 0)
+					live.Add ((id, report));
+				else
+					live [index] = (id, report);
+				return live.Select ((r, number) => (r, number)).Where (r => r.r.Id != id).SelectMany (r => {
+					var record = new byte [44];
+					BitConverter.GetBytes (DateTime.UtcNow.Ticks).CopyTo (record, 0);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("latitude").GetDouble ()).CopyTo (record, 8);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("longitude").GetDouble ()).CopyTo (record, 16);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("heading").GetInt32 ()).CopyTo (record, 24);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("altitude").GetInt32 ()).CopyTo (record, 28);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("groundSpeed").GetInt32 ()).CopyTo (record, 32);
+					BitConverter.GetBytes (r.number + 1).CopyTo (record, 36);
+					BitConverter.GetBytes (r.r.Report.GetProperty ("status").GetInt32 () & 1).CopyTo (record, 40);
+					return record;
+				}).ToArray ();
+			}
 		}
 
 		/// <summary>The file for a path: the root's own, a Velocity tile, or a NavData set without the region folder the app adds.</summary>

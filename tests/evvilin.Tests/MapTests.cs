@@ -70,6 +70,8 @@ namespace evvilin.Tests
 			Assert.Contains ("marker Shadow at -33.95,151.18 rotation 90 image bonanza5", screen);
 			Assert.Contains ("HudBox3 [TextView] \"984 ft\"", screen);
 			Assert.Contains ("HudBox4 [TextView] \"97 kt\"", screen);
+			// M15: the watch is told the altitude, the ground speed and whether the aircraft flies.
+			Assert.Contains ("watch: [{\"key\":0,\"type\":\"string\",\"length\":4,\"value\":\"984\"},{\"key\":1,\"type\":\"string\",\"length\":3,\"value\":\"97\"},{\"key\":2", screen);
 			Assert.Contains ("marker Plane at -33.96,151.18 rotation 180 image bonanza3", Do ("location -33.96 151.18 300 50 180 70"));
 			Assert.Contains ("marker Plane at -33.97,151.18 rotation 180 image bonanza1", Do ("location -33.97 151.18 300 50 180 170"));
 			Assert.Contains ("HudBox2 [TextView] \"167°\"", screen = Do ("screen"));
@@ -214,7 +216,7 @@ namespace evvilin.Tests
 			}
 			var screen = Do ("screen");
 			Assert.Equal (new [] { "YSSY", "YSBK", "YSCN" }, RoutePoints (screen));
-			Assert.Contains ("RocketBox at -33.9461,151.1772 rotation 188 \"265° 9.5NM\"", screen);
+			Assert.Contains ("RocketBox at -33.9461,151.1772 rotation 188 \"265°/ 9.5 nm\"", screen);
 
 			// A long press on a point drags it; where it is let go, the list offers what is there.
 			Assert.Contains ("pulse longPressHalo at -33.9244,150.9883", Do ("longtap map_view -33.9244 150.9883"));
@@ -273,8 +275,8 @@ namespace evvilin.Tests
 			Do ("location -33.95 151.25 1000 60 270 10");
 
 			// M11: zoomed out, a leg too short for its label hides it.
-			Assert.Matches ("marker Leg\\d+RocketBox at -33.9461,151.1772 rotation 188 \"265° 9.5NM\"\\n", Do ("pinch map_view 2"));
-			Assert.Matches ("marker Leg\\d+RocketBox at -33.9461,151.1772 rotation 188 \"265° 9.5NM\" hidden", Do ("pinch map_view 0.25"));
+			Assert.Matches ("marker Leg\\d+RocketBox at -33.9461,151.1772 rotation 188 \"265°/ 9.5 nm\"\\n", Do ("pinch map_view 2"));
+			Assert.Matches ("marker Leg\\d+RocketBox at -33.9461,151.1772 rotation 188 \"265°/ 9.5 nm\" hidden", Do ("pinch map_view 0.25"));
 
 			// The 3 NM ring from the settings, beside the 10 NM one.
 			Do ("tap tab_fragment_settings");
@@ -332,6 +334,140 @@ namespace evvilin.Tests
 			Do ("type addressEditText Macquarie");
 			Assert.Contains ("camera -33.8688,151.2093", Do ("tap searchButton"));
 			Utils.saveSetting ("aircraftIcon", "bonanza");
+		}
+
+		/// <summary>The Settings tab's User Settings page, with a preference tapped.</summary>
+		static string TapTheSetting (string key)
+		{
+			Do ("tap tab_fragment_settings");
+			Do ("pick list 0");
+			return Do ("tap " + key);
+		}
+
+		[Fact]
+		public void XPlaneTakesOverFromTheGpsAndGivesItBack ()
+		{
+			Utils.saveSetting ("simInterface", false);
+			StartTheMap ();
+			Do ("location -33.95 151.25 300 50 90 10");
+
+			// M3: on, the simulator's DATA packets (record 20: latitude, longitude, feet) move the aircraft.
+			Assert.Contains ("simInterface [PreferenceRow] Simulator interface address | 127.0.0.1 | [x]", TapTheSetting ("simInterface"));
+			Assert.Contains ("HudBox0 [TextView] \"---\" colour #FF0000", Do ("tap tab_fragment_map"));
+			using (var xplane = new System.Net.Sockets.UdpClient ()) {
+				void Send (float lat, float lon) => xplane.Send (new byte [] { (byte) 'D', (byte) 'A', (byte) 'T', (byte) 'A', 0 }.Concat (BitConverter.GetBytes (20)).Concat (new [] { lat, lon, 4500f, 0, 0, 0, 0, 0 }.SelectMany (BitConverter.GetBytes)).ToArray (), 41, "127.0.0.1", 49002);
+				Send (-33.9f, 151.0f);
+				var screen = StartTests.WaitFor ("marker Plane at -33.9,151");
+				Assert.Contains ("HudBox3 [TextView] \"4500 ft\"", screen);
+
+				// Off, the GPS moves it again; on again, so does the simulator.
+				TapTheSetting ("simInterface");
+				Do ("tap tab_fragment_map");
+				Send (-33.8f, 150.0f);
+				Assert.Contains ("marker Plane at -33.95,151.1", Do ("location -33.95 151.1 300 50 90 10"));
+				TapTheSetting ("simInterface");
+				Do ("tap tab_fragment_map");
+				Do ("wait 1");
+				Send (-33.85f, 150.5f);
+				StartTests.WaitFor ("marker Plane at -33.85,150.5");
+				TapTheSetting ("simInterface");
+			}
+		}
+
+		/// <summary>A BaseStation (SBS-1) message: its transmission type, aircraft address and fields 10 to 15.</summary>
+		static string Sbs (int type, string icao, string callsign = "", string altitude = "", string speed = "", string track = "", string lat = "", string lon = "")
+			=> string.Join (",", new [] { "MSG", type.ToString (), "1", "1", icao, "1", "", "", "", "", callsign, altitude, speed, track, lat, lon, "", "", "", "", "", "0" }) + "\r\n";
+
+		[Fact]
+		public void TrafficComesFromTheAdsPiTheEnigmaAndLiveSharing ()
+		{
+			Utils.saveSetting ("showTraffic", false);
+			Utils.saveSetting ("fentadexLive", false);
+			StartTheMap ();
+			Do ("location -33.95 151.25 300 50 90 10");
+			Do ("menu action_viewSettings");
+			Do ("tap showtraffic_checkbox");
+
+			// M13: the ADS-Pi's feed on TCP 30003, connected from its settings page.
+			var feeder = new System.Net.Sockets.TcpListener (System.Net.IPAddress.Loopback, 30003);
+			feeder.Start ();
+			Do ("tap tab_fragment_settings");
+			Do ("pick list 2");
+			Do ("pick list 0");
+			Do ("type adspiIP 127.0.0.1");
+			Do ("tap adspiConnect");
+			using (var feed = new StreamWriter (feeder.AcceptTcpClient ().GetStream ()) { AutoFlush = true }) {
+				feed.Write (Sbs (1, "7C1234", callsign: "QFA1") + Sbs (3, "7C1234", altitude: "5000", lat: "-33.90", lon: "151.05") + Sbs (4, "7C1234", speed: "180", track: "90"));
+				Do ("tap tab_fragment_map");
+				Assert.Contains ("marker 7C1234Label at -33.9,151.05 \"QFA1 5000 180\"", StartTests.WaitFor ("marker 7C1234Label"));
+				AdspiConnection.disconnect ();
+			}
+			feeder.Stop ();
+
+			// The Enigma receiver picked from the Bluetooth devices: its lines come through the serial port.
+			File.WriteAllText (Path.Combine (AppData.Folder, "bluetooth.txt"), "Enigma ADS-B,00:11:22:33:44:55,paired\n");
+			File.WriteAllText (Path.Combine (AppData.Folder, "bluetooth-00-11-22-33-44-55.txt"), Sbs (1, "7CABCD", callsign: "RXA3") + Sbs (3, "7CABCD", altitude: "3500", lat: "-33.97", lon: "151.02"));
+			Do ("tap tab_fragment_settings");
+			Do ("back");
+			Do ("back");
+			Do ("pick list 2");
+			Assert.Contains ("paired_devices [ListView] 0: Enigma ADS-B\\n00:11:22:33:44:55", Do ("pick list 1"));
+			Do ("pick paired_devices 0");
+			Do ("tap tab_fragment_map");
+			Assert.Contains ("marker 7CABCDLabel at -33.97,151.02 \"RXA3 3500 0\"", StartTests.WaitFor ("marker 7CABCDLabel"));
+			BluetoothConnection.BTManager.stop ();
+			Do ("tap tab_fragment_settings");
+			Do ("back");
+
+			// Live sharing: another aircraft's report comes back as traffic, and this one's is sent.
+			using (var other = new System.Net.Http.HttpClient ())
+				other.PostAsync (AppData.Server.BaseUrl + "/live/position", new System.Net.Http.StringContent ("{\"altitude\":6500,\"latitude\":-34.05,\"longitude\":151.0,\"groundSpeed\":136,\"heading\":180,\"status\":3,\"callsign\":\"VH-XYZ\",\"udid\":\"other\"}")).Wait ();
+			TapTheSetting ("fentadexLive");
+			Do ("tap tab_fragment_map");
+			Assert.Matches ("marker \\d+Label at -34.05,151 \" 6500 136\"", StartTests.WaitFor (" 6500 136\""));
+			TapTheSetting ("fentadexLive");
+		}
+
+		[Fact]
+		public void WeatherOverlaysStepAndPlayAndLightningIsShownAroundTheMapCentre ()
+		{
+			Utils.saveSetting ("globalLighting", false);
+			var radar = Path.Combine (AppData.ServerRoot, "tiles", "radar_aus_ts", "1");
+			Directory.CreateDirectory (radar);
+			File.WriteAllText (Path.Combine (radar, "radar_aus_ts_2hr.js"), "var frames = [\"20261214-0900\",\"20261214-0910\",\"20261214-0920\"];");
+			Directory.CreateDirectory (Path.Combine (AppData.ServerRoot, "server", "weather", "sfc"));
+			File.WriteAllText (Path.Combine (AppData.ServerRoot, "server", "weather", "sfc", "sfc.js"), "[]");
+			StartTheMap ();
+
+			// M14: the radar's frames, the newest shown with its time; stepped back, then played.
+			Do ("menu action_showWeather");
+			var screen = Do ("tap weather_radar_checkbox");
+			Assert.Contains ("map 20261214-0920 (streaming raster) visible z=20 alpha=0.7", screen);
+			Assert.Contains ("map 20261214-0910 (streaming raster) hidden z=20 alpha=0.7", screen);
+			Assert.Contains ("overlay_time [ImageView] 14 09:20 UTC", screen);
+			screen = Do ("tap reverse_btn");
+			Assert.Contains ("map 20261214-0910 (streaming raster) visible z=20 alpha=0.7", screen);
+			Assert.Contains ("overlay_time [ImageView] 14 09:10 UTC", screen);
+			Assert.Contains ("overlay_play_btn [ImageButton] zzz_av_pause", Do ("tap overlay_play_btn"));
+			StartTests.WaitFor ("map 20261214-0900 (streaming raster) visible");
+			Do ("tap overlay_play_btn");
+
+			// Another overlay takes the radar's place; with no frames on the server there is none to show.
+			Do ("menu action_showWeather");
+			screen = Do ("tap surface_pressure_checkbox");
+			Assert.Contains ("weather_radar_checkbox [CheckBox] [ ] Weather radar", Do ("menu action_showWeather"));
+			Assert.DoesNotContain ("map 2026", screen);
+
+			// Lightning within 20 degrees of the map's centre.
+			Directory.CreateDirectory (Path.Combine (AppData.ServerRoot, "velocity"));
+			File.WriteAllText (Path.Combine (AppData.ServerRoot, "velocity", "lightning.json"), "{\"lightning\":{\"data\":[{\"coordinates\":[151.1,-33.9]},{\"coordinates\":[100.0,-10.0]}]}}");
+			Do ("location -33.95 151.1 300 50 90 10");
+			Do ("tap centre_aircraft_button");
+			Do ("menu action_showWeather");
+			screen = Do ("tap show_global_lightning_checkBox");
+			Assert.Contains ("marker -33.9 at -33.9,151.1", screen);
+			Assert.DoesNotContain ("marker -10 at", screen);
+			Do ("tap centre_aircraft_button");
 		}
 	}
 }

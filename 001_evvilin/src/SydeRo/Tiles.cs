@@ -175,9 +175,10 @@ namespace SydeRo
             return rVal;
         }
 
+        /// <summary>The Enigma receiver's lines are BaseStation text, as the ADS-Pi's.</summary>
         public bool updateEnigmaTraffic(string message)
         {
-            return true;
+            return updateAdsPiTraffic(message);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace evvilin
 		public override void OnCreate(Bundle savedInstanceState)
 		{
 			base.OnCreate(savedInstanceState);
-			items = new string[] { "ADS-Pi"};
+			items = new string[] { "ADS-Pi", "Enigma (Bluetooth)" };
 		}
 
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -50,6 +50,11 @@ namespace evvilin
             {
                 newFragment = new adspiSettingsFragment();
             }
+            else if (position == 1)
+            {
+                StartActivityForResult(new Android.Content.Intent(Activity, typeof(DeviceListActivity)), Utils.REQUEST_CONNECT_DEVICE);
+                return;
+            }
             else
             {
                 newFragment = new Android.App.Fragment();
@@ -61,6 +66,17 @@ namespace evvilin
 
 			m_currentPage = position.ToString();
 		}
+		/// <summary>The Bluetooth device chosen: its traffic is read and shown.</summary>
+		public override void OnActivityResult(int requestCode, Result resultCode, Android.Content.Intent data)
+		{
+			base.OnActivityResult(requestCode, resultCode, data);
+			if (requestCode == Utils.REQUEST_CONNECT_DEVICE && resultCode == Result.Ok)
+			{
+				BluetoothConnection.connect(data.GetStringExtra(DeviceListActivity.EXTRA_DEVICE_ADDRESS));
+				Utils.saveSetting("EnigmaEnabled", true);
+			}
+		}
+
 		public bool isTopFragment()
 		{
 			return (m_currentPage.Equals("")); 

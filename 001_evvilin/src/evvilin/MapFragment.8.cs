@@ -31,14 +31,14 @@ namespace evvilin
         System.Diagnostics.Stopwatch speedStopwatch = new System.Diagnostics.Stopwatch();
 
 		static int RADAR_RESPONSE_LENGTH = 12;
-		static string RADAR_AUS = "http://tiles.example/tiles/radar_aus_ts/1/{0}";
-		static string RADAR_AUS_ARRAY = "http://tiles.example/tiles/radar_aus_ts/1/radar_aus_ts_2hr.js";
-		static string RADAR_USA = "http://tiles.example/tiles/radar_us_ts/1/{0}";
-		static string RADAR_USA_ARRAY = "http://tiles.example/tiles/radar_us_ts/1/radar_us_ts_2hr.js";
-		static string FREEZINGLEVEL = "http://weather.example/server/weather/fzl/{0}";
-		static string FREEZINGLEVEL_ARRAY = "http://weather.example/server/weather/fzl/fzl.js";
-		static string SURFACEPRESSURE = "http://weather.example/server/weather/sfc/{0}";
-		static string SURFACEPRESSURE_ARRAY = "http://weather.example/server/weather/sfc/sfc.js";
+		static string RADAR_AUS = Utils.ServerAddress("RADAR_AUS", "http://tiles.example/tiles/radar_aus_ts/1/{0}");
+		static string RADAR_AUS_ARRAY = Utils.ServerAddress("RADAR_AUS_ARRAY", "http://tiles.example/tiles/radar_aus_ts/1/radar_aus_ts_2hr.js");
+		static string RADAR_USA = Utils.ServerAddress("RADAR_USA", "http://tiles.example/tiles/radar_us_ts/1/{0}");
+		static string RADAR_USA_ARRAY = Utils.ServerAddress("RADAR_USA_ARRAY", "http://tiles.example/tiles/radar_us_ts/1/radar_us_ts_2hr.js");
+		static string FREEZINGLEVEL = Utils.ServerAddress("FREEZINGLEVEL", "http://weather.example/server/weather/fzl/{0}");
+		static string FREEZINGLEVEL_ARRAY = Utils.ServerAddress("FREEZINGLEVEL_ARRAY", "http://weather.example/server/weather/fzl/fzl.js");
+		static string SURFACEPRESSURE = Utils.ServerAddress("SURFACEPRESSURE", "http://weather.example/server/weather/sfc/{0}");
+		static string SURFACEPRESSURE_ARRAY = Utils.ServerAddress("SURFACEPRESSURE_ARRAY", "http://weather.example/server/weather/sfc/sfc.js");
 
 		static bool centreAircraft = false;
 

@@ -436,6 +436,10 @@ namespace evvilin
 				        Color color1 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Resource.Color.primary_green));
 				        m_HudBoxes[0].box.SetTextColor(color1);
 				        m_XPlaneRunning = false;
+				        // The simulator's port is let go and the GPS comes back.
+				        simClient?.Close();
+				        m_apiClient = new GoogleApiClient.Builder(Activity).AddConnectionCallbacks(this).AddOnConnectionFailedListener(this).AddApi(LocationServices.API).Build();
+				        m_apiClient.Connect();
 				    }
 				    break;
 				case "showHud":
@@ -598,6 +602,11 @@ namespace evvilin
 
 		public void Recv(IAsyncResult res)
 		{
+			// Nothing more is read once the interface is off and its socket closed.
+			if (!m_XPlaneRunning)
+			{
+				return;
+			}
 			IPEndPoint RemoteIpEndPoint = new IPEndPoint(IPAddress.Any, 0);
 			byte[] xplane_packet_data = simClient.EndReceive(res, ref RemoteIpEndPoint);
 			TimeSpan timeSinceLastUpdate = DateTime.Now - lastUpdateTime;

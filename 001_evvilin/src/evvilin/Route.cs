@@ -93,7 +93,7 @@ namespace evvilin
 	/// <summary>
 	/// A leg of the route, along the great circle from its start to its end point: its true and
 	/// magnetic bearing, its length in NM, a location every NM for the mile markers, and its label
-	/// (the rocket box), drawn twice: to read along the leg, and turned round to read the other way.
+	/// (the rocket box), to read along the leg and turned round to read the other way.
 	/// </summary>
 	public class RouteLeg
 	{
@@ -117,21 +117,8 @@ namespace evvilin
 			length = US.Sollanex.ME.Math.NauticalMilesInRoute(new[] { start.location, end.location });
 			for (int mile = 0; mile <= length; mile++)
 				markerLocations.Add(US.Sollanex.ME.Math.LocationOnRadial(start.location, bearingT, mile));
-			var text = string.Format("{0:000}° {1:0.0}NM", bearingM, length);
-			rocketBox = Label(text, false);
-			invertedRocketbox = Label(text, true);
-		}
-
-		static Bitmap Label(string text, bool inverted)
-		{
-			var density = Android.App.Application.Context.Resources.DisplayMetrics.Density;
-			var box = Bitmap.CreateBitmap((int)(120 * density), (int)(32 * density), Bitmap.Config.Argb8888);
-			var canvas = new Canvas(box);
-			if (inverted)
-				canvas.Rotate(180, box.Width / 2f, box.Height / 2f);
-			canvas.DrawRoundRect(new RectF(0, 0, box.Width, box.Height), 6 * density, 6 * density, new Paint { Color = Color.Black });
-			canvas.DrawText(text, 8 * density, 22 * density, new Paint { AntiAlias = true, Color = Color.White, TextSize = 16 * density });
-			return box;
+			rocketBox = Utils.generateRocketbox(((int)System.Math.Round(bearingM)).ToString("000"), length.ToString("0.0"), false);
+			invertedRocketbox = Utils.generateRocketbox(((int)System.Math.Round(bearingM)).ToString("000"), length.ToString("0.0"), true);
 		}
 
 		/// <summary>The great circle from start to end, in the given number of pieces.</summary>

@@ -22,6 +22,7 @@ namespace evvilin
 			{
 				Utils.saveSetting("adspiIP", address.Text);
 				AdspiConnection.connect();
+				Utils.saveSetting("AdsPiEnabled", true);
 				status.Text = "Connecting to " + address.Text;
 			};
 			return view;

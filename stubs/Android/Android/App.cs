@@ -135,6 +135,8 @@ namespace Android.App
 					stack.Remove (this);
 					below = top ? stack.LastOrDefault () : null;
 				}
+				foreach (var fragment in FragmentManager.Fragments)
+					FragmentManager.Remove (fragment);
 				OnPause ();
 				OnStop ();
 				OnDestroy ();

@@ -277,7 +277,7 @@ namespace Android.Content
 		static readonly Dictionary<string, SharedPreferences> open = new Dictionary<string, SharedPreferences> ();
 		readonly string path;
 		readonly Dictionary<string, JsonElement> values;
-		readonly List<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new List<ISharedPreferencesOnSharedPreferenceChangeListener> ();
+		readonly HashSet<ISharedPreferencesOnSharedPreferenceChangeListener> listeners = new HashSet<ISharedPreferencesOnSharedPreferenceChangeListener> ();
 
 		SharedPreferences (string path)
 		{
@@ -321,9 +321,17 @@ namespace Android.Content
 
 		public ISharedPreferencesEditor Edit () => new Editor (this);
 
-		public void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Add (listener);
+		public void RegisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener)
+		{
+			lock (listeners)
+				listeners.Add (listener);
+		}
 
-		public void UnregisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener) => listeners.Remove (listener);
+		public void UnregisterOnSharedPreferenceChangeListener (ISharedPreferencesOnSharedPreferenceChangeListener listener)
+		{
+			lock (listeners)
+				listeners.Remove (listener);
+		}
 
 		sealed class Editor : Java.Lang.Object, ISharedPreferencesEditor
 		{
@@ -358,9 +366,15 @@ namespace Android.Content
 					Directory.CreateDirectory (Path.GetDirectoryName (prefs.path));
 					File.WriteAllText (prefs.path, JsonSerializer.Serialize (prefs.values));
 				}
+				// Android tells the listeners on the UI thread.
 				foreach (var key in changes.Keys)
-					foreach (var listener in prefs.listeners.ToArray ())
-						listener.OnSharedPreferenceChanged (prefs, key);
+					Android.OS.Looper.Post (() => {
+						ISharedPreferencesOnSharedPreferenceChangeListener[] listeners;
+						lock (prefs.listeners)
+							listeners = prefs.listeners.ToArray ();
+						foreach (var listener in listeners)
+							listener.OnSharedPreferenceChanged (prefs, key);
+					});
 				return true;
 			}
 		}

@@ -37,8 +37,16 @@ namespace Android.Provider
 		{
 			public const string AndroidId = "android_id";
 
-			/// <summary>The device's id: one per machine.</summary>
-			public static string GetString (ContentResolver resolver, string name) => name == AndroidId ? ((uint) Environment.MachineName.GetHashCode ()).ToString ("x8") : null;
+			/// <summary>The device's id: one per phone (its data folder), made at its first use.</summary>
+			public static string GetString (ContentResolver resolver, string name)
+			{
+				if (name != AndroidId)
+					return null;
+				var file = System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "android_id");
+				if (!System.IO.File.Exists (file))
+					System.IO.File.WriteAllText (file, Guid.NewGuid ().ToString ("N").Substring (0, 16));
+				return System.IO.File.ReadAllText (file);
+			}
 		}
 	}
 }

@@ -135,11 +135,15 @@ namespace Android.Preferences
 	{
 		public CheckBoxPreference (Context context, IAttributeSet attrs) : base (context, attrs)
 		{
+			Widget = Checked ? "[x]" : "[ ]";
 		}
 
 		public bool Checked {
 			get => SharedPreferences.GetBoolean (Key, DefaultValue == "true");
-			set => SharedPreferences.Edit ().PutBoolean (Key, value).Commit ();
+			set {
+				Widget = value ? "[x]" : "[ ]";
+				SharedPreferences.Edit ().PutBoolean (Key, value).Commit ();
+			}
 		}
 
 		protected internal override void OnClick () => Checked = !Checked;

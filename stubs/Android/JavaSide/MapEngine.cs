@@ -288,7 +288,7 @@ namespace us.sollanex.me
 				foreach (var marker in map.Markers.ToList ()) {
 					var image = marker.Value.Get<Bitmap> ("bitmap");
 					yield return $"  marker {marker.Key} at {marker.Value.Get<Location> ("location")}" + (marker.Value.Get<double> ("rotation") != 0 ? $" rotation {marker.Value.Get<double> ("rotation"):0}" : "")
-						+ (image?.Texts.Count > 0 ? " \"" + string.Join (" ", image.Texts) + "\"" : image?.Source != null ? " image " + image.Source : "") + (marker.Value.Get<bool> ("hidden") ? " hidden" : "");
+						+ (image?.Texts.Count > 0 ? " \"" + string.Join (" ", image.Texts.Distinct ()) + "\"" : image?.Source != null ? " image " + image.Source : "") + (marker.Value.Get<bool> ("hidden") ? " hidden" : "");
 				}
 			}
 			foreach (var pulse in pulses)
