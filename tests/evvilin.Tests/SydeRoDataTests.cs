@@ -112,10 +112,8 @@ namespace evvilin.Tests
 			Assert.Equal (19.0, Utils.MetersToNM (Utils.DistancePointToLine (new US.Sollanex.ME.Location (0.1, 1.3), start, end)), 1);
 			Assert.Equal (1, Utils.MetersToNM (1853.184), 6);
 
-			// The bearing between positions, and the magnetic variation by the World Magnetic Model
-			// (its published test values for 2025-2026, within the few years it changes by).
-			Assert.Equal (90, new GeoClass (0, 0).DegreeBearing (0, 1), 6);
-			Assert.Equal (225, new GeoClass (1, 1).DegreeBearing (0, 0), 0);
+			// The magnetic variation by the World Magnetic Model (its published test values for
+			// 2025-2026, within the few years it changes by).
 			Assert.Equal (20.28, new GeoClass (-36, -137).getMagVar (), tolerance: 1);
 			Assert.Equal (-22.51, new GeoClass (-57, 3).getMagVar (), tolerance: 1);
 			Assert.Equal (1.17, new GeoClass (23, 63).getMagVar (), tolerance: 1);

@@ -218,9 +218,9 @@ namespace SydeRo
 		/// <summary>The initial true bearing from this position to another, 0 to 360 degrees.</summary>
 		public double DegreeBearing(double latitude2, double longitude2)
 		{
-			double lat1 = latitude * Math.PI / 180, lat2 = latitude2 * Math.PI / 180, dLon = (longitude2 - longitude) * Math.PI / 180;
-			var bearing = Math.Atan2(Math.Sin(dLon) * Math.Cos(lat2), Math.Cos(lat1) * Math.Sin(lat2) - Math.Sin(lat1) * Math.Cos(lat2) * Math.Cos(dLon));
-			return (bearing * 180 / Math.PI + 360) % 360;
+			var results = new float[2];
+			Android.Locations.Location.DistanceBetween(latitude, longitude, latitude2, longitude2, results);
+			return (results[1] + 360) % 360;
 		}
 
 		/// <summary>Degree 12 of the World Magnetic Model: its epoch and, a row per n and m, g, h and their yearly change.</summary>
