@@ -30,7 +30,8 @@ namespace evvilin.Tests
 			airport.Child ("NOTAM/C1234_26/notam").SetValueAsync ("C1234/26");
 			airport.Child ("NOTAM/C1234_26/text").SetValueAsync ("RWY 07/25 CLOSED");
 			airport.Child ("NOTAM/C1234_26/created").SetValueAsync (DateTime.UtcNow.AddDays (-1).ToString ("s") + "Z");
-			FireBaseDatabaseManager.GetInstance ().setToken ("pilot").Wait ();
+			// Signed in at an earlier start: Firebase still has the user.
+			Firebase.Auth.FirebaseAuth.Instance.SignInWithCustomTokenAsync ("pilot").Wait ();
 			Firebase.Database.FirebaseDatabase.Instance.GetReference ("users/pilot/notams/YSSY/C1234_26").SetValueAsync ("true");
 
 			// T7: find the airport and pick it; T1, T2: its header and comms.
@@ -57,8 +58,7 @@ namespace evvilin.Tests
 			// T5: RAIM from the briefing API; T6: a chart downloaded and opened in the PDF viewer.
 			Do ("tap terminalRAIMButton");
 			StartTests.WaitFor ("RAIM for YSSY");
-			screen = Do ("tap terminalChartsButton");
-			Assert.Contains ("terminalCommTitle [TextView] \"Aerodrome chart : APT\"", screen);
+			StartTests.WaitFor ("terminalCommTitle [TextView] \"Aerodrome chart : APT\"", Do ("tap terminalChartsButton"));
 			Do ("tap terminalCommTitle");
 			StartTests.WaitFor ("YSSY_ad.pdf page 2/2");
 			screen = Do ("back");

@@ -35,10 +35,10 @@ namespace evvilin.Tests
 
 		static string WaitForMap () => StartTests.WaitFor ("map_view [Ba3view]");
 
-		/// <summary>The map started again on a saved route of the airports named (YSSY, YSBK, YSCN).</summary>
+		/// <summary>The map started again on a saved route of the airports named (YSSY, YSBK, YSCN, PSP).</summary>
 		static string StartOnTheRoute (params string[] airports)
 		{
-			var at = new Dictionary<string, (float, float)> { ["YSSY"] = (-33.9461f, 151.1772f), ["YSBK"] = (-33.9244f, 150.9883f), ["YSCN"] = (-34.0403f, 150.6872f) };
+			var at = new Dictionary<string, (float, float)> { ["YSSY"] = (-33.9461f, 151.1772f), ["YSBK"] = (-33.9244f, 150.9883f), ["YSCN"] = (-34.0403f, 150.6872f), ["PSP"] = (-33.80f, 150.90f) };
 			using (var route = DatabaseManager.GetRouteDBConnection ())
 				for (int i = 0; i < airports.Length; i++)
 					route.Insert (new NavDataObject { ID = i + 1, identifier = airports [i], latitude = at [airports [i]].Item1, longitude = at [airports [i]].Item2 });
@@ -49,11 +49,11 @@ namespace evvilin.Tests
 		[Fact]
 		public void TheMapOpensAndFollowsTheAircraft ()
 		{
-			Android.Locations.LocationManager.GpsEnabled = false;
+			Do ("gps off");
 			try {
 				Assert.Contains ("dialog: Location Services Not Active", StartTheMap ());
 			} finally {
-				Android.Locations.LocationManager.GpsEnabled = true;
+				Do ("gps on");
 			}
 			Do ("button negative");
 
@@ -235,6 +235,16 @@ namespace evvilin.Tests
 			Assert.Equal (new [] { "YSSY", "YSCN" }, RoutePoints (screen));
 			Assert.Contains ("HudBox0 [TextView] \"YSCN\"", screen);
 
+			// Clear cancelled while a point is picked to move: "+" adds to the route again.
+			Do ("longtap map_view -33.9461 151.1772");
+			Do ("release map_view");
+			Do ("tap clear_textview");
+			Do ("button negative");
+			Do ("tapmap map_view -33.8 150.9");
+			screen = Do ("tap ImageViewAddButton 0");
+			Assert.DoesNotContain ("error:", screen);
+			Assert.Equal (new [] { "YSSY", "YSCN", "PSP" }, RoutePoints (screen));
+
 			// Cleared, it stays cleared.
 			Assert.Contains ("dialog: Clear Route? | Do you want to clear the current route?", Do ("tap clear_textview"));
 			Assert.Empty (RoutePoints (Do ("button positive")));
@@ -246,7 +256,7 @@ namespace evvilin.Tests
 		public void FlyingTheRouteGivesItsNavigationDataAndTakesTheNextLeg ()
 		{
 			StartTheMap ();
-			StartOnTheRoute ("YSSY", "YSBK", "YSCN");
+			StartOnTheRoute ("YSSY", "YSBK", "YSCN", "PSP");
 			Do ("menu action_viewSettings");
 			Assert.Matches ("map Leg\\d+MM \\(VectorMapInfo\\) visible z=28 alpha=0.7 geometry=9", Do ("tap showmilemarkers_checkbox"));
 
@@ -257,13 +267,23 @@ namespace evvilin.Tests
 			Assert.Contains ("HudBox10 [TextView] \"5.8 nm\"", screen);
 			Assert.Contains ("HudBox7 [TextView] \"00:02\"", screen);
 			Assert.Contains ("HudBox12 [TextView] \"XTE 2.2 nm\"", screen);
-			Assert.Contains ("HudBox9 [TextView] \"22.3 nm to go\"", screen);
+			Assert.Contains ("HudBox9 [TextView] \"40.2 nm to go\"", screen);
 
 			// Past its end, the next leg is taken.
 			Do ("location -33.925 150.99 1000 60 270 10");
 			screen = Do ("location -33.95 150.93 1000 60 240 10");
 			Assert.Contains ("HudBox0 [TextView] \"YSCN\"", screen);
 			Assert.Contains ("HudBox11 [TextView] \"DTK 232°\"", screen);
+
+			// On the last leg, a point behind deleted: the leg flown stays the active one.
+			Do ("location -34.04 150.69 1000 60 240 10");
+			Assert.Contains ("HudBox0 [TextView] \"PSP\"", Do ("location -34.0 150.72 1000 60 30 10"));
+			Do ("longtap map_view -33.9244 150.9883");
+			Do ("release map_view");
+			Do ("tap delete_point_button");
+			screen = Do ("location -33.95 150.76 1000 60 30 10");
+			Assert.Contains ("HudBox0 [TextView] \"PSP\"", screen);
+			Assert.Contains ("HudBox10 [TextView] \"11.4 nm\"", screen);
 		}
 
 		[Fact]
@@ -414,7 +434,12 @@ namespace evvilin.Tests
 			Assert.Contains ("paired_devices [ListView] 0: Enigma ADS-B\\n00:11:22:33:44:55", Do ("pick list 1"));
 			Do ("pick paired_devices 0");
 			Do ("tap tab_fragment_map");
-			Assert.Contains ("marker 7CABCDLabel at -33.97,151.02 \"RXA3 3500 0\"", StartTests.WaitFor ("marker 7CABCDLabel"));
+			var screen = StartTests.WaitFor ("marker 7CABCDLabel");
+			Assert.Contains ("marker 7CABCDLabel at -33.97,151.02 \"RXA3 3500 0\"", screen);
+			// Silent for 15 s, it goes.
+			for (int i = 0; i < 40 && screen.Contains ("marker 7CABCD"); i++)
+				screen = Do ("wait 1");
+			Assert.DoesNotContain ("marker 7CABCD", screen);
 			BluetoothConnection.BTManager.stop ();
 			Do ("tap tab_fragment_settings");
 			Do ("back");

@@ -25,12 +25,16 @@ namespace SydeRo
 		static readonly Java.Util.UUID SerialPort = Java.Util.UUID.FromString("00001101-0000-1000-8000-00805F9B34FB");
 		readonly string address;
 		readonly Dictionary<string, AdsbTraffic> m_traffic = new Dictionary<string, AdsbTraffic>();
+		readonly System.Timers.Timer m_updateTimer = new System.Timers.Timer(15000);
 		BluetoothSocket socket;
 		bool m_running;
 
 		public BluetoothHandler(string address)
 		{
 			this.address = address;
+			// Silent aircraft go as the ADS-Pi's do.
+			m_updateTimer.Elapsed += delegate { AdspiHandler.forgetSilentTraffic(m_traffic); };
+			m_updateTimer.Start();
 		}
 
 		public bool isRunning() => m_running;
@@ -81,6 +85,7 @@ namespace SydeRo
 		public void stop()
 		{
 			m_running = false;
+			m_updateTimer.Stop();
 			socket?.Close();
 		}
 	}

@@ -256,25 +256,10 @@ namespace SydeRo
             m_traffic = new Dictionary<String, AdsbTraffic>();
 
             m_updateTimer = new System.Timers.Timer(TIMEOUT);
-            // Runs every TIMEOUT ms. Targets silent for over 15 s are hidden, and those silent for
-            // over 120 s are removed. ToList takes a snapshot so entries can be removed while
-            // iterating.
+            // Runs every TIMEOUT ms.
             m_updateTimer.Elapsed += delegate
             {
-                lock (m_traffic)
-                {
-                    foreach (KeyValuePair<String, AdsbTraffic> traffic in m_traffic.ToList())
-                    {
-                        // Remove target if too old
-                        if (System.DateTime.Now.ToUniversalTime() > traffic.Value.timeLastUpdated + TimeSpan.FromSeconds(120))
-                        {
-                            m_traffic.Remove(traffic.Key);
-                            continue;
-                        }
-                        if (System.DateTime.Now.ToUniversalTime() > traffic.Value.timeLastUpdated + TimeSpan.FromSeconds(TIMEOUT / 1000))
-                            traffic.Value.Show = false;
-                    }
-                }
+                forgetSilentTraffic(m_traffic);
             };
             m_updateTimer.Start();
 
@@ -289,6 +274,28 @@ namespace SydeRo
                 }
             };
             m_connectTimer.Start();
+        }
+
+        /// <summary>
+        /// Targets silent for over 15 s are hidden, and those silent for over 120 s are removed.
+        /// ToList takes a snapshot so entries can be removed while iterating.
+        /// </summary>
+        public static void forgetSilentTraffic(Dictionary<String, AdsbTraffic> m_traffic)
+        {
+            lock (m_traffic)
+            {
+                foreach (KeyValuePair<String, AdsbTraffic> traffic in m_traffic.ToList())
+                {
+                    // Remove target if too old
+                    if (System.DateTime.Now.ToUniversalTime() > traffic.Value.timeLastUpdated + TimeSpan.FromSeconds(120))
+                    {
+                        m_traffic.Remove(traffic.Key);
+                        continue;
+                    }
+                    if (System.DateTime.Now.ToUniversalTime() > traffic.Value.timeLastUpdated + TimeSpan.FromSeconds(TIMEOUT / 1000))
+                        traffic.Value.Show = false;
+                }
+            }
         }
 
         public Dictionary<String, AdsbTraffic> getTraffic()

@@ -113,7 +113,8 @@ namespace SydeRo
 	public class FireBaseDatabaseManager
 	{
 		static readonly FireBaseDatabaseManager instance = new FireBaseDatabaseManager();
-		public FirebaseUser user;
+		/// <summary>The user Firebase has signed in, whom Firebase keeps between starts.</summary>
+		public FirebaseUser user => FirebaseAuth.Instance.CurrentUser;
 
 		public static FireBaseDatabaseManager GetInstance()
 		{
@@ -131,10 +132,9 @@ namespace SydeRo
 			if (token == null)
 			{
 				FirebaseAuth.Instance.SignOut();
-				user = null;
 				return;
 			}
-			user = (await FirebaseAuth.Instance.SignInWithCustomTokenAsync(token)).User;
+			await FirebaseAuth.Instance.SignInWithCustomTokenAsync(token);
 		}
 	}
 

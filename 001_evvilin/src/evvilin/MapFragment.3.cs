@@ -789,6 +789,7 @@ namespace evvilin
 			{
 				if (nearby_scroll.Visibility.Equals(ViewStates.Visible))
 				{
+					m_longPressMode = LongPressMode.Idle;
 					showTerminalDialog(false);
 				}
 				// Confirming removes the direct-to maps and every route marker and leg, replaces the

@@ -347,6 +347,10 @@ namespace evvilin
 
                             m_HudBoxes[0].box.Text = newLeg.endPoint.name;
                         }
+                        // A leg after the merged one moves down one index, and the active index
+                        // moves down with it.
+                        if (m_route.m_activeLeg > i)
+                            m_route.m_activeLeg -= 1;
                         // The merged leg goes back in at i - 1. After this the route has one leg
                         // fewer than when the loop started.
                         AddRouteLeg(newLeg, i - 1);

@@ -1,6 +1,8 @@
 // Stand-in for Google Play services' location API: the client connects at once; the last
-// location is the device's last fix (set by the device).
+// location is the device's last fix (set by the device, kept in the app's data folder).
 using System;
+using System.Globalization;
+using System.Linq;
 using Android.Content;
 using Android.OS;
 
@@ -95,8 +97,30 @@ namespace Android.Gms.Location
 
 		public static IFusedLocationProviderApi FusedLocationApi { get; } = new Fused ();
 
-		/// <summary>The device's last fix.</summary>
-		public static Android.Locations.Location LastLocation { get; set; }
+		static string LastFixFile => System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "lastfix.txt");
+
+		/// <summary>The device's last fix, which the phone keeps between starts in lastfix.txt in the
+		/// app's data folder: latitude, longitude, altitude, accuracy, speed and bearing (the last two
+		/// empty where the fix has none).</summary>
+		public static Android.Locations.Location LastLocation {
+			get {
+				if (!System.IO.File.Exists (LastFixFile))
+					return null;
+				var values = System.IO.File.ReadAllText (LastFixFile).Split (',').Select (v => v == "" ? (double?) null : double.Parse (v, CultureInfo.InvariantCulture)).ToArray ();
+				var fix = new Android.Locations.Location ("gps") { Latitude = values [0].Value, Longitude = values [1].Value, Altitude = values [2].Value, Accuracy = (float) values [3].Value };
+				if (values [4] != null)
+					fix.Speed = (float) values [4];
+				if (values [5] != null)
+					fix.Bearing = (float) values [5];
+				return fix;
+			}
+			set {
+				if (value == null)
+					System.IO.File.Delete (LastFixFile);
+				else
+					System.IO.File.WriteAllText (LastFixFile, string.Join (",", new double? [] { value.Latitude, value.Longitude, value.Altitude, value.Accuracy, value.HasSpeed ? value.Speed : null, value.HasBearing ? value.Bearing : null }.Select (v => v?.ToString ("R", CultureInfo.InvariantCulture))));
+			}
+		}
 
 		static readonly System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient Client, ILocationListener Listener)> listeners = new System.Collections.Generic.List<(Android.Gms.Common.Apis.GoogleApiClient, ILocationListener)> ();
 

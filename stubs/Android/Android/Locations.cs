@@ -48,12 +48,18 @@ namespace Android.Locations
 		}
 	}
 
-	/// <summary>The location providers; GPS is on unless the device turns it off.</summary>
+	/// <summary>The location providers; GPS is on unless the device turns it off. The phone keeps
+	/// the switch between starts, in gps.txt in the app's data folder.</summary>
 	public class LocationManager : Java.Lang.Object
 	{
 		public const string GpsProvider = "gps";
 
-		public static bool GpsEnabled { get; set; } = true;
+		static string GpsFile => Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "gps.txt");
+
+		public static bool GpsEnabled {
+			get => !File.Exists (GpsFile) || File.ReadAllText (GpsFile) != "off";
+			set => File.WriteAllText (GpsFile, value ? "on" : "off");
+		}
 
 		public bool IsProviderEnabled (string provider) => provider != GpsProvider || GpsEnabled;
 	}

@@ -1,6 +1,6 @@
 // Stand-in for Firebase: the realtime database is a JSON tree kept in firebase.json in the app's
 // data folder (Environment.SpecialFolder.Personal); reads and writes work on it, and a listener
-// is told of the data as it is (a child listener on the UI thread). Sign-in is a plain stand-in that takes any token; crash reports are dropped.
+// is told of the data as it is (a child listener on the UI thread). Sign-in is a plain stand-in that takes any token and keeps the user signed in between starts; crash reports are dropped.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -190,15 +190,18 @@ namespace Firebase.Auth
 	{
 		public static FirebaseAuth Instance { get; } = new FirebaseAuth ();
 
-		public FirebaseUser CurrentUser { get; private set; }
+		static string UserFile => Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "firebase-user.txt");
+
+		/// <summary>The user signed in, kept between starts in firebase-user.txt in the app's data folder.</summary>
+		public FirebaseUser CurrentUser => File.Exists (UserFile) ? new FirebaseUser { Uid = File.ReadAllText (UserFile) } : null;
 
 		public Task<IAuthResult> SignInWithCustomTokenAsync (string token)
 		{
-			CurrentUser = new FirebaseUser { Uid = token };
+			File.WriteAllText (UserFile, token);
 			return Task.FromResult<IAuthResult> (new Result { User = CurrentUser });
 		}
 
-		public void SignOut () => CurrentUser = null;
+		public void SignOut () => File.Delete (UserFile);
 
 		sealed class Result : Java.Lang.Object, IAuthResult
 		{
