@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Newtonsoft.Json;
@@ -58,7 +57,7 @@ namespace SydeRo
 						for (int i = 0; i + RecordLength <= records.Length; i += RecordLength)
 						{
 							var traffic = new AdsbTraffic();
-							traffic.update(records.Skip(i).Take(RecordLength).ToArray());
+							traffic.update(records[i..(i + RecordLength)]);
 							traffic.Show = true;
 							m_traffic[traffic.trafficID] = traffic;
 						}

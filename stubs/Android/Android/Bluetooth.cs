@@ -40,8 +40,6 @@ namespace Android.Bluetooth
 			this.device = device;
 		}
 
-		public bool IsConnected { get; private set; }
-
 		public Stream InputStream { get; private set; }
 
 		public void Connect ()
@@ -50,14 +48,9 @@ namespace Android.Bluetooth
 			if (!File.Exists (file))
 				throw new Java.IO.IOException ("read failed, socket might closed or timeout");
 			InputStream = new Feed (new FileStream (file, FileMode.Open, FileAccess.Read, FileShare.ReadWrite));
-			IsConnected = true;
 		}
 
-		public void Close ()
-		{
-			IsConnected = false;
-			InputStream?.Dispose ();
-		}
+		public void Close () => InputStream?.Dispose ();
 
 		/// <summary>A file read as it grows: a read waits for more, as a socket does.</summary>
 		sealed class Feed : Stream

@@ -100,25 +100,19 @@ namespace Android.Gms.Location
 		static string LastFixFile => System.IO.Path.Combine (Environment.GetFolderPath (Environment.SpecialFolder.Personal), "lastfix.txt");
 
 		/// <summary>The device's last fix, which the phone keeps between starts in lastfix.txt in the
-		/// app's data folder: latitude, longitude, altitude, accuracy, speed and bearing (the last two
-		/// empty where the fix has none).</summary>
+		/// app's data folder: its latitude, longitude and accuracy (what the app reads of it).</summary>
 		public static Android.Locations.Location LastLocation {
 			get {
 				if (!System.IO.File.Exists (LastFixFile))
 					return null;
-				var values = System.IO.File.ReadAllText (LastFixFile).Split (',').Select (v => v == "" ? (double?) null : double.Parse (v, CultureInfo.InvariantCulture)).ToArray ();
-				var fix = new Android.Locations.Location ("gps") { Latitude = values [0].Value, Longitude = values [1].Value, Altitude = values [2].Value, Accuracy = (float) values [3].Value };
-				if (values [4] != null)
-					fix.Speed = (float) values [4];
-				if (values [5] != null)
-					fix.Bearing = (float) values [5];
-				return fix;
+				var values = System.IO.File.ReadAllText (LastFixFile).Split (',').Select (v => double.Parse (v, CultureInfo.InvariantCulture)).ToArray ();
+				return new Android.Locations.Location ("gps") { Latitude = values [0], Longitude = values [1], Accuracy = (float) values [2] };
 			}
 			set {
 				if (value == null)
 					System.IO.File.Delete (LastFixFile);
 				else
-					System.IO.File.WriteAllText (LastFixFile, string.Join (",", new double? [] { value.Latitude, value.Longitude, value.Altitude, value.Accuracy, value.HasSpeed ? value.Speed : null, value.HasBearing ? value.Bearing : null }.Select (v => v?.ToString ("R", CultureInfo.InvariantCulture))));
+					System.IO.File.WriteAllText (LastFixFile, string.Join (",", new double [] { value.Latitude, value.Longitude, value.Accuracy }.Select (v => v.ToString ("R", CultureInfo.InvariantCulture))));
 			}
 		}
 

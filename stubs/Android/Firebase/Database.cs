@@ -181,11 +181,6 @@ namespace Firebase.Auth
 		public string Uid { get; internal set; }
 	}
 
-	public interface IAuthResult : IJavaObject
-	{
-		FirebaseUser User { get; }
-	}
-
 	public class FirebaseAuth : Java.Lang.Object
 	{
 		public static FirebaseAuth Instance { get; } = new FirebaseAuth ();
@@ -195,18 +190,13 @@ namespace Firebase.Auth
 		/// <summary>The user signed in, kept between starts in firebase-user.txt in the app's data folder.</summary>
 		public FirebaseUser CurrentUser => File.Exists (UserFile) ? new FirebaseUser { Uid = File.ReadAllText (UserFile) } : null;
 
-		public Task<IAuthResult> SignInWithCustomTokenAsync (string token)
+		public Task SignInWithCustomTokenAsync (string token)
 		{
 			File.WriteAllText (UserFile, token);
-			return Task.FromResult<IAuthResult> (new Result { User = CurrentUser });
+			return Task.CompletedTask;
 		}
 
 		public void SignOut () => File.Delete (UserFile);
-
-		sealed class Result : Java.Lang.Object, IAuthResult
-		{
-			public FirebaseUser User { get; set; }
-		}
 	}
 }
 
