@@ -69,6 +69,7 @@ namespace Device
 				return true;
 			case "type":
 				var field = (TextView) Find (words [1]);
+				(field as EditText)?.Focus ();
 				field.Text = words.Length > 2 ? words [2] : "";
 				return true;
 			case "pick":

@@ -82,6 +82,8 @@ namespace Device
 				foreach (var dialog in Dialog.Showing)
 					dialog.Dismiss ();
 				Android.Gms.Location.LocationServices.Reset ();
+				lock (Looper.Crashes)
+					Looper.Crashes.Clear ();
 			});
 			Looper.Post (() => Application.Context.StartActivity (new Intent (Application.Context, launcherType)));
 			Screen.Settle (3);

@@ -62,6 +62,11 @@ namespace Device
 					Console.WriteLine ("toast: " + toast);
 				Toast.Shown.Clear ();
 			}
+			lock (Looper.Crashes) {
+				foreach (var crash in Looper.Crashes)
+					Console.WriteLine ("crash: " + crash.GetType ().Name + ": " + crash.Message);
+				Looper.Crashes.Clear ();
+			}
 			foreach (var notification in ((DownloadManager) Application.Context.GetSystemService (Android.Content.Context.DownloadService)).Notifications)
 				Console.WriteLine ($"notification: downloading {notification.Title} {notification.Percent}%");
 			if (Com.Getpebble.Android.Kit.PebbleKit.LastMessage != null)
@@ -108,6 +113,8 @@ namespace Device
 					state.Add ("error: " + text.Error);
 				if (text.SingleLine)
 					state.Add ("(single line)");
+				if ((text as EditText)?.IsPassword == true)
+					state.Add ("(password)");
 				if (text.TextColor.ToArgb () != 0)
 					state.Add ($"colour #{text.TextColor.ToArgb () & 0xFFFFFF:X6}");
 				break;

@@ -20,7 +20,7 @@ namespace evvilin.Tests
 			Do ("type user_email_edit ifr2@example.com");
 			Assert.Contains ("error: Password cannot be blank", Do ("tap user_login_button"));
 			AppData.Server.Grant ("ifr2@example.com", "au.com.albenor.avplan.avplan20ifr", DateTime.Today);
-			Do ("type user_password_edit secret");
+			Assert.Matches ("user_password_edit \\[EditText\\] \"secret\".* \\(password\\)", Do ("type user_password_edit secret"));
 			StartTests.WaitFor ("toast: Successfully logged in", Do ("tap user_login_button"));
 			StartTests.WaitFor ($"avplan20ifr ( {DateTime.Today.AddMonths (12).AddDays (2).ToShortDateString ()} )");
 			Assert.Equal ("ifr2@example.com", Utils.getSetting ("userEmail"));

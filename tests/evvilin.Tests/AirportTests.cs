@@ -22,6 +22,7 @@ namespace evvilin.Tests
 				db.Insert (new TerminalCommsDatabaseModel { airportId = "1", type = "TWR", description = "Sydney Tower", frequency = "120.5" });
 				db.Insert (new TerminalCommsDatabaseModel { airportId = "1", type = "PHONE", description = "Briefing", frequency = "296695555" });
 				db.Insert (new DAPChartDatabaseModel { airportID = "1", seq_id = -1, name = "Aerodrome chart", chartType = "APT", url = AppData.Server.BaseUrl.Substring ("http://".Length) + "/dap/YSSY_ad.pdf" });
+				db.Insert (new TerminalDatabaseModel { ID = 2, identifier = "YEQT", name = "EQUATOR", type = "AD", latitude = -0.5f, longitude = 151f, tile = 1 });
 			});
 			var airport = Firebase.Database.FirebaseDatabase.Instance.GetReference ("Airport/YSSY");
 			airport.Child ("METAR/metar_text").SetValueAsync ("METAR YSSY 140600Z 18010KT CAVOK 22/12 Q1016");
@@ -52,6 +53,8 @@ namespace evvilin.Tests
 			screen = Do ("tap terminalMetButton");
 			Assert.Contains ("METAR YSSY 140600Z 18010KT CAVOK 22/12 Q1016\\n\\nSYDNEY ATIS KILO", screen);
 			Assert.Contains ("terminalTAFWeatherTimeSinceIssue [TextView] \"Time Since Issue: 30 Minutes\"", screen);
+			airport.Child ("METAR/time").SetValueAsync (DateTime.UtcNow.AddMinutes (-26 * 60 - 30).ToString ("s") + "Z");
+			Assert.Contains ("terminalTAFWeatherTimeSinceIssue [TextView] \"Time Since Issue: 26 Hours 30 Minutes\"", Do ("tap terminalMetButton"));
 			screen = Do ("tap terminalNOTAMButton");
 			Assert.Contains ("notamNameTextView [TextView] \"RWY 07/25 CLOSED\" (single line)", screen);
 
@@ -68,6 +71,22 @@ namespace evvilin.Tests
 			StartTests.WaitFor ("YSSY_ad.pdf page 2/2");
 			lock (DownloadsDBHelper.Instance)
 				Assert.Equal (1, DownloadsDBHelper.Instance.Table<DownloadDBModel> ().Count ());
+
+			// An airfield just south of the equator is south.
+			Do ("menu editTerminals");
+			Do ("type terminalSearch YEQ");
+			Assert.Contains ("terminalLatLabel [TextView] \"0' 30.000\" S\"", Do ("pick terminalList 0"));
+
+			// At the next start the page's NOTAMs are shown again, and the page the last start made is gone.
+			Device.Phone.Start ();
+			StartTests.WaitFor ("activity: evvilin.MainActivity");
+			Do ("tap tab_fragment_terminal");
+			Do ("menu editTerminals");
+			Do ("type terminalSearch YSSY");
+			Do ("pick terminalList 0");
+			screen = Do ("tap terminalNOTAMButton");
+			Assert.Contains ("notamNameTextView [TextView] \"RWY 07/25 CLOSED\" (single line)", screen);
+			Assert.DoesNotContain ("crash:", screen);
 		}
 	}
 }

@@ -70,6 +70,13 @@ namespace evvilin.Tests
 			Do ("button positive");
 			Assert.False (File.Exists (saved.path));
 			Assert.Equal ((int) MapDataStatus.NotDownloaded, DatabaseManager.GetAllMapDataDownloadsFromUrl (saved.url).Single ().status);
+
+			// With no region chosen the list has no groups, and the tab opens all the same.
+			foreach (var region in new [] { "showausdata", "shownzdata", "showusdata" })
+				Utils.saveSetting (region, false);
+			Device.Phone.Start ();
+			StartTests.WaitFor ("activity: evvilin.MainActivity");
+			Assert.DoesNotContain ("crash:", Do ("tap tab_fragment_download") + Do ("wait 2"));
 		}
 	}
 }

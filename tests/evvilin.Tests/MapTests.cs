@@ -62,7 +62,8 @@ namespace evvilin.Tests
 			Assert.Contains ("map baseMaps (MBTiles) visible z=1", screen);
 			Assert.Contains ("map routeMarkers (DynamicMarkerMapInfo) visible z=28", screen);
 			Assert.Contains ("marker Plane at", screen);
-			Assert.Contains ("HudBox4 [TextView] \"0 kt\"", screen);
+			// With no HUD colour chosen, the boxes take the default colour.
+			Assert.Contains ("HudBox4 [TextView] \"0 kt\" colour #21272B", screen);
 
 			// M2: fixes move and turn the aircraft; its colour follows the accuracy.
 			screen = Do ("location -33.95 151.18 300 50 90 10");
@@ -218,6 +219,13 @@ namespace evvilin.Tests
 			Assert.Equal (new [] { "YSSY", "YSBK", "YSCN" }, RoutePoints (screen));
 			Assert.Contains ("RocketBox at -33.9461,151.1772 rotation 188 \"265°/ 9.5 nm\"", screen);
 
+			// A long press on a leg let go where it was made: the list offers what is there.
+			Assert.Contains ("pulse longPressHalo at -33.98,150.84", Do ("longtap map_view -33.98 150.84"));
+			screen = Do ("release map_view");
+			Assert.DoesNotContain ("error:", screen);
+			Assert.Contains ("TextViewExtraInfo [TextView] \"YSBK    8.0nm\"", screen);
+			Do ("tap dismissButton");
+
 			// A long press on a point drags it; where it is let go, the list offers what is there.
 			Assert.Contains ("pulse longPressHalo at -33.9244,150.9883", Do ("longtap map_view -33.9244 150.9883"));
 			Do ("drag map_view -33.80 150.90");
@@ -284,6 +292,25 @@ namespace evvilin.Tests
 			screen = Do ("location -33.95 150.76 1000 60 30 10");
 			Assert.Contains ("HudBox0 [TextView] \"PSP\"", screen);
 			Assert.Contains ("HudBox10 [TextView] \"11.4 nm\"", screen);
+
+			// Again on the first leg: the end of a later leg moved, the readouts stay those of the leg flown.
+			using (var route = DatabaseManager.GetRouteDBConnection ())
+				route.DeleteAll<NavDataObject> ();
+			Utils.saveSetting ("nearestItemsButton", "all");
+			StartOnTheRoute ("YSSY", "YSBK", "YSCN", "PSP");
+			Do ("location -33.93 151.15 1000 60 270 10");
+			Do ("location -33.90 151.10 1000 60 270 10");
+			Do ("longtap map_view -33.80 150.90");
+			Do ("drag map_view -33.9431 151.1806");
+			Do ("release map_view");
+			screen = Do ("tap ImageViewAddButton 0");
+			Assert.Equal (new [] { "YSSY", "YSBK", "YSCN", "SY" }, RoutePoints (screen));
+			Assert.Contains ("HudBox0 [TextView] \"YSBK\"", screen);
+			// The end of the leg flown deleted: the distance to go is the merged leg's and the next one's.
+			Do ("longtap map_view -33.9244 150.9883");
+			Do ("release map_view");
+			screen = Do ("tap delete_point_button");
+			Assert.Contains ("HudBox9 [TextView] \"47.4 nm to go\"", screen);
 		}
 
 		[Fact]
@@ -310,6 +337,10 @@ namespace evvilin.Tests
 			Do ("menu action_viewSettings");
 			Do ("tap showcoursepointer_checkbox");
 			Assert.Contains ("map CoursePointer (VectorMapInfo) visible z=59 alpha=1 geometry=4", Do ("location -33.95 151.24 1000 60 270 10"));
+			// The ten-minute arc is where 60 m/s (116.6 kt) takes the aircraft in ten minutes: 19.4 NM west.
+			var engine = (us.sollanex.me.MapView) Android.Runtime.JavaSide.Object (Android.App.Activity.Stack.Last ().FindViewById (Resource.Id.map_view).Handle);
+			var arc = engine.Maps.Single (m => m.Name == "CoursePointer").Geometry.Single (g => g.Name == "CoursePointer10").Points;
+			Assert.Equal (151.24 - 19.44 / 60 / Math.Cos (33.95 * Math.PI / 180), double.Parse (arc [arc.Length / 2].ToString ().Split (',') [1], System.Globalization.CultureInfo.InvariantCulture), 2);
 			Assert.Contains ("map CoursePointer (VectorMapInfo) visible z=59 alpha=1 geometry=2", Do ("location -33.95 151.239 1000 20 270 10"));
 
 			// M12: a fix after the track's time is kept and drawn, and drawn again at the next start.
@@ -482,6 +513,15 @@ namespace evvilin.Tests
 			screen = Do ("tap surface_pressure_checkbox");
 			Assert.Contains ("weather_radar_checkbox [CheckBox] [ ] Weather radar", Do ("menu action_showWeather"));
 			Assert.DoesNotContain ("map 2026", screen);
+			Assert.DoesNotContain ("error:", Do ("tap forward_btn"));
+
+			// The IR satellite's frames: the newest is shown as soon as they are loaded.
+			foreach (var time in new [] { "2026-12-14T05:50:00Z", "2026-12-14T06:00:00Z" })
+				Directory.CreateDirectory (Path.Combine (AppData.ServerRoot, "velocity", Velocity.IRSATELLITEPRODUCTCODE, time));
+			Do ("menu action_showWeather");
+			screen = Do ("tap irsat_checkbox");
+			Assert.Contains ("map 2026-12-14T06:00:00Z (VirtualMapInfo) visible", screen);
+			Assert.Contains ("map 2026-12-14T05:50:00Z (VirtualMapInfo) hidden", screen);
 
 			// Lightning within 20 degrees of the map's centre.
 			Directory.CreateDirectory (Path.Combine (AppData.ServerRoot, "velocity"));

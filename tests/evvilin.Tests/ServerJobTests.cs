@@ -123,7 +123,7 @@ namespace evvilin.Tests
 				Assert.Equal (raim.details, (await DatabaseManager.GetTerminalRAIM (airport)).details);
 				Assert.Equal ("ARFOR AREA 20", await DatabaseManager.GetARFORDetails (20));
 				DatabaseManager.DeleteForecasts ();
-				Assert.Null (await DatabaseManager.GetARFORDetails (20));
+				Assert.Equal ("No Forecast available for Area 20", await DatabaseManager.GetARFORDetails (20));
 			} finally {
 				connectivity.IsConnected = true;
 			}

@@ -64,6 +64,19 @@ namespace evvilin.Tests
 			Do ("button positive");
 			Assert.Null (DatabaseManager.GetLatestARFOR (20).details);
 			Assert.Contains ("toast: No trackpoints saved...", Do ("tap exportTrack"));
+			// The track exported as GPX writes its numbers as GPX does, whatever the phone's language.
+			lock (SettingsDBHelper.Instance)
+				SettingsDBHelper.Instance.Insert (new TrackPoint { latitude = -33.95, longitude = 151.25, altitude = 300.5, time = DateTime.UtcNow });
+			var culture = System.Globalization.CultureInfo.DefaultThreadCurrentCulture;
+			System.Globalization.CultureInfo.DefaultThreadCurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+			try {
+				StartTests.WaitFor ("android.intent.action.CHOOSER", Do ("tap exportTrack"));
+			} finally {
+				System.Globalization.CultureInfo.DefaultThreadCurrentCulture = culture;
+			}
+			var gpx = System.IO.File.ReadAllText (System.IO.Path.Combine (Utils.FILE_DIR, "FentaDex-Track.gpx"));
+			Assert.Contains ("lat=\"-33.95\" lon=\"151.25\"", gpx);
+			Assert.Contains ("<ele>300.5</ele>", gpx);
 			StartTests.WaitFor ("android.intent.action.CHOOSER", Do ("tap SendReport"));
 
 			// U4, U3: back in the list, the licence and about pages, the ADS-Pi settings.

@@ -75,6 +75,21 @@ namespace evvilin.Tests
 		}
 
 		[Fact]
+		public void WithoutACurrentSetTheLookupsFindNothing ()
+		{
+			DatabaseManager.CreateTables ();
+			lock (SettingsDBHelper.Instance)
+				SettingsDBHelper.Instance.DeleteAll<Database> ();
+
+			Assert.Empty (DatabaseManager.GetNearestItems (At (-33.95, 151.18), true, true, true, true, true));
+			Assert.Empty (DatabaseManager.GetSUPTextDocuments ());
+			Assert.Empty (DatabaseManager.GetDownloadsWithSectionDescription ("planning"));
+			Assert.Empty (DatabaseManager.GetTerrainDownloads ());
+			Assert.Empty (DatabaseManager.GetAllDownloadsOfType ((int) DownloadType.Map));
+			Assert.Empty (DatabaseManager.GetMapDataDownloadMaps (1));
+		}
+
+		[Fact]
 		public void TafAndAipSupAreReadFromTheRealtimeDatabase ()
 		{
 			var db = Firebase.Database.FirebaseDatabase.Instance;

@@ -160,6 +160,15 @@ namespace evvilin.Tests
 			Assert.True (traffic.update (Sbs ("3", "7C1234", altitude: "3500", lat: "-33.9", lon: "151.2")));
 			Assert.True (traffic.update (Sbs ("4", "7C1234", speed: "180", track: "270", vrate: "-500")));
 			Assert.Equal (("7c1234", "QFA1", 3500, -33.9, 151.2, 180, 270, -500, true), (traffic.trafficID, traffic.callsign, traffic.altitude, traffic.latitude, traffic.longitude, traffic.groundSpeed, traffic.track, traffic.verticalVelocity, traffic.Show));
+			// A phone whose language writes decimals with a comma reads the feed's positions the same.
+			var culture = System.Globalization.CultureInfo.CurrentCulture;
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo ("de-DE");
+			try {
+				Assert.True (traffic.update (Sbs ("3", "7C1234", lat: "-33.95", lon: "151.25")));
+				Assert.Equal ((-33.95, 151.25), (traffic.latitude, traffic.longitude));
+			} finally {
+				System.Globalization.CultureInfo.CurrentCulture = culture;
+			}
 			Assert.False (traffic.update (Sbs ("3", "7C1234", lat: "north")));
 			Assert.False (traffic.Show);
 			Assert.False (traffic.update ("MSG,3,1,1"));
@@ -181,11 +190,23 @@ namespace evvilin.Tests
 				writer.WriteLine (Sbs ("3", "7C5678", altitude: "9000", lat: "-34", lon: "151"));
 				for (int i = 0; i < 100 && AdspiConnection.adspiHandler.nrOfTargets () < 2; i++)
 					Thread.Sleep (50);
+				var targets = AdspiConnection.adspiHandler.getTraffic ();
+				Assert.Equal (new [] { "7C1234", "7C5678" }, targets.Keys.OrderBy (k => k));
+				Assert.Equal (("QFA1", 3500), (targets ["7C1234"].callsign, targets ["7C1234"].altitude));
+
+				// Connected again while it reads: the lines come from the new connection only.
+				AdspiConnection.connect ();
+				using (var again = listener.AcceptTcpClient ())
+				using (var writerAgain = new StreamWriter (again.GetStream ()) { AutoFlush = true }) {
+					writer.WriteLine (Sbs ("3", "7C9999", altitude: "1000", lat: "-33", lon: "150"));
+					writerAgain.WriteLine (Sbs ("3", "7CAAAA", altitude: "2000", lat: "-34", lon: "152"));
+					for (int i = 0; i < 100 && !AdspiConnection.adspiHandler.getTraffic ().ContainsKey ("7CAAAA"); i++)
+						Thread.Sleep (50);
+					Thread.Sleep (300);
+					Assert.Equal (new [] { "7C1234", "7C5678", "7CAAAA" }, AdspiConnection.adspiHandler.getTraffic ().Keys.OrderBy (k => k));
+				}
 			}
 			listener.Stop ();
-			var targets = AdspiConnection.adspiHandler.getTraffic ();
-			Assert.Equal (new [] { "7C1234", "7C5678" }, targets.Keys.OrderBy (k => k));
-			Assert.Equal (("QFA1", 3500), (targets ["7C1234"].callsign, targets ["7C1234"].altitude));
 			AdspiConnection.disconnect ();
 		}
 	}

@@ -239,7 +239,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("SUP")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("SUP")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -247,7 +247,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("ERSA")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("ERSA")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -255,7 +255,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("DAP")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("DAP")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -263,7 +263,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("AIP")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("AIP")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -271,7 +271,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAO")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAO")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAR")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAR")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -287,7 +287,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAAP")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("CAAP")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -295,7 +295,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("AIM")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("AIM")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -303,7 +303,7 @@ namespace SydeRo
 		{
 			using (var connection = DatabaseManager.GetCurrentDBConnection())
 			{
-				return connection.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("NZAIP")).ToList();
+				return connection?.Table<DocumentDatabaseModel>().Where(v => v.type.StartsWith("NZAIP")).ToList() ?? new List<DocumentDatabaseModel>();
 			}
 		}
 
@@ -631,6 +631,10 @@ namespace SydeRo
 
 			using (var currentDb = DatabaseManager.GetCurrentDBConnection())
 			{
+				if (currentDb == null)
+				{
+					return results;
+				}
 				var queryString = "select * from ZAIRPORT WHERE ZLATITUDE >= ? AND ZLATITUDE <= ? AND ZLONGITUDE >= ? AND ZLONGITUDE <= ?";
 				if (!includeHLS)
 				{
@@ -751,7 +755,7 @@ namespace SydeRo
 		public static List<MapDataDownload> GetDownloadsWithSectionDescription(string description)
 		{
 			var returnList = new List<MapDataDownload>();
-			var dbVersion = DatabaseManager.GetDatabase("current").Url;
+			var dbVersion = DatabaseManager.GetDatabase("current")?.Url;
 			var connection = DatabaseManager.GetCurrentDBConnection();
 			if (connection == null || description == null)
 			{
@@ -794,8 +798,8 @@ namespace SydeRo
 			using (var currentConnection = DatabaseManager.GetCurrentDBConnection())
 			{
 				var dbSetting = DatabaseManager.GetDatabase("current");
-				var currentDBVersion = dbSetting.Url;
-				var section = currentConnection.Table<DownloadSection>().Where(v => v.description.ToLower().Equals("worldwide other data")).FirstOrDefault();
+				var currentDBVersion = dbSetting?.Url;
+				var section = currentConnection?.Table<DownloadSection>().Where(v => v.description.ToLower().Equals("worldwide other data")).FirstOrDefault();
 				if (section != null)
 				{
 					dbSections.Add(currentDBVersion, section.Id);
@@ -863,10 +867,10 @@ namespace SydeRo
 			else
 			{
 				Utils.Log("No network connection, use old ArFor.", "info");
-				// GetLatestARFOR never returns null, so offline this yields the stored details,
-				// which may be empty, and not the fallback text.
+				// GetLatestARFOR never returns null; with nothing stored its details are null, and the
+				// fallback text is returned.
 				ARFORDatabaseModel oldarither = DatabaseManager.GetLatestARFOR(area);
-				if (oldarither != null)
+				if (oldarither != null && oldarither.details != null)
 				{
 					return oldarither.details;
 				}
@@ -1046,8 +1050,12 @@ namespace SydeRo
 
 		public static List<MapDownload> GetAllDownloadsOfType(int type)
 		{
-			using (var currentDb = new SQLiteConnection(DatabaseManager.GetDatabase("current").Path))
+			using (var currentDb = DatabaseManager.GetCurrentDBConnection())
 			{
+				if (currentDb == null)
+				{
+					return new List<MapDownload>();
+				}
 				var downloads = currentDb.Table<MapDownload>().Where(v => v.download_type.Equals(type)).ToList<MapDownload>();
 				return downloads;
 			}
@@ -1215,6 +1223,10 @@ namespace SydeRo
 		public static List<MapDataDownload> GetMapDataDownloadMaps(int mapId)
 		{
 			var dbSetting = DatabaseManager.GetDatabase("current");
+			if (dbSetting == null)
+			{
+				return new List<MapDataDownload>();
+			}
 			var dbVersion = dbSetting.Url;
 			lock (SettingsDBHelper.Instance)
 			{

@@ -73,9 +73,11 @@ namespace SydeRo {
         /// <returns></returns>
         public List<MapDataDownload> GetAllDownloadedMapsofCurrentDB(int chartType) {
             try {
-                return dbHelper.Table<MapDataDownload>().Where(v => v.download_type.Equals(DownloadType.Map))
-                                                .Where(v => v.status.Equals(1))
-                                                     .Where(v => v.chart_type.Equals(chartType)).ToList();
+                lock (dbHelper) {
+                    return dbHelper.Table<MapDataDownload>().Where(v => v.download_type.Equals(DownloadType.Map))
+                                                    .Where(v => v.status.Equals(1))
+                                                         .Where(v => v.chart_type.Equals(chartType)).ToList();
+                }
             } catch (Exception) {
                 Utils.Log($"Could not get MapDataDownload for downloaded map of type {chartType}", "info");
             }

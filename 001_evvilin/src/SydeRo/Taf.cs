@@ -36,11 +36,11 @@ namespace SydeRo
             int.TryParse(min, out _min);
             var _month = DateTime.UtcNow.Month;
             var _year = DateTime.UtcNow.Year;
-            // Only when today is the 1st and the day is above 20 is the month stepped back, e.g.
+            // When the day is above 20 and later than today the month is stepped back, e.g.
             // "302350" read on 1 January becomes 30 December of the previous year.
             if (_day > 20){//The report may be for last month
-                if (DateTime.UtcNow.Day == 1){
-                    //we are wrapped back to the first day of the new month but the data is for last month
+                if (_day > DateTime.UtcNow.Day){
+                    //we are in a new month but the data is for last month
                     if(_month > 1){//all months after Jan
                         _month--;
                     } else { //Jan so report is for December of the previous year

@@ -127,9 +127,9 @@ namespace SydeRo
                     try
                     {
                         if (!messageParts[14].Equals(""))
-                            latitude = Double.Parse(messageParts[14]);
+                            latitude = Double.Parse(messageParts[14], System.Globalization.CultureInfo.InvariantCulture);
                         if (!messageParts[15].Equals(""))
-                            longitude = Double.Parse(messageParts[15]);
+                            longitude = Double.Parse(messageParts[15], System.Globalization.CultureInfo.InvariantCulture);
                         Show = true;
                     }
                     catch
@@ -143,9 +143,9 @@ namespace SydeRo
                     try
                     {
                         if (!messageParts[14].Equals(""))
-                            latitude = Double.Parse(messageParts[14]);
+                            latitude = Double.Parse(messageParts[14], System.Globalization.CultureInfo.InvariantCulture);
                         if (!messageParts[15].Equals(""))
-                            longitude = Double.Parse(messageParts[15]);
+                            longitude = Double.Parse(messageParts[15], System.Globalization.CultureInfo.InvariantCulture);
                         if (!messageParts[11].Equals(""))
                             altitude = Int32.Parse(messageParts[11]);
                         Show = true;
@@ -240,6 +240,10 @@ namespace SydeRo
         /// Static, so the flag is shared by every handler instance.
         /// </summary>
         private static bool m_running;
+        /// <summary>
+        /// The number of the newest read loop; an older loop ends at its next line.
+        /// </summary>
+        private static int m_loop;
 
         // Contains all targets indexed by uniqie ICAO address.
         private Dictionary<String, AdsbTraffic> m_traffic;
@@ -265,7 +269,7 @@ namespace SydeRo
 
             m_connectTimer = new System.Timers.Timer(CONNECTINTERVAL);
             // Every 60 s, restarts the read loop if it is not running, blocking this timer's
-            // thread until the connection ends. stop() halts this timer.
+            // thread until the connection ends. stop() halts this timer and start() starts it again.
             m_connectTimer.Elapsed += delegate
             {
                 if (!m_running)
@@ -310,6 +314,8 @@ namespace SydeRo
 
         public void start()
         {
+            m_connectTimer.Start();
+            int loop = System.Threading.Interlocked.Increment(ref m_loop);
             try
             {
                 using (System.Net.Sockets.TcpClient client = new System.Net.Sockets.TcpClient())
@@ -325,7 +331,7 @@ namespace SydeRo
                         String line;
                         // m_running is tested after each ReadLine, so stop() takes effect only at
                         // the next line.
-                        while ((line = sr.ReadLine()) != null && m_running)
+                        while ((line = sr.ReadLine()) != null && m_running && loop == m_loop)
                         {
                             parsePacketData(line);
 
@@ -333,20 +339,25 @@ namespace SydeRo
                     }
 
                     Utils.Log("loop over, closing socket", "info");
-                    m_running = false;
+                    if (loop == m_loop)
+                        m_running = false;
                 }
             }
             catch (Exception ex)
             {
                 Utils.Log("AdsPiHandler: Error connecting to socket " + ex, "info");
-                m_running = false;
+                if (loop == m_loop)
+                    m_running = false;
             }
         }
 
         public void stop()
         {
-            foreach (KeyValuePair<String, AdsbTraffic> traffic in m_traffic)
-                traffic.Value.Show = false;
+            lock (m_traffic)
+            {
+                foreach (KeyValuePair<String, AdsbTraffic> traffic in m_traffic)
+                    traffic.Value.Show = false;
+            }
             m_nrOfTargets = 0;
             m_connectTimer.Stop();
             m_running = false;
@@ -379,22 +390,25 @@ namespace SydeRo
                 return;
             }
 
-            if (m_traffic.ContainsKey(icao))
+            lock (m_traffic)
             {
-                lock (m_traffic[icao])
+                if (m_traffic.ContainsKey(icao))
                 {
-                    m_traffic[icao].update(data);
+                    lock (m_traffic[icao])
+                    {
+                        m_traffic[icao].update(data);
+                    }
                 }
-            }
-            else
-            {
-                AdsbTraffic ait = new AdsbTraffic();
-                ait.source = AdsbTraffic.Source.Adspi;
-                ait.update(data);
-                m_traffic.Add(icao, ait);
-                // Counts targets added since the last stop(); removal by the sweep does not
-                // decrease it.
-                m_nrOfTargets++;
+                else
+                {
+                    AdsbTraffic ait = new AdsbTraffic();
+                    ait.source = AdsbTraffic.Source.Adspi;
+                    ait.update(data);
+                    m_traffic.Add(icao, ait);
+                    // Counts targets added since the last stop(); removal by the sweep does not
+                    // decrease it.
+                    m_nrOfTargets++;
+                }
             }
         }
     }

@@ -506,7 +506,7 @@ namespace SydeRo
 
 		public static string GetLocalDirName(string url, DownloadType type) {
 			string localDir = "";
-			if (!url.StartsWith("http://",StringComparison.Ordinal))
+			if (!url.StartsWith("http://",StringComparison.Ordinal) && !url.StartsWith("https://",StringComparison.Ordinal))
 				url = url.Insert(0,"http://");
 			System.Uri uri = new System.Uri(url.Trim());
 			string dirString = uri.Segments[uri.Segments.Length-2].TrimEnd('/');
@@ -614,7 +614,7 @@ namespace SydeRo
 		{
 			WebClient client = new WebClient();
 			
-			if (!url.StartsWith("http://")) {
+			if (!url.StartsWith("http://") && !url.StartsWith("https://")) {
 				url = url.Insert(0,"http://");
 			}
 
@@ -636,9 +636,10 @@ namespace SydeRo
 					}
 				}
 
+				// A failed or cancelled download gives the callback no path.
 				client.DownloadFileCompleted += delegate(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
 				{
-					callback(localPath);
+					callback(e.Error == null && !e.Cancelled ? localPath : null);
 				};
 				client.DownloadFileAsync (uri, localPath);
 			}
@@ -647,6 +648,7 @@ namespace SydeRo
 				Log ("Filedownloader.Could not download file: "+url, "info");
 				Log ("Error: "+updateEx, "info");
 				Firebase.Crash.FirebaseCrash.Report(updateEx);
+				callback(null);
 			}
 			
 		}

@@ -241,8 +241,8 @@ namespace evvilin
             }
 
             // Adapter data is built off the main thread. SetAdapter and ExpandGroup must run on
-            // the main looper. ExpandGroup(0) assumes at least one header exists, which needs one
-            // of the region settings to be on.
+            // the main looper. The first group is expanded when there is one; with every region
+            // setting off there is none.
             Task.Run(async () =>
             {
                 m_listAdapter = await generateAdapterData();
@@ -250,7 +250,8 @@ namespace evvilin
                 m_handler.Post(() =>
                 {
                     m_expandableList.SetAdapter(m_listAdapter);
-                    m_expandableList.ExpandGroup(0);
+                    if (m_listAdapter.GroupCount > 0)
+                        m_expandableList.ExpandGroup(0);
                 });
 
             });
@@ -331,12 +332,13 @@ namespace evvilin
 
             if (Activity is MainActivity mainActivity)
             {
-                // The list refresh is posted to the UI thread. updateDownload also copies the new
-                // status into the cached list entry so the adapter shows it.
+                // The list refresh is posted to the UI thread, once the list has its adapter.
+                // updateDownload also copies the new status into the cached list entry so the
+                // adapter shows it.
                 mainActivity.OnDownloadUpdated += (SydeRo.MapDataDownload download) =>
                   {
                       m_handler.Post(() => {
-                      m_listAdapter.NotifyDataSetChanged();
+                      m_listAdapter?.NotifyDataSetChanged();
                       });
                       updateDownload(download);
                       Update();
@@ -479,7 +481,7 @@ namespace evvilin
                         d.status = download.status;
                         m_handler.Post(() =>
                         {
-                            m_listAdapter.NotifyDataSetChanged();
+                            m_listAdapter?.NotifyDataSetChanged();
                         });
                         return true;
                     }
@@ -871,7 +873,7 @@ namespace evvilin
 
             ActiveDownload active_download = new ActiveDownload();
             active_download.name = d.name;
-            if (!d.url.StartsWith("http://"))
+            if (!d.url.StartsWith("http://") && !d.url.StartsWith("https://"))
             {
                 d.url = d.url.Insert(0, "http://");
             }
@@ -1051,6 +1053,11 @@ namespace evvilin
 
         public async Task DrawMapSections(SelectedSection sectionID)
         {
+            // Nothing is drawn before the map is ready; OnMapReady draws the sections then.
+            if (map == null)
+            {
+                return;
+            }
             // The clear is posted to the main thread before the per-area posts below. The Handler
             // runs them in order, so old polygons are removed before new ones are added.
             await m_mapDrawing.WaitAsync();

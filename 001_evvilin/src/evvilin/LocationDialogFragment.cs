@@ -102,6 +102,12 @@ namespace evvilin
 			return view;
         }
 
+        public override void OnDestroy()
+        {
+            m_ApiClient.Disconnect();
+            base.OnDestroy();
+        }
+
         #region GoogleApiClient Methods
         /// <summary> GoogleApiClient method called when a google api connection is established. </summary>
         /// <param name="bundle">A bundle containing some misc stuff.</param>

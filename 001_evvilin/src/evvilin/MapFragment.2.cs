@@ -83,7 +83,8 @@ namespace evvilin
             m_HudTimer.Elapsed += delegate { OnTimerElapsed.Invoke(); };
             m_HudTimer.Start();
             m_dynamicOverlayTimer = new Timer(2 * 60 * 1000);
-            m_dynamicOverlayTimer.Elapsed += delegate { UpdateDynamicOverlayImage(); };
+            // The refresh changes the frame lists that the buttons use, so it runs on the UI thread.
+            m_dynamicOverlayTimer.Elapsed += delegate { Activity.RunOnUiThread(() => { UpdateDynamicOverlayImage(); }); };
             m_dynamicOverlayPlayTimer = new Timer(500);
             // System.Timers.Timer raises Elapsed on a thread-pool thread, so the button click is
             // marshalled to the UI thread; at 500 ms this advances the overlay animation two

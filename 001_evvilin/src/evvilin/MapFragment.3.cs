@@ -114,6 +114,7 @@ namespace evvilin
 
 
 				//Find the closest existing point
+				double closestdp = 60;
 				foreach (RoutePoint routePoint in m_route.getRoutepoints())
 				{
 					rplocation.Latitude = routePoint.location.Latitude;
@@ -123,11 +124,11 @@ namespace evvilin
 					// pxToDp. For example, 0.5 NM at a scale of 200 gives 100 px before that
 					// conversion. Convert.ToInt32 rounds to the nearest integer.
 					double distancedp = pxToDp(Convert.ToInt32(Utils.MetersToNM(distance)*m_mapScale));
-					// There is no break, so if several points lie within 60 dp the last one in
-					// route order is chosen, not the nearest. The halo is removed and added again
-					// for each match.
-					if (distancedp < 60)
+					// Of the points within 60 dp the nearest is chosen. The halo is removed and
+					// added again for each nearer match.
+					if (distancedp < closestdp)
 					{
+						closestdp = distancedp;
 						m_closestPoint = routePoint;
 						m_closestPointLocation = new US.Sollanex.ME.Location(routePoint.location);
 						m_longPressMode = LongPressMode.MovePoint;
@@ -192,6 +193,7 @@ namespace evvilin
 
 						m_closestLeg = aClosestLeg;
 						m_longPressMode = LongPressMode.MoveLeg;
+						m_rubberBandingLocation = longpressloc;
 						// The chosen leg's line, rocket box and mile markers are taken off the map
 						// while dragging. OnLongPressUp draws the leg again with AddLegToMap.
 						map2.RemoveMap(aClosestLeg.name, true);
@@ -303,8 +305,7 @@ namespace evvilin
 					{
 						AddLegToMap(m_closestLeg);
 					}
-					// If no leg was chosen during the press, m_rubberBandingLocation may be stale
-					// or null here.
+					// m_rubberBandingLocation is the press location until the leg is dragged.
 					callMarkerSetup(m_rubberBandingLocation);
 				}
 				// The mode and closest point are not reset here. m_closestPoint is still used by
@@ -443,14 +444,14 @@ namespace evvilin
 			m_trackLineStyle = new LineStyle();
 			m_trackLineStyle.OutlineWidth = 0;
 			// The stored colour is read as a colour int. When the key is missing, the fallback is
-			// a resource id, not a resolved colour value.
-			m_trackLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("trackColor", Resource.Color.blue)).ToArgb();
+			// the colour resource's value.
+			m_trackLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("trackColor", ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.blue))).ToArgb();
 			m_trackLineStyle.StrokeWidth = dpToPx(3);
 
 			m_routeLineStyle = new LineStyle();
 			m_routeLineStyle.OutlineColor = (int)Android.Graphics.Color.Black;
 			m_routeLineStyle.OutlineWidth = dpToPx(1);
-			m_routeLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("routeColor", Resource.Color.green)).ToArgb();
+			m_routeLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("routeColor", ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.green))).ToArgb();
 			m_routeLineStyle.StrokeWidth = dpToPx(7);
 
 			m_mileMarkerLineStyle = new LineStyle();
@@ -462,7 +463,7 @@ namespace evvilin
 			// If the setting cannot be parsed, ringWidth becomes 0 and the ring stroke is 0 px.
 			int.TryParse(SydeRo.Utils.getSetting("distanceRingWidth"), out ringWidth);
 			m_circleLineStyle.StrokeWidth = dpToPx(ringWidth);
-			m_circleLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("distanceRingColor", Resource.Color.red)).ToArgb();
+			m_circleLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("distanceRingColor", ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.red))).ToArgb();
 			m_circleLineStyle.OutlineColor = (int)Android.Graphics.Color.Black;
 			m_circleLineStyle.OutlineWidth = dpToPx(1);
 
@@ -474,7 +475,7 @@ namespace evvilin
 
 			m_coursePointerLineStyle = new LineStyle();
 			m_coursePointerLineStyle.StrokeWidth = dpToPx(4);
-			m_coursePointerLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("CoursePointerColor", Resource.Color.ownshiptracking)).ToArgb();
+			m_coursePointerLineStyle.StrokeColor = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("CoursePointerColor", ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.ownshiptracking))).ToArgb();
 
 
 			//Aircraft icon

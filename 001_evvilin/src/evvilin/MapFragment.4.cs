@@ -218,7 +218,7 @@ namespace evvilin
 
         public void CreateHud()
         {
-            Color hudColor  = new Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Resource.Color.material_blue_grey_950));
+            Color hudColor  = new Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Android.Support.V4.Content.ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.material_blue_grey_950)));
 
             m_hud_layout.RemoveAllViews();
 

@@ -184,7 +184,7 @@ namespace evvilin
                     DeleteRouteLeg(thisLeg);
                     RouteLeg newLeg = new RouteLeg(newPoint, bPoint);
                     AddRouteLeg(newLeg, i);
-                    if (OnDesiredTrackChanged != null)
+                    if (OnDesiredTrackChanged != null && m_route.m_activeLeg.Equals(i))
                         OnDesiredTrackChanged(newLeg.bearingM);
                 }
                 else if (oldPoint.Equals(thisLeg.endPoint))
@@ -193,15 +193,16 @@ namespace evvilin
                     DeleteRouteLeg(thisLeg);
                     RouteLeg newLeg = new RouteLeg(aPoint, newPoint);
                     AddRouteLeg(newLeg, i);
-                    if (OnDestinationChanged != null)
+                    // Only the active leg's readouts change.
+                    if (OnDestinationChanged != null && m_route.m_activeLeg.Equals(i))
                         OnDestinationChanged(newPoint.name);
-                    if (OnDesiredTrackChanged != null)
+                    if (OnDesiredTrackChanged != null && m_route.m_activeLeg.Equals(i))
                         OnDesiredTrackChanged(newLeg.bearingM);
 
                     float[] distance = new float[1];
                     Android.Locations.Location.DistanceBetween(_currentCoordinate.Latitude, _currentCoordinate.Longitude, newPoint.location.Latitude, newPoint.location.Longitude, distance);
                     float distanceinNM = (float)Utils.MetersToNM(distance[0]);
-                    if (OnDistanceChanged != null) OnDistanceChanged(distanceinNM);
+                    if (OnDistanceChanged != null && m_route.m_activeLeg.Equals(i)) OnDistanceChanged(distanceinNM);
                 }
                 // Reset the closest-distance tracking to a large starting value whenever the
                 // active leg has been rebuilt.
@@ -341,7 +342,9 @@ namespace evvilin
                             if (OnDistanceChanged != null) OnDistanceChanged(distanceinNM);
                             if (OnRemainingDistanceChanged != null)
                             {
-                                double remainingDistance = m_futureLegsDistance + distanceinNM;
+                                // The merged leg is not back in the route yet, so the legs after it
+                                // start at i - 1.
+                                double remainingDistance = m_route.getAllLegs().Skip(i - 1).Sum(l => l.length) + distanceinNM;
                                 OnRemainingDistanceChanged(remainingDistance);
                             }
 
@@ -609,7 +612,7 @@ namespace evvilin
             newMap.ZOrder = FLIGHTPATHZ;
             newMap.Alpha = 1;
             map2.AddMapUsingMapInfo(newMap);
-            Color lineColor = new Color(PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetInt("routeColor", 2131427556));
+            Color lineColor = new Color(PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetInt("routeColor", ContextCompat.GetColor(Application.Context, 2131427556)));
             LineStyle routeStyle = new LineStyle();
             routeStyle.OutlineColor = Color.Black;
             routeStyle.OutlineWidth = (float)dpToPx(1);

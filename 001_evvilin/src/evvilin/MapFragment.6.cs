@@ -75,8 +75,12 @@ namespace evvilin
             {
                 // Hide the current frame before moving the index, so only one timed overlay shows
                 // at a time. Wrapping to 0 past the last entry makes the forward button loop. With
-                // 5 frames at index 4 the next press shows index 0. An empty list throws here,
-                // because index 0 does not exist.
+                // 5 frames at index 4 the next press shows index 0. With no frames there is nothing
+                // to step to.
+                if (m_overlayTimeStrings.Count == 0)
+                {
+                    return;
+                }
                 map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
                 m_currentDynamicOverlayTimeIndex++;
 
@@ -97,6 +101,10 @@ namespace evvilin
             {
                 // Mirror of the forward button. Stepping below 0 wraps to the newest frame (Count
                 // - 1), so with 5 frames a press at index 0 shows index 4.
+                if (m_overlayTimeStrings.Count == 0)
+                {
+                    return;
+                }
                 map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
                 m_currentDynamicOverlayTimeIndex--;
 
@@ -289,11 +297,13 @@ namespace evvilin
         {
             // Stop the refresh timer, and playback if it is running, before clearing the lists. A
             // timer tick during the reset could otherwise index into a list that is being emptied.
-            // The play flag itself is not reset here.
+            // The play button goes back to play.
             m_dynamicOverlayTimer.Stop();
             if (m_dynamicOverlayPlaying)
             {
                 m_dynamicOverlayPlayTimer.Stop();
+                m_dynamicOverlayPlaying = false;
+                playpause_button.SetImageResource(Resource.Drawable.zzz_av_play_arrow);
             }
 
             //first turn off all overlays, remove them from the map too.
@@ -428,10 +438,10 @@ namespace evvilin
         public void AddVelocityMap(string mapName, string urlTemplateCenter, string urlTemplateNorth, string urlTemplateSouth, string subDomains,
    int maxLevel, int zOrder, int numWorkers, bool useCache, bool enableAlpha)
         {
-            // Building the tile workers and adding the map runs off the calling thread. Because of
-            // this, the map may not exist yet when this method returns. Callers that set
-            // properties on mapName straight afterwards are racing against this work item.
-            System.Threading.ThreadPool.QueueUserWorkItem((state) => // queue a thread so we don't block the UI thread  
+            // Building the tile workers and adding the map runs off the calling thread, and this
+            // method waits for it, so the map exists, hidden, when it returns and callers can set
+            // its properties.
+            System.Threading.Tasks.Task.Run(() =>
             {
                 // Spaces are replaced only in the cache folder name given to the downloaders. The
                 // map itself keeps the original mapName.
@@ -460,7 +470,7 @@ namespace evvilin
                 // The new map starts hidden. The overlay code decides which single frame to show.
                 map2.SetMapIsVisible(mapName, false);
 
-            });
+            }).Wait();
         }
 
         public async Task<List<US.Sollanex.ME.Location>> GetLightningStrikes()
@@ -628,8 +638,7 @@ namespace evvilin
                         m_currentDynamicOverlayTimeIndex = m_overlayTimeStrings.Count - 1;
 
                         List<string> newTimeStrings = Utils.getDynamicOverlayTimeStrings(m_currentDynamicOverlay, timeStrings[m_currentDynamicOverlayTimeIndex]);
-                        // The label is set on the UI thread because this method can run from the
-                        // timer's thread.
+                        // The label is set on the UI thread, where this method runs.
                         Activity.RunOnUiThread(() =>
                         {
                             overlayTimeView.SetImageBitmap(generateOverlayTimeLabel(newTimeStrings[0], newTimeStrings[1]));
@@ -696,8 +705,8 @@ namespace evvilin
                 }
 
                 m_currentDynamicOverlayTimeIndex = m_overlayTimeStrings.Count - 1;
-                // The label comes from timeStrings[0], not from the frame at the current index.
-                List<string> newTimeStrings = Utils.getDynamicOverlayTimeStrings(m_currentDynamicOverlay, timeStrings[0]);
+                // The label is the time of the frame at the current index, the one shown.
+                List<string> newTimeStrings = Utils.getDynamicOverlayTimeStrings(m_currentDynamicOverlay, m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex]);
 
                 Activity.RunOnUiThread(() =>
                 {

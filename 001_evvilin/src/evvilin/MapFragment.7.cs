@@ -420,13 +420,13 @@ namespace evvilin
                     }
                     else
                     {
-                        // These lengths are speed times minutes over sixty. Because Speed is in
-                        // m/s they are not the distances covered in those minutes.
-                        var lineLength = 10.5 * location.Speed / 60;
-                        var lineLength2 = 10.5 * location.Speed / 60;
-						var lineLength10Mins = 10 * location.Speed / 60;
-						var lineLength5Mins = 5 * location.Speed / 60;
-						var lineLength2Mins = 2 * location.Speed / 60;
+                        // These lengths are the speed in knots times minutes over sixty: the
+                        // distances in NM covered in those minutes.
+                        var lineLength = 10.5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
+                        var lineLength2 = 10.5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
+						var lineLength10Mins = 10 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
+						var lineLength5Mins = 5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
+						var lineLength2Mins = 2 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
 
 						US.Sollanex.ME.Location endOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing, lineLength);
                         US.Sollanex.ME.Location sideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing - 1, lineLength);
@@ -466,7 +466,7 @@ namespace evvilin
 					{
 						map2.SetCameraOrientation(location.Bearing, 0, 90,1);
                         setCurrentMapRotation(location.Bearing);
-                        MoveDistanceRingLabels(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), direction, 1);
+                        MoveDistanceRingLabels(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), location.Bearing, 1);
                         CheckRocketBoxes(m_currentMapRotation);
 						
                     }
@@ -829,7 +829,8 @@ namespace evvilin
         /// </summary>
         public void DrawTraffic()
         {
-            map2.ClearDynamicGeometryFromMap("TrafficPointers");
+            // Cleared on the UI thread, after the pointer lines queued there by the last pass.
+            Activity.RunOnUiThread(() => map2.ClearDynamicGeometryFromMap("TrafficPointers"));
 			if (Utils.getBoolSetting("EnigmaEnabled", false))
 			{
                 if (BluetoothConnection.BTManager != null && BluetoothConnection.BTManager.isRunning() )

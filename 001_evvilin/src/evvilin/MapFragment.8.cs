@@ -112,11 +112,15 @@ namespace evvilin
 					else
 					{
 						// Hidden traffic loses its icon and label and is forgotten, so it is added
-						// fresh if it shows again; its pointer line is not removed here.
+						// fresh if it shows again; its pointer line goes with the layer's clear.
+						// The removal is queued to the UI thread behind the work queued for it.
 						if (m_traffics.Contains(traffic.Key))
 						{
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key);
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key + "Label");
+							Activity.RunOnUiThread(() =>
+							{
+								map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key);
+								map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key + "Label");
+							});
 							m_traffics.Remove(traffic.Key);
 						}
 					}
@@ -259,7 +263,9 @@ namespace evvilin
                 {
                     positions[0] = new Location(m_previousLocation.Latitude, m_previousLocation.Longitude);
                     positions[1] = new Location(_currentLocation.Latitude, _currentLocation.Longitude);
-                    map2.AddDynamicLineToVectorMap("track", "1", positions, m_trackLineStyle);
+                    // Each segment has its own name (the saved point's id), so one does not
+                    // replace another.
+                    map2.AddDynamicLineToVectorMap("track", track.id.ToString(), positions, m_trackLineStyle);
                 }
             }
 			// Stored after the insert so the next call draws a segment from this point.
@@ -272,7 +278,7 @@ namespace evvilin
             clearTrack();
 
             m_trackLineStyle.StrokeColor = new Color(PreferenceManager.GetDefaultSharedPreferences(Application.Context)
-                      .GetInt("trackColor", Resource.Color.red));
+                      .GetInt("trackColor", Android.Support.V4.Content.ContextCompat.GetColor(Application.Context, Resource.Color.red)));
 
             List<TrackPoint> trackPoints;
             lock (SettingsDBHelper.Instance)
@@ -286,12 +292,12 @@ namespace evvilin
             foreach (var point in trackPoints)
 		    {
 		        positions.Add(new Location(point.latitude, point.longitude));
-                // Splits the track into lines of 500 points; the last point of one chunk is not
-                // repeated in the next, so a short gap is left between chunks.
+                // Splits the track into lines of 500 points; the last point of one chunk starts
+                // the next, so the chunks join.
                 if (positions.Count() == 500)
                 {
                     map2.AddLineToVectorMap("track", positions.ToArray(), m_trackLineStyle);
-                    positions.Clear();
+                    positions.RemoveRange(0, positions.Count() - 1);
                 }
             }
 

@@ -403,7 +403,7 @@ namespace evvilin
 					}
 				    break;
 				case "CoursePointerColor":
-				    int color = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("CoursePointerColor", Resource.Color.bold);
+				    int color = PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("CoursePointerColor", Android.Support.V4.Content.ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.bold));
 				    m_coursePointerLineStyle.StrokeColor = new Android.Graphics.Color(color);
 				    break;
 				case "showTraffic":
@@ -433,7 +433,7 @@ namespace evvilin
 				    }
 				    else
 				    {
-				        Color color1 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Resource.Color.primary_green));
+				        Color color1 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Android.Support.V4.Content.ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.primary_green)));
 				        m_HudBoxes[0].box.SetTextColor(color1);
 				        m_XPlaneRunning = false;
 				        // The simulator's port is let go and the GPS comes back.
@@ -446,7 +446,7 @@ namespace evvilin
 					m_hud_layout.Visibility = pref.GetBoolean(key, false) ? ViewStates.Visible : ViewStates.Gone;
 					break;
 				case "hudColor":
-					var color2 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Resource.Color.primary_green));
+					var color2 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("hudColor", Android.Support.V4.Content.ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.primary_green)));
 					for (int i = 1; i < m_HudBoxes.Count(); i++)
 					{
 						m_HudBoxes[i].box.SetTextColor(color2);
@@ -465,7 +465,7 @@ namespace evvilin
 					DrawDistanceRings(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
 					break;
 				case "distanceRingColor":
-					var color3 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("distanceRingColor", Resource.Color.primary_red));
+					var color3 = new Android.Graphics.Color(PreferenceManager.GetDefaultSharedPreferences(Android.App.Application.Context).GetInt("distanceRingColor", Android.Support.V4.Content.ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.primary_red)));
 					m_circleLineStyle.StrokeColor = color3;
 					DrawDistanceRings(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
 					break;

@@ -25,6 +25,7 @@ namespace evvilin
         private View _rootView;
         float m_scaleFactor = 1.0f;
         private int leftOffset = 0, topOffset = 0;
+        private EventHandler m_layoutHandler;
 
         public override void OnCreate(Bundle savedInstanceState)
         {
@@ -163,9 +164,9 @@ namespace evvilin
 
             var view = Activity.FindViewById(Resource.Id.drawBoard);
 
-            // A new handler is added on every configuration change and none is removed, so several
-            // may run on each later layout pass.
-            view.ViewTreeObserver.GlobalLayout += (sender, e) =>
+            // The handler added at the last configuration change is replaced by a new one.
+            view.ViewTreeObserver.GlobalLayout -= m_layoutHandler;
+            m_layoutHandler = (sender, e) =>
              {
                  if (view.Width < view.Height) //portrait orientation
                  {
@@ -182,6 +183,7 @@ namespace evvilin
                      topOffset = 0;
                  }
              };
+            view.ViewTreeObserver.GlobalLayout += m_layoutHandler;
         }
     }
 }

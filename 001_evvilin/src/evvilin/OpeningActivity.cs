@@ -103,11 +103,16 @@ namespace evvilin
                 CancelDownload(downloadId);
             };
 
-            //Register download manager and monitor to check when download completes
+            CheckAppPermissions();
+        }
+
+        protected override void OnStart()
+        {
+            base.OnStart();
+            //Register download manager and monitor to check when download completes; OnStop
+            //unregisters them, so they are registered again at each start.
             BaseContext.RegisterReceiver(m_downloadMonitor, new IntentFilter(DownloadManager.ActionDownloadComplete));
             BaseContext.RegisterReceiver(m_downloadMonitor, new IntentFilter(DownloadManager.ActionNotificationClicked));
-
-            CheckAppPermissions();
         }
 
         protected override void OnPause()
@@ -447,7 +452,7 @@ namespace evvilin
 
                                 Database db = DatabaseManager.GetDatabase("currentDownloading");
 
-                                if (db.Url.Equals(ad.url))
+                                if (db != null && db.Url.Equals(ad.url))
                                 {
                                     DatabaseManager.RemoveDBfromDatabase(db);
                                 }
@@ -525,8 +530,7 @@ namespace evvilin
                 {
                     username.Error = "Enter your Username";
                 }
-
-                if (password.Text.Equals(""))
+                else if (password.Text.Equals(""))
                 {
                     password.Error = "Password cannot be blank";
                 }
@@ -693,19 +697,19 @@ namespace evvilin
                 }
                 if (!System.IO.File.Exists(SydeRo.Utils.SETTINGS_DB_PATH))
                 {
-                    System.IO.File.Create(SydeRo.Utils.SETTINGS_DB_PATH);
+                    System.IO.File.Create(SydeRo.Utils.SETTINGS_DB_PATH).Dispose();
                 }
                 if (!System.IO.File.Exists(SydeRo.Utils.DOWNLOADS_DB_PATH))
                 {
-                    System.IO.File.Create(SydeRo.Utils.DOWNLOADS_DB_PATH);
+                    System.IO.File.Create(SydeRo.Utils.DOWNLOADS_DB_PATH).Dispose();
                 }
                 if (!System.IO.File.Exists(SydeRo.Utils.ROUTE_DB_PATH))
                 {
-                    System.IO.File.Create(SydeRo.Utils.ROUTE_DB_PATH);
+                    System.IO.File.Create(SydeRo.Utils.ROUTE_DB_PATH).Dispose();
                 }
                 if (!System.IO.File.Exists(SydeRo.Utils.WEATHER_DB_PATH))
                 {
-                    System.IO.File.Create(SydeRo.Utils.WEATHER_DB_PATH);
+                    System.IO.File.Create(SydeRo.Utils.WEATHER_DB_PATH).Dispose();
                 }
                 if (!Directory.Exists(SydeRo.Utils.FILE_DIR + "/databases"))
                 {
@@ -803,6 +807,7 @@ namespace evvilin
                     DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);//delete from activedownload
                     SydeRo.Utils.Log("Removed download", "info");
                 }
+                cursor.Close();
             }
 
             if (prefs.Contains("initialSetup") == false)

@@ -77,13 +77,13 @@ namespace evvilin
             String userPassword = Utils.getSetting("userPassword");
             if (!userPassword.Equals(""))
             {
-                m_passwordEdit.InputType = Android.Text.InputTypes.TextVariationPassword;
+                m_passwordEdit.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
                 m_passwordEdit.TransformationMethod = new PasswordTransformationMethod();
                 m_passwordEdit.Text = userPassword;
             }
             m_passwordEdit.FocusChange += (sender, e) => {
                 if (m_passwordEdit.IsFocused)              
-                    m_passwordEdit.InputType = Android.Text.InputTypes.TextVariationPassword;
+                    m_passwordEdit.InputType = Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword;
             };
 
             m_signOutButton.Click += (loginSender, loginArgs) =>
@@ -122,8 +122,7 @@ namespace evvilin
                 {
                     m_emailEdit.Error = "Enter a valid email address";
                 }
-
-                if (m_passwordEdit.Text.Equals(""))
+                else if (m_passwordEdit.Text.Equals(""))
                 {
                     m_passwordEdit.Error = "Password cannot be blank";
                 }

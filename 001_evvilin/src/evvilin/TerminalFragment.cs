@@ -56,6 +56,7 @@ namespace evvilin
 		NavDataObject m_currentNDO;
 
 		Dictionary<string, LinearLayout> m_NotamLayoutDict;
+		NotamReadManager.NotamReadStateChangedHandler m_notamReadHandler;
 
 		Dictionary<string, Button> m_ButtonDict;
 		
@@ -194,10 +195,10 @@ namespace evvilin
 			// "Comms".
 			selectButton(m_ButtonDict[m_currentButton]);
 
-			// The handler is attached on every view creation and is never detached here. NOTAM ids
-			// arrive with '_' in place of '/', because '/' cannot appear in a Firebase key, so the
-			// key is mapped back before the layout lookup.
-			NotamReadManager.GetInstance().OnNotamReadStateChanged += (notam, read) =>
+			// The handler is attached on every view creation and detached when the view is
+			// destroyed. NOTAM ids arrive with '_' in place of '/', because '/' cannot appear in a
+			// Firebase key, so the key is mapped back before the layout lookup.
+			m_notamReadHandler = (notam, read) =>
 			{
 				var key = notam.Replace('_', '/');
 				if (m_NotamLayoutDict.ContainsKey(key))
@@ -212,7 +213,14 @@ namespace evvilin
 					}
 				}
 			};
+			NotamReadManager.GetInstance().OnNotamReadStateChanged += m_notamReadHandler;
 			return view;
+		}
+
+		public override void OnDestroyView()
+		{
+			NotamReadManager.GetInstance().OnNotamReadStateChanged -= m_notamReadHandler;
+			base.OnDestroyView();
 		}
 
 		public override void OnHiddenChanged(bool hidden)
@@ -455,9 +463,9 @@ namespace evvilin
 			//the "non integer" part; obtained by subtracting the degrees and multiplying by 60 to obtain the remaining minute.
 			double minutes = (System.Convert.ToDouble(value) - System.Convert.ToDouble(degrees))*60.0;
 
-			// The hemisphere is chosen from the truncated degrees. A value between -1 and 0, such
-			// as -0.5, truncates to 0 and so is labelled N or E.
-			if (degrees < 0)
+			// The hemisphere is chosen from the value's sign, so -0.5, whose degrees truncate to 0,
+			// is labelled S or W.
+			if (value < 0)
 			{
 				if (type.Equals("lat"))
 				{
@@ -470,7 +478,7 @@ namespace evvilin
 					LongLabel.Text = string.Format("{0}' {1:00.000}\" W", System.Math.Abs(degrees), System.Math.Abs(System.Math.Round(minutes, 3)));
 				}
 			}
-			else if (degrees >= 0)
+			else if (value >= 0)
 			{
 				if (type.Equals("lat"))
 				{
@@ -628,11 +636,10 @@ namespace evvilin
 					timeFromIssue = DateTime.UtcNow.Subtract(metar.time);
 				}
 
-				// Only the Hours component is shown, so an age of 1 day 3 hours displays as "3
-				// Hours".
-				if (timeFromIssue.Hours > 0)
+				// The whole hours are shown, so an age of 1 day 3 hours displays as "27 Hours".
+				if (timeFromIssue.TotalHours >= 1)
 				{
-					timeSinceIssueTime.Text = $"Time Since Issue: {timeFromIssue.Hours} Hours {timeFromIssue.Minutes} Minutes";
+					timeSinceIssueTime.Text = $"Time Since Issue: {(int)timeFromIssue.TotalHours} Hours {timeFromIssue.Minutes} Minutes";
 				}
 				else
 				{
@@ -674,9 +681,9 @@ namespace evvilin
 					timespan = DateTime.UtcNow.Subtract(taf.time);
 				}
 
-				if (timespan.Hours > 0)
+				if (timespan.TotalHours >= 1)
 				{
-					timeSinceIssueTime.Text = $"Time Since Issue: {timespan.Hours} Hours {timespan.Minutes} Minutes";
+					timeSinceIssueTime.Text = $"Time Since Issue: {(int)timespan.TotalHours} Hours {timespan.Minutes} Minutes";
 				}
 				else
 				{
@@ -823,7 +830,7 @@ namespace evvilin
 				toAdd.FindViewById<TextView>(Resource.Id.terminalCommTitle).SetTextSize(Android.Util.ComplexUnitType.Sp, 22f);
 				toAdd.FindViewById<TextView>(Resource.Id.terminalCommTitle).Text = itemName;
 				chart.url = chart.url.Trim();
-				if (!chart.url.StartsWith("http://"))
+				if (!chart.url.StartsWith("http://") && !chart.url.StartsWith("https://"))
 				{
 					chart.url = chart.url.Insert(0, "http://");
 				}

@@ -314,16 +314,16 @@ namespace evvilin
                 XmlNode trkpt = document.CreateElement("trkpt");
 
                 XmlAttribute latAttr = document.CreateAttribute("lat");
-                latAttr.Value = tp.latitude.ToString();
+                latAttr.Value = tp.latitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 XmlAttribute lonAttr = document.CreateAttribute("lon");
-                lonAttr.Value = tp.longitude.ToString();
+                lonAttr.Value = tp.longitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 trkpt.Attributes.Append(latAttr);
                 trkpt.Attributes.Append(lonAttr);
 
                 XmlNode eleTag = document.CreateElement("ele");
-                eleTag.InnerText = tp.altitude.ToString();
+                eleTag.InnerText = tp.altitude.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 XmlNode timeEleTag = document.CreateElement("time");
                 // The "Z" suffix assumes track point times are stored in UTC.
@@ -341,9 +341,9 @@ namespace evvilin
                 fentaDexExt.Attributes.Append(fentaDexXmlns);
 
                 XmlNode heading = document.CreateElement("heading");
-                heading.InnerText = tp.heading.ToString();
+                heading.InnerText = tp.heading.ToString(System.Globalization.CultureInfo.InvariantCulture);
                 XmlNode speed = document.CreateElement("speed");
-                speed.InnerText = tp.speed.ToString();
+                speed.InnerText = tp.speed.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
                 fentaDexExt.AppendChild(heading);
                 fentaDexExt.AppendChild(speed);

@@ -63,11 +63,11 @@ namespace evvilin
 
 		public override void OnScaleEnd (ScaleGestureDetector p0)
 		{
-			if (OnScaleChanged == null)
-				return;
-			MapScaleEventArgs args = new MapScaleEventArgs ();
-			args.Scale = p0.ScaleFactor;
-			OnScaleChanged (this, args);
+			if (OnScaleChanged != null) {
+				MapScaleEventArgs args = new MapScaleEventArgs ();
+				args.Scale = p0.ScaleFactor;
+				OnScaleChanged (this, args);
+			}
 			base.OnScaleEnd (p0);
 		}
 
@@ -198,6 +198,8 @@ namespace evvilin
 					OrientationChanged (mAngle);
 				break;
 			case MotionEventActions.Cancel:
+				m_longpressActive = false;
+				m_longpressMoving = false;
 				ptrID1 = INVALID_POINTER_ID;
 				ptrID2 = INVALID_POINTER_ID;
 				break;

@@ -599,11 +599,16 @@ namespace Android.OS
 					action ();
 				} catch (Exception e) {
 					Console.Error.WriteLine ("Unhandled exception on the UI thread: " + e);
+					lock (Crashes)
+						Crashes.Add (e);
 				}
 			}
 		}
 
 		public static bool Running { get; private set; }
+
+		/// <summary>What failed on the UI thread, where Android would stop the app.</summary>
+		public static List<Exception> Crashes { get; } = new List<Exception> ();
 
 		/// <summary>Whether nothing is waiting to run on the UI thread.</summary>
 		public static bool Idle => queue == null || queue.Count == 0;

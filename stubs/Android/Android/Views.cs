@@ -550,8 +550,10 @@ namespace Android.Widget
 			Refresh ();
 		}
 
+		/// <summary>As Android, asks the adapter for the group's children when it expands it.</summary>
 		public bool ExpandGroup (int groupPos)
 		{
+			adapter.GetChildrenCount (groupPos);
 			expanded.Add (groupPos);
 			Refresh ();
 			return true;
@@ -765,6 +767,16 @@ namespace Android.Widget
 		public bool IsFocused { get; private set; }
 
 		public event EventHandler<View.FocusChangeEventArgs> FocusChange;
+
+		/// <summary>The field takes the focus, as when it is touched to type in it.</summary>
+		public void Focus ()
+		{
+			IsFocused = true;
+			FocusChange?.Invoke (this, new View.FocusChangeEventArgs (true));
+		}
+
+		/// <summary>Whether the field hides what is typed, as Android's password input types do.</summary>
+		public bool IsPassword => (InputType & (Android.Text.InputTypes) 0xFFF) == (Android.Text.InputTypes.ClassText | Android.Text.InputTypes.TextVariationPassword);
 
 		public EditText (Context context) : base (context)
 		{
