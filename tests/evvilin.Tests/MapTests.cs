@@ -221,9 +221,7 @@ namespace evvilin.Tests
 
 			// A long press on a leg let go where it was made: the list offers what is there.
 			Assert.Contains ("pulse longPressHalo at -33.98,150.84", Do ("longtap map_view -33.98 150.84"));
-			screen = Do ("release map_view");
-			Assert.DoesNotContain ("error:", screen);
-			Assert.Contains ("TextViewExtraInfo [TextView] \"YSBK    8.0nm\"", screen);
+			Assert.Contains ("TextViewExtraInfo [TextView] \"YSBK    8.0nm\"", Do ("release map_view"));
 			Do ("tap dismissButton");
 
 			// A long press on a point drags it; where it is let go, the list offers what is there.

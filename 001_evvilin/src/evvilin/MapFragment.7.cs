@@ -422,11 +422,12 @@ namespace evvilin
                     {
                         // These lengths are the speed in knots times minutes over sixty: the
                         // distances in NM covered in those minutes.
-                        var lineLength = 10.5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
-                        var lineLength2 = 10.5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
-						var lineLength10Mins = 10 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
-						var lineLength5Mins = 5 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
-						var lineLength2Mins = 2 * Utils.MetersPerSecondToKnots(location.Speed) / 60;
+                        var knots = Utils.MetersPerSecondToKnots(location.Speed);
+                        var lineLength = 10.5 * knots / 60;
+                        var lineLength2 = 10.5 * knots / 60;
+						var lineLength10Mins = 10 * knots / 60;
+						var lineLength5Mins = 5 * knots / 60;
+						var lineLength2Mins = 2 * knots / 60;
 
 						US.Sollanex.ME.Location endOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing, lineLength);
                         US.Sollanex.ME.Location sideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing - 1, lineLength);
