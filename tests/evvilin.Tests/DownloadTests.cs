@@ -52,10 +52,9 @@ namespace evvilin.Tests
 			Do ("tap ButtonDeleteAll");
 			Do ("button positive");
 			StartTests.WaitFor ("DataDownloadStatus [TextView] \"Not Downloaded\"");
-			Do ("wait 2");
-			screen = Do ("screen");
+			// The outline is drawn again in the background once the updates are booked.
+			screen = StartTests.WaitFor ("polygons 1\n", Do ("wait 2"));
 			Assert.Single (System.Text.RegularExpressions.Regex.Matches (screen, "Downloads for area"));
-			Assert.Contains ("polygons 1\n", screen);
 			Assert.False (File.Exists (saved.path));
 			Do ("tap ButtonDownloadAll");
 			StartTests.WaitFor ("DataDownloadStatus [TextView] \"Downloaded\"");
