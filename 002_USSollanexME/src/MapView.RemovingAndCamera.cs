@@ -14,8 +14,7 @@ namespace US.Sollanex.ME
     {
 	    /// <summary>
 	    /// Binds the Java removeHaloPulse(String) so .NET code can call it, and Java calls can
-	    /// reach a .NET override through the handler named here. This method has no n_ callback
-	    /// among the handlers shown, unlike the others.
+	    /// reach a .NET override through the handler named here.
 	    /// </summary>
 	    [Register("removeHaloPulse", "(Ljava/lang/String;)V", "GetRemoveHaloPulse_Ljava_lang_String_Handler")]
         public virtual unsafe void RemoveHaloPulse(string p0)
