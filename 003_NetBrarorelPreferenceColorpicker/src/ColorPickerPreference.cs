@@ -313,17 +313,12 @@ namespace Net.Brarorel.Preference.Colorpicker
 
 			JValue* args = stackalloc JValue[1];
 			args[0] = new JValue (preference);
-			bool result;
 			if (GetType () == ThresholdType)
 			{
-				result = JNIEnv.CallBooleanMethod (Handle, id_onPreferenceClick_Preference, args);
-			}
-			else
-			{
-				result = JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onPreferenceClick", "(Landroid/preference/Preference;)Z"), args);
+				return JNIEnv.CallBooleanMethod (Handle, id_onPreferenceClick_Preference, args);
 			}
 
-			return result;
+			return JNIEnv.CallNonvirtualBooleanMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "onPreferenceClick", "(Landroid/preference/Preference;)Z"), args);
 		}
 
 		static Delegate GetSetAlphaSliderEnabled_ZHandler ()
