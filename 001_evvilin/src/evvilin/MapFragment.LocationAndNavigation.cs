@@ -33,9 +33,7 @@ using Android.Support.V4.Content;
 
 namespace evvilin
 {
-	public partial class MapFragment : Fragment, IDialogInterfaceOnClickListener,
-		Android.Gms.Location.ILocationListener, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, View.IOnLongClickListener,
-		ISharedPreferencesOnSharedPreferenceChangeListener, IMarkerMapDelegate, IDynamicMarkerMapDelegate, IVectorMapDelegate, ILocationReceiver
+	public partial class MapFragment
 	{
         private void addNewOverlayClicked( MapOverlayDatabaseModel overlay, float zoomScale)
 		{

@@ -34,7 +34,7 @@ using static US.Sollanex.ME.LocationRendererModes;
 
 namespace evvilin
 {
-	public partial class MapFragment : Android.App.Fragment, Android.Views.View.IOnLongClickListener, Android.Runtime.IJavaObject, IDisposable, Android.Content.IDialogInterfaceOnClickListener, Android.Gms.Location.ILocationListener, IMarkerMapDelegate, IDynamicMarkerMapDelegate, IVectorMapDelegate, ILocationReceiver, Android.Gms.Common.Apis.GoogleApiClient.IConnectionCallbacks, Android.Gms.Common.Apis.GoogleApiClient.IOnConnectionFailedListener, Android.Content.ISharedPreferencesOnSharedPreferenceChangeListener
+	public partial class MapFragment
 	{
 		/// <summary>
 		/// Builds the whole map screen: layers, styles, cached icons, the HUD, menus, the location

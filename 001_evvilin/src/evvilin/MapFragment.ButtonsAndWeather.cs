@@ -32,7 +32,7 @@ using System.Linq;
 
 namespace evvilin
 {
-    public partial class MapFragment : Fragment, View.IOnLongClickListener, Android.Content.IDialogInterfaceOnClickListener, Android.Gms.Location.ILocationListener, IMarkerMapDelegate, IDynamicMarkerMapDelegate, IVectorMapDelegate, ILocationReceiver, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, ISharedPreferencesOnSharedPreferenceChangeListener
+    public partial class MapFragment
     {
         private void setButtons(View view)
         {

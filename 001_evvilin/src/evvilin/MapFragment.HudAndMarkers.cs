@@ -39,7 +39,7 @@ namespace evvilin
     using Android.Bluetooth;
     using Location = US.Sollanex.ME.Location;
 
-    public partial class MapFragment : Fragment, View.IOnLongClickListener, IDialogInterfaceOnClickListener, ILocationListener, IMarkerMapDelegate, IVectorMapDelegate, IDynamicMarkerMapDelegate, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, ILocationReceiver, ISharedPreferencesOnSharedPreferenceChangeListener
+    public partial class MapFragment
 	{
         void setDownloadedMapsZOrder(Location centerlocation)
         {

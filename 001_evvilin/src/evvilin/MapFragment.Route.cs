@@ -29,7 +29,7 @@ using Location = US.Sollanex.ME.Location;
 
 namespace evvilin
 {
-    public partial class MapFragment : Fragment, View.IOnLongClickListener, IDialogInterfaceOnClickListener, Android.Gms.Location.ILocationListener, IMarkerMapDelegate, IDynamicMarkerMapDelegate, IVectorMapDelegate, ILocationReceiver, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, ISharedPreferencesOnSharedPreferenceChangeListener
+    public partial class MapFragment
     {
         private void AddRoutePoint(RoutePoint pointToAdd, int index)
         {

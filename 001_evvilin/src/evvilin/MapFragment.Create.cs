@@ -12,17 +12,7 @@ using Location = US.Sollanex.ME.Location;
 
 namespace evvilin
 {
-    public partial class MapFragment : Fragment,
-        View.IOnLongClickListener,
-        IDialogInterfaceOnClickListener,
-        Android.Gms.Location.ILocationListener,
-        US.Sollanex.ME.Markers.IMarkerMapDelegate,
-        US.Sollanex.ME.Markers.IDynamicMarkerMapDelegate,
-        US.Sollanex.ME.IVectorMapDelegate,
-        US.Sollanex.ME.ILocationReceiver,
-        Android.Gms.Common.Apis.GoogleApiClient.IConnectionCallbacks,
-        Android.Gms.Common.Apis.GoogleApiClient.IOnConnectionFailedListener,
-        ISharedPreferencesOnSharedPreferenceChangeListener
+    public partial class MapFragment
     {
         #region Overrides
 

@@ -26,7 +26,7 @@ using File = System.IO.File;
 
 namespace evvilin
 {
-    public partial class MapFragment : Android.App.Fragment, View.IOnLongClickListener, IDialogInterfaceOnClickListener, ILocationListener, IMarkerMapDelegate, IDynamicMarkerMapDelegate, IVectorMapDelegate, ILocationReceiver, GoogleApiClient.IConnectionCallbacks, GoogleApiClient.IOnConnectionFailedListener, ISharedPreferencesOnSharedPreferenceChangeListener
+    public partial class MapFragment
 	{
         System.Diagnostics.Stopwatch speedStopwatch = new System.Diagnostics.Stopwatch();
 
