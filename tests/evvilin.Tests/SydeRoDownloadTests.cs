@@ -137,7 +137,7 @@ namespace evvilin.Tests
 			frame [47] = 1;
 
 			var plane = Assert.IsType<PlaneMessage> (AdsbMessage.DecodeInput (frame));
-			Assert.Equal ((0x7C1234, -33.9f, 151.2f, 1500f, "QFA1    ", 1), (plane.icao, plane.lattitude, plane.longitude, plane.gpsaltitude, plane.ident, plane.positionValid));
+			Assert.Equal ((0x7C1234, -33.9f, 151.2f, 1500f, "QFA1    ", 1), (plane.icao, plane.latitude, plane.longitude, plane.gpsaltitude, plane.ident, plane.positionValid));
 
 			Assert.Null (AdsbMessage.DecodeInput (frame.Take (63).ToArray ()));
 			Assert.Null (AdsbMessage.DecodeInput (new byte [] { 1, 1 }));

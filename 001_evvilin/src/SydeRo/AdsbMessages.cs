@@ -9,7 +9,7 @@ namespace SydeRo
         public string ident;
         public int icao;
         public long dataAge;
-        public float lattitude;
+        public float latitude;
         public float longitude;
         public float gpsaltitude;
         public float baroaltitude;
@@ -52,7 +52,7 @@ namespace SydeRo
                 // Masking with 0xFFFFFFFFL reads the 32 bits as unsigned: FF FF FF FF gives
                 // 4294967295 instead of -1.
                 dataAge = bf.Int & 0xFFFFFFFFL;
-                lattitude = bf.Float;
+                latitude = bf.Float;
                 longitude = bf.Float;
                 gpsaltitude = bf.Float;
                 baroaltitude = bf.Float;
@@ -86,7 +86,7 @@ namespace SydeRo
     {
         public long positionAge;
         public float timeOfFix;
-        public float lattitude;
+        public float latitude;
         public float longitude;
         public float altitude;
         public float velocityEast;
@@ -127,7 +127,7 @@ namespace SydeRo
 
                 positionAge = bf.Int & 0xFFFFFFFFL;
                 timeOfFix = bf.Float;
-                lattitude = bf.Float;
+                latitude = bf.Float;
                 longitude = bf.Float;
                 altitude = bf.Float;
                 velocityEast = bf.Float;

@@ -154,7 +154,7 @@ namespace SydeRo
 		/// <summary>
 		/// Removes only the first row with this downloadId and reports whether one was found.
 		/// </summary>
-		public static bool RemoveActiveDowloadFromDatabase(long downloadID)
+		public static bool RemoveActiveDownloadFromDatabase(long downloadID)
 		{
 			lock (SettingsDBHelper.Instance)
 			{
@@ -869,10 +869,10 @@ namespace SydeRo
 				Utils.Log("No network connection, use old ArFor.", "info");
 				// GetLatestARFOR never returns null; with nothing stored its details are null, and the
 				// fallback text is returned.
-				ARFORDatabaseModel oldarither = DatabaseManager.GetLatestARFOR(area);
-				if (oldarither != null && oldarither.details != null)
+				ARFORDatabaseModel latestArfor = DatabaseManager.GetLatestARFOR(area);
+				if (latestArfor != null && latestArfor.details != null)
 				{
-					return oldarither.details;
+					return latestArfor.details;
 				}
 
 			}

@@ -145,11 +145,11 @@ namespace SydeRo
 		}
 		#endregion
 		
-		public static string ConvertStringtoMD5(string strword)
+		public static string ConvertStringtoMD5(string text)
 		{
 			MD5 md5 = MD5.Create();
 			
-			byte[] encodedBytes = System.Text.Encoding.ASCII.GetBytes(strword);
+			byte[] encodedBytes = System.Text.Encoding.ASCII.GetBytes(text);
 			byte[] hashBytes = md5.ComputeHash(encodedBytes);
 			
 			StringBuilder strBuilder = new StringBuilder();
@@ -832,24 +832,24 @@ namespace SydeRo
 			theEndPoint.Longitude = w.Longitude;
 
 			float dist = theStartPoint.DistanceTo(thePoint);
-			double Btosc = US.Sollanex.ME.Math.ToRadians(theStartPoint.BearingTo(thePoint));
-			double Btose = US.Sollanex.ME.Math.ToRadians(theStartPoint.BearingTo(theEndPoint));
-			double Distxt = (System.Math.Asin(System.Math.Sin(dist / US.Sollanex.ME.Math.EarthRadiusInMeters) * System.Math.Sin(Btosc - Btose)) * US.Sollanex.ME.Math.EarthRadiusInMeters);
+			double bearingToPoint = US.Sollanex.ME.Math.ToRadians(theStartPoint.BearingTo(thePoint));
+			double bearingAlongLine = US.Sollanex.ME.Math.ToRadians(theStartPoint.BearingTo(theEndPoint));
+			double crossTrackDistance = (System.Math.Asin(System.Math.Sin(dist / US.Sollanex.ME.Math.EarthRadiusInMeters) * System.Math.Sin(bearingToPoint - bearingAlongLine)) * US.Sollanex.ME.Math.EarthRadiusInMeters);
 
-			if (System.Math.Acos(System.Math.Cos(dist / US.Sollanex.ME.Math.EarthRadiusInMeters) / System.Math.Cos(Distxt / US.Sollanex.ME.Math.EarthRadiusInMeters)) * US.Sollanex.ME.Math.EarthRadiusInMeters > theStartPoint.DistanceTo(theEndPoint)) {
+			if (System.Math.Acos(System.Math.Cos(dist / US.Sollanex.ME.Math.EarthRadiusInMeters) / System.Math.Cos(crossTrackDistance / US.Sollanex.ME.Math.EarthRadiusInMeters)) * US.Sollanex.ME.Math.EarthRadiusInMeters > theStartPoint.DistanceTo(theEndPoint)) {
 
 				return System.Math.Abs(theEndPoint.DistanceTo(thePoint));
 			}
 			else {
 				float dist2 = theEndPoint.DistanceTo(thePoint);
-				Btosc = US.Sollanex.ME.Math.ToRadians(theEndPoint.BearingTo(thePoint));
-				Btose = US.Sollanex.ME.Math.ToRadians(theEndPoint.BearingTo(theStartPoint));
-				Distxt = (System.Math.Asin(System.Math.Sin(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) * System.Math.Sin(Btosc - Btose)) * US.Sollanex.ME.Math.EarthRadiusInMeters);
-				if (System.Math.Acos(System.Math.Cos(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) / System.Math.Cos(Distxt / US.Sollanex.ME.Math.EarthRadiusInMeters)) * US.Sollanex.ME.Math.EarthRadiusInMeters > theEndPoint.DistanceTo(theStartPoint)) {
+				bearingToPoint = US.Sollanex.ME.Math.ToRadians(theEndPoint.BearingTo(thePoint));
+				bearingAlongLine = US.Sollanex.ME.Math.ToRadians(theEndPoint.BearingTo(theStartPoint));
+				crossTrackDistance = (System.Math.Asin(System.Math.Sin(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) * System.Math.Sin(bearingToPoint - bearingAlongLine)) * US.Sollanex.ME.Math.EarthRadiusInMeters);
+				if (System.Math.Acos(System.Math.Cos(dist2 / US.Sollanex.ME.Math.EarthRadiusInMeters) / System.Math.Cos(crossTrackDistance / US.Sollanex.ME.Math.EarthRadiusInMeters)) * US.Sollanex.ME.Math.EarthRadiusInMeters > theEndPoint.DistanceTo(theStartPoint)) {
 					return System.Math.Abs(theStartPoint.DistanceTo(thePoint));
 				}
 				else {
-					return System.Math.Abs(Distxt);
+					return System.Math.Abs(crossTrackDistance);
 				}
 			}
 		}

@@ -53,9 +53,9 @@ namespace SydeRo
         {
             // The "s" format gives yyyy-MM-ddTHH:mm:ss with no zone, and the appended Z declares
             // it UTC. The caller must pass a UTC time, or a local time is sent as if it were UTC.
-            string utcDategTimeStr = String.Format("{0}Z", utcDateTime.ToString("s"));
+            string utcDateTimeStr = String.Format("{0}Z", utcDateTime.ToString("s"));
 
-            string path = String.Format(new System.Globalization.CultureInfo("en-US"), "/reports/ndfd/hourly.json?lat={0:F6}&lon={1:F6}&utc={2}", lat, lon, utcDategTimeStr);
+            string path = String.Format(new System.Globalization.CultureInfo("en-US"), "/reports/ndfd/hourly.json?lat={0:F6}&lon={1:F6}&utc={2}", lat, lon, utcDateTimeStr);
             string url = String.Format("{0}/{1}{2}", VELOCITYHOST, VELOCITYKEY, path);
             return Signature.SignRequest(url, VELOCITYKEY, VELOCITYSECRET);
         }

@@ -552,7 +552,7 @@ namespace evvilin
 
                         DownloadHandler downloader = new DownloadHandler(Activity);
                         downloader.CancelDownload(id);
-                        DatabaseManager.RemoveActiveDowloadFromDatabase(id);
+                        DatabaseManager.RemoveActiveDownloadFromDatabase(id);
                     }
 
                     download.status = (int)MapDataStatus.NotDownloaded;
@@ -569,7 +569,7 @@ namespace evvilin
                     long id = DatabaseManager.GetActiveDownloadID(download.url);
                     DownloadHandler downloader = new DownloadHandler(Activity);
                     downloader.CancelDownload(id);
-                    DatabaseManager.RemoveActiveDowloadFromDatabase(id);
+                    DatabaseManager.RemoveActiveDownloadFromDatabase(id);
 
                     download.status = (int)MapDataStatus.NotDownloaded;
                     (new MapDataDownloadDAO(SettingsDBHelper.Instance, mainActivity)).UpdateMapDataDownload(download);

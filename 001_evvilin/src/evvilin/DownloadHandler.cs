@@ -41,7 +41,7 @@ namespace evvilin
 		public void CancelDownload(long downloadId)
 		{
 			m_downloadManager.Remove(downloadId);
-			DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);
+			DatabaseManager.RemoveActiveDownloadFromDatabase(downloadId);
 		}
 
 		async Task ReportProgress(long downloadId)

@@ -57,13 +57,13 @@ namespace evvilin
 			searchButton.Click += async delegate(object s, EventArgs a) {
 				// Clears the previous results so repeated searches do not pile up.
 				scroll.RemoveAllViews ();
-				await findAdress (addressEditText.Text);
+				await findAddress (addressEditText.Text);
 			};
 
 			return view;
 		}
 
-		public async Task findAdress (string addressStr)
+		public async Task findAddress (string addressStr)
 		{
 			// IsPresent is false when the device has no geocoding backend. A message is shown
 			// instead of searching.

@@ -180,7 +180,7 @@ namespace evvilin
 				mapData.path = path;
 				new MapDataDownloadDAO(SettingsDBHelper.Instance, this).UpdateMapDataDownload(mapData);
 			}
-			DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);
+			DatabaseManager.RemoveActiveDownloadFromDatabase(downloadId);
 			downloadManager.Remove(downloadId);
 		}
 

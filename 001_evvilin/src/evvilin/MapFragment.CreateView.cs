@@ -77,10 +77,10 @@ namespace evvilin
 				builder.Show ();
 			}
 
-			string aInon = Utils.getSetting("aircraftIcon");
+			string aircraftIcon = Utils.getSetting("aircraftIcon");
 			// Only these two aircraft icons turn on HLS results in the nearby lists. The
 			// comparison is exact and case-sensitive, and a null setting would throw here.
-			m_showHLS = aInon.Equals("blackhawk") || aInon.Equals("chinook");
+			m_showHLS = aircraftIcon.Equals("blackhawk") || aircraftIcon.Equals("chinook");
 
 			//Create the MapView objects
 			map2 = view.FindViewById(Resource.Id.map_view).JavaCast<Ba3view>();

@@ -143,7 +143,7 @@ namespace evvilin
 
 		#endregion
 
-        #region Activity lifecyle        
+        #region Activity lifecycle        
 
         public override void OnHiddenChanged(bool hidden)
         {
@@ -733,8 +733,8 @@ namespace evvilin
                                 marker.Location = new Location(Convert.ToDouble(terminal.latitude), Convert.ToDouble(terminal.longitude));
                                 // The distance is cut off, not rounded, to one decimal place. For
                                 // example, 2.37 nm shows as 2.3nm.
-                                string dintance = string.Format("{0:0.0}", System.Math.Truncate(terminal.distanceToLocation * 10) / 10);
-                                string distanceText = "<b>" + terminal.identifier + "</b>    " + dintance + "nm";
+                                string distance = string.Format("{0:0.0}", System.Math.Truncate(terminal.distanceToLocation * 10) / 10);
+                                string distanceText = "<b>" + terminal.identifier + "</b>    " + distance + "nm";
                                 waypointExtraInfo.TextFormatted = Android.Text.Html.FromHtml(distanceText);
 
 

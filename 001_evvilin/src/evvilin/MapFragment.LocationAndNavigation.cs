@@ -354,8 +354,8 @@ namespace evvilin
 					aircraftDataDictionary.addPair(PebbleMessageKey.AppKeyInFlight, "0");
 				}
 
-                Pebble pbl = new Pebble(Android.App.Application.Context);
-				pbl.sendMessage(aircraftDataDictionary.toJsonString());
+                Pebble pebble = new Pebble(Android.App.Application.Context);
+				pebble.sendMessage(aircraftDataDictionary.toJsonString());
 
                 //Get the distance from the previous obstacle map update for when we are "Moving Map" mode
                 var results = new float[1];

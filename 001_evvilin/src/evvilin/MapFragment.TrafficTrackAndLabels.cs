@@ -191,8 +191,8 @@ namespace evvilin
             // 1 to 5, scaled to a square of PLANEICONSIZE dp; index 0 holds suffix 1.
             for (int i = 1; i < 6; i++)
             {
-                var bitmapXX = Bitmap.CreateScaledBitmap(BitmapFactory.DecodeResource(Activity.Resources, Resources.GetIdentifier(aircraftIcon + i, "drawable", Activity.PackageName)), iconSize, iconSize, true);
-                m_aircraftIconColors.Add(bitmapXX);
+                var iconBitmap = Bitmap.CreateScaledBitmap(BitmapFactory.DecodeResource(Activity.Resources, Resources.GetIdentifier(aircraftIcon + i, "drawable", Activity.PackageName)), iconSize, iconSize, true);
+                m_aircraftIconColors.Add(iconBitmap);
 
             }
 		}

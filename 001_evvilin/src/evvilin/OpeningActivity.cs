@@ -315,7 +315,7 @@ namespace evvilin
                 alert.SetPositiveButton(Resource.String.Yes, (senderAlert, args) =>
                 {
 
-                    DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);
+                    DatabaseManager.RemoveActiveDownloadFromDatabase(downloadId);
                     m_downloadManager.Remove(downloadId);
 
                 });
@@ -378,7 +378,7 @@ namespace evvilin
                                     if (await DecompressDatabaseAndSetup(readFrom))
                                     {
                                         SydeRo.Utils.Log("DecompressDatabaseAndSetup successful", "info");
-                                        DatabaseManager.RemoveActiveDowloadFromDatabase(downloadID);
+                                        DatabaseManager.RemoveActiveDownloadFromDatabase(downloadID);
                                         m_downloadManager.Remove(downloadID);
                                         if ((SydeRo.Utils.getBoolSetting("initialSetup", false) == true) || (SydeRo.Utils.getBoolSetting("DeleteAllData", false) == true))
                                         {
@@ -389,7 +389,7 @@ namespace evvilin
                                     else
                                     {
                                         SydeRo.Utils.Log("Error Unpacking", "error");
-                                        DatabaseManager.RemoveActiveDowloadFromDatabase(downloadID);
+                                        DatabaseManager.RemoveActiveDownloadFromDatabase(downloadID);
                                         m_downloadManager.Remove(downloadID);
                                         await CheckInfrastructure();
                                     }
@@ -457,7 +457,7 @@ namespace evvilin
                                     DatabaseManager.RemoveDBfromDatabase(db);
                                 }
 
-                                DatabaseManager.RemoveActiveDowloadFromDatabase(downloadID);
+                                DatabaseManager.RemoveActiveDownloadFromDatabase(downloadID);
                                 m_downloadManager.Remove(downloadID);
 
                                 if (!IsFinishing)
@@ -751,7 +751,7 @@ namespace evvilin
                                     await DownloadCompleted(id);
                                     break;
                                 case (int)DownloadStatus.Failed:
-                                    DatabaseManager.RemoveActiveDowloadFromDatabase(id);
+                                    DatabaseManager.RemoveActiveDownloadFromDatabase(id);
                                     m_downloadManager.Remove(id);//delete from activedownload, and download manager
                                     break;
                                 case (int)DownloadStatus.Paused:
@@ -804,7 +804,7 @@ namespace evvilin
                         }
                     }
 
-                    DatabaseManager.RemoveActiveDowloadFromDatabase(downloadId);//delete from activedownload
+                    DatabaseManager.RemoveActiveDownloadFromDatabase(downloadId);//delete from activedownload
                     SydeRo.Utils.Log("Removed download", "info");
                 }
                 cursor.Close();
@@ -1240,7 +1240,7 @@ namespace evvilin
                                     m_downloadManager.Remove(downloadingDBs);
 
                                     //remove old activedownloads from db
-                                    DatabaseManager.RemoveActiveDowloadFromDatabase(downloadingDBs);//delete from activedownload
+                                    DatabaseManager.RemoveActiveDownloadFromDatabase(downloadingDBs);//delete from activedownload
 
                                     downloadNavData(contentString);
                                 }
@@ -1248,7 +1248,7 @@ namespace evvilin
                             }
                             else
                             {
-                                DatabaseManager.RemoveActiveDowloadFromDatabase(downloadingDBs);//delete from activedownload
+                                DatabaseManager.RemoveActiveDownloadFromDatabase(downloadingDBs);//delete from activedownload
 
                                 downloadNavData(contentString);
                             }

@@ -152,16 +152,16 @@ namespace evvilin
 				} else {
 					// Both pointers must still be present; lifting either one resets its id to -1.
 					if ((ptrID1 != -1) && (ptrID2 != -1) && e.FindPointerIndex (ptrID1) != -1 && e.FindPointerIndex (ptrID2) != -1) {
-						float nsX, nsY;
-						nsX = e.GetX (e.FindPointerIndex (ptrID1));
-						nsY = e.GetY (e.FindPointerIndex (ptrID1));
-						float nfX, nfY;
-						nfX = e.GetX (e.FindPointerIndex (ptrID2));
-						nfY = e.GetY (e.FindPointerIndex (ptrID2));
+						float newSecondX, newSecondY;
+						newSecondX = e.GetX (e.FindPointerIndex (ptrID1));
+						newSecondY = e.GetY (e.FindPointerIndex (ptrID1));
+						float newFirstX, newFirstY;
+						newFirstX = e.GetX (e.FindPointerIndex (ptrID2));
+						newFirstY = e.GetY (e.FindPointerIndex (ptrID2));
 
 						// Measured against the line between the fingers when the second one
 						// touched down, so this is the rotation since then.
-						mAngle = angleBetweenLines (fX, fY, sX, sY, nfX, nfY, nsX, nsY);
+						mAngle = angleBetweenLines (fX, fY, sX, sY, newFirstX, newFirstY, newSecondX, newSecondY);
 
 						if (m_rotatable) {
 							// Adds the angle kept from earlier gestures, so a new twist continues
@@ -211,10 +211,10 @@ namespace evvilin
 			// Only stored; the base implementation is not called.
 			zoomEnabled = p0;
 		}
-		private float angleBetweenLines (float firstX, float firstY, float secondX, float secondY, float nfX, float nfY, float nsX, float nsY)
+		private float angleBetweenLines (float firstX, float firstY, float secondX, float secondY, float newFirstX, float newFirstY, float newSecondX, float newSecondY)
 		{
 			float angle1 = (float) Java.Lang.Math.Atan2 ( firstY - secondY,firstX - secondX);
-			float angle2 = (float) Java.Lang.Math.Atan2(nfY - nsY, nfX - nsX);
+			float angle2 = (float) Java.Lang.Math.Atan2(newFirstY - newSecondY, newFirstX - newSecondX);
 
 			// Degrees in the range -180 to 180; for example, 350 becomes -10.
 			float newAngle = (float)Java.Lang.Math.ToDegrees(angle1 - angle2)%360;
