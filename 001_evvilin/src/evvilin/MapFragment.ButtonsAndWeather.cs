@@ -425,8 +425,8 @@ namespace evvilin
                 myDynamicMarker.Location = loc;
                 myDynamicMarker.SetImage("lightningBolt");
 
-                // Anchor at half of a 40 dp image, so each bolt is centred on its strike point.
-                myDynamicMarker.AnchorPoint = new PointF(dpToPx(40) / 2, dpToPx(40) / 2);
+                // Anchor at half of the bolt's image, so each bolt is centred on its strike point.
+                myDynamicMarker.AnchorPoint = new PointF(dpToPx(LIGHTNINGICONSIZE) / 2, dpToPx(LIGHTNINGICONSIZE) / 2);
                 // The marker name is the latitude, so two strikes at the same latitude share a
                 // name.
                 myDynamicMarker.Name = loc.Latitude.ToString();

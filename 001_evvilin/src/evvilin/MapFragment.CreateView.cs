@@ -492,27 +492,24 @@ namespace evvilin
 			longPressHalo.MinRadius = 220;
 			longPressHalo.Name = "longPressHalo";
 			longPressHalo.LineStyle = m_haloLineStyle;
-			// The segment count and ZOrder reuse numeric values from z-order constants
-			// (TRAFFICPOINTERZ, and FLIGHTPATHZ for icon sizes below). Changing those constants
-			// also changes these sizes.
-			longPressHalo.SegmentCount = TRAFFICPOINTERZ;
+			longPressHalo.SegmentCount = 32;
 			longPressHalo.ZOrder = 100;
 
 			//Traffic Icon
-			int trafficIconSize = dpToPx(40);
+			int trafficIconSize = dpToPx(TRAFFICICONSIZE);
 			Bitmap iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.traffic_diamond);
 			Bitmap scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, trafficIconSize, trafficIconSize, true);
 			map2.AddCachedImage("trafficIcon", scaledIcon, false);
 
 			//user waypoint icon
-			int userWaypointIconSize = dpToPx(FLIGHTPATHZ);
+			int userWaypointIconSize = dpToPx(30);
 			iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.UserWaypoint);
 			scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, userWaypointIconSize, userWaypointIconSize, true);
 			m_userWaypointIcon = scaledIcon;
 			m_UserWayPointAnchorPoint = new PointF(scaledIcon.Width / 2, scaledIcon.Height / 2);
 
 			//obstacle icon
-			int obstacleUserWaypointIconSize = dpToPx(FLIGHTPATHZ);
+			int obstacleUserWaypointIconSize = dpToPx(30);
 			iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.obstacle);
 			scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, obstacleUserWaypointIconSize, obstacleUserWaypointIconSize, true);
 			m_obstacleIcon = scaledIcon;
@@ -522,7 +519,7 @@ namespace evvilin
 
 
 			//lightning bold icon
-			int lightningBoldSize = dpToPx(40);
+			int lightningBoldSize = dpToPx(LIGHTNINGICONSIZE);
 			iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.LightningBolt);
 			scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, lightningBoldSize, lightningBoldSize, true);
 			map2.AddCachedImage("lightningBolt", scaledIcon, false);

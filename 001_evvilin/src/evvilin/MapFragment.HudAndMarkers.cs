@@ -465,7 +465,7 @@ namespace evvilin
 				searchHalo.Fade = false;
 				searchHalo.Name = "searchHalo";
 				searchHalo.MinRadius = dpToPx (100);
-				searchHalo.MaxRadius = dpToPx(RADARZ);
+				searchHalo.MaxRadius = dpToPx(20);
 				searchHalo.LineStyle = m_haloLineStyle;
 				searchHalo.Location = new Location (item.latitude,item.longitude);
 				map2.AddHaloPulse (searchHalo);

@@ -443,13 +443,13 @@ namespace evvilin
                         double maxHeading = location.Bearing + 10;
 
                         // Each time arc spans 10 degrees either side of the current bearing.
-                        US.Sollanex.ME.Location[] arc = generateCircleArc(ba3Location, lineLength10Mins, RADARZ, minHeading, maxHeading);
+                        US.Sollanex.ME.Location[] arc = generateCircleArc(ba3Location, lineLength10Mins, 20, minHeading, maxHeading);
                         map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer10", arc.ToArray(), m_coursePointerLineStyle);
 
-                        arc = generateCircleArc(ba3Location, lineLength5Mins, RADARZ, minHeading, maxHeading);
+                        arc = generateCircleArc(ba3Location, lineLength5Mins, 20, minHeading, maxHeading);
                         map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer5", arc.ToArray(), m_coursePointerLineStyle);
 
-                        arc = generateCircleArc(ba3Location, lineLength2Mins, RADARZ, minHeading, maxHeading);
+                        arc = generateCircleArc(ba3Location, lineLength2Mins, 20, minHeading, maxHeading);
                         map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer2", arc.ToArray(), m_coursePointerLineStyle);
                     }
                 }

@@ -488,7 +488,7 @@ namespace evvilin
             for(int i = 1;i < leg.markerLocations.Count();i++)
             {
                 US.Sollanex.ME.Location markerSpot = leg.markerLocations[i];
-                float lineLength = dpToPx(RADARZ);
+                float lineLength = dpToPx(20);
                 // Every fifth marker gets a long, wider tick. The others are drawn only at scale 4
                 // or more, as shorter 11 dp ticks.
                 if ((i % 5) != 0)

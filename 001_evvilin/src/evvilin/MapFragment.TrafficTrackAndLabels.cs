@@ -95,9 +95,9 @@ namespace evvilin
 							var marker = new DynamicMarker();
 							marker.Name = traffic.Key;
 							marker.SetImage("trafficIcon");
-							// Anchors the icon at its centre (half of a 40 dp square) so rotation
-							// by track turns it about the aircraft position.
-							marker.AnchorPoint = new PointF(dpToPx(40) / 2f, dpToPx(40) / 2f);
+							// Anchors the icon at its centre (half of a TRAFFICICONSIZE square) so
+							// rotation by track turns it about the aircraft position.
+							marker.AnchorPoint = new PointF(dpToPx(TRAFFICICONSIZE) / 2f, dpToPx(TRAFFICICONSIZE) / 2f);
 							marker.RotationType = MarkerRotationType.KMarkerRotationTrueNorthAligned;
 							marker.Location = new Location(traffic.Value.latitude, traffic.Value.longitude);
 

@@ -580,7 +580,7 @@ namespace evvilin
 			    if (!m_XPlaneRunning)
 			    {
 					Utils.Log("starting XPlane interface", "info");
-			        simClient = new UdpClient(49002);
+			        simClient = new UdpClient(Utils.XPLANE_PORT);
 			        simClient.EnableBroadcast = true;
 					try
 					{
