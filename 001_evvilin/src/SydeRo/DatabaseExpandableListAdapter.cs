@@ -131,7 +131,7 @@ namespace SydeRo {
                 v = infalInflater.Inflate(Resource.Layout.item_download_list_header, null);
             }
             
-            TextView header = (TextView)v.FindViewById<TextView>(Resource.Id.lblListHeader);
+            TextView header = v.FindViewById<TextView>(Resource.Id.lblListHeader);
             header.Text = m_headers[groupPosition];
             return v;
         }

@@ -716,8 +716,7 @@ namespace SydeRo
 
 			using (var currentDb = DatabaseManager.GetCurrentDBConnection())
 			{
-				var obstacles = currentDb.Table<Obstacle>().Where(v => v.Latitude >= latBoundaryLeft).Where(v => v.Latitude <= latBoundaryRight).Where(v => v.Longitude >= lonBoundaryLeft).Where(v => v.Longitude <= lonBoundaryRight).ToList<Obstacle>();
-				return obstacles;
+				return currentDb.Table<Obstacle>().Where(v => v.Latitude >= latBoundaryLeft).Where(v => v.Latitude <= latBoundaryRight).Where(v => v.Longitude >= lonBoundaryLeft).Where(v => v.Longitude <= lonBoundaryRight).ToList<Obstacle>();
 			}
 		}
 		#endregion
@@ -1056,8 +1055,7 @@ namespace SydeRo
 				{
 					return new List<MapDownload>();
 				}
-				var downloads = currentDb.Table<MapDownload>().Where(v => v.download_type.Equals(type)).ToList<MapDownload>();
-				return downloads;
+				return currentDb.Table<MapDownload>().Where(v => v.download_type.Equals(type)).ToList<MapDownload>();
 			}
 		}
 
@@ -1264,8 +1262,7 @@ namespace SydeRo
 
 			using (var currentDb = new SQLiteConnection(db.Path))
 			{
-				var documents = currentDb.Table<DocumentDatabaseModel>().Where(v => v.documentDownload.Equals((object)documentDownload)).ToList<DocumentDatabaseModel>();
-				return documents;
+				return currentDb.Table<DocumentDatabaseModel>().Where(v => v.documentDownload.Equals(documentDownload)).ToList<DocumentDatabaseModel>();
 			}
 
 		}

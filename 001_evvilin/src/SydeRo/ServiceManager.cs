@@ -193,7 +193,7 @@ namespace SydeRo
             try
             {
                 JObject o = JObject.Parse(res);
-                return System.Convert.ToString(((JObject)o)["filepath"].ToString());
+                return o["filepath"].ToString();
 
 
             }

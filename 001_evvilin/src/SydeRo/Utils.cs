@@ -539,8 +539,7 @@ namespace SydeRo
 
 		public static string GetLocalFilename(string url, DownloadType type) {
 			string file_name = System.IO.Path.GetFileName (url);
-			string local_filename = System.IO.Path.Combine (GetLocalDirName (url, type), file_name);
-			return local_filename;
+			return System.IO.Path.Combine (GetLocalDirName (url, type), file_name);
 		}
 
 
@@ -931,7 +930,7 @@ namespace SydeRo
 			PointF startPointF = new PointF((float)startPoint.Longitude,(float)startPoint.Latitude);
 			PointF endPointF = new PointF((float)endPoint.Longitude,(float)endPoint.Latitude);
 			for (int i=0;i<numberOfCoordinates;i++) {
-				PointF pointBetween = US.Sollanex.ME.Math.PointBetween(startPointF, endPointF,(float)(i+1)/(float)numberOfCoordinates);
+				PointF pointBetween = US.Sollanex.ME.Math.PointBetween(startPointF, endPointF,(float)(i+1)/numberOfCoordinates);
 				US.Sollanex.ME.Location newLoc = new US.Sollanex.ME.Location(pointBetween.Y,pointBetween.X);
 				locs[i]=newLoc;
 			}

@@ -57,9 +57,9 @@ namespace evvilin
         /// stays visible under the shaded regions. unchecked is needed because values at or above
         /// 0x80000000 do not fit a signed int.
         /// </summary>
-        const int UPDATECOLOR = unchecked((int)0x55ff6600);
-        const int DOWNLOADINGCOLOR = unchecked((int)0x55ffff00);
-        const int DOWNLOADEDCOLOR = unchecked((int)0x5500ff00);
+        const int UPDATECOLOR = 0x55ff6600;
+        const int DOWNLOADINGCOLOR = 0x55ffff00;
+        const int DOWNLOADEDCOLOR = 0x5500ff00;
 
         const int ZOOM_LEVEL = 2;
 

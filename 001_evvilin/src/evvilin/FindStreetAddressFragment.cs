@@ -71,7 +71,7 @@ namespace evvilin
 				var label = new TextView (Activity){ 
 					Text = "GeoCoder not available",
                 };
-				label.SetTextSize(ComplexUnitType.Sp, (float)18);
+				label.SetTextSize(ComplexUnitType.Sp, 18);
                 scroll.AddView (label);
 				return;
 			}
@@ -88,7 +88,7 @@ namespace evvilin
 					var label = new TextView (Activity){ 
 						Text = "No Address found" 
 					};
-					label.SetTextSize(ComplexUnitType.Sp, (float)18);
+					label.SetTextSize(ComplexUnitType.Sp, 18);
                     scroll.AddView (label);
 					return;
 				} else if (addresses.Count == 1) {
@@ -103,7 +103,7 @@ namespace evvilin
 						var label = new TextView (Activity){ 
 							Text = address.GetAddressLine(0)
 						};
-						label.SetTextSize(ComplexUnitType.Sp, (float)18);
+						label.SetTextSize(ComplexUnitType.Sp, 18);
                         label.Click += delegate(object z, EventArgs b) {
 							if (OnAddressFound != null)
 								OnAddressFound (address);

@@ -704,7 +704,7 @@ namespace evvilin
 
 			//Nearby text options
 
-			var width_number = (int)(((double)Resources.DisplayMetrics.HeightPixels) / 7.5);
+			var width_number = (int)(Resources.DisplayMetrics.HeightPixels / 7.5);
 			// The clear button is a square one seventh and a half of the screen height; for
 			// example, 1200 px gives 160 px.
 			clear_text.SetWidth(width_number);

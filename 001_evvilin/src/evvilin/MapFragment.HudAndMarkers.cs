@@ -423,7 +423,7 @@ namespace evvilin
 				info.Location = new Location(Convert.ToDouble(obstacle.Latitude), Convert.ToDouble(obstacle.Longitude));
 				// The weight is the obstacle's AMSL height. This presumably lets taller obstacles
 				// win when markers are clustered.
-				info.Weight = (float)obstacle.AMSL;
+				info.Weight = obstacle.AMSL;
 				info.MinimumLevel = 0;
 				markerList.Add(info);
 			}

@@ -285,7 +285,7 @@ namespace evvilin
                     }
                 }
             }
-            else if (((Java.Lang.Object)pointToDelete.location).Equals(((Java.Lang.Object)m_route.getRouteEndPoint().location)))
+            else if (pointToDelete.location.Equals(m_route.getRouteEndPoint().location))
             {
                 if (m_route.getNumberofLegs() == 1)
                 {   // there is only one leg and we're deleting its end point
@@ -498,11 +498,11 @@ namespace evvilin
                     lineLength = dpToPx(11);
                     // This changes the shared mile-marker style, so each line takes the width set
                     // just before it.
-                    m_mileMarkerLineStyle.StrokeWidth = (float)dpToPx(4);
+                    m_mileMarkerLineStyle.StrokeWidth = dpToPx(4);
                 }
                 else
                 {
-                    m_mileMarkerLineStyle.StrokeWidth = (float)dpToPx(5);
+                    m_mileMarkerLineStyle.StrokeWidth = dpToPx(5);
                 }
                 double courseFromEndPoint = US.Sollanex.ME.Math.CourseFromLocation(markerSpot, EndPoint);
                 // Each tick runs perpendicular to the course toward the leg end, reaching
@@ -615,9 +615,9 @@ namespace evvilin
             Color lineColor = new Color(PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetInt("routeColor", ContextCompat.GetColor(Application.Context, 2131427556)));
             LineStyle routeStyle = new LineStyle();
             routeStyle.OutlineColor = Color.Black;
-            routeStyle.OutlineWidth = (float)dpToPx(1);
+            routeStyle.OutlineWidth = dpToPx(1);
             routeStyle.StrokeColor = lineColor;
-            routeStyle.StrokeWidth = (float)dpToPx(8);
+            routeStyle.StrokeWidth = dpToPx(8);
             
             map2.AddLineToVectorMap("directTo", locations, routeStyle);
 

@@ -461,7 +461,7 @@ namespace evvilin
 					}
 					break;
 				case "distanceRingWidth":
-					m_circleLineStyle.StrokeWidth = (float)dpToPx(int.Parse(Utils.getSetting("distanceRingWidth")));
+					m_circleLineStyle.StrokeWidth = dpToPx(int.Parse(Utils.getSetting("distanceRingWidth")));
 					DrawDistanceRings(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
 					break;
 				case "distanceRingColor":

@@ -172,13 +172,13 @@ namespace evvilin
                  {
                      // Scale maps the view's size back to the fixed bitmap size, e.g. bitmap 800
                      // wide and view 600 wide gives 1.33.
-                     m_scaleFactor = (float)_displayWidth / (float)_drawBoard.Width;
+                     m_scaleFactor = (float)_displayWidth / _drawBoard.Width;
                      leftOffset = 0;
                      topOffset = (view.Height - view.Width) / 2;
                  }
                  else //landscape orientation
                  {
-                     m_scaleFactor = (float)_displayHeight / (float)_drawBoard.Height;
+                     m_scaleFactor = (float)_displayHeight / _drawBoard.Height;
                      leftOffset = (view.Width - view.Height) / 2;
                      topOffset = 0;
                  }

@@ -325,10 +325,10 @@ namespace evvilin
 
                 });
 
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     alert.Show();
-                }));
+                });
             }
 
             cursor.Close();
@@ -462,10 +462,10 @@ namespace evvilin
 
                                 if (!IsFinishing)
                                 {
-                                    RunOnUiThread((System.Action)(() =>
+                                    RunOnUiThread(() =>
                                     {
                                         alert.Show();
-                                    }));
+                                    });
                                 }
 
 
@@ -667,10 +667,10 @@ namespace evvilin
 
                 if (!prefs.Contains("aircraftTas"))
                 {
-                    prefs.Edit().PutFloat("aircraftTas", (float)100).Commit();
-                    prefs.Edit().PutFloat("aircraftCost", (float)200).Commit();
-                    prefs.Edit().PutFloat("aircraftFuelBurn", (float)10).Commit();
-                    prefs.Edit().PutFloat("aircraftFuelCost", (float)2).Commit();
+                    prefs.Edit().PutFloat("aircraftTas", 100).Commit();
+                    prefs.Edit().PutFloat("aircraftCost", 200).Commit();
+                    prefs.Edit().PutFloat("aircraftFuelBurn", 10).Commit();
+                    prefs.Edit().PutFloat("aircraftFuelCost", 2).Commit();
                 }
 
                 if (!prefs.Contains("flightLogPaneWeight"))
@@ -858,10 +858,10 @@ namespace evvilin
                         await CheckSubscription();
                     });
 
-                    RunOnUiThread((System.Action)(() =>
+                    RunOnUiThread(() =>
                     {
                         alert.Show();
-                    }));
+                    });
 
                     return;
                 }
@@ -887,10 +887,10 @@ namespace evvilin
                             Login();
                         });
 
-                        RunOnUiThread((System.Action)(() =>
+                        RunOnUiThread(() =>
                         {
                             alert.Show();
-                        }));
+                        });
                     }
                 }
                 else
@@ -913,10 +913,10 @@ namespace evvilin
                             StartActivity(intent);
                         });
 
-                        RunOnUiThread((System.Action)(() =>
+                        RunOnUiThread(() =>
                         {
                             alert.Show();
-                        }));
+                        });
                     }
                 }
             }
@@ -968,10 +968,10 @@ namespace evvilin
 
         private void writeStatus(string status)
         {
-            RunOnUiThread((Action)(() =>
+            RunOnUiThread(() =>
             {
                 m_status_text.Append(status + "\n");
-            }));
+            });
         }
 
         //login user on Opening, in background
@@ -1032,10 +1032,10 @@ namespace evvilin
                                 await DownloadCurrentNavdata();
                             });
 
-                            RunOnUiThread((System.Action)(() =>
+                            RunOnUiThread(() =>
                             {
                                 alert.Show();
-                            }));
+                            });
                             return;
                         }
                     }
@@ -1060,10 +1060,10 @@ namespace evvilin
                                     await DownloadCurrentNavdata();
                                 });
 
-                                RunOnUiThread((System.Action)(() =>
+                                RunOnUiThread(() =>
                                 {
                                     alert2.Show();
-                                }));
+                                });
 
                             }
                         });
@@ -1074,10 +1074,10 @@ namespace evvilin
                         });
 
 
-                        RunOnUiThread((System.Action)(() =>
+                        RunOnUiThread(() =>
                         {
                             alert.Show();
-                        }));
+                        });
                         return;
                     }
                 }
@@ -1097,10 +1097,10 @@ namespace evvilin
                     await CheckNavDataDBs();
                 });
 
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     alert.Show();
-                }));
+                });
 
                 return;
             }
@@ -1135,10 +1135,10 @@ namespace evvilin
 
                 });
 
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     alert.Show();
-                }));
+                });
                 return;
             }
                 
@@ -1161,10 +1161,10 @@ namespace evvilin
 
                 });
 
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     alert.Show();
-                }));
+                });
                 return;
             }
 
@@ -1282,19 +1282,19 @@ namespace evvilin
 
             writeStatus("\nDownloading " + Ad.name);
 
-            RunOnUiThread((System.Action)(() =>
+            RunOnUiThread(() =>
             {
                 m_progressbar.Visibility = ViewStates.Visible;
-            }));
+            });
 
             DownloadHandler downMan = new DownloadHandler(this);
 
             downMan.OnProgressChanged += (int id, int progress) =>
             {
-                RunOnUiThread((Action)(() =>
+                RunOnUiThread(() =>
                 {
                     m_progressbar.Progress = progress;
-                }));
+                });
             };
             downMan.DownloadFile(Ad);
         }
@@ -1328,10 +1328,10 @@ namespace evvilin
 
                 });
 
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     alert.Show();
-                }));
+                });
             }
         }
 
@@ -1444,20 +1444,20 @@ namespace evvilin
                 return false;
             }
 
-            RunOnUiThread((System.Action)(() =>
+            RunOnUiThread(() =>
             {
                 m_progressbar.Visibility = ViewStates.Visible;
-            }));
+            });
 
             // dump onto database dir
             SydeRo.Utils.Log("about to decompress navdata from : " + readFrom, "info");
             if (await SydeRo.Utils.Decompress(readFrom, SydeRo.Utils.DATABASEDIR, m_progressbar).ConfigureAwait(false))
             {
                 SydeRo.Utils.Log("decompress successful", "info");
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     m_progressbar.Progress = 100;
-                }));
+                });
                 string name = Path.GetFileNameWithoutExtension(db.Url);
                 db.Path = System.IO.Path.Combine(SydeRo.Utils.DATABASEDIR, name+".sqllite");
 
@@ -1502,10 +1502,10 @@ namespace evvilin
             }
             else
             {
-                RunOnUiThread((System.Action)(() =>
+                RunOnUiThread(() =>
                 {
                     m_progressbar.Visibility = ViewStates.Gone;
-                }));
+                });
                 return false;
             }
         }

@@ -782,7 +782,7 @@ namespace evvilin
 				m_NotamLayoutDict.Remove(notam.notam);
 				if (notamReadRef != null)
 				{
-					notamReadRef.RemoveEventListener((IChildEventListener)NotamReadManager.GetInstance());
+					notamReadRef.RemoveEventListener(NotamReadManager.GetInstance());
 				}
 			}
 
