@@ -1322,8 +1322,8 @@ namespace SydeRo
 					// DeleteOldData later cleans it up.
 					if (database.Status.Equals("current") || database.Status.Equals("next"))
 					{
-						var retVal = SettingsDBHelper.Instance.Table<Database>().Where(v => v.Status.Equals(database.Status)).ToList();
-						foreach (var db in retVal)
+						var sameStatus = SettingsDBHelper.Instance.Table<Database>().Where(v => v.Status.Equals(database.Status)).ToList();
+						foreach (var db in sameStatus)
 						{
 							db.Status = "expired";
 							SettingsDBHelper.Instance.Update(db);
@@ -1332,9 +1332,9 @@ namespace SydeRo
 					}
 					// Insert returns the number of rows added, so zero means the record was not
 					// stored and the method falls through to return false.
-					int retVal2 = SettingsDBHelper.Instance.Insert(database);
+					int rowsAdded = SettingsDBHelper.Instance.Insert(database);
 					SettingsDBHelper.Instance.Commit();
-					if (retVal2 != 0)
+					if (rowsAdded != 0)
 					{
 						Utils.Log("Database added: " + database.Name + "-" + database.Version, "info");
 						return true;

@@ -51,11 +51,11 @@ namespace evvilin
                 else
                 {
                     Toast.MakeText(Activity, Resource.String.locked_to_centre, ToastLength.Short).Show();
-                    map2.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), 1);
+                    m_mapView.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), 1);
                     centre_button.SetImageResource(Resource.Mipmap.ic_gps_fixed_black_24dp);
                 }
 
-                map2.SetPanEnabled(!centreAircraft);
+                m_mapView.SetPanEnabled(!centreAircraft);
             };
 
             reverse_button = view.FindViewById<ImageButton>(Resource.Id.reverse_btn);
@@ -81,7 +81,7 @@ namespace evvilin
                 {
                     return;
                 }
-                map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
+                m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
                 m_currentDynamicOverlayTimeIndex++;
 
                 if (m_currentDynamicOverlayTimeIndex >= m_overlayTimeStrings.Count)
@@ -94,7 +94,7 @@ namespace evvilin
                 List<string> timeStrings = Utils.getDynamicOverlayTimeStrings(m_currentDynamicOverlay, m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex]);
                 overlayTimeView.SetImageBitmap(generateOverlayTimeLabel(timeStrings[0], timeStrings[1]));
 
-                this.map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
+                this.m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
             };
 
             reverse_button.Click += delegate
@@ -105,7 +105,7 @@ namespace evvilin
                 {
                     return;
                 }
-                map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
+                m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
                 m_currentDynamicOverlayTimeIndex--;
 
                 if (m_currentDynamicOverlayTimeIndex < 0)
@@ -116,7 +116,7 @@ namespace evvilin
                 List<string> timeStrings = Utils.getDynamicOverlayTimeStrings(m_currentDynamicOverlay, m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex]);
                 overlayTimeView.SetImageBitmap(generateOverlayTimeLabel(timeStrings[0], timeStrings[1]));
 
-                this.map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
+                this.m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
             };
 
             playpause_button.Click += delegate
@@ -155,20 +155,20 @@ namespace evvilin
 
                 // Rotation is cleared first and only FreeRotation sets it again. This way every
                 // other orientation locks rotation to the chosen bearing.
-                map2.m_rotatable = false;
+                m_mapView.m_rotatable = false;
                 switch (m_currentMapOrientation)
                 {
                     case MapOrientation.FreeRotation:
-                        map2.SetTrackUpForwardDistance(0);
+                        m_mapView.SetTrackUpForwardDistance(0);
                         orientation_button.SetImageResource(Resource.Mipmap.ic_autorenew_white_24dp);
 
-                        map2.m_rotatable = true;
+                        m_mapView.m_rotatable = true;
                         Toast.MakeText(Activity, string.Format("Free Rotation"), ToastLength.Short).Show();
                         break;
                     case MapOrientation.NorthUp:
                         orientation_button.SetImageResource(Resource.Mipmap.ic_location_searching_white_24dp);
-                        map2.SetTrackUpForwardDistance(0);
-                        map2.SetCameraOrientation(0, 0, 90, 0.5);
+                        m_mapView.SetTrackUpForwardDistance(0);
+                        m_mapView.SetCameraOrientation(0, 0, 90, 0.5);
                         setCurrentMapRotation(0);
                         // Distance ring labels and the boxes checked here are repositioned for the
                         // new rotation. Both must follow setCurrentMapRotation, because
@@ -189,27 +189,27 @@ namespace evvilin
                             // The aircraft sits half the map height (in dp) ahead of the track-up
                             // offset. If the map is free-panning, it also snaps back to the
                             // aircraft so the offset is measured from the current position.
-                            map2.SetTrackUpForwardDistance(pxToDp(map2.Height) / 2);
+                            m_mapView.SetTrackUpForwardDistance(pxToDp(m_mapView.Height) / 2);
                             if (!centreAircraft)
                             {
-                                map2.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
+                                m_mapView.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
                             }
                             
-                            map2.SetCameraOrientation(m_directToLocation.Bearing, 0, 90, 0.5);
+                            m_mapView.SetCameraOrientation(m_directToLocation.Bearing, 0, 90, 0.5);
                             setCurrentMapRotation(m_directToLocation.Bearing);
                             MoveDistanceRingLabels(new US.Sollanex.ME.Location(this._currentLocation.Latitude, this._currentLocation.Longitude), m_directToLocation.Bearing, 1);
                             CheckRocketBoxes(m_currentMapRotation);
                         }
                         else if (m_route.getNumberofLegs() > 0)
                         {
-                            map2.SetTrackUpForwardDistance(pxToDp(map2.Height) / 2);
+                            m_mapView.SetTrackUpForwardDistance(pxToDp(m_mapView.Height) / 2);
                             if (!centreAircraft)
                             {
-                                map2.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
+                                m_mapView.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
                             }
 
                             double routeBearing = m_route.GetActiveLeg().bearingT;
-                            map2.SetCameraOrientation(routeBearing, 0, 90, 0.5);
+                            m_mapView.SetCameraOrientation(routeBearing, 0, 90, 0.5);
                             setCurrentMapRotation(routeBearing);
                             MoveDistanceRingLabels(new US.Sollanex.ME.Location(this._currentLocation.Latitude, this._currentLocation.Longitude), routeBearing, 1);
                             CheckRocketBoxes(m_currentMapRotation);
@@ -217,10 +217,10 @@ namespace evvilin
                         break;
                     case MapOrientation.TrackUp:
                         orientation_button.SetImageResource(Resource.Mipmap.ic_my_location_white_24dp);
-                        map2.SetTrackUpForwardDistance(pxToDp(map2.Height) / 2);
+                        m_mapView.SetTrackUpForwardDistance(pxToDp(m_mapView.Height) / 2);
                         if (!centreAircraft)
                         {
-                            map2.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
+                            m_mapView.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), .5);
                         }
 
                         Toast.MakeText(Activity, string.Format("Track Up"), ToastLength.Short).Show();
@@ -311,7 +311,7 @@ namespace evvilin
             {
                 // Every loaded frame is removed from the map before the bookkeeping is cleared.
                 // Once m_overlayTimeStrings is emptied, those map names can no longer be found.
-                map2.RemoveMap(m_overlayTimeStrings[i], true);
+                m_mapView.RemoveMap(m_overlayTimeStrings[i], true);
             }
 
             m_dynamicOverlays.Clear();
@@ -384,7 +384,7 @@ namespace evvilin
                 Toast.MakeText(Activity, String.Format("Global Lightning disabled"), ToastLength.Long).Show();
                 // The setting key written here is "globalLighting". Any code that reads it back
                 // must use this same spelling.
-                map2.RemoveMap("globalLightning", true);
+                m_mapView.RemoveMap("globalLightning", true);
                 Utils.saveSetting("globalLighting", false);
 
                 m_lightningTimer.Stop();
@@ -404,7 +404,7 @@ namespace evvilin
         {
             // The whole lightning layer is removed and rebuilt on each refresh, so old strikes
             // never build up.
-            map2.RemoveMap("globalLightning", true);
+            m_mapView.RemoveMap("globalLightning", true);
 
             // This blocks on the async fetch with .Result. The fetch uses ConfigureAwait(false),
             // so its continuation does not need this thread to resume. On no connection or any
@@ -416,7 +416,7 @@ namespace evvilin
             virtualMapInfo.Alpha = 1;
             virtualMapInfo.ZOrder = LIGHTNINGZ;
 
-            map2.AddMapUsingMapInfo(virtualMapInfo);
+            m_mapView.AddMapUsingMapInfo(virtualMapInfo);
 
             foreach (US.Sollanex.ME.Location loc in lightningLocations)
             {
@@ -431,7 +431,7 @@ namespace evvilin
                 // name.
                 myDynamicMarker.Name = loc.Latitude.ToString();
 
-                map2.AddDynamicMarkerToMap("globalLightning", myDynamicMarker);
+                m_mapView.AddDynamicMarkerToMap("globalLightning", myDynamicMarker);
             }
         }
 
@@ -446,7 +446,7 @@ namespace evvilin
                 // Spaces are replaced only in the cache folder name given to the downloaders. The
                 // map itself keeps the original mapName.
                 var result = mapName.Replace(' ', '_');
-                SydeRo.velocityTileFactory factory = new SydeRo.velocityTileFactory(map2);
+                SydeRo.velocityTileFactory factory = new SydeRo.velocityTileFactory(m_mapView);
 
                 for (var i = 0; i < numWorkers; i++)
                 {
@@ -463,12 +463,12 @@ namespace evvilin
                 map.TileProvider = factory;
                 map.MapLoadingStrategy = MapLoadingStrategy.KHybrid;
 
-                map2.AddMapUsingMapInfo(map);
+                m_mapView.AddMapUsingMapInfo(map);
 
-                map2.SetMapAlpha(mapName, 0.7f);
-                map2.SetMapLighting(mapName, 1, false);
+                m_mapView.SetMapAlpha(mapName, 0.7f);
+                m_mapView.SetMapLighting(mapName, 1, false);
                 // The new map starts hidden. The overlay code decides which single frame to show.
-                map2.SetMapIsVisible(mapName, false);
+                m_mapView.SetMapIsVisible(mapName, false);
 
             }).Wait();
         }
@@ -487,22 +487,22 @@ namespace evvilin
             // The request box reaches 20 degrees each way from the map centre, clamped to valid
             // latitude and longitude. For example, a centre at 80N, 170E gives North 90, South 60,
             // West 150, East 180. Near the antimeridian the box is clipped rather than wrapped.
-            float g_North = (float)map2.CenterCoordinate.Latitude + 20;
+            float g_North = (float)m_mapView.CenterCoordinate.Latitude + 20;
             if (g_North > 90)
             {
                 g_North = 90;
             }
-            float g_South = (float)map2.CenterCoordinate.Latitude - 20;
+            float g_South = (float)m_mapView.CenterCoordinate.Latitude - 20;
             if (g_South < -90)
             {
                 g_South = -90;
             }
-            float g_West = (float)map2.CenterCoordinate.Longitude - 20;
+            float g_West = (float)m_mapView.CenterCoordinate.Longitude - 20;
             if (g_West < -180)
             {
                 g_West = -180;
             }
-            float g_East = (float)map2.CenterCoordinate.Longitude + 20;
+            float g_East = (float)m_mapView.CenterCoordinate.Longitude + 20;
             if (g_East > 180)
             {
                 g_East = 180;
@@ -603,14 +603,14 @@ namespace evvilin
                         m_dynamicOverlays.Add(timeStrings[i], newOverlayUrl);
                         m_overlayTimeStrings.Add(timeStrings[i]);
 
-                        map2.AddStreamingRasterMap(timeStrings[i], newOverlayUrl, "", "", "", 12, RADARZ, 3, true, true);
+                        m_mapView.AddStreamingRasterMap(timeStrings[i], newOverlayUrl, "", "", "", 12, RADARZ, 3, true, true);
 
                         // Earlier entries in the list get higher priority. With 5 timestamps,
                         // index 0 gets 7 and index 4 gets 3.
-                        map2.SetMapPriority(timeStrings[i], timeStrings.Count() + 2 - i);
-                        map2.SetMapIsVisible(timeStrings[i], false);
-                        map2.SetMapAlpha(timeStrings[i], 0.7f);
-                        map2.SetMapLighting(timeStrings[i], 1, false);
+                        m_mapView.SetMapPriority(timeStrings[i], timeStrings.Count() + 2 - i);
+                        m_mapView.SetMapIsVisible(timeStrings[i], false);
+                        m_mapView.SetMapAlpha(timeStrings[i], 0.7f);
+                        m_mapView.SetMapLighting(timeStrings[i], 1, false);
 
                         // The loaded frames are capped at the size of the latest timestamp list.
                         // When a new frame pushes the count over, the oldest (index 0) is dropped
@@ -620,7 +620,7 @@ namespace evvilin
                             //this means we have more images loaded than we should, we need to remove the earliest
                             //but first we should probably set the loaded map not visible because otherwise we may get a gap
                             //in the loading map because it was set invisible.
-                            map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
+                            m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
                             string oldestTimeStamp = m_overlayTimeStrings[0];//first is jsut the oldest
                             m_dynamicOverlays.Remove(oldestTimeStamp);
                             m_overlayTimeStrings.Remove(oldestTimeStamp);
@@ -630,7 +630,7 @@ namespace evvilin
                                 m_currentDynamicOverlayTimeIndex--;    
                             }
 
-                            map2.RemoveMap(oldestTimeStamp, true);
+                            m_mapView.RemoveMap(oldestTimeStamp, true);
                         }
 
                         // After each addition the index jumps to the newest loaded frame, so a
@@ -649,7 +649,7 @@ namespace evvilin
 
                 // Show the current frame only after the loop. Index Count - 1 exists because the
                 // list was non-empty.
-                map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
+                m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
             }
         }
 
@@ -673,20 +673,20 @@ namespace evvilin
 
                         AddVelocityMap(timeStrings[i], newOverlayUrl, "", "", "", 8, RADARZ, 3, true, true);
 
-                        map2.SetMapPriority(timeStrings[i], i + 2);
+                        m_mapView.SetMapPriority(timeStrings[i], i + 2);
                         Utils.Log("Setting Map Priority: " + timeStrings[i] + "  To: " + (i + 2), "info");
 
                         // The trim logic matches drawDynamicOverlays. Here, priority is recomputed
                         // only when the frame count overflows.
                         if (m_overlayTimeStrings.Count > timeStrings.Count)
                         {
-                            map2.SetMapPriority(timeStrings[i], timeStrings.Count() + 2 - i);
+                            m_mapView.SetMapPriority(timeStrings[i], timeStrings.Count() + 2 - i);
 
                             //this means we have more images loaded than we should, we need to remove the earliest
                             //but first we should probably set the loaded map not visible because otherwise we may get a gap
                             //in the loading map because it was set invisible.
 
-                            map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
+                            m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], false);
 
                             string oldestTimeStamp = m_overlayTimeStrings[0];//first is jsut the oldest
                             m_dynamicOverlays.Remove(oldestTimeStamp);
@@ -697,7 +697,7 @@ namespace evvilin
                                 m_currentDynamicOverlayTimeIndex--;
                             }
 
-                            map2.RemoveMap(oldestTimeStamp, true);
+                            m_mapView.RemoveMap(oldestTimeStamp, true);
 
 
                         }
@@ -714,7 +714,7 @@ namespace evvilin
                 });
                 
                 Utils.Log("Setting time string to: " + newTimeStrings[0], "info");
-                map2.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
+                m_mapView.SetMapIsVisible(m_overlayTimeStrings[m_currentDynamicOverlayTimeIndex], true);
             }
         }
     }

@@ -83,12 +83,12 @@ namespace evvilin
 			m_showHLS = aircraftIcon.Equals("blackhawk") || aircraftIcon.Equals("chinook");
 
 			//Create the MapView objects
-			map2 = view.FindViewById(Resource.Id.map_view).JavaCast<Ba3view>();
+			m_mapView = view.FindViewById(Resource.Id.map_view).JavaCast<Ba3view>();
 			// Taps on the map are passed to TapCB with the tapped engine location.
-			map2.callback = new System.Action<US.Sollanex.ME.Location>(TapCB);
+			m_mapView.callback = new System.Action<US.Sollanex.ME.Location>(TapCB);
 
 			///Set up the MapView Listeners
-			map2.OnOrientationChanged += delegate (object sender, MapViewEventArgs e) {
+			m_mapView.OnOrientationChanged += delegate (object sender, MapViewEventArgs e) {
 				// Rotation is stored first because the ring labels and rocket boxes below read
 				// m_currentMapRotation.
 				setCurrentMapRotation(e.Rotation);
@@ -98,7 +98,7 @@ namespace evvilin
 
 			// A long press picks what to drag. A route point within 60 dp wins over a leg; only
 			// when no point is close enough is the nearest leg tried.
-			map2.onLongPress += delegate (US.Sollanex.ME.Location longpressloc) {
+			m_mapView.onLongPress += delegate (US.Sollanex.ME.Location longpressloc) {
 				//the user has initiated moving a route point or leg
 				if (m_route.getNumberofLegs() == 0) //no route yet made
 				{
@@ -133,8 +133,8 @@ namespace evvilin
 						m_closestPointLocation = new US.Sollanex.ME.Location(routePoint.location);
 						m_longPressMode = LongPressMode.MovePoint;
 						longPressHalo.Location = m_closestPointLocation;
-						map2.RemoveHaloPulse("longPressHalo");
-						map2.AddHaloPulse(longPressHalo);
+						m_mapView.RemoveHaloPulse("longPressHalo");
+						m_mapView.AddHaloPulse(longPressHalo);
 					}
 				}
 
@@ -189,46 +189,46 @@ namespace evvilin
 					{
 
 						longPressHalo.Location = longpressloc;
-						map2.AddHaloPulse(longPressHalo);
+						m_mapView.AddHaloPulse(longPressHalo);
 
 						m_closestLeg = aClosestLeg;
 						m_longPressMode = LongPressMode.MoveLeg;
 						m_rubberBandingLocation = longpressloc;
 						// The chosen leg's line, rocket box and mile markers are taken off the map
 						// while dragging. OnLongPressUp draws the leg again with AddLegToMap.
-						map2.RemoveMap(aClosestLeg.name, true);
-						map2.RemoveDynamicMarkerFromMap("rocketBoxes", aClosestLeg.name + "RocketBox");
-						map2.ClearDynamicGeometryFromMap(aClosestLeg.name + "MM");
+						m_mapView.RemoveMap(aClosestLeg.name, true);
+						m_mapView.RemoveDynamicMarkerFromMap("rocketBoxes", aClosestLeg.name + "RocketBox");
+						m_mapView.ClearDynamicGeometryFromMap(aClosestLeg.name + "MM");
 					}
 				}
 			};
 
-			map2.onScroll += delegate(US.Sollanex.ME.Location centreLoc)
+			m_mapView.onScroll += delegate(US.Sollanex.ME.Location centreLoc)
 			{
 				setDownloadedMapsZOrder(centreLoc);
 			};
 
-			map2.OnLongPressMoved += delegate (US.Sollanex.ME.Location movedLoc) {
+			m_mapView.OnLongPressMoved += delegate (US.Sollanex.ME.Location movedLoc) {
 				//user is moving point or leg
 				if (m_longPressMode.Equals(LongPressMode.MovePoint))
 				{
 					//Remove the current route drawing on the map
-					map2.RemoveHaloPulse("longPressHalo");
+					m_mapView.RemoveHaloPulse("longPressHalo");
 					// Only the dragged location changes here. The RoutePoint itself is not moved,
 					// and on release the markers go back to m_closestPoint.location.
 					m_closestPointLocation = movedLoc;
 					longPressHalo.Location = movedLoc;
-					map2.AddHaloPulse(longPressHalo);
+					m_mapView.AddHaloPulse(longPressHalo);
 
 					// The rubber-band layer is cleared on every move, so only the lines for the
 					// current finger position remain.
-					map2.ClearDynamicGeometryFromMap("rubberBanding");
+					m_mapView.ClearDynamicGeometryFromMap("rubberBanding");
 
 					// One two-element array is reused for both lines, so the library is expected
 					// to take the points when each line is added.
 					US.Sollanex.ME.Location[] locs = new US.Sollanex.ME.Location[2];
-					map2.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name, movedLoc, 0);
-					map2.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name + "Label", movedLoc, 0);
+					m_mapView.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name, movedLoc, 0);
+					m_mapView.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name + "Label", movedLoc, 0);
 
 					if (m_legToClosestPoint != null)
 					{
@@ -236,7 +236,7 @@ namespace evvilin
 						locs[0] = m_legToClosestPoint.startPoint.location;
 						locs[1] = movedLoc;
 						// Both rubber-band lines use the same id "1" in the same layer.
-						map2.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
+						m_mapView.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
 					}
 
 					if (m_legFromClosestPoint != null && m_legFromClosestPoint.endPoint != null)
@@ -246,17 +246,17 @@ namespace evvilin
 						// the other way from the incoming line.
 						locs[0] = m_legFromClosestPoint.endPoint.location;
 						locs[1] = movedLoc;
-						map2.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
+						m_mapView.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
 					}
 				}
 				else if (m_longPressMode.Equals(LongPressMode.MoveLeg))
 				{
 					//Remove the current route drawing on the map
-					map2.RemoveHaloPulse("longPressHalo");
+					m_mapView.RemoveHaloPulse("longPressHalo");
 					longPressHalo.Location = movedLoc;
-					map2.AddHaloPulse(longPressHalo);
+					m_mapView.AddHaloPulse(longPressHalo);
 
-					map2.ClearDynamicGeometryFromMap("rubberBanding");
+					m_mapView.ClearDynamicGeometryFromMap("rubberBanding");
 
 					// The dragged leg is shown as two segments bending at the finger. The bend
 					// point is kept in m_rubberBandingLocation for release.
@@ -266,13 +266,13 @@ namespace evvilin
 					locs[1] = movedLoc;
 					locs[2] = m_closestLeg.endPoint.location;
 					m_rubberBandingLocation = movedLoc;
-					map2.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
+					m_mapView.AddDynamicLineToVectorMap("rubberBanding", "1", locs, m_routeLineStyle);
 				}
 			};
 			//will add legs or points once move is complete
-			map2.OnLongPressUp += delegate () {
-				map2.ClearDynamicGeometryFromMap("rubberBanding");
-				map2.RemoveHaloPulse("longPressHalo");
+			m_mapView.OnLongPressUp += delegate () {
+				m_mapView.ClearDynamicGeometryFromMap("rubberBanding");
+				m_mapView.RemoveHaloPulse("longPressHalo");
 
 				// On release the removed legs are drawn back as they were and the marker returns
 				// to the stored point. The new position is only passed on through callMarkerSetup,
@@ -291,8 +291,8 @@ namespace evvilin
 					}
 
 					//Also update the waypoint marker
-					map2.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name, m_closestPoint.location, 0);
-					map2.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name + "Label", m_closestPoint.location, 0);
+					m_mapView.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name, m_closestPoint.location, 0);
+					m_mapView.SetDynamicMarkerLocation("routeMarkers", m_closestPoint.name + "Label", m_closestPoint.location, 0);
 
 					if (m_closestPointLocation != null)
 					{
@@ -314,12 +314,12 @@ namespace evvilin
 				m_legFromClosestPoint = null;
 			};
 
-			map2.OnScaleChanged += delegate (object sender, MapScaleEventArgs e) {
+			m_mapView.OnScaleChanged += delegate (object sender, MapScaleEventArgs e) {
 				Android.Util.DisplayMetrics metrics = Resources.DisplayMetrics;
 				PointF centerPoint = new PointF(0, 0);
 				// A screen point at 0,0 is resolved into a location, and the result is returned
 				// through the ILocationReceiver callback on this fragment.
-				map2.GetLocationForPoint(centerPoint, this);
+				m_mapView.GetLocationForPoint(centerPoint, this);
 			};
 
 			//load cached images
@@ -328,7 +328,7 @@ namespace evvilin
 			{
 				using (Bitmap bmSmall = Bitmap.CreateScaledBitmap(bm, imageSize, imageSize, true))
 				{
-					map2.AddCachedImage("ALAImage", bmSmall, true);
+					m_mapView.AddCachedImage("ALAImage", bmSmall, true);
 					// The anchor is the centre of the scaled 40 dp image, so the icon is centred
 					// on its location.
 					m_ALAImageAnchorPoint = new PointF(bmSmall.Width / 2, bmSmall.Height / 2);
@@ -338,7 +338,7 @@ namespace evvilin
 			{
 				using (Bitmap bmSmall = Bitmap.CreateScaledBitmap(bm, imageSize, imageSize, true))
 				{
-					map2.AddCachedImage("ADImage", bmSmall, true);
+					m_mapView.AddCachedImage("ADImage", bmSmall, true);
 					m_ADImageAnchorPoint = new PointF(bmSmall.Width / 2, bmSmall.Height / 2);
 				}
 			}
@@ -347,7 +347,7 @@ namespace evvilin
 			{
 				using (Bitmap bmSmall = Bitmap.CreateScaledBitmap(bm, imageSize, imageSize, true))
 				{
-					map2.AddCachedImage("HLSImage", bmSmall, true);
+					m_mapView.AddCachedImage("HLSImage", bmSmall, true);
 					m_HLSImageAnchorPoint = new PointF(bmSmall.Width / 2, bmSmall.Height / 2);
 				}
 			}
@@ -355,14 +355,14 @@ namespace evvilin
 
 			//Add the required layers to the mapview
 			US.Sollanex.ME.Location here = new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude);
-			map2.SetLightingType(US.Sollanex.ME.LightingType.KLightingTypeClassic);
-			map2.SetSunLocation(here, LocationType.KLocationTypeAbsolute);
+			m_mapView.SetLightingType(US.Sollanex.ME.LightingType.KLightingTypeClassic);
+			m_mapView.SetSunLocation(here, LocationType.KLocationTypeAbsolute);
 
 			//setup overlay limits
-			map2.SetMinimumZoom(50000);
+			m_mapView.SetMinimumZoom(50000);
 			// Zoom bounds are given in the engine's zoom units. The minimum is 50000 and the
 			// maximum is 18820000.
-			map2.SetMaximumZoom(18820000);
+			m_mapView.SetMaximumZoom(18820000);
 
 			//setup vector maps
 			VectorMapInfo circleLayer = new VectorMapInfo();
@@ -370,53 +370,53 @@ namespace evvilin
 			circleLayer.Name = "circle";
 			circleLayer.ZOrder = CIRCLEZ;
 			circleLayer.Alpha = 1;
-			map2.AddMapUsingMapInfo(circleLayer);
+			m_mapView.AddMapUsingMapInfo(circleLayer);
 
 			//initial track layer
 			VectorMapInfo trackLayer = new VectorMapInfo();
 			trackLayer.Name = "track";
 			trackLayer.ZOrder = TRACKZ;
 			trackLayer.Alpha = 1;
-			map2.AddMapUsingMapInfo(trackLayer);
+			m_mapView.AddMapUsingMapInfo(trackLayer);
 
 			DynamicMarkerMapInfo adbsMarkers = new DynamicMarkerMapInfo();
 			adbsMarkers.Delegate = this;
 			adbsMarkers.Name = "TrafficMarkers";
 			adbsMarkers.ZOrder = ADSBZ;
-			map2.AddMapUsingMapInfo(adbsMarkers);
+			m_mapView.AddMapUsingMapInfo(adbsMarkers);
 
 			//texts showing the distance ring labels
 			DynamicMarkerMapInfo distanceRingLabelsLayer = new DynamicMarkerMapInfo();
 			distanceRingLabelsLayer.Delegate = this;
 			distanceRingLabelsLayer.Name = "circleLabels";
 			distanceRingLabelsLayer.ZOrder = CIRCLELABELZ;
-			map2.AddMapUsingMapInfo(distanceRingLabelsLayer);
+			m_mapView.AddMapUsingMapInfo(distanceRingLabelsLayer);
 
 			// Layer to show the trafic pointer location
 			VectorMapInfo trafficPointerLayer = new VectorMapInfo();
 			trafficPointerLayer.Name = "TrafficPointers";
 			trafficPointerLayer.ZOrder = TRAFFICPOINTERZ;
 			trafficPointerLayer.Alpha = 1;
-			map2.AddMapUsingMapInfo(trafficPointerLayer);
+			m_mapView.AddMapUsingMapInfo(trafficPointerLayer);
 
 			//Course pointer layer
 			VectorMapInfo coursePointerLayer = new VectorMapInfo();
 			coursePointerLayer.Name = "CoursePointer";
 			coursePointerLayer.ZOrder = COURSEPOINTERZ;
 			coursePointerLayer.Alpha = 1;
-			map2.AddMapUsingMapInfo(coursePointerLayer);
+			m_mapView.AddMapUsingMapInfo(coursePointerLayer);
 
 			DynamicMarkerMapInfo routeMarkers = new DynamicMarkerMapInfo();
 			routeMarkers.Delegate = this;
 			routeMarkers.Name = "routeMarkers";
 			routeMarkers.ZOrder = ROUTEMARKERZ;
-			map2.AddMapUsingMapInfo(routeMarkers);
+			m_mapView.AddMapUsingMapInfo(routeMarkers);
 
 			DynamicMarkerMapInfo rocketBoxes = new DynamicMarkerMapInfo();
 			rocketBoxes.Delegate = this;
 			rocketBoxes.Name = "rocketBoxes";
 			rocketBoxes.ZOrder = ROCKETBOXEZ;
-			map2.AddMapUsingMapInfo(rocketBoxes);
+			m_mapView.AddMapUsingMapInfo(rocketBoxes);
 
 			//This layer is used to show the rubberbanding lines when a point is moved
 			VectorMapInfo rubberBanding = new VectorMapInfo();
@@ -425,14 +425,14 @@ namespace evvilin
 			// The rubber-band lines share the route's ZOrder so the dragged lines draw at the same
 			// level as legs.
 			rubberBanding.ZOrder = ROUTEZ;
-			map2.AddMapUsingMapInfo(rubberBanding);
+			m_mapView.AddMapUsingMapInfo(rubberBanding);
 
 			//lightning layer
 			DynamicMarkerMapInfo lightningLayer = new DynamicMarkerMapInfo();
 			lightningLayer.Name = "globalLightning";
 			lightningLayer.Alpha = 1;
 			lightningLayer.ZOrder = LIGHTNINGZ;
-			map2.AddMapUsingMapInfo(lightningLayer);
+			m_mapView.AddMapUsingMapInfo(lightningLayer);
 
 			//Setup the styles for the vector layers
 			markerPointerStyle = new LineStyle();
@@ -499,7 +499,7 @@ namespace evvilin
 			int trafficIconSize = dpToPx(TRAFFICICONSIZE);
 			Bitmap iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.traffic_diamond);
 			Bitmap scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, trafficIconSize, trafficIconSize, true);
-			map2.AddCachedImage("trafficIcon", scaledIcon, false);
+			m_mapView.AddCachedImage("trafficIcon", scaledIcon, false);
 
 			//user waypoint icon
 			int userWaypointIconSize = dpToPx(30);
@@ -515,21 +515,21 @@ namespace evvilin
 			m_obstacleIcon = scaledIcon;
 
 			iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.PlainDot);
-			map2.AddCachedImage("PlainRedDot", iconBitmap, false);
+			m_mapView.AddCachedImage("PlainRedDot", iconBitmap, false);
 
 
 			//lightning bold icon
 			int lightningBoldSize = dpToPx(LIGHTNINGICONSIZE);
 			iconBitmap = BitmapFactory.DecodeResource(Activity.Resources, Resource.Drawable.LightningBolt);
 			scaledIcon = Bitmap.CreateScaledBitmap(iconBitmap, lightningBoldSize, lightningBoldSize, true);
-			map2.AddCachedImage("lightningBolt", scaledIcon, false);
+			m_mapView.AddCachedImage("lightningBolt", scaledIcon, false);
 
 			//add base map
 			string worldFile = System.IO.Path.Combine(SydeRo.Utils.FILE_DIR, "world.mbtiles");
 			SydeRo.Utils.Log("Adding basemap: " + worldFile, "info");
-			map2.AddMBTilesMap("baseMaps", worldFile, "", US.Sollanex.ME.ImageDataType.KImageDataTypePNG, false, 1, US.Sollanex.ME.MapLoadingStrategy.KHybrid);
-			map2.SetMapLighting("baseMaps", 1, false);
-			map2.SetSunImageEnabled(false);
+			m_mapView.AddMBTilesMap("baseMaps", worldFile, "", US.Sollanex.ME.ImageDataType.KImageDataTypePNG, false, 1, US.Sollanex.ME.MapLoadingStrategy.KHybrid);
+			m_mapView.SetMapLighting("baseMaps", 1, false);
+			m_mapView.SetSunImageEnabled(false);
 			SydeRo.Utils.Log("Added basemap", "info");
 
 			string overlay = SydeRo.Utils.getSetting("currentMap");
@@ -797,13 +797,13 @@ namespace evvilin
 				alert.SetMessage("Do you want to clear the current route?");
 				alert.SetPositiveButton(Resource.String.OKCancel, (senderAlert, args) => {
 					//clear last direct to as well
-					map2.RemoveMap("directToMarkers", true);
-					map2.RemoveMap("directTo", true);
+					m_mapView.RemoveMap("directToMarkers", true);
+					m_mapView.RemoveMap("directTo", true);
 
 					foreach (RoutePoint rp in m_route.getRoutepoints())
 					{
-						map2.RemoveDynamicMarkerFromMap("routeMarkers", rp.name);
-						map2.RemoveDynamicMarkerFromMap("routeMarkers", rp.name + "Label");
+						m_mapView.RemoveDynamicMarkerFromMap("routeMarkers", rp.name);
+						m_mapView.RemoveDynamicMarkerFromMap("routeMarkers", rp.name + "Label");
 					}
 					foreach (RouteLeg leg in m_route.getAllLegs())
 					{
@@ -876,7 +876,7 @@ namespace evvilin
 			}
 
 			//setup the zorder of the downloaded maps
-			setDownloadedMapsZOrder(map2.CenterCoordinate);
+			setDownloadedMapsZOrder(m_mapView.CenterCoordinate);
 
 			//Ask if live should be used
 			if (!Utils.getBoolSetting("avplanLive",false))

@@ -58,7 +58,7 @@ namespace evvilin
                     {
                         // Every loaded map drops to z-order 3 first. The map in focus is then the
                         // only one raised to 4.
-                        map2.SetMapZOrder(cml.name, 3);
+                        m_mapView.SetMapZOrder(cml.name, 3);
                     }
                     // Chart types 1 and 2 take their focus area from the low list, and type 3 from
                     // the high list. Only the first map's type decides which list is used.
@@ -67,12 +67,12 @@ namespace evvilin
                         string name = GetMapInFocus(centerBound, activity.m_AreaListLow);
                         // When no area matches, name is an empty string, and SetMapZOrder gets
                         // that empty name.
-                        map2.SetMapZOrder(name, 4);
+                        m_mapView.SetMapZOrder(name, 4);
                     }
                     else if (m_currentMapList[0].chart_type.Equals(3))
                     {
                         string name = GetMapInFocus(centerBound, activity.m_AreaListHigh);
-                        map2.SetMapZOrder(name, 4);
+                        m_mapView.SetMapZOrder(name, 4);
                     }
                 }
             }
@@ -121,8 +121,8 @@ namespace evvilin
             // The bottom-right corner mirrors the top-left corner through the map centre. For
             // example, a centre latitude of 10 and a top-left latitude of 12 give 10 - 12 + 10 =
             // 8. This only holds while the screen is symmetric about the centre.
-            m_bottomRightLocation.Latitude = map2.CenterCoordinate.Latitude - m_topLeftLocation.Latitude + map2.CenterCoordinate.Latitude;
-            m_bottomRightLocation.Longitude = map2.CenterCoordinate.Longitude - m_topLeftLocation.Longitude + map2.CenterCoordinate.Longitude;
+            m_bottomRightLocation.Latitude = m_mapView.CenterCoordinate.Latitude - m_topLeftLocation.Latitude + m_mapView.CenterCoordinate.Latitude;
+            m_bottomRightLocation.Longitude = m_mapView.CenterCoordinate.Longitude - m_topLeftLocation.Longitude + m_mapView.CenterCoordinate.Longitude;
 
             // This point shares the top-left latitude and takes the bottom-right longitude. The
             // route from the top-left corner to it spans the screen width along one latitude.
@@ -151,17 +151,17 @@ namespace evvilin
 
             if (hidden)
             {
-                map2.Visibility = ViewStates.Gone;
+                m_mapView.Visibility = ViewStates.Gone;
             }
             else {
-                map2.Visibility = ViewStates.Visible;
+                m_mapView.Visibility = ViewStates.Visible;
             }
         }
 
         public override void OnResume()
         {
             base.OnResume();
-            map2.OnResume();
+            m_mapView.OnResume();
             // The listener is registered here and unregistered in OnPause. This keeps it active
             // only while the fragment is resumed.
             PreferenceManager.GetDefaultSharedPreferences(Activity).RegisterOnSharedPreferenceChangeListener(this);
@@ -181,7 +181,7 @@ namespace evvilin
         public override void OnPause()
         {
             base.OnPause();
-            map2.OnPause();
+            m_mapView.OnPause();
             PreferenceManager.GetDefaultSharedPreferences(Activity).UnregisterOnSharedPreferenceChangeListener(this);
             if(!m_currentDynamicOverlay.Equals(DynamicOverlay.None)){
             m_dynamicOverlayTimer.Stop();
@@ -211,9 +211,9 @@ namespace evvilin
             screenLocked = locked;
             // Locking turns off zoom, pan and clicks together. markerSetup also ignores taps while
             // screenLocked is set.
-            map2.SetZoomEnabled(!locked);
-            map2.Clickable = !locked;
-            map2.SetPanEnabled(!locked);
+            m_mapView.SetZoomEnabled(!locked);
+            m_mapView.Clickable = !locked;
+            m_mapView.SetPanEnabled(!locked);
         }
 
         public void CreateHud()
@@ -400,12 +400,12 @@ namespace evvilin
             userMarkerMapInfo.Markers = markersUserWaypoints.ToArray();
             userMarkerMapInfo.MaxLevel = 18;
 
-            map2.AddMapUsingMapInfo(userMarkerMapInfo);
+            m_mapView.AddMapUsingMapInfo(userMarkerMapInfo);
 		}
 
 		private void hideUserWaypoints(){
-			map2.RemoveMap("userWaypointMarkers",true);
-			map2.RemoveMap("userWaypointMarkerLabels",true);
+			m_mapView.RemoveMap("userWaypointMarkers",true);
+			m_mapView.RemoveMap("userWaypointMarkerLabels",true);
 		}
 
         /**
@@ -443,12 +443,12 @@ namespace evvilin
 
 			// The old obstacle layer is removed before the new one is added, because both use the
 			// same name.
-			map2.RemoveMap("obstacleMarkers", true);
-			map2.AddMapUsingMapInfo (markerInfo);
+			m_mapView.RemoveMap("obstacleMarkers", true);
+			m_mapView.AddMapUsingMapInfo (markerInfo);
 		}
 
 		private void hideObstacles(){
-			map2.RemoveMap("obstacleMarkers", true);
+			m_mapView.RemoveMap("obstacleMarkers", true);
 		}
 
 		public override void OnActivityResult(int requestCode, [Android.Runtime.GeneratedEnum] Result resultCode, Intent data)
@@ -459,7 +459,7 @@ namespace evvilin
 			if (requestCode.Equals(3) && resultCode == Result.Ok )//jump to terminal
 			{
 				TerminalDatabaseModel item = DatabaseManager.GetTerminalforIdentifier(data.GetStringExtra("terminal"));
-				map2.SetLocation3D(new Location3D(item.latitude, item.longitude, 120000), 3);
+				m_mapView.SetLocation3D(new Location3D(item.latitude, item.longitude, 120000), 3);
 				HaloPulse searchHalo = new HaloPulse ();
 				searchHalo.AnimationDuration = 2.5f;
 				searchHalo.Fade = false;
@@ -468,12 +468,12 @@ namespace evvilin
 				searchHalo.MaxRadius = dpToPx(20);
 				searchHalo.LineStyle = m_haloLineStyle;
 				searchHalo.Location = new Location (item.latitude,item.longitude);
-				map2.AddHaloPulse (searchHalo);
+				m_mapView.AddHaloPulse (searchHalo);
 				// This is a one-shot timer (AutoReset is false) that removes the halo after 10 s.
 				// It fires on a thread-pool thread, not on the UI thread.
 				System.Timers.Timer timer = new System.Timers.Timer (10000);
 				timer.Elapsed += (object sender, ElapsedEventArgs e) => {
-					map2.RemoveHaloPulse("searchHalo");
+					m_mapView.RemoveHaloPulse("searchHalo");
 				};
 				timer.AutoReset = false;
 				timer.Start ();
@@ -503,7 +503,7 @@ namespace evvilin
                         dynamicInfo.Name = "Terminals";
                         dynamicInfo.ZOrder = 5;
 
-                        map2.AddMapUsingMapInfo(dynamicInfo);
+                        m_mapView.AddMapUsingMapInfo(dynamicInfo);
 
                         LayoutInflater inflater = (LayoutInflater)Activity.GetSystemService(Context.LayoutInflaterService);
 
@@ -751,7 +751,7 @@ namespace evvilin
                                 // not drawn twice.
                                 if ((terminal.type.Equals("ALA") || terminal.type.Equals("AD") || terminal.type.Equals("HLS")) || (!Utils.getBoolSetting("showUserWaypoints", false) && terminal.type.Equals("UserWayPoint")))
                                 {
-                                    map2.AddDynamicMarkerToMap("Terminals", marker);
+                                    m_mapView.AddDynamicMarkerToMap("Terminals", marker);
                                 }
 
                                 terminal_name.Click += (sender, ea) =>
@@ -832,7 +832,7 @@ namespace evvilin
                 nearby_scroll.Visibility = ViewStates.Gone;
                 nearby_info.RemoveAllViews();
                 // Removing the dynamic layer also clears the airfield markers added for this list.
-                map2.RemoveMap("Terminals", true);
+                m_mapView.RemoveMap("Terminals", true);
                 if(Utils.getBoolSetting("showUserWaypoints",false))
                   showUserWaypoints();
                 //Reset the selected point since we dismissed the dialog.

@@ -42,7 +42,7 @@ namespace evvilin
 
             if (!_currentMapOverlayName.Equals(""))
 			{
-				map2.RemoveMap(_currentMapOverlayName, true);
+				m_mapView.RemoveMap(_currentMapOverlayName, true);
 			}
 
             _currentMapOverlayName = overlay.area_name;
@@ -54,7 +54,7 @@ namespace evvilin
 				foreach (MapDataDownload markerMap in m_currentMapList)
 				{
 					Utils.Log("Removing downloaded map " + markerMap.name, "info");
-					map2.RemoveMap(markerMap.name, true);
+					m_mapView.RemoveMap(markerMap.name, true);
 				}
 			}
             Database dbCurrent = DatabaseManager.GetDatabase("current");
@@ -66,8 +66,8 @@ namespace evvilin
 				if (markerMap.path != null)
 				{
 					Utils.Log("Adding downloaded map " + markerMap.name, "info");
-					map2.AddMBTilesMap(markerMap.name, markerMap.path, "ALAImage", ImageDataType.KImageDataTypePNG, false, 3, MapLoadingStrategy.KHybrid);
-					map2.SetMapLighting(markerMap.name, 1, false);
+					m_mapView.AddMBTilesMap(markerMap.name, markerMap.path, "ALAImage", ImageDataType.KImageDataTypePNG, false, 3, MapLoadingStrategy.KHybrid);
+					m_mapView.SetMapLighting(markerMap.name, 1, false);
 				}
 			}
 			String url = overlay.url + "/{z}/{x}/{y}.png";
@@ -77,18 +77,18 @@ namespace evvilin
                 // The zoom limit for satellite tiles overrides the caller's zoom.
                 zoom = 22; //Limit the zoom since the satellite map tiles dont go any higher.
 			}
-            map2.AddStreamingRasterMap(_currentMapOverlayName, url, "", "", "", zoom, 2, 3, true, true);
-            map2.SetMapLighting(_currentMapOverlayName, 1, false);
+            m_mapView.AddStreamingRasterMap(_currentMapOverlayName, url, "", "", "", zoom, 2, 3, true, true);
+            m_mapView.SetMapLighting(_currentMapOverlayName, 1, false);
             // Z-order is reset after adding the streaming layer so downloaded maps at the centre
             // stay in the intended stacking.
-            setDownloadedMapsZOrder(map2.CenterCoordinate);
+            setDownloadedMapsZOrder(m_mapView.CenterCoordinate);
 
 			Utils.saveSetting("currentMap", _currentMapOverlayName);
 		}
 
 		public string GetLocalRadarUrl()
 		{
-			var center = map2.Location3D;
+			var center = m_mapView.Location3D;
             GeoClass location = new GeoClass(center.Latitude, center.Longitude);
 
 			string countryCode = location.countryCode();
@@ -147,7 +147,7 @@ namespace evvilin
             
             // Markers are created only once both the map and a location exist; the shadow layer
             // sits at its own z-order at 70 percent opacity.
-            if (map2 != null)
+            if (m_mapView != null)
             {
                 if (_currentLocation != null)
                 {
@@ -156,13 +156,13 @@ namespace evvilin
 					aircraftMainMarkerMapInfo.Delegate = this;
                     aircraftMainMarkerMapInfo.Name = "Markers";
                     aircraftMainMarkerMapInfo.ZOrder = PLANEMARKERZ;
-					map2.AddMapUsingMapInfo(aircraftMainMarkerMapInfo);
+					m_mapView.AddMapUsingMapInfo(aircraftMainMarkerMapInfo);
 
                     DynamicMarkerMapInfo aircraftShadowMarkerMapInfo = new DynamicMarkerMapInfo { Delegate = this };
                     aircraftShadowMarkerMapInfo.Name = "Shadows";
                     aircraftShadowMarkerMapInfo.ZOrder = PLANESHADOWZ;
                     aircraftShadowMarkerMapInfo.Alpha = 0.7f;
-                    map2.AddMapUsingMapInfo(aircraftShadowMarkerMapInfo);
+                    m_mapView.AddMapUsingMapInfo(aircraftShadowMarkerMapInfo);
 
                     
                     //Create the aircraft and shadow markers
@@ -192,8 +192,8 @@ namespace evvilin
                     shadowMarker.Offset = new PointF(offset, offset);
 
                     //Add the aircraft markers to the maps
-                    map2.AddDynamicMarkerToMap( "Markers" ,aircraftMarker);
-                    map2.AddDynamicMarkerToMap("Shadows", shadowMarker);                
+                    m_mapView.AddDynamicMarkerToMap( "Markers" ,aircraftMarker);
+                    m_mapView.AddDynamicMarkerToMap("Shadows", shadowMarker);                
                 }	
             }	
         }
@@ -214,7 +214,7 @@ namespace evvilin
                 // east, so the first marker has a definite heading before any movement is seen.
                 _currentLocation.Bearing = (float)Utils.ToBearing( new GeoClass(_currentLocation.Latitude, _currentLocation.Longitude).DegreeBearing(_currentLocation.Latitude + 1, _currentLocation.Longitude + 1));
                 setPlaneMarker();
-                map2.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude));
+                m_mapView.SetLocation(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude));
                 setDownloadedMapsZOrder(new US.Sollanex.ME.Location(_currentLocation.Latitude , _currentLocation.Longitude ));
             }
 
@@ -242,7 +242,7 @@ namespace evvilin
             // The marker image is swapped only when the colour changes.
             if (!currentPlaneColor.Equals(m_currentAircraftIconColor))
 			{
-				map2.SetDynamicMarkerImage("Markers", "Plane", m_aircraftIconColors[(int)currentPlaneColor]);
+				m_mapView.SetDynamicMarkerImage("Markers", "Plane", m_aircraftIconColors[(int)currentPlaneColor]);
 				m_currentAircraftIconColor = currentPlaneColor;
 			}
 
@@ -380,40 +380,40 @@ namespace evvilin
                 marker.AddColor(agl - 1000, ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.orange));
                 marker.AddColor(agl - 1500, ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.orange));
                 marker.AddColor(agl - 2500, ContextCompat.GetColor(Android.App.Application.Context, Resource.Color.red));
-                map2.SetDynamicMarkerMapColorBar("obstacleMarkers", marker);
+                m_mapView.SetDynamicMarkerMapColorBar("obstacleMarkers", marker);
 
                 if (centreAircraft)
                 {
-                    map2.SetLocation(ba3Location, 0.5);
+                    m_mapView.SetLocation(ba3Location, 0.5);
                 }
 
                 //Set the new aircraft marker location and ensure it is set above the obstacle map
-                map2.SetDynamicMarkerLocation("Markers", "Plane", ba3Location, 1);
-                map2.SetDynamicMarkerLocation("Shadows", "Shadow", ba3Location, 1);
+                m_mapView.SetDynamicMarkerLocation("Markers", "Plane", ba3Location, 1);
+                m_mapView.SetDynamicMarkerLocation("Shadows", "Shadow", ba3Location, 1);
                 DrawDistanceRings(ba3Location);
 
                 if (Utils.getBoolSetting("showCoursePointer", false))
                 {
-                    map2.ClearDynamicGeometryFromMap("CoursePointer");
+                    m_mapView.ClearDynamicGeometryFromMap("CoursePointer");
                     //Draw a course pointer.
                     if (location.Speed < 50) //if we are on the ground show the course pointer differently
                     {
                         US.Sollanex.ME.Location endOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing, pxToDp(Convert.ToInt32(180/m_mapScale)));
-                        US.Sollanex.ME.Location sideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing - 5, pxToDp(Convert.ToInt32(160 / m_mapScale)));
-                        US.Sollanex.ME.Location sideOfLine2 = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing + 5, pxToDp(Convert.ToInt32(160 / m_mapScale)));
+                        US.Sollanex.ME.Location leftSideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing - 5, pxToDp(Convert.ToInt32(160 / m_mapScale)));
+                        US.Sollanex.ME.Location rightSideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing + 5, pxToDp(Convert.ToInt32(160 / m_mapScale)));
 
                         List<US.Sollanex.ME.Location> lineArray = new List<US.Sollanex.ME.Location> { };
                         lineArray.Add(ba3Location);
                         lineArray.Add(endOfLine);
                         US.Sollanex.ME.Location[] borderPoints = lineArray.ToArray();
-                        map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
+                        m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
 
                         lineArray.Clear();
-                        lineArray.Add(sideOfLine);
+                        lineArray.Add(leftSideOfLine);
                         lineArray.Add(endOfLine);
-                        lineArray.Add(sideOfLine2);
+                        lineArray.Add(rightSideOfLine);
                         borderPoints = lineArray.ToArray();
-                        map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
+                        m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
 
                     }
                     else
@@ -422,20 +422,18 @@ namespace evvilin
                         // distances in NM covered in those minutes.
                         var knots = Utils.MetersPerSecondToKnots(location.Speed);
                         var lineLength = 10.5 * knots / 60;
-                        var lineLength2 = 10.5 * knots / 60;
 						var lineLength10Mins = 10 * knots / 60;
 						var lineLength5Mins = 5 * knots / 60;
 						var lineLength2Mins = 2 * knots / 60;
 
 						US.Sollanex.ME.Location endOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing, lineLength);
-                        US.Sollanex.ME.Location sideOfLine = US.Sollanex.ME.Math.LocationOnRadial(ba3Location, location.Bearing - 1, lineLength);
 
 
                         List<US.Sollanex.ME.Location> lineArray = new List<US.Sollanex.ME.Location> { };
                         lineArray.Add(ba3Location);
 						lineArray.Add(endOfLine);
 						US.Sollanex.ME.Location[] borderPoints = lineArray.ToArray();
-						map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
+						m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer", borderPoints, m_coursePointerLineStyle);
 
                          
 
@@ -444,26 +442,26 @@ namespace evvilin
 
                         // Each time arc spans 10 degrees either side of the current bearing.
                         US.Sollanex.ME.Location[] arc = generateCircleArc(ba3Location, lineLength10Mins, 20, minHeading, maxHeading);
-                        map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer10", arc.ToArray(), m_coursePointerLineStyle);
+                        m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer10", arc.ToArray(), m_coursePointerLineStyle);
 
                         arc = generateCircleArc(ba3Location, lineLength5Mins, 20, minHeading, maxHeading);
-                        map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer5", arc.ToArray(), m_coursePointerLineStyle);
+                        m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer5", arc.ToArray(), m_coursePointerLineStyle);
 
                         arc = generateCircleArc(ba3Location, lineLength2Mins, 20, minHeading, maxHeading);
-                        map2.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer2", arc.ToArray(), m_coursePointerLineStyle);
+                        m_mapView.AddDynamicLineToVectorMap("CoursePointer", "CoursePointer2", arc.ToArray(), m_coursePointerLineStyle);
                     }
                 }
 
                 //Update the map icon if its position has changed.
 				if (System.Math.Abs(location.Bearing - oldBearing) > EPSILON)
                 {
-                    map2.SetDynamicMarkerRotation("Markers", "Plane", location.Bearing, 1);
-                    map2.SetDynamicMarkerRotation("Shadows", "Shadow", location.Bearing, 1);
+                    m_mapView.SetDynamicMarkerRotation("Markers", "Plane", location.Bearing, 1);
+                    m_mapView.SetDynamicMarkerRotation("Shadows", "Shadow", location.Bearing, 1);
 					
                     //In Track Up Mode update the orientation of the Map
                     if (m_currentMapOrientation == MapOrientation.TrackUp)
 					{
-						map2.SetCameraOrientation(location.Bearing, 0, 90,1);
+						m_mapView.SetCameraOrientation(location.Bearing, 0, 90,1);
                         setCurrentMapRotation(location.Bearing);
                         MoveDistanceRingLabels(new US.Sollanex.ME.Location(_currentLocation.Latitude, _currentLocation.Longitude), location.Bearing, 1);
                         CheckRocketBoxes(m_currentMapRotation);
@@ -583,8 +581,8 @@ namespace evvilin
 				// disposing the location.
 				if (m_directToLocation != null)
 				{
-					map2.RemoveMap("directToMarkers", true);
-					map2.RemoveMap("directTo", true);
+					m_mapView.RemoveMap("directToMarkers", true);
+					m_mapView.RemoveMap("directTo", true);
 					if (m_directToLocation != null)
 					{
 						m_directToLocation.Dispose();
@@ -696,18 +694,18 @@ namespace evvilin
 				MoveDistanceRingLabel(ba3Location, 25, m_currentMapRotation - 45, 1);
 			}
             
-            map2.ClearDynamicGeometryFromMap("circle");
+            m_mapView.ClearDynamicGeometryFromMap("circle");
             if (showThreeNm)
             {
-                map2.AddDynamicLineToVectorMap("circle", "1", threeNmArray, m_circleLineStyle);
+                m_mapView.AddDynamicLineToVectorMap("circle", "1", threeNmArray, m_circleLineStyle);
             }
             if (showTenNm)
             {
-				map2.AddDynamicLineToVectorMap("circle", "2", tenNmArray, m_circleLineStyle);
+				m_mapView.AddDynamicLineToVectorMap("circle", "2", tenNmArray, m_circleLineStyle);
 			}
             if (showTwentyfiveNm)
             {
-				map2.AddDynamicLineToVectorMap("circle", "3", twentyfiveNmArray, m_circleLineStyle);
+				m_mapView.AddDynamicLineToVectorMap("circle", "3", twentyfiveNmArray, m_circleLineStyle);
 			}
         }
 
@@ -731,7 +729,7 @@ namespace evvilin
 		private void MoveDistanceRingLabel(US.Sollanex.ME.Location aircraftLocation, int distance, double angle, double animationDuration) {
 			var distanceMarkerID = "RingLabel" + distance;
 			var ba3Location = US.Sollanex.ME.Math.LocationOnRadial(aircraftLocation, angle, distance);
-			map2.SetDynamicMarkerLocation("circleLabels", distanceMarkerID, ba3Location, animationDuration);
+			m_mapView.SetDynamicMarkerLocation("circleLabels", distanceMarkerID, ba3Location, animationDuration);
 		}
 
         /// <summary>
@@ -756,11 +754,11 @@ namespace evvilin
             {
                 if ((leg.bearingT + rotation) % 360 > 180)
                 {
-                    map2.SetDynamicMarkerImage("rocketBoxes", leg.name + "RocketBox", leg.invertedRocketbox);
+                    m_mapView.SetDynamicMarkerImage("rocketBoxes", leg.name + "RocketBox", leg.invertedRocketbox);
                 }
                 else
                 {
-                    map2.SetDynamicMarkerImage("rocketBoxes", leg.name + "RocketBox", leg.rocketBox);
+                    m_mapView.SetDynamicMarkerImage("rocketBoxes", leg.name + "RocketBox", leg.rocketBox);
                 }
             }
         }
@@ -779,11 +777,11 @@ namespace evvilin
             {
                 if ( leg.length * pxPerNm < leg.rocketBox.Width * 1.5)
                 {
-                    map2.HideDynamicMarker("rocketBoxes", leg.name + "RocketBox");
+                    m_mapView.HideDynamicMarker("rocketBoxes", leg.name + "RocketBox");
                 }
                 else
                 {
-                    map2.ShowDynamicMarker("rocketBoxes", leg.name + "RocketBox");
+                    m_mapView.ShowDynamicMarker("rocketBoxes", leg.name + "RocketBox");
                 }
             }
         }
@@ -829,7 +827,7 @@ namespace evvilin
         public void DrawTraffic()
         {
             // Cleared on the UI thread, after the pointer lines queued there by the last pass.
-            Activity.RunOnUiThread(() => map2.ClearDynamicGeometryFromMap("TrafficPointers"));
+            Activity.RunOnUiThread(() => m_mapView.ClearDynamicGeometryFromMap("TrafficPointers"));
 			if (Utils.getBoolSetting("EnigmaEnabled", false))
 			{
                 if (BluetoothConnection.BTManager != null && BluetoothConnection.BTManager.isRunning() )

@@ -369,15 +369,15 @@ namespace evvilin
         private void RemoveRoutePointFromMap(RoutePoint pointToRemove)
         {
             // Markers are found by point name, so route point names need to be unique.
-            map2.RemoveDynamicMarkerFromMap("routeMarkers", pointToRemove.name);
-            map2.RemoveDynamicMarkerFromMap("routeMarkers", pointToRemove.name + "Label");
+            m_mapView.RemoveDynamicMarkerFromMap("routeMarkers", pointToRemove.name);
+            m_mapView.RemoveDynamicMarkerFromMap("routeMarkers", pointToRemove.name + "Label");
         }
 
         private void RemoveRouteLegFromMap(RouteLeg legToRemove)
         {
-            map2.RemoveMap(legToRemove.name, true);
-            map2.RemoveDynamicMarkerFromMap("rocketBoxes", legToRemove.name + "RocketBox");
-            map2.RemoveMap(legToRemove.name + "MM", true);
+            m_mapView.RemoveMap(legToRemove.name, true);
+            m_mapView.RemoveDynamicMarkerFromMap("rocketBoxes", legToRemove.name + "RocketBox");
+            m_mapView.RemoveMap(legToRemove.name + "MM", true);
         }
 
         private void AddRoutePointToMap(RoutePoint pointToAdd)
@@ -387,13 +387,13 @@ namespace evvilin
             marker.SetImage("PlainRedDot");
             marker.AnchorPoint = new PointF(dpToPx(12), dpToPx(12));
             marker.Location = pointToAdd.location;
-            map2.AddDynamicMarkerToMap("routeMarkers", marker);
+            m_mapView.AddDynamicMarkerToMap("routeMarkers", marker);
 
             DynamicMarker labelMarker = new DynamicMarker();
             labelMarker.Name = pointToAdd.name + "Label";
             labelMarker.SetImage(pointToAdd.label, false);
             labelMarker.Location = new US.Sollanex.ME.Location(pointToAdd.location.Latitude, pointToAdd.location.Longitude);
-            map2.AddDynamicMarkerToMap("routeMarkers", labelMarker);
+            m_mapView.AddDynamicMarkerToMap("routeMarkers", labelMarker);
         }
 
         private void AddLegToMap(RouteLeg legToAdd)
@@ -419,12 +419,12 @@ namespace evvilin
                     rocketBox.SetImage(legToAdd.invertedRocketbox, false);
                 else
                     rocketBox.SetImage(legToAdd.rocketBox, false);
-                map2.AddDynamicMarkerToMap("rocketBoxes", rocketBox);
+                m_mapView.AddDynamicMarkerToMap("rocketBoxes", rocketBox);
                 // The box is always added so it can be shown later, and it is hidden unless the
                 // setting is on.
                 if (!(Utils.getBoolSetting("showRocketBoxes", false)))
                 {
-                    map2.HideDynamicMarker("rocketBoxes", rocketBox.Name);
+                    m_mapView.HideDynamicMarker("rocketBoxes", rocketBox.Name);
                 }
                 checkRocketboxesScale(m_mapScale);
 
@@ -434,7 +434,7 @@ namespace evvilin
                 mileMarkerMap.Name = legToAdd.name + "MM";
                 mileMarkerMap.ZOrder = ROUTEMARKERZ;
                 mileMarkerMap.Alpha = 0.7f;
-                map2.AddMapUsingMapInfo(mileMarkerMap);
+                m_mapView.AddMapUsingMapInfo(mileMarkerMap);
                 if ((Utils.getBoolSetting("showMileMarkers", false)) && (legToAdd.endPoint != null))
                 {
                     drawMileMarkers(legToAdd, m_mapScale);
@@ -445,7 +445,7 @@ namespace evvilin
                 newMap.Name = legToAdd.name;
                 newMap.ZOrder = ROUTEZ;
                 newMap.Alpha = 1;
-                map2.AddMapUsingMapInfo(newMap);
+                m_mapView.AddMapUsingMapInfo(newMap);
                 LineStyle routeStyle = new LineStyle(m_routeLineStyle);
                 // The colour comes from the leg's position relative to the active leg. The leg
                 // must already be in the route, which AddRouteLeg ensures by adding it before
@@ -463,7 +463,7 @@ namespace evvilin
                 {
                     routeStyle.StrokeColor = m_futureLegColor;
                 }
-                map2.AddDynamicLineToVectorMap(legToAdd.name, "1", legToAdd.getRouteLegCoordinates(10), routeStyle);
+                m_mapView.AddDynamicLineToVectorMap(legToAdd.name, "1", legToAdd.getRouteLegCoordinates(10), routeStyle);
             }
         }
 
@@ -471,7 +471,7 @@ namespace evvilin
         {
             foreach (RouteLeg leg in m_route.getAllLegs())
             {
-                map2.ClearDynamicGeometryFromMap(leg.name + "MM");
+                m_mapView.ClearDynamicGeometryFromMap(leg.name + "MM");
             }
         }
 
@@ -479,7 +479,7 @@ namespace evvilin
         {
             // Old ticks are cleared first, so markers can be redrawn for a new scale without
             // stacking.
-            map2.ClearDynamicGeometryFromMap(leg.name + "MM");
+            m_mapView.ClearDynamicGeometryFromMap(leg.name + "MM");
             // No ticks below scale 1.5 or for a leg without an end point.
             if ((mapScale < 1.5)||(leg.endPoint == null))
                 return;
@@ -511,7 +511,7 @@ namespace evvilin
                 Location firstLocation = US.Sollanex.ME.Math.LocationOnRadial(markerSpot, courseFromEndPoint - 90, lineLength / mapScale);
                 Location secondLocation = US.Sollanex.ME.Math.LocationOnRadial(markerSpot, courseFromEndPoint + 90, lineLength / mapScale);
                 Location[] locations = { firstLocation, secondLocation };
-                map2.AddDynamicLineToVectorMap(leg.name + "MM", "1", locations, m_mileMarkerLineStyle);
+                m_mapView.AddDynamicLineToVectorMap(leg.name + "MM", "1", locations, m_mileMarkerLineStyle);
             }
         }
 
@@ -550,8 +550,8 @@ namespace evvilin
             showTerminalDialog(false);
             // Any earlier direct-to line and markers are removed first, because the maps are added
             // again under the same names.
-            map2.RemoveMap("directToMarkers", true);
-            map2.RemoveMap("directTo", true);
+            m_mapView.RemoveMap("directToMarkers", true);
+            m_mapView.RemoveMap("directTo", true);
             List<Location> directToLocations = new List<US.Sollanex.ME.Location>();
             directToLocations.Add(firstLocation);
             directToLocations.Add(secondLocation);
@@ -560,21 +560,21 @@ namespace evvilin
             directMarkers.Delegate = this;
             directMarkers.Name = "directToMarkers";
             directMarkers.ZOrder = FLIGHTPATHZ;
-            map2.AddMapUsingMapInfo(directMarkers);
+            m_mapView.AddMapUsingMapInfo(directMarkers);
 
             DynamicMarker firstMarker = new DynamicMarker();
             firstMarker.Name = "start";
             firstMarker.SetImage("PlainRedDot");
             firstMarker.AnchorPoint = new PointF(dpToPx(12), dpToPx(12));
             firstMarker.Location = firstLocation;
-            map2.AddDynamicMarkerToMap("directToMarkers", firstMarker);
+            m_mapView.AddDynamicMarkerToMap("directToMarkers", firstMarker);
 
             DynamicMarker secondMarker = new DynamicMarker();
             secondMarker.Name = "end";
             secondMarker.SetImage("PlainRedDot");
             secondMarker.AnchorPoint = new PointF(dpToPx(12), dpToPx(12));
             secondMarker.Location = secondLocation;
-            map2.AddDynamicMarkerToMap("directToMarkers", secondMarker);
+            m_mapView.AddDynamicMarkerToMap("directToMarkers", secondMarker);
 
             m_directToLocation = new Android.Locations.Location("Destination");
             m_directToLocation.Latitude = Convert.ToDouble(terminal.latitude);
@@ -611,7 +611,7 @@ namespace evvilin
             newMap.Name = "directTo";
             newMap.ZOrder = FLIGHTPATHZ;
             newMap.Alpha = 1;
-            map2.AddMapUsingMapInfo(newMap);
+            m_mapView.AddMapUsingMapInfo(newMap);
             Color lineColor = new Color(PreferenceManager.GetDefaultSharedPreferences(Application.Context).GetInt("routeColor", ContextCompat.GetColor(Application.Context, 2131427556)));
             LineStyle routeStyle = new LineStyle();
             routeStyle.OutlineColor = Color.Black;
@@ -619,7 +619,7 @@ namespace evvilin
             routeStyle.StrokeColor = lineColor;
             routeStyle.StrokeWidth = dpToPx(8);
             
-            map2.AddLineToVectorMap("directTo", locations, routeStyle);
+            m_mapView.AddLineToVectorMap("directTo", locations, routeStyle);
 
             float distanceinNM = (float)Utils.MetersToNM(distance[0]);
             if (OnDesiredTrackChanged != null)

@@ -74,12 +74,12 @@ namespace evvilin
 						{
 							Activity.RunOnUiThread(() =>
 							{
-								map2.AddDynamicLineToVectorMap("TrafficPointers", traffic.Key + "line", routePoints, markerPointerStyle);
-								map2.SetDynamicMarkerLocation("TrafficMarkers", traffic.Key, new Location(traffic.Value.latitude, traffic.Value.longitude));
-								map2.SetDynamicMarkerRotation("TrafficMarkers", traffic.Key, traffic.Value.track, .2);
-								map2.SetDynamicMarkerImage("TrafficMarkers", traffic.Key + "Label", labelBitmap);
-								map2.SetDynamicMarkerLocation("TrafficMarkers", traffic.Key + "Label", new Location(traffic.Value.latitude, traffic.Value.longitude));
-								map2.SetDynamicMarkerOffset("TrafficMarkers", traffic.Key + "Label", offset);
+								m_mapView.AddDynamicLineToVectorMap("TrafficPointers", traffic.Key + "line", routePoints, markerPointerStyle);
+								m_mapView.SetDynamicMarkerLocation("TrafficMarkers", traffic.Key, new Location(traffic.Value.latitude, traffic.Value.longitude));
+								m_mapView.SetDynamicMarkerRotation("TrafficMarkers", traffic.Key, traffic.Value.track, .2);
+								m_mapView.SetDynamicMarkerImage("TrafficMarkers", traffic.Key + "Label", labelBitmap);
+								m_mapView.SetDynamicMarkerLocation("TrafficMarkers", traffic.Key + "Label", new Location(traffic.Value.latitude, traffic.Value.longitude));
+								m_mapView.SetDynamicMarkerOffset("TrafficMarkers", traffic.Key + "Label", offset);
 							});
 						}
 						else
@@ -103,9 +103,9 @@ namespace evvilin
 
 							Activity.RunOnUiThread(() =>
 							{
-								map2.AddDynamicLineToVectorMap("TrafficPointers", traffic.Key + "line", routePoints, markerPointerStyle); // add line to dynamic layer
-								map2.AddDynamicMarkerToMap("TrafficMarkers", marker); // add dynamic marker to dynamic layer
-								map2.AddDynamicMarkerToMap("TrafficMarkers", markerLabel); // add dynamic marker to dynamic layer
+								m_mapView.AddDynamicLineToVectorMap("TrafficPointers", traffic.Key + "line", routePoints, markerPointerStyle); // add line to dynamic layer
+								m_mapView.AddDynamicMarkerToMap("TrafficMarkers", marker); // add dynamic marker to dynamic layer
+								m_mapView.AddDynamicMarkerToMap("TrafficMarkers", markerLabel); // add dynamic marker to dynamic layer
 							});
 						}
 					}
@@ -118,8 +118,8 @@ namespace evvilin
 						{
 							Activity.RunOnUiThread(() =>
 							{
-								map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key);
-								map2.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key + "Label");
+								m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key);
+								m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", traffic.Key + "Label");
 							});
 							m_traffics.Remove(traffic.Key);
 						}
@@ -134,7 +134,7 @@ namespace evvilin
 
 			// Any earlier label for this distance is removed first, so calling with showLabel
 			// false hides it and calling with true replaces it without a duplicate.
-			map2.RemoveDynamicMarkerFromMap("circleLabels", markerName);
+			m_mapView.RemoveDynamicMarkerFromMap("circleLabels", markerName);
 
 			if(showLabel)
 			{
@@ -149,7 +149,7 @@ namespace evvilin
 				marker.Location = loc;
 				marker.RotationType = MarkerRotationType.KMarkerRotationScreenEdgeAligned;
 				marker.Rotation = -45;
-				map2.AddDynamicMarkerToMap("circleLabels", marker);
+				m_mapView.AddDynamicMarkerToMap("circleLabels", marker);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace evvilin
                     positions[1] = new Location(_currentLocation.Latitude, _currentLocation.Longitude);
                     // Each segment has its own name (the saved point's id), so one does not
                     // replace another.
-                    map2.AddDynamicLineToVectorMap("track", track.id.ToString(), positions, m_trackLineStyle);
+                    m_mapView.AddDynamicLineToVectorMap("track", track.id.ToString(), positions, m_trackLineStyle);
                 }
             }
 			// Stored after the insert so the next call draws a segment from this point.
@@ -296,25 +296,25 @@ namespace evvilin
                 // the next, so the chunks join.
                 if (positions.Count() == 500)
                 {
-                    map2.AddLineToVectorMap("track", positions.ToArray(), m_trackLineStyle);
+                    m_mapView.AddLineToVectorMap("track", positions.ToArray(), m_trackLineStyle);
                     positions.RemoveRange(0, positions.Count() - 1);
                 }
             }
 
             // Draws the remaining points, which may be fewer than 500 or none.
-            map2.AddLineToVectorMap("track", positions.ToArray(), m_trackLineStyle);
+            m_mapView.AddLineToVectorMap("track", positions.ToArray(), m_trackLineStyle);
 		}
 
         private void clearTrack()
 		{
             // Removing and adding a layer named "track" at TRACKZ keeps the track at the same draw
             // order after each clear.
-            map2.RemoveMap("track", true);
+            m_mapView.RemoveMap("track", true);
             var trackMap = new VectorMapInfo();
             trackMap.Name = "track";
             trackMap.ZOrder = TRACKZ;
             trackMap.Alpha = 1.0f;
-			map2.AddMapUsingMapInfo(trackMap);
+			m_mapView.AddMapUsingMapInfo(trackMap);
 		}
 
         private Bitmap generateTrafficLabel(string callsign, string altitude, string groundspeed)

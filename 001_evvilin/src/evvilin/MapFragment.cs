@@ -95,7 +95,7 @@ namespace evvilin
 		private double m_currentMapRotation, m_futureLegsDistance;
 		//HUD BOXES
 		private int m_numberOfHudBoxes;
-		private Ba3view map2;
+		private Ba3view m_mapView;
 
 		private bool m_locationEnabled;
 		private List<NavDataObject> nearby_terminals_list;
@@ -175,7 +175,7 @@ namespace evvilin
 		    _currentLocation.Longitude += 0.0001;
 		    m_previousLocation = loc;
 		    var location3D = new Location3D(_currentLocation.Latitude, _currentLocation.Longitude, DEFAULTCAMERAALTITUDE);
-		    map2.SetLocation3D(location3D, 0);
+		    m_mapView.SetLocation3D(location3D, 0);
 
 		    setDownloadedMapsZOrder(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
 
@@ -331,7 +331,7 @@ namespace evvilin
                     break;
 				case Resource.Id.action_find_address:
 					var findAddress = new FindStreetAddressFragment();
-					findAddress.OnAddressFound += address => map2.SetLocation(new Location(address.Latitude, address.Longitude), 1);
+					findAddress.OnAddressFound += address => m_mapView.SetLocation(new Location(address.Latitude, address.Longitude), 1);
 					findAddress.Show(FragmentManager, "find_address");
 					break;
                 case Resource.Id.action_showWeather:
@@ -399,7 +399,7 @@ namespace evvilin
 				case "showCoursePointer":
 					if (!pref.GetBoolean(key, false))
 					{
-						map2.ClearDynamicGeometryFromMap("CoursePointer");
+						m_mapView.ClearDynamicGeometryFromMap("CoursePointer");
 					}
 				    break;
 				case "CoursePointerColor":
@@ -417,11 +417,11 @@ namespace evvilin
 					else
 					{
 						m_trafficTimer.Stop();
-						map2.ClearDynamicGeometryFromMap("TrafficPointers");
+						m_mapView.ClearDynamicGeometryFromMap("TrafficPointers");
 						foreach (string callsign in m_traffics)
 						{
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign);
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign + "Label");
+							m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign);
+							m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign + "Label");
 						}
 						m_traffics.Clear();
 					}
@@ -490,7 +490,7 @@ namespace evvilin
 					}
 					else
 					{
-						map2.ClearDynamicGeometryFromMap("circle");
+						m_mapView.ClearDynamicGeometryFromMap("circle");
 						showDistanceRingLabel(3, false);
 						showDistanceRingLabel(10, false);
 						showDistanceRingLabel(25, false);
@@ -508,7 +508,7 @@ namespace evvilin
                         Toast.MakeText(Activity, "Rocketboxes OFF", ToastLength.Long).Show();
 						foreach (var leg in m_route.getAllLegs())
 						{
-							map2.HideDynamicMarker("rocketBoxes", leg.name + "RocketBox");
+							m_mapView.HideDynamicMarker("rocketBoxes", leg.name + "RocketBox");
 						}
 					}
 					break;
@@ -516,8 +516,8 @@ namespace evvilin
 					var acIcon = pref.GetString(key, "");
                     m_showHLS = acIcon.Equals("blackhawk") || acIcon.Equals("chinook");
 					setAircraftIcons();
-                    map2.SetDynamicMarkerImage("Markers", "Plane", m_aircraftIconColors[(int)AircraftColor.Black]);
-                    map2.SetDynamicMarkerImage("Shadows", "Shadow", m_aircraftIconColors[4]);
+                    m_mapView.SetDynamicMarkerImage("Markers", "Plane", m_aircraftIconColors[(int)AircraftColor.Black]);
+                    m_mapView.SetDynamicMarkerImage("Shadows", "Shadow", m_aircraftIconColors[4]);
                     m_currentAircraftIconColor = AircraftColor.Black;
 					break;
                 case "fentadexLive":
@@ -534,11 +534,11 @@ namespace evvilin
 				case "AdsPiEnabled":
 					if (!pref.GetBoolean(key, false))
 					{
-						map2.ClearDynamicGeometryFromMap("TrafficPointers");
+						m_mapView.ClearDynamicGeometryFromMap("TrafficPointers");
 						foreach (string callsign in m_traffics)
 						{
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign);
-							map2.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign + "Label");
+							m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign);
+							m_mapView.RemoveDynamicMarkerFromMap("TrafficMarkers", callsign + "Label");
 						}
 						m_traffics.Clear();
 
@@ -596,7 +596,7 @@ namespace evvilin
 			    }
 				if (_currentLocation != null)
 				{
-					map2.SetLocation(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
+					m_mapView.SetLocation(new Location(_currentLocation.Latitude, _currentLocation.Longitude));
 				}
 		}
 
