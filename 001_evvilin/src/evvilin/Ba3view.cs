@@ -17,13 +17,13 @@ namespace evvilin
 		public event ScaleStateHandler OnScaleChanged;
 
 		public delegate void LongpressHandler(Location loc);
-		public event LongpressHandler onLongPress;
+		public event LongpressHandler OnLongPressed;
 		public delegate void LongpressMoveHandler(Location loc);
 		public event LongpressMoveHandler OnLongPressMoved;
 		public delegate void LongpressUpHandler();
 		public event LongpressUpHandler OnLongPressUp;
 		public delegate void ScrollHandler(Location loc);
-		public event ScrollHandler onScroll;
+		public event ScrollHandler OnScrolled;
 		protected bool zoomEnabled = true;
 
 		public Ba3view (Android.Content.Context c, IAttributeSet a) : base (c,a) {
@@ -91,7 +91,7 @@ namespace evvilin
 
 		public override void OnLongPress (MotionEvent p0)
 		{
-			if (onLongPress != null) {
+			if (OnLongPressed != null) {
 				m_longpressActive = true;
 				PointF fp = new PointF (p0.GetX(), p0.GetY ());
 				GetLocationForPoint (fp, this);
@@ -109,8 +109,8 @@ namespace evvilin
 				return;
 			}
 			if (m_longpressActive) {
-				onLongPress (location);
-				// The first location after a long press fires onLongPress; later ones are treated
+				OnLongPressed (location);
+				// The first location after a long press fires OnLongPressed; later ones are treated
 				// as moves.
 				m_longpressMoving = true;
 			}
@@ -180,10 +180,10 @@ namespace evvilin
 				}
 
 				if (m_scrolling) {
-					if (onScroll != null) {
+					if (OnScrolled != null) {
 						// Reports the map centre once per gesture after scrolling ends, not on
 						// every scroll step.
-						onScroll (CenterCoordinate);
+						OnScrolled (CenterCoordinate);
 					}
 					m_scrolling = false;
 				}

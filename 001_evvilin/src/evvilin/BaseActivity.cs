@@ -12,8 +12,6 @@ using System.Runtime;
 using Android.Preferences;
 using Android.Runtime;
 using Android.Support.V4.App;
-using Android.Support.V7.App;
-using Android.Support.V7.Widget;
 
 namespace evvilin
 {

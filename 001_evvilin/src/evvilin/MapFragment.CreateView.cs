@@ -98,7 +98,7 @@ namespace evvilin
 
 			// A long press picks what to drag. A route point within 60 dp wins over a leg; only
 			// when no point is close enough is the nearest leg tried.
-			m_mapView.onLongPress += delegate (US.Sollanex.ME.Location longpressloc) {
+			m_mapView.OnLongPressed += delegate (US.Sollanex.ME.Location longpressloc) {
 				//the user has initiated moving a route point or leg
 				if (m_route.getNumberofLegs() == 0) //no route yet made
 				{
@@ -203,7 +203,7 @@ namespace evvilin
 				}
 			};
 
-			m_mapView.onScroll += delegate(US.Sollanex.ME.Location centreLoc)
+			m_mapView.OnScrolled += delegate(US.Sollanex.ME.Location centreLoc)
 			{
 				setDownloadedMapsZOrder(centreLoc);
 			};
