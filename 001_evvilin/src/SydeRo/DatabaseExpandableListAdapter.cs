@@ -98,20 +98,20 @@ namespace SydeRo {
             }
 
 
-            // Status 1 is saved, 2 downloading, 5 deleting; any other value is treated as not
-            // downloaded and offers a download with its size.
+            // Any status but these is treated as not downloaded and offers a download with its
+            // size.
             switch (area.status){
 
-                case 1:
+                case (int)MapDataStatus.Downloaded:
                     button.Text = "Delete";
                     statusTextView.Text = "Saved OK";
                     statusTextView.SetTextColor(Color.DarkGreen);
                     break;
-                case 2:
+                case (int)MapDataStatus.Downloading:
                     button.Text = "Downloading";
                     statusTextView.Text = "";
                     break;
-                case 5:
+                case (int)MapDataStatus.Deleting:
                     button.Text = "Deleting";
                     statusTextView.Text = "";
                     break;

@@ -1063,7 +1063,7 @@ namespace SydeRo
 		{
 			lock (SettingsDBHelper.Instance)
 			{
-				return SettingsDBHelper.Instance.Table<MapDataDownload>().Where(v => v.status.Equals(1)).Where(v => v.download_type.Equals(17)).ToList<MapDataDownload>();
+				return SettingsDBHelper.Instance.Table<MapDataDownload>().Where(v => v.status.Equals((int)MapDataStatus.Downloaded)).Where(v => v.download_type.Equals((int)DownloadType.Dap)).ToList<MapDataDownload>();
 			}
 		}
 
@@ -1229,7 +1229,7 @@ namespace SydeRo
 			lock (SettingsDBHelper.Instance)
 			{
 				return SettingsDBHelper.Instance.Table<MapDataDownload>().Where(v => v.dbVersion.Equals(dbVersion)).Where(v => v.sectionId.Equals(mapId))
-					.Where(v => v.download_type.Equals(16)).ToList<MapDataDownload>();
+					.Where(v => v.download_type.Equals((int)DownloadType.Map)).ToList<MapDataDownload>();
 			}
 		}
 
@@ -1479,33 +1479,32 @@ namespace SydeRo
 						lock (SettingsDBHelper.Instance)
 						{
 							// A match on downloadId in the current database carries the download
-							// state across. Status 1 with the same url reuses the existing file
-							// path. A changed url, or a previous status 4, marks the new row with
-							// status 4.
+							// state across. Downloaded with the same url reuses the existing file
+							// path. A changed url, or a previous Update, marks the new row Update.
 							var alreadyDownloaded = SettingsDBHelper.Instance.Table<MapDataDownload>().Where(v => v.downloadId == new_download.downloadId)
 								.Where(v => v.dbVersion.Equals(currentDbVersion)).FirstOrDefault();
 							if (alreadyDownloaded != null)
 							{
-								if (alreadyDownloaded.status.Equals(1))
+								if (alreadyDownloaded.status.Equals((int)MapDataStatus.Downloaded))
 								{
 									if (alreadyDownloaded.url != new_download.url)
 									{
 										Utils.Log("Updated Url for downloaded data: " + new_download.url, "info");
-										new_download.status = 4;
+										new_download.status = (int)MapDataStatus.Update;
 										updateCount++;
 									}
 									else
 									{
 										Utils.Log("SAME URL: " + new_download.url, "info");
-										new_download.status = 1;
+										new_download.status = (int)MapDataStatus.Downloaded;
 										new_download.path = alreadyDownloaded.path;
 										downloadedAlreadycount++;
 									}
 								}
-								else if (alreadyDownloaded.status.Equals(4))
+								else if (alreadyDownloaded.status.Equals((int)MapDataStatus.Update))
 								{
 									Utils.Log("Updated Url for downloaded data that needed to be updated anyway: " + new_download.url, "info");
-									new_download.status = 4;
+									new_download.status = (int)MapDataStatus.Update;
 									updateCount++;
 								}
 							}

@@ -75,7 +75,7 @@ namespace SydeRo {
             try {
                 lock (dbHelper) {
                     return dbHelper.Table<MapDataDownload>().Where(v => v.download_type.Equals(DownloadType.Map))
-                                                    .Where(v => v.status.Equals(1))
+                                                    .Where(v => v.status.Equals((int)MapDataStatus.Downloaded))
                                                          .Where(v => v.chart_type.Equals(chartType)).ToList();
                 }
             } catch (Exception) {

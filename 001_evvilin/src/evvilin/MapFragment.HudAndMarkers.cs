@@ -60,16 +60,17 @@ namespace evvilin
                         // only one raised to 4.
                         m_mapView.SetMapZOrder(cml.name, 3);
                     }
-                    // Chart types 1 and 2 take their focus area from the low list, and type 3 from
-                    // the high list. Only the first map's type decides which list is used.
-                    if (m_currentMapList[0].chart_type.Equals(1) || m_currentMapList[0].chart_type.Equals(2))
+                    // Sectional and low en-route charts take their focus area from the low list,
+                    // and high en-route charts from the high list. Only the first map's type
+                    // decides which list is used.
+                    if (m_currentMapList[0].chart_type.Equals((int)ChartType.Sectional) || m_currentMapList[0].chart_type.Equals((int)ChartType.EnRouteLo))
                     {
                         string name = GetMapInFocus(centerBound, activity.m_AreaListLow);
                         // When no area matches, name is an empty string, and SetMapZOrder gets
                         // that empty name.
                         m_mapView.SetMapZOrder(name, 4);
                     }
-                    else if (m_currentMapList[0].chart_type.Equals(3))
+                    else if (m_currentMapList[0].chart_type.Equals((int)ChartType.EnRouteHi))
                     {
                         string name = GetMapInFocus(centerBound, activity.m_AreaListHigh);
                         m_mapView.SetMapZOrder(name, 4);

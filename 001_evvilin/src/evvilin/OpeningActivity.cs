@@ -799,7 +799,7 @@ namespace evvilin
 
                         foreach (MapDataDownload mdd in mdd_db)
                         {
-                            mdd.status = 0;
+                            mdd.status = (int)MapDataStatus.NotDownloaded;
                             new MapDataDownloadDAO(SettingsDBHelper.Instance, null).UpdateMapDataDownload(mdd);
                         }
                     }
