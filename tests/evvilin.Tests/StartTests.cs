@@ -106,7 +106,7 @@ namespace evvilin.Tests
 				System.Threading.Thread.Sleep (100);
 			Assert.Equal ("Sydney", main.m_AreaListLow.Single ().sectionName);
 			Assert.True (main.m_AreaListLow.Single ().bounds.Contains (new AreaBound { latitude = -34, longitude = 151 }));
-			Assert.Equal (4, main.m_Poly_optionsLow [main.m_AreaListLow.Single ().Id].Points.Count);
+			Assert.Equal (4, main.m_PolyOptionsLow [main.m_AreaListLow.Single ().Id].Points.Count);
 
 			// The notepad's tab: a tap draws on it, its menu clears it.
 			Assert.Contains ("drawBoard [ImageView] strokes 0", Do ("tap tab_fragment_notepad"));

@@ -34,11 +34,11 @@ namespace SydeRo
                 return;
             }
 
-            IIterator ii = snapshot.Children.Iterator();
-            while (ii.HasNext)
+            IIterator children = snapshot.Children.Iterator();
+            while (children.HasNext)
             {
                 var d = new DocumentDatabaseModel();
-                DataSnapshot s = (DataSnapshot)ii.Next();
+                DataSnapshot s = (DataSnapshot)children.Next();
 
                 // Each child must have name, url and ident; a missing one has a null Value and
                 // throws here.

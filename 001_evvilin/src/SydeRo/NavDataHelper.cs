@@ -54,52 +54,52 @@ namespace SydeRo
             // only when every earlier one had no match for the identifier.
             try
             {
-                var tdm = await con.Table<TerminalDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
-                if (tdm.Count > 1)
+                var terminals = await con.Table<TerminalDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
+                if (terminals.Count > 1)
                 {
                     if (location != null)
                     {
                         // DistanceBetween writes the metre distance into result[0]; one array is
                         // reused for every candidate.
                         float[] result = new float[1];
-                        foreach (NavDataObject ndof in tdm)
+                        foreach (NavDataObject candidate in terminals)
                         {
-                            Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(ndof.latitude), Convert.ToDouble(ndof.longitude), result);
+                            Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(candidate.latitude), Convert.ToDouble(candidate.longitude), result);
                             float nm = (float)Utils.MetersToNM(result[0]);
                             // Stored on the object so the OrderBy below can sort by it; for
                             // example, 1852 m becomes 1 NM.
-                            ndof.distanceToLocation = nm;
+                            candidate.distanceToLocation = nm;
                         }
 
                         // OrderBy is stable, so when two distances are equal the one the query
                         // returned first wins.
-                        return tdm.OrderBy(t => t.distanceToLocation).ToList().First();
+                        return terminals.OrderBy(t => t.distanceToLocation).ToList().First();
                     }
 
                     // Without a position there is nothing to rank by, so the first row from the
                     // query is returned.
-                    return tdm.First();
+                    return terminals.First();
 
                 }
-                else if (tdm.Count == 1)
+                else if (terminals.Count == 1)
                 {
-                    return tdm.First();
+                    return terminals.First();
                 }
                 else
                 {
-                    var ndm = await con.Table<NavAidDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
-                    if (ndm.Count > 1)
+                    var navAids = await con.Table<NavAidDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
+                    if (navAids.Count > 1)
                     {
                         if (location != null)
                         {
                             float[] result = new float[1];
-                            foreach (NavDataObject ndof in ndm)
+                            foreach (NavDataObject candidate in navAids)
                             {
-                                Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(ndof.latitude), Convert.ToDouble(ndof.longitude), result);
+                                Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(candidate.latitude), Convert.ToDouble(candidate.longitude), result);
                                 float nm = (float)Utils.MetersToNM(result[0]);
-                                ndof.distanceToLocation = nm;
+                                candidate.distanceToLocation = nm;
                             }
-                            List<NavAidDatabaseModel> sorted = ndm.OrderBy(t => t.distanceToLocation).ToList();
+                            List<NavAidDatabaseModel> sorted = navAids.OrderBy(t => t.distanceToLocation).ToList();
                             // sorted[1] exists because this branch needs at least two rows. The
                             // tie check is an exact float comparison, so it only holds for equal
                             // distances, such as co-located stations.
@@ -127,7 +127,7 @@ namespace SydeRo
                             // Without a position, the first navaid that is not an NDB is
                             // preferred, and the first row is returned only if every match is an
                             // NDB. A null type would throw here and end up in the catch.
-                            foreach (NavAidDatabaseModel v in ndm)
+                            foreach (NavAidDatabaseModel v in navAids)
                             {
                                 if (!v.type.ToUpper().Equals("NDB"))
                                 {
@@ -135,41 +135,41 @@ namespace SydeRo
                                 }
                             }
 
-                            return ndm.First();
+                            return navAids.First();
                         }
 
                     }
-                    else if (ndm.Count == 1)
+                    else if (navAids.Count == 1)
                     {
-                        return ndm.First();
+                        return navAids.First();
                     }
                     else
                     {
                         // Waypoints are searched last. When no table matches, control falls
                         // through to the null return at the end.
-                        var wdm = await con.Table<WaypointDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
-                        if (wdm.Count > 1)
+                        var waypoints = await con.Table<WaypointDatabaseModel>().Where(v => v.identifier.Equals(identifier)).ToListAsync().ConfigureAwait(false);
+                        if (waypoints.Count > 1)
                         {
                             if (location != null)
                             {
-                                foreach (NavDataObject ndof in wdm)
+                                foreach (NavDataObject candidate in waypoints)
                                 {
                                     float[] result = new float[1];
-                                    Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(ndof.latitude), Convert.ToDouble(ndof.longitude), result);
+                                    Location.DistanceBetween(location.Latitude, location.Longitude, Convert.ToDouble(candidate.latitude), Convert.ToDouble(candidate.longitude), result);
                                     float nm = (float)Utils.MetersToNM(result[0]);
-                                    ndof.distanceToLocation = nm;
+                                    candidate.distanceToLocation = nm;
                                 }
 
-                                return wdm.OrderBy(t => t.distanceToLocation).ToList().First();
+                                return waypoints.OrderBy(t => t.distanceToLocation).ToList().First();
                             }
                             else
                             {
-                                return wdm.First();
+                                return waypoints.First();
                             }
                         }
-                        else if (wdm.Count == 1)
+                        else if (waypoints.Count == 1)
                         {
-                            return wdm.First();
+                            return waypoints.First();
                         }
                     }
                 }

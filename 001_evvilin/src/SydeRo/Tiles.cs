@@ -401,10 +401,10 @@ namespace SydeRo
                 }
                 else
                 {
-                    AdsbTraffic ait = new AdsbTraffic();
-                    ait.source = AdsbTraffic.Source.Adspi;
-                    ait.update(data);
-                    m_traffic.Add(icao, ait);
+                    AdsbTraffic newTraffic = new AdsbTraffic();
+                    newTraffic.source = AdsbTraffic.Source.Adspi;
+                    newTraffic.update(data);
+                    m_traffic.Add(icao, newTraffic);
                     // Counts targets added since the last stop(); removal by the sweep does not
                     // decrease it.
                     m_nrOfTargets++;

@@ -1070,7 +1070,7 @@ namespace evvilin
 
             // mainActivity is dereferenced here without a null check, so this must only run while
             // the fragment is attached to MainActivity.
-            Dictionary<int, PolygonOptions> areaPolyOptions = sectionID.Equals(SelectedSection.LOWALTITUDE) ? mainActivity.m_Poly_optionsLow : mainActivity.m_PolyoptionsHigh;
+            Dictionary<int, PolygonOptions> areaPolyOptions = sectionID.Equals(SelectedSection.LOWALTITUDE) ? mainActivity.m_PolyOptionsLow : mainActivity.m_PolyOptionsHigh;
 
             foreach (DownloadSection map_area in m_AreaList)
             {

@@ -35,8 +35,8 @@ namespace evvilin
 		public bool readingBoundsDone;
 		public List<DownloadSection> m_AreaListLow = new List<DownloadSection>();
 		public List<DownloadSection> m_AreaListHigh = new List<DownloadSection>();
-		public Dictionary<int, PolygonOptions> m_Poly_optionsLow = new Dictionary<int, PolygonOptions>();
-		public Dictionary<int, PolygonOptions> m_PolyoptionsHigh = new Dictionary<int, PolygonOptions>();
+		public Dictionary<int, PolygonOptions> m_PolyOptionsLow = new Dictionary<int, PolygonOptions>();
+		public Dictionary<int, PolygonOptions> m_PolyOptionsHigh = new Dictionary<int, PolygonOptions>();
 
 		protected override int LayoutResource => Resource.Layout.main;
 
@@ -87,8 +87,8 @@ namespace evvilin
 		/// <summary>The low and high altitude download areas of the current NavData, with their outlines.</summary>
 		void ReadDownloadAreas()
 		{
-			ReadDownloadAreas(1, m_AreaListLow, m_Poly_optionsLow);
-			ReadDownloadAreas(2, m_AreaListHigh, m_PolyoptionsHigh);
+			ReadDownloadAreas(1, m_AreaListLow, m_PolyOptionsLow);
+			ReadDownloadAreas(2, m_AreaListHigh, m_PolyOptionsHigh);
 			readingBoundsDone = true;
 		}
 

@@ -450,8 +450,8 @@ namespace evvilin
 
                 for (var i = 0; i < numWorkers; i++)
                 {
-                    var md = new US.Sollanex.ME.Virtualmaps.TileDownloader(Android.App.Application.Context.CacheDir, result, urlTemplateCenter, urlTemplateNorth, urlTemplateSouth, subDomains, useCache, enableAlpha);
-                    factory.AddWorker(md);
+                    var downloader = new US.Sollanex.ME.Virtualmaps.TileDownloader(Android.App.Application.Context.CacheDir, result, urlTemplateCenter, urlTemplateNorth, urlTemplateSouth, subDomains, useCache, enableAlpha);
+                    factory.AddWorker(downloader);
                 }
 
                 US.Sollanex.ME.Virtualmaps.VirtualMapInfo map = new US.Sollanex.ME.Virtualmaps.VirtualMapInfo();
@@ -527,9 +527,9 @@ namespace evvilin
                         double latitude = System.Convert.ToDouble(data[i]["coordinates"][1].ToString());
                         double longitude = System.Convert.ToDouble(data[i]["coordinates"][0].ToString());
 
-                        US.Sollanex.ME.Location bla = new US.Sollanex.ME.Location(latitude, longitude);
+                        US.Sollanex.ME.Location strike = new US.Sollanex.ME.Location(latitude, longitude);
 
-                        strikes.Add(bla);
+                        strikes.Add(strike);
                     }
                 }
                 catch (System.Exception e)

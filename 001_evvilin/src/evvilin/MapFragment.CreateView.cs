@@ -415,7 +415,7 @@ namespace evvilin
 			DynamicMarkerMapInfo rocketBoxes = new DynamicMarkerMapInfo();
 			rocketBoxes.Delegate = this;
 			rocketBoxes.Name = "rocketBoxes";
-			rocketBoxes.ZOrder = ROCKETBOXEZ;
+			rocketBoxes.ZOrder = ROCKETBOXESZ;
 			m_mapView.AddMapUsingMapInfo(rocketBoxes);
 
 			//This layer is used to show the rubberbanding lines when a point is moved

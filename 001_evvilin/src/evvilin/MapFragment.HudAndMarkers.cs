@@ -521,7 +521,6 @@ namespace evvilin
                             var addButton = (ImageView)view.FindViewById(Resource.Id.ImageViewAddButton);
 
                             DynamicMarker marker = new DynamicMarker();
-                            var z = dpToPx(40);
 
                             if (i == -1)
                             { // insert user waypoint option
@@ -611,10 +610,10 @@ namespace evvilin
                                             model.name = waypointNameEditText.Text;
                                             model.latitude = testWaypointLocation.Latitude.AngleInDegrees;
                                             model.longitude = testWaypointLocation.Longitude.AngleInDegrees;
-                                            int test;
+                                            int altitude;
                                             // An altitude that does not parse is saved as 0.
-                                            Int32.TryParse(waypointAltitudeEditText.Text, out test);
-                                            model.altitude = test;
+                                            Int32.TryParse(waypointAltitudeEditText.Text, out altitude);
+                                            model.altitude = altitude;
                                             model.modified = true;
                                             model.deleted = false;
                                             model.identifier = waypointIdentEditText.Text;

@@ -568,10 +568,10 @@ namespace evvilin
                 double distancePointToLine = Utils.DistancePointToLine(currentLocation, newLeg.startPoint.location, newLeg.endPoint.location);
 				foreach (RouteLeg leg in m_route.getRemainingLegs())
 				{
-                    double z = Utils.DistancePointToLine(currentLocation, leg.startPoint.location, leg.endPoint.location);
+                    double distanceToLeg = Utils.DistancePointToLine(currentLocation, leg.startPoint.location, leg.endPoint.location);
 
-                    if (z < distancePointToLine) {
-                        distancePointToLine = z;
+                    if (distanceToLeg < distancePointToLine) {
+                        distancePointToLine = distanceToLeg;
 						newLeg = leg;    
                     }
 				}
@@ -832,24 +832,21 @@ namespace evvilin
 			{
                 if (BluetoothConnection.BTManager != null && BluetoothConnection.BTManager.isRunning() )
                 {
-                    Dictionary<string, AdsbTraffic> btF = BluetoothConnection.BTManager.getTraffic();
-                    DrawTrafficIcons(btF);
+                    DrawTrafficIcons(BluetoothConnection.BTManager.getTraffic());
                 }
             }
 			if (Utils.getBoolSetting("AdsPiEnabled", false))
 			{
                 if (AdspiConnection.adspiHandler != null && AdspiConnection.adspiHandler.isRunning() ) 
                 {
-                    Dictionary<string, AdsbTraffic> adspiF = AdspiConnection.adspiHandler.getTraffic();
-                    DrawTrafficIcons(adspiF);
+                    DrawTrafficIcons(AdspiConnection.adspiHandler.getTraffic());
                 }
 			}
             if (Utils.getBoolSetting("fentadexLive", false)) 
             {
                 if (FentaDexLiveConnection.Handler != null )
                 {
-                    Dictionary<string, AdsbTraffic> fentadexF = FentaDexLiveConnection.Handler.GetTraffic();
-                    DrawTrafficIcons(fentadexF);
+                    DrawTrafficIcons(FentaDexLiveConnection.Handler.GetTraffic());
                 }
             }
         }

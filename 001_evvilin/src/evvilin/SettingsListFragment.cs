@@ -26,12 +26,12 @@ namespace evvilin
 			switch (m_currentPage)
 			{
 			case "External Devices":
-				ExternalDevicesFragment bf = (ExternalDevicesFragment)FragmentManager.FindFragmentByTag(m_currentPage);
-				if (bf != null)
+				ExternalDevicesFragment externalDevices = (ExternalDevicesFragment)FragmentManager.FindFragmentByTag(m_currentPage);
+				if (externalDevices != null)
 				{
-					if (!bf.isTopFragment())
+					if (!externalDevices.isTopFragment())
 					{
-						bf.OnBackPressed();
+						externalDevices.OnBackPressed();
 					}
 					else
 					{

@@ -731,10 +731,10 @@ namespace evvilin
 			if (CrossConnectivity.Current.IsConnected)
 			{
 				//get the forecast from the server (populates the database if forecast is retrieved)
-				TerminalWeatherDatabaseModel twdm = await DatabaseManager.GetTerminalRAIM(ndo);
+				TerminalWeatherDatabaseModel raim = await DatabaseManager.GetTerminalRAIM(ndo);
 				//finall fill with the corrent forecast if the connection is available
 				TerminalDetails.RemoveAllViews();
-				RAIM_layout.FindViewById<TextView>(Resource.Id.terminalCommTitle).Text = twdm.details;
+				RAIM_layout.FindViewById<TextView>(Resource.Id.terminalCommTitle).Text = raim.details;
 				TerminalDetails.AddView(RAIM_layout);
 			}
 			else

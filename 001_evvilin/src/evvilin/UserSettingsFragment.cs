@@ -48,8 +48,8 @@ namespace evvilin
             icon.SetSummary(Resource.String.avplanlive_description);
 
             //Distance Ring Width
-            ListPreference dw = (ListPreference)FindPreference("distanceRingWidth");
-            dw.Summary = dw.Value;
+            ListPreference ringWidth = (ListPreference)FindPreference("distanceRingWidth");
+            ringWidth.Summary = ringWidth.Value;
 
             //Aircraft Registration
             EditTextPreference aircraftRegEditor = (EditTextPreference)FindPreference("AircraftRegistration");
@@ -215,8 +215,8 @@ namespace evvilin
                     p.SetIcon(this.Resources.GetIdentifier(p.Value + "1", "drawable", this.Activity.PackageName));
                     break;
                 case "distanceRingWidth":
-                    ListPreference dw = (ListPreference)pref;
-                    dw.Summary = dw.Value;
+                    ListPreference ringWidth = (ListPreference)pref;
+                    ringWidth.Summary = ringWidth.Value;
                     break;
                 case "AircraftRegistration":
                     EditTextPreference editTextPref = (EditTextPreference)pref;
