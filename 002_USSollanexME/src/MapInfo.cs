@@ -355,16 +355,16 @@ namespace US.Sollanex.ME {
 			// The handle is already set when the runtime built this object as the peer of an
 			// existing Java instance. Creating a second Java object here would leave that one
 			// detached.
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (Handle != IntPtr.Zero)
 				return;
 
 			// A managed subclass needs its Java object created from its own Java type, so that
 			// calls from Java reach its overrides. Building a plain MapInfo would bypass them.
-			if (((object) this).GetType () != typeof (MapInfo)) {
+			if (GetType () != typeof (MapInfo)) {
 				SetHandle (
-						JNIEnv.StartCreateInstance (((object) this).GetType (), "()V"),
+						JNIEnv.StartCreateInstance (GetType (), "()V"),
 						JniHandleOwnership.TransferLocalRef);
-				JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "()V");
+				JNIEnv.FinishCreateInstance (Handle, "()V");
 				return;
 			}
 
@@ -376,7 +376,7 @@ namespace US.Sollanex.ME {
 			SetHandle (
 					JNIEnv.StartCreateInstance (class_ref, id_ctor),
 					JniHandleOwnership.TransferLocalRef);
-			JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, class_ref, id_ctor);
+			JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor);
 		}
 
 		static IntPtr id_ctor_Lus_sollanex_me_MapInfo_;
@@ -384,16 +384,16 @@ namespace US.Sollanex.ME {
 		[Register (".ctor", "(Lus/sollanex/me/MapInfo;)V", "")]
 		public unsafe MapInfo (global::US.Sollanex.ME.MapInfo p0) : base (IntPtr.Zero, JniHandleOwnership.DoNotTransfer)
 		{
-			if (((global::Java.Lang.Object) this).Handle != IntPtr.Zero)
+			if (Handle != IntPtr.Zero)
 				return;
 
 			// The same subclass rule as the default constructor applies, with p0 passed along as
 			// its Java handle.
-			if (((object) this).GetType () != typeof (MapInfo)) {
+			if (GetType () != typeof (MapInfo)) {
 				SetHandle (
-						JNIEnv.StartCreateInstance (((object) this).GetType (), "(Lus/sollanex/me/MapInfo;)V", new JValue (p0)),
+						JNIEnv.StartCreateInstance (GetType (), "(Lus/sollanex/me/MapInfo;)V", new JValue (p0)),
 						JniHandleOwnership.TransferLocalRef);
-				JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, "(Lus/sollanex/me/MapInfo;)V", new JValue (p0));
+				JNIEnv.FinishCreateInstance (Handle, "(Lus/sollanex/me/MapInfo;)V", new JValue (p0));
 				return;
 			}
 
@@ -405,7 +405,7 @@ namespace US.Sollanex.ME {
 					JNIEnv.StartCreateInstance (class_ref, id_ctor_Lus_sollanex_me_MapInfo_, new JValue (p0)),
 					JniHandleOwnership.TransferLocalRef);
 
-			JNIEnv.FinishCreateInstance (((global::Java.Lang.Object) this).Handle, class_ref, id_ctor_Lus_sollanex_me_MapInfo_, new JValue (p0));
+			JNIEnv.FinishCreateInstance (Handle, class_ref, id_ctor_Lus_sollanex_me_MapInfo_, new JValue (p0));
 		}
 
 	}

@@ -68,10 +68,10 @@ namespace US.Sollanex.ME{
 				// managed subclass instead gets a non-virtual call on ThresholdClass. That runs
 				// the Java setMarkerMapColorBar itself rather than dispatching back into the
 				// managed override, which would call this method again and recurse without end.
-				if (((object) this).GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_, __args);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMarkerMapColorBar", "(Ljava/lang/String;Lus/sollanex/me/ColorBar;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMarkerMapColorBar", "(Ljava/lang/String;Lus/sollanex/me/ColorBar;)V"), __args);
 			} finally {
 				// The string's local reference is released in finally, so it is freed even when
 				// the Java method throws. Local references left over in a long native frame can
@@ -122,10 +122,10 @@ namespace US.Sollanex.ME{
 			// release and no try/finally.
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setMaxVirtualMapParentSearchDepth_I, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setMaxVirtualMapParentSearchDepth_I, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMaxVirtualMapParentSearchDepth", "(I)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMaxVirtualMapParentSearchDepth", "(I)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -159,10 +159,10 @@ namespace US.Sollanex.ME{
 				id_setMaximumZoom_D = JNIEnv.GetMethodID (class_ref, "setMaximumZoom", "(D)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setMaximumZoom_D, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setMaximumZoom_D, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMaximumZoom", "(D)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMaximumZoom", "(D)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -197,10 +197,10 @@ namespace US.Sollanex.ME{
 				id_setMinimumZoom_D = JNIEnv.GetMethodID (class_ref, "setMinimumZoom", "(D)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setMinimumZoom_D, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setMinimumZoom_D, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMinimumZoom", "(D)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMinimumZoom", "(D)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -232,10 +232,10 @@ namespace US.Sollanex.ME{
 				id_setMultithreaded_Z = JNIEnv.GetMethodID (class_ref, "setMultithreaded", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setMultithreaded_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setMultithreaded_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMultithreaded", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setMultithreaded", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -268,10 +268,10 @@ namespace US.Sollanex.ME{
 				id_setPanAcceleration_F = JNIEnv.GetMethodID (class_ref, "setPanAcceleration", "(F)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setPanAcceleration_F, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setPanAcceleration_F, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanAcceleration", "(F)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanAcceleration", "(F)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -303,10 +303,10 @@ namespace US.Sollanex.ME{
 				id_setPanEnabled_Z = JNIEnv.GetMethodID (class_ref, "setPanEnabled", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setPanEnabled_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setPanEnabled_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanEnabled", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanEnabled", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -338,10 +338,10 @@ namespace US.Sollanex.ME{
 				id_setPanVelocityScale_F = JNIEnv.GetMethodID (class_ref, "setPanVelocityScale", "(F)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setPanVelocityScale_F, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setPanVelocityScale_F, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanVelocityScale", "(F)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPanVelocityScale", "(F)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -389,10 +389,10 @@ namespace US.Sollanex.ME{
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
 			try {
-				if (((object) this).GetType () == ThresholdType)
-					JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setPolygonStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_PolygonStyle_, __args);
+				if (GetType () == ThresholdType)
+					JNIEnv.CallVoidMethod (Handle, id_setPolygonStyleOnVectorMap_Ljava_lang_String_ILus_sollanex_me_styles_PolygonStyle_, __args);
 				else
-					JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPolygonStyleOnVectorMap", "(Ljava/lang/String;ILus/sollanex/me/styles/PolygonStyle;)V"), __args);
+					JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setPolygonStyleOnVectorMap", "(Ljava/lang/String;ILus/sollanex/me/styles/PolygonStyle;)V"), __args);
 			} finally {
 				JNIEnv.DeleteLocalRef (native_p0);
 			}
@@ -433,10 +433,10 @@ namespace US.Sollanex.ME{
 			// reference and needs no cleanup.
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setRenderingThread_Ljava_lang_Thread_, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setRenderingThread_Ljava_lang_Thread_, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setRenderingThread", "(Ljava/lang/Thread;)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setRenderingThread", "(Ljava/lang/Thread;)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -468,10 +468,10 @@ namespace US.Sollanex.ME{
 				id_setStarsEnabled_Z = JNIEnv.GetMethodID (class_ref, "setStarsEnabled", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setStarsEnabled_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setStarsEnabled_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setStarsEnabled", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setStarsEnabled", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -504,10 +504,10 @@ namespace US.Sollanex.ME{
 				id_setStarsEnabledNative_Z = JNIEnv.GetMethodID (class_ref, "setStarsEnabledNative", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setStarsEnabledNative_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setStarsEnabledNative_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setStarsEnabledNative", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setStarsEnabledNative", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -539,10 +539,10 @@ namespace US.Sollanex.ME{
 				id_setSunImageEnabled_Z = JNIEnv.GetMethodID (class_ref, "setSunImageEnabled", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setSunImageEnabled_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setSunImageEnabled_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunImageEnabled", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunImageEnabled", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -575,10 +575,10 @@ namespace US.Sollanex.ME{
 				id_setSunImageEnabledNative_Z = JNIEnv.GetMethodID (class_ref, "setSunImageEnabledNative", "(Z)V");
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (p0);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setSunImageEnabledNative_Z, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setSunImageEnabledNative_Z, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunImageEnabledNative", "(Z)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunImageEnabledNative", "(Z)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -619,10 +619,10 @@ namespace US.Sollanex.ME{
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setSunLocation_Lus_sollanex_me_Location_Lus_sollanex_me_LocationType_, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setSunLocation_Lus_sollanex_me_Location_Lus_sollanex_me_LocationType_, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunLocation", "(Lus/sollanex/me/Location;Lus/sollanex/me/LocationType;)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunLocation", "(Lus/sollanex/me/Location;Lus/sollanex/me/LocationType;)V"), __args);
 		}
 
 #pragma warning disable 0169
@@ -660,10 +660,10 @@ namespace US.Sollanex.ME{
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (p1);
 			__args [2] = new JValue (p2);
-			if (((object) this).GetType () == ThresholdType)
-				JNIEnv.CallVoidMethod (((global::Java.Lang.Object) this).Handle, id_setSunLocationNative_DDI, __args);
+			if (GetType () == ThresholdType)
+				JNIEnv.CallVoidMethod (Handle, id_setSunLocationNative_DDI, __args);
 			else
-				JNIEnv.CallNonvirtualVoidMethod (((global::Java.Lang.Object) this).Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunLocationNative", "(DDI)V"), __args);
+				JNIEnv.CallNonvirtualVoidMethod (Handle, ThresholdClass, JNIEnv.GetMethodID (ThresholdClass, "setSunLocationNative", "(DDI)V"), __args);
 		}
 
 #pragma warning disable 0169

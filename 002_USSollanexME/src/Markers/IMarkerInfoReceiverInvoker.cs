@@ -88,7 +88,7 @@ namespace US.Sollanex.ME.Markers {
 			IntPtr native_p0 = JNIEnv.NewArray (p0);
 			JValue* __args = stackalloc JValue [1];
 			__args [0] = new JValue (native_p0);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_receiveMarkerInfo_arrayLus_sollanex_me_markers_MarkerInfo_, __args);
+			JNIEnv.CallVoidMethod  (Handle, id_receiveMarkerInfo_arrayLus_sollanex_me_markers_MarkerInfo_, __args);
 			// Writes back any changes Java made to the array, then frees the temporary local ref;
 			// for a null array nothing was allocated, so nothing is copied or freed.
 			if (p0 != null) {

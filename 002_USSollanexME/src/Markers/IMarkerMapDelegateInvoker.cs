@@ -101,7 +101,7 @@ namespace US.Sollanex.ME.Markers {
 			__args [4] = new JValue (p4);
 			__args [5] = new JValue (p5);
 			__args [6] = new JValue (p6);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_tapOnMarker_Ljava_lang_String_ILjava_lang_String_FLandroid_graphics_PointF_Landroid_graphics_PointF_Landroid_graphics_PointF_, __args);
+			JNIEnv.CallVoidMethod  (Handle, id_tapOnMarker_Ljava_lang_String_ILjava_lang_String_FLandroid_graphics_PointF_Landroid_graphics_PointF_Landroid_graphics_PointF_, __args);
 			// Frees the two temporary string refs once the call returns, since nothing else holds
 			// them.
 			JNIEnv.DeleteLocalRef (native_p0);
@@ -141,7 +141,7 @@ namespace US.Sollanex.ME.Markers {
 			JValue* __args = stackalloc JValue [2];
 			__args [0] = new JValue (p0);
 			__args [1] = new JValue (native_p1);
-			JNIEnv.CallVoidMethod  (((global::Java.Lang.Object) this).Handle, id_updateMarkerInfo_Lus_sollanex_me_markers_MarkerInfo_Ljava_lang_String_, __args);
+			JNIEnv.CallVoidMethod  (Handle, id_updateMarkerInfo_Lus_sollanex_me_markers_MarkerInfo_Ljava_lang_String_, __args);
 			JNIEnv.DeleteLocalRef (native_p1);
 		}
 
