@@ -28,7 +28,7 @@ namespace evvilin
         TextView m_errorText;
 
         EditText m_newPassword;
-        EditText m_newPassword2;
+        EditText m_confirmPassword;
         Button m_changePassword;
         Button m_resetPassword;
 
@@ -51,7 +51,7 @@ namespace evvilin
 
             m_subscriptions = (TextView)view.FindViewById(Resource.Id.user_subscriptions);
             m_newPassword = (EditText)view.FindViewById(Resource.Id.change_password);
-            m_newPassword2 = (EditText)view.FindViewById(Resource.Id.change_password_2);
+            m_confirmPassword = (EditText)view.FindViewById(Resource.Id.change_password_2);
             m_changePassword = (Button)view.FindViewById(Resource.Id.change_button);
             m_resetPassword = (Button)view.FindViewById(Resource.Id.reset_password_button);
             m_progressBar = (ProgressBar)view.FindViewById(Resource.Id.progressBar1);
@@ -65,7 +65,7 @@ namespace evvilin
             m_passwordEdit.SetSelectAllOnFocus(true);
 
             m_newPassword.SetSelectAllOnFocus(true);
-            m_newPassword2.SetSelectAllOnFocus(true);
+            m_confirmPassword.SetSelectAllOnFocus(true);
 
             String userEmail = Utils.getSetting("userEmail");
             if (!userEmail.Equals(""))
@@ -219,7 +219,7 @@ namespace evvilin
             m_changePassword.Click += (object sender, EventArgs e) =>
             {
                 m_errorText.Text = "";
-                if (!m_newPassword.Text.Equals(m_newPassword2.Text))
+                if (!m_newPassword.Text.Equals(m_confirmPassword.Text))
                 {
                     m_errorText.Text = "Passwords don't match";
                     return;
