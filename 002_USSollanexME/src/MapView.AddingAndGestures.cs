@@ -9,7 +9,7 @@ using US.Sollanex.ME.Styles;
 
 namespace US.Sollanex.ME
 {
-	public partial class MapView : GLSurfaceView, ScaleGestureDetector.IOnScaleGestureListener, GestureDetector.IOnGestureListener
+	public partial class MapView
 	{
 		/// <summary>
 		/// Binds the Java addHaloPulse method; the third Register argument names the static handler

@@ -9,7 +9,7 @@ using Java.Interop;
 using Java.Lang;
 
 namespace US.Sollanex.ME {
-public partial class MapView : global::Android.Opengl.GLSurfaceView, global::Android.Views.GestureDetector.IOnGestureListener, global::Android.Runtime.IJavaObject, global::System.IDisposable, global::Android.Views.ScaleGestureDetector.IOnScaleGestureListener
+public partial class MapView
 {
 	#pragma warning disable 0169
 	/// <summary>

@@ -10,7 +10,7 @@ using Javax.Microedition.Khronos.Opengles;
 
 namespace US.Sollanex.ME
 {
-    public partial class MapView : GLSurfaceView, GestureDetector.IOnGestureListener, ScaleGestureDetector.IOnScaleGestureListener
+    public partial class MapView
     {
 	    /// <summary>
 	    /// Binds the Java removeHaloPulse(String) so .NET code can call it, and Java calls can

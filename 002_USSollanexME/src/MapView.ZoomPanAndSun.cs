@@ -9,7 +9,7 @@ using Android.Runtime;
 
 
 namespace US.Sollanex.ME{
-	public partial class MapView : global::Android.Opengl.GLSurfaceView, global::Android.Views.GestureDetector.IOnGestureListener, global::Android.Views.ScaleGestureDetector.IOnScaleGestureListener
+	public partial class MapView
 	{
 #pragma warning disable 0169
 		static Delegate GetSetMarkerMapColorBar_Ljava_lang_String_Lus_sollanex_me_ColorBar_Handler ()
