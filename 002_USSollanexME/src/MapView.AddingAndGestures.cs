@@ -2,7 +2,6 @@ using System;
 using Android.Runtime;
 using Android.Util;
 using Android.Graphics;
-using Android.Opengl;
 using Android.Content;
 using Android.Views;
 using US.Sollanex.ME.Styles;

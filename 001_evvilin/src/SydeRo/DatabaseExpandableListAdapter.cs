@@ -98,8 +98,7 @@ namespace SydeRo {
             }
 
 
-            // Any status but these is treated as not downloaded and offers a download with its
-            // size.
+            // Any other status is treated as not downloaded and offers a download with its size.
             switch (area.status){
 
                 case (int)MapDataStatus.Downloaded:

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Android.App;
-using Android.Content;
 using Android.Graphics;
 using Android.Locations;
 using Android.OS;

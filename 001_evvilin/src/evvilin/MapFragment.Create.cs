@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Locations;
 using Android.OS;
-using Android.Views;
 using SydeRo;
 using System;
 using System.Collections.Generic;

@@ -7,7 +7,6 @@ using System.Net.Http;
 
 using Android.App;
 using Android.OS;
-using Android.Content;
 using Android.Widget;
 using Android.Views;
 using Android.Locations;

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Collections.Generic;
 
 using Android.App;
-using Android.Content;
 using Android.Locations;
 using Android.Runtime;
 using Android.Graphics;
